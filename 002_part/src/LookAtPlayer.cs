@@ -1,0 +1,19 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+
+/// <summary>
+/// Turns once toward the player when the task starts and then succeeds immediately.
+/// </summary>
+public class LookAtPlayer : Action
+{
+    public override void OnStart()
+    {
+        base.transform.LookAt(MapManager.instance.GetCurrentPlayerPos());
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+        return TaskStatus.Success;
+    }
+}

@@ -1,0 +1,58 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the end canvas when DrivenEndTrigger fires and moves to the LevelEnd state.
+/// </summary>
+public class LevelEndScreen : MonoBehaviour
+{
+    [SerializeField] private Canvas canvas;
+    [SerializeField] private Button BTNLevelselect;
+    [SerializeField] private Button BTNNextStage;
+    [SerializeField] private Button BTNShopExit;
+
+    private LevelInfos levelToLoad;
+
+    void Start()
+    {
+        DrivenEndTrigger.OnTriggerScene += InitScreen;
+        // Only the next stage button gets a listener; it calls SaveAndLoadFollwing, not LoadScene
+        // with levelToLoad.
+        BTNNextStage.onClick.AddListener(LoadLevelSelect);
+    }
+
+    void OnDestroy()
+    {
+        DrivenEndTrigger.OnTriggerScene -= InitScreen;
+        BTNNextStage.onClick.RemoveListener(LoadLevelSelect);
+    }
+
+    private void InitScreen(LevelInfos levelInfos)
+    {
+        // Reports the finished level before the state change and before the canvas is shown.
+        GameEventManager.instance.LevelFinished();
+
+        StateManager.instance.ChangeState(GameStates.LevelEnd);
+
+        levelToLoad = levelInfos;
+
+        canvas.enabled = true;
+    }
+
+    private void StartShop()
+    {
+        canvas.enabled = false;
+        StateManager.instance.ChangeState(GameStates.Shopping);
+    }
+
+    private void LoadScene()
+    {
+        GameManager.instance.LoadScene(levelToLoad);
+    }
+
+    private void LoadLevelSelect()
+    {
+        GameManager.instance.SaveAndLoadFollwing();
+    }
+}

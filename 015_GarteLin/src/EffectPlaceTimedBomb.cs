@@ -1,0 +1,25 @@
+using System.Collections;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "EffectPlaceTimedBomb", menuName = "Tools/Effects/EffectPlaceTimedBomb")]
+public class EffectPlaceTimedBomb : EffecStrategy
+{
+    [SerializeField] BombBase bombBase;
+    public override IEnumerator DoingEffectViaUser(ToolData data)
+    {
+        if (data.GetAffectedTiles() == null )
+            yield break;
+
+        foreach( var item in data.GetAffectedTiles()) { 
+            // Bombs are spawned only on non-solid target tiles.
+            if (!MapManager.instance.IsSolid(item.TilePos))
+            {
+                Vector3Int position = item.TilePos;
+                data.GetUser().SpawnTimedBomb(position, bombBase);
+            }
+        
+        }
+
+        yield break;
+    }
+}

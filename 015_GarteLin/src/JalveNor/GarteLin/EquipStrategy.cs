@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace JalveNor.GarteLin
+{
+    /// <summary>
+    /// Prepares a tool before use; implementations must invoke finished exactly once.
+    /// </summary>
+    public abstract class  EquipStrategy:ScriptableObject
+    {
+        public abstract void StartEquiping(IToolUser user, System.Action<bool> finished);
+    }
+}

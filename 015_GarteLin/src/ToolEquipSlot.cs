@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to ToolSlot; it differs only by its type.
+/// </summary>
+public class ToolEquipSlot : ToolSlot
+{
+}

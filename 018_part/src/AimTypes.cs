@@ -1,0 +1,8 @@
+/// <summary>
+/// Defines CrosshairTypes
+/// </summary>
+public enum AimTypes
+{ 
+    CROSSAIR,
+    FIELD
+}

@@ -1,0 +1,31 @@
+// Defines AudioEnums
+public enum AudioEnums
+{ 
+    EnemyHopp,
+    EnemyShoot,
+    EnemyStrike,
+    Bounce,
+    BombExplode,
+    Throw,
+    Click,
+    Select,
+    Deny,
+    Beam,
+    BubbleDissapear,
+    ButtonHover,
+    ButtonClick,
+    MenuSlideIn,
+    EnemySlideMove,
+    EnemyDie,
+    Punch,
+    Fire,
+    Horse,
+    Switch,
+    Plopp,
+    Babel,
+    Sirene,
+    Heal,
+    SwitchPos,
+    Angle,
+    CoinCollect
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Defines DoorTypes
+/// </summary>
+public enum DoorTypes
+{ 
+    STONE,
+    METAL,
+    BLOCKS
+}

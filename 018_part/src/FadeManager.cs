@@ -1,0 +1,8 @@
+/// <summary>
+/// Defines FadeManager
+/// </summary>
+public enum FadeManager
+{ 
+    fadeIn,
+    fadeOut
+}

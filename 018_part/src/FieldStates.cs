@@ -1,0 +1,10 @@
+/// <summary>
+/// Defines FieldStates
+/// </summary>
+public enum FieldStates
+{ 
+    CANWALK,
+    Blocked,
+    Danger,
+    NoInput
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Defines the inputType 
+/// </summary>
+public enum InputScheme 
+{
+    MOUSE,
+    KEYBOARD,
+    CONTROLLER,
+    ONLYKEYBOARD
+}

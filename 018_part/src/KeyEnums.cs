@@ -1,0 +1,10 @@
+/// <summary>
+/// Defines Key-ENums
+/// </summary>
+public enum KeyEnums
+{ 
+    None,
+    blueKey,
+    greenKey,
+    redKey
+}

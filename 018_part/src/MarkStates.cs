@@ -1,0 +1,7 @@
+// Defines MarkStates
+public enum MarkStates
+{ 
+    DANGER,
+    INRANGE,
+    OFF
+}

@@ -1,0 +1,9 @@
+// Defines different particle types
+public enum ParticleType 
+{
+    Explosion,
+    Dust,
+    Heal,
+    Fire,
+    Puff
+}

@@ -1,0 +1,18 @@
+// Defines SpriteFXTriggers
+public enum SpriteFXTriggers
+{ 
+    Boost,
+    Energy,
+    Air,
+    Air01,
+    Air02,
+    Puff,
+    Mark,
+    Wave,
+    BubblePuff,
+    FireBurst,
+    LineField,
+    WalkMark,
+    Teleport
+
+}

@@ -1,0 +1,7 @@
+// Defines TargetStates
+public enum TargetState
+{ 
+    RUNNING,
+    TARGETVALID,
+    NOVALIDTARGET
+}

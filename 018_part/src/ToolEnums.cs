@@ -1,0 +1,8 @@
+// Defines ToolEnums
+public enum ToolEnums 
+{
+    
+    Base,
+    Bottle
+
+}

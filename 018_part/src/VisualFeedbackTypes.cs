@@ -1,0 +1,8 @@
+/// <summary>
+/// Differnt kinds of visual Feedback assets
+/// </summary>
+public enum VisualFeedbackTypes { 
+    NONE,
+    AREA,
+    LINE
+}

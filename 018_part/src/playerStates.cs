@@ -1,0 +1,8 @@
+// Defines playerStates
+public enum PlayerStates
+{
+    Idle,
+    Targeting,
+    PrepareWalk,
+    Fall
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeleteGameButton : MonoBehaviour
+{
+    public void Delete()
+    {
+        DeleteSaveGame.Delete();
+    }
+}
