@@ -121,7 +121,7 @@ public class GenericChessMovement : Action
     /// </summary>
     bool CanAttackNeighbour(Vector3Int basePos, Vector3Int victimPos)
     {
-        Vector3Int[] tilePos = MapManager.instance.GetArea(victimPos, Vector3Int.one);
+        Vector3Int[] tilePos = MapManager.instance.GetArea(victimPos, Vector3Int.one).ToArray();
 
         foreach (Vector3Int pos in tilePos)
         {

@@ -2,6 +2,8 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
+namespace JalveNor.Behaviours;
+
 /// <summary>
 /// Places an attack mark on fieldToMark once at start, using markID.
 /// </summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Lets an animation state switch the owner to another state through the getters.
 /// </summary>
-public interface AnimContext
+public partial interface AnimContext
 {
     void SetNewState(AnimationState animationState);
 

@@ -4,6 +4,7 @@ using Unity.Cinemachine;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using System;
+using Action = System.Action;
 using System.Collections.Generic;
 using JalveNor.DrivenElements;
 using UnityEngine.Events;

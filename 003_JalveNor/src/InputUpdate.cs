@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using JalveNor.DrivenElements;
-using CustomStructs;
+using static CustomStructs;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Controls;

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 
-public interface AnimContext
+public partial interface AnimContext
 {
-    public void SetNewState(AnimationState animationState);
     public void PlayAnimation(string animationName);
 }
 

@@ -1,4 +1,4 @@
-using GameStates;
+using static GameStates;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

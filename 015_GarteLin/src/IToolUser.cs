@@ -1,8 +1,8 @@
 using UnityEngine;
-using GameStates;
+using static GameStates;
 
 // shootfunction etc...
-public interface IToolUser
+public partial interface IToolUser
 {
     public UnityEngine.Vector3 GetPosition();
     public UnityEngine.Vector3Int GetTilePosition();

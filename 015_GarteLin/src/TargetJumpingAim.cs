@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Array2DEditor;
-using CustomStructs;
+using static CustomStructs;
 using UnityEngine;
 
 

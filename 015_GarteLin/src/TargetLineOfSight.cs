@@ -1,4 +1,4 @@
-using CustomStructs;
+using static CustomStructs;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "TargetLineOfSight", menuName = "Tools/Targeting/LineOfSight")]

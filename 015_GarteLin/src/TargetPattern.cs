@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Array2DEditor;
-using CustomStructs;
+using static CustomStructs;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "Target Pattern", menuName = "Tools/Targeting/Target Pattern")]

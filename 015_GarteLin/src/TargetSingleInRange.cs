@@ -1,5 +1,5 @@
 using Array2DEditor;
-using CustomStructs;
+using static CustomStructs;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -121,7 +121,7 @@ namespace JalveNor.GarteLin
 
             // Upgrade levels choose the blast pattern, clamped so too many levels reuse the last
             // one; patterns must not be empty.
-            patternIncrease = Math.Clamp(patternIncrease,0,patterns.Length - 1);
+            patternIncrease = System.Math.Clamp(patternIncrease,0,patterns.Length - 1);
             var dirs = Array2DHelper.BoolArrayToVector3IntDir(patterns[patternIncrease]);
             OnEffectStep?.Invoke(AudioEnums.ToolExplode, data.GetUser().GetUserGameObject().transform);
             // Targets are gathered before the bombs are destroyed and replace the earlier ones.

@@ -1,0 +1,171 @@
+using System;
+using System.Collections;
+using JalveNor.Interactables;
+using UnityEngine;
+
+/// <summary>
+/// One player's turn. The driver waits on WaitingForPlayer, which reads the player's input each
+/// frame and ends once the player made a move: a step to the next tile, a drink used to its end,
+/// or an interaction that reports itself done. A refused step, a cancelled drink or an
+/// interaction that reports nothing keep the turn open. Input is only taken during Gameplay, so
+/// menus, cutscenes and the death and fall sequences hold the turn.
+/// </summary>
+public class PlayerManager : MonoBehaviour
+{
+    public Action OnWillWalk;
+    public Action OnIdle;
+    public Action OnApplyUpgrade;
+
+    private InputUpdate playerInput;
+    private PlayerMovementTileBased movement;
+    private ToolUserPlayer toolUser;
+    private DrinkStorage drinkStorage;
+    private UpgradeObserver upgradeObserver;
+
+    private bool moveDone;
+    private bool interactHeld;
+
+    /// <summary>
+    /// Called once by the driver before its loop starts. The parts all sit on the player's
+    /// GameObject; a player without a ToolUserPlayer and DrinkStorage only walks and interacts.
+    /// </summary>
+    public void Init()
+    {
+        playerInput = GetComponent<InputUpdate>();
+        movement = GetComponent<PlayerMovementTileBased>();
+        toolUser = GetComponent<ToolUserPlayer>();
+        drinkStorage = GetComponent<DrinkStorage>();
+        upgradeObserver = GetComponent<UpgradeObserver>();
+
+        upgradeObserver.OnUpgradeEnabled += UpgradeApplied;
+    }
+
+    private void OnDestroy()
+    {
+        if (upgradeObserver)
+        {
+            upgradeObserver.OnUpgradeEnabled -= UpgradeApplied;
+        }
+    }
+
+    private void UpgradeApplied(UpgradeData upgrade)
+    {
+        OnApplyUpgrade?.Invoke();
+    }
+
+    public IEnumerator WaitingForPlayer()
+    {
+        moveDone = false;
+        OnIdle?.Invoke();
+
+        while (true)
+        {
+            if (StateManager.instance.CurrentState == GameStates.Gameplay)
+            {
+                CustomStructs.CustomInput input = playerInput.GetInput();
+
+                if (toolUser && input.Targeting && toolUser.GetToolStatus() == ToolUserPlayer.ToolStatus.Ready)
+                {
+                    GameEventManager.instance.PlayerStateChanged(PlayerStates.Targeting);
+                    yield return StartCoroutine(toolUser.DoAll(ToolFinished, ToolCanceled, ToolConfirmed));
+                    GameEventManager.instance.PlayerStateChanged(PlayerStates.PrepareWalk);
+                }
+                else
+                {
+                    if (drinkStorage)
+                    {
+                        drinkStorage.UpdateStorageInput(input);
+                    }
+
+                    // Interact counts on the frame it is pressed, so holding it does not toggle a
+                    // switch every frame.
+                    if (input.interact && !interactHeld)
+                    {
+                        Interact();
+                    }
+                    interactHeld = input.interact;
+
+                    // Move is read as (x, y) on the stick or keys and walks on the x/z grid.
+                    Vector3Int dir = VectorHelper.GetCardinalDirection(new Vector3(input.MoveDirection.x, 0, input.MoveDirection.y));
+                    if (!moveDone && dir != Vector3Int.zero)
+                    {
+                        if (movement.CanWalk(dir))
+                        {
+                            OnWillWalk?.Invoke();
+                            yield return StartCoroutine(movement.Walk(dir));
+                            moveDone = true;
+                        }
+                        else
+                        {
+                            movement.LookTo(dir);
+                        }
+                    }
+                }
+            }
+
+            if (moveDone)
+            {
+                yield break;
+            }
+            yield return null;
+        }
+    }
+
+    private void ToolFinished(bool continueWithWorld)
+    {
+        if (continueWithWorld)
+        {
+            moveDone = true;
+        }
+    }
+
+    private bool ToolCanceled()
+    {
+        return playerInput.GetInput().TargetCanceled;
+    }
+
+    private bool ToolConfirmed()
+    {
+        return playerInput.GetInput().TargetConfirmed;
+    }
+
+    /// <summary>
+    /// Of the interactables in reach (their own CanInteract), the one nearest to the tile the
+    /// player faces is used.
+    /// </summary>
+    private void Interact()
+    {
+        Vector3 facedTile = transform.position + movement.LookDir;
+        IInteractor nearest = null;
+        float nearestDistance = float.MaxValue;
+
+        foreach (MonoBehaviour behaviour in FindObjectsByType<MonoBehaviour>(FindObjectsSortMode.None))
+        {
+            IInteractor interactor = behaviour as IInteractor;
+            if (interactor == null || !interactor.CanInteract(gameObject))
+            {
+                continue;
+            }
+
+            float distance = Vector3.Distance(behaviour.transform.position, facedTile);
+            if (distance < nearestDistance)
+            {
+                nearestDistance = distance;
+                nearest = interactor;
+            }
+        }
+
+        if (nearest != null)
+        {
+            nearest.Interact(InteractionDone, gameObject);
+        }
+    }
+
+    private void InteractionDone(bool done)
+    {
+        if (done)
+        {
+            moveDone = true;
+        }
+    }
+}

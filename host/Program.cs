@@ -1,0 +1,83 @@
+// Host: the start. Registers the scene builders, loads the first scene and runs frames; reads typed commands
+// from standard input, one a line, and prints one status line after each. Ends at the end of the input or when
+// the game quits.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, wait [seconds], status, help, quit";
+
+        public static int Main(string[] args)
+        {
+            Run(Console.In, Console.Out, args.Length > 0 ? args[0] : Assets.Splash);
+            return 0;
+        }
+
+        /// <summary>Starts a fresh player at the first scene and plays the commands; returns when the input ends or the game quits.</summary>
+        public static void Run(TextReader input, TextWriter output, string firstScene = Assets.Splash)
+        {
+            Engine.Reset();
+            Scenes.RegisterAll();
+            Engine.LoadSceneNow(firstScene);
+            Engine.Frame();
+            output.WriteLine(Status());
+            string line;
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (!Command(line, output)) break;
+                if (!Engine.QuitRequested) output.WriteLine(Status());
+            }
+            if (Engine.QuitRequested) output.WriteLine("quit");
+        }
+
+        static bool Command(string line, TextWriter output)
+        {
+            string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            string verb = parts[0].ToLowerInvariant();
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (verb)
+            {
+                case "quit":
+                case "exit":
+                    return false;
+                case "help":
+                    output.WriteLine(Help);
+                    return true;
+                case "status":
+                    return true;
+                case "wait":
+                    Engine.RunSeconds(arg.Length > 0 ? float.Parse(arg, CultureInfo.InvariantCulture) : 1f);
+                    return true;
+                case "key":
+                    Input.Press(arg);
+                    Settle();
+                    return true;
+                case "click":
+                    Button button = UnityEngine.Object.FindObjectsOfType<Button>()
+                        .FirstOrDefault(b => string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase));
+                    if (button == null) { output.WriteLine("no button named " + arg); return true; }
+                    button.Press();
+                    Settle();
+                    return true;
+                default:
+                    if (!Controls.Apply(verb, arg)) { output.WriteLine("unknown command: " + line + " (" + Help + ")"); return true; }
+                    Settle();
+                    return true;
+            }
+        }
+
+        /// <summary>Runs the frame that reads the input, then lets the game settle for half a second.</summary>
+        static void Settle() => Engine.RunSeconds(0.5f);
+
+        public static string Status() => "[" + Controls.Status() + "]";
+    }
+}

@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.Application (Unity engine). persistentDataPath is the folder named by the
+// environment variable PERSISTENT_DATA_PATH (tests point it elsewhere), else ~/.local/share/dungeon-game.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { LinuxPlayer = 13, WindowsPlayer = 2, OSXPlayer = 1 }
+    public enum SystemLanguage { English = 10, German = 15 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        public static event LogCallback logMessageReceivedThreaded;
+        public static event Action quitting;
+        public static event Action<bool> focusChanged;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "dungeon-game");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+        public static string dataPath => AppContext.BaseDirectory;
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static bool isPlaying => true;
+        public static bool isEditor => false;
+        public static bool isFocused => true;
+        public static bool isBatchMode => true;
+        public static bool runInBackground { get; set; }
+        public static int targetFrameRate { get; set; } = -1;
+        public static string version => "1.0";
+        public static string productName => "Game";
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static SystemLanguage systemLanguage => SystemLanguage.English;
+
+        public static void Quit() => Quit(0);
+        public static void Quit(int exitCode)
+        {
+            quitting?.Invoke();
+            Engine.QuitRequested = true;
+        }
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+            logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
+        }
+    }
+}

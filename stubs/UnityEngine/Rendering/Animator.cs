@@ -1,0 +1,207 @@
+// Stand-in for UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController, AnimatorOverrideController and
+// AnimationClip (Unity engine): no state machine runs and nothing is animated. The Animator keeps its parameters
+// and the state last played; that state's normalized time runs on the simulated clock at the Animator's speed,
+// over the length of the controller's clip named like the state (1 s when there is none).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        [SerializeField] float m_Length = 1f;
+        /// <summary>The clip's length in seconds (settable by the host, which stands in for the asset).</summary>
+        public float length { get => m_Length; set => m_Length = value; }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        [SerializeField] AnimationClip[] m_Clips = new AnimationClip[0];
+        /// <summary>The controller's clips (settable by the host, which stands in for the asset).</summary>
+        public virtual AnimationClip[] animationClips { get => m_Clips; set => m_Clips = value ?? new AnimationClip[0]; }
+        /// <summary>Host API: the state an Animator is in before anything is played ("" for none).</summary>
+        public string defaultState { get; set; } = "";
+    }
+
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        RuntimeAnimatorController baseController;
+        readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
+
+        public AnimatorOverrideController() { }
+        public AnimatorOverrideController(RuntimeAnimatorController controller) { baseController = controller; }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get => baseController; set => baseController = value; }
+
+        /// <summary>The clip that replaces the controller's clip of that name (the original one when none does).</summary>
+        public AnimationClip this[string name]
+        {
+            get
+            {
+                if (overrides.TryGetValue(name, out AnimationClip clip) && clip) return clip;
+                return baseController?.animationClips.FirstOrDefault(c => c && c.name == name);
+            }
+            set => overrides[name] = value;
+        }
+
+        /// <summary>The controller's clips with the overrides put in.</summary>
+        public override AnimationClip[] animationClips
+        {
+            get => (baseController?.animationClips ?? new AnimationClip[0]).Select(c => c && overrides.TryGetValue(c.name, out AnimationClip o) && o ? o : c).ToArray();
+            set { }
+        }
+
+        internal AnimationClip FindClip(string name) => this[name];
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal int m_FullPath, m_Name;
+        internal float m_NormalizedTime, m_Length, m_Speed;
+        public int fullPathHash => m_FullPath;
+        public int shortNameHash => m_Name;
+        public float normalizedTime => m_NormalizedTime;
+        public float length => m_Length;
+        public float speed => m_Speed;
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h == m_FullPath || h == m_Name;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        [SerializeField] RuntimeAnimatorController m_Controller;
+        [SerializeField] float m_Speed = 1f;
+        readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+        readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+        // The state played: its name (null when only a hash is known), hashes and the time mark.
+        string stateName;
+        int fullHash, shortHash;
+        bool statePlayed;
+        float markNormalized, markTime;
+
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+
+        public RuntimeAnimatorController runtimeAnimatorController { get => m_Controller; set => m_Controller = value; }
+        public bool keepAnimatorStateOnDisable { get; set; }
+
+        public float speed
+        {
+            get => m_Speed;
+            set { markNormalized = CurrentNormalizedTime(); markTime = Time.time; m_Speed = value; }
+        }
+
+        // ---- parameters ----
+        /// <summary>Animator.StringToHash: the CRC-32 of the name, as a deterministic id.</summary>
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            int hash = unchecked((int)~crc);
+            lock (names) names[hash] = name;
+            return hash;
+        }
+
+        public void SetTrigger(string name) => bools[StringToHash(name)] = true;
+        public void SetTrigger(int id) => bools[id] = true;
+        public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
+        public void ResetTrigger(int id) => bools[id] = false;
+        public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
+        public void SetBool(int id, bool value) => bools[id] = value;
+        public bool GetBool(string name) => GetBool(StringToHash(name));
+        public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+        public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
+        public void SetFloat(int id, float value) => floats[id] = value;
+        public float GetFloat(string name) => GetFloat(StringToHash(name));
+        public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
+        public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
+        public void SetInteger(int id, int value) => ints[id] = value;
+        public int GetInteger(string name) => GetInteger(StringToHash(name));
+        public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
+
+        /// <summary>Host/test API: whether a trigger is set (set by SetTrigger and not reset; no transition consumes it).</summary>
+        public bool IsTriggerSet(string name) => GetBool(name);
+
+        // ---- states ----
+        public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
+        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            string full = stateName.Contains('.') ? stateName : "Base Layer." + stateName;
+            string shortName = stateName.Contains('.') ? stateName.Substring(stateName.LastIndexOf('.') + 1) : stateName;
+            Enter(shortName, StringToHash(full), StringToHash(shortName), normalizedTime);
+        }
+        public void Play(int stateNameHash) => Play(stateNameHash, -1, float.NegativeInfinity);
+        public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, float.NegativeInfinity);
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            string known;
+            lock (names) names.TryGetValue(stateNameHash, out known);
+            if (known != null) { Play(known, layer, normalizedTime); return; }
+            if (stateNameHash == 0 && !statePlayed) { Enter(null, 0, 0, normalizedTime); return; }
+            if (stateNameHash == fullHash || stateNameHash == shortHash) { Enter(this.stateName, fullHash, shortHash, normalizedTime); return; }
+            Enter(null, stateNameHash, stateNameHash, normalizedTime);
+        }
+
+        void Enter(string shortName, int full, int shortH, float normalizedTime)
+        {
+            bool same = statePlayed || DefaultState() != null ? full == CurrentFullHash() : false;
+            float start = float.IsNegativeInfinity(normalizedTime) ? (same ? CurrentNormalizedTime() : 0f) : normalizedTime;
+            stateName = shortName;
+            fullHash = full;
+            shortHash = shortH;
+            statePlayed = true;
+            markNormalized = start;
+            markTime = Time.time;
+        }
+
+        string DefaultState()
+        {
+            string d = m_Controller is AnimatorOverrideController o ? o.runtimeAnimatorController?.defaultState : m_Controller?.defaultState;
+            return string.IsNullOrEmpty(d) ? null : d;
+        }
+
+        int CurrentFullHash()
+        {
+            if (statePlayed) return fullHash;
+            string d = DefaultState();
+            return d == null ? 0 : StringToHash(d.Contains('.') ? d : "Base Layer." + d);
+        }
+
+        float StateLength()
+        {
+            string n = statePlayed ? stateName : DefaultState();
+            if (n == null || !m_Controller) return 1f;
+            if (n.Contains('.')) n = n.Substring(n.LastIndexOf('.') + 1);
+            AnimationClip clip = m_Controller is AnimatorOverrideController o ? o.FindClip(n) : m_Controller.animationClips.FirstOrDefault(c => c && c.name == n);
+            return clip && clip.length > 0 ? clip.length : 1f;
+        }
+
+        float CurrentNormalizedTime() => markNormalized + (Time.time - markTime) * m_Speed / StateLength();
+
+        /// <summary>Host/test API: the short name of the state played last (the controller's default state before any).</summary>
+        public string currentStateName => statePlayed ? stateName : DefaultState();
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (!statePlayed && DefaultState() != null) Play(DefaultState(), -1, 0f);
+            return new AnimatorStateInfo
+            {
+                m_FullPath = CurrentFullHash(),
+                m_Name = statePlayed ? shortHash : 0,
+                m_NormalizedTime = statePlayed ? CurrentNormalizedTime() : 0f,
+                m_Length = StateLength(),
+                m_Speed = m_Speed,
+            };
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.UI.Image (Unity UI package): the sprite, fill and colour, held as set.
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        [SerializeField] Sprite m_Sprite;
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
+        public float fillAmount { get; set; } = 1f;
+        public Type type { get; set; }
+        public FillMethod fillMethod { get; set; }
+        public bool preserveAspect { get; set; }
+        public void SetNativeSize() { }
+    }
+}
