@@ -2,6 +2,8 @@
 // from the game's own components and sets their serialized fields as the scene file would.
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.InputSystem;
+using UnityEngine.Video;
 using TMPro;
 using static Host.SceneKit;
 
@@ -15,6 +17,8 @@ namespace Host
                 Engine.RegisterScene(name, () => BuildEmpty(name));
             Engine.RegisterScene(Assets.Splash, BuildSplash);
             Engine.RegisterScene(Assets.StartMenu, BuildStartMenu);
+            Engine.RegisterScene(Assets.Intro, BuildIntro);
+            Engine.RegisterScene(Assets.FinishScreen, BuildFinishScreen);
         }
 
         /// <summary>The loader that survives scene loads; every scene has one, as a duplicate destroys itself.</summary>
@@ -33,6 +37,30 @@ namespace Host
             Make("Splash").AddComponent<LoadLevelAfterTime>()
                 .Set("waitTime", 3f)
                 .Set("config", Assets.Config);
+        }
+
+        /// <summary>The intro video; its end or the skip action loads the first level.</summary>
+        public static void BuildIntro()
+        {
+            Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+            AddLoadingManager();
+            VideoPlayer video = Make("Video").AddComponent<VideoPlayer>();
+            video.length = 8;
+            Make("VideoSceneLoader").AddComponent<VideoSceneLoader>()
+                .Set("videoPlayer", video)
+                .Set("sceneToLoad", Assets.Levels[0])
+                .Set("inputActionToSkipp", InputActionReference.Create(InputSystem.actions.FindAction("Player/Skipp")));
+        }
+
+        /// <summary>The end of the game; submit goes back to the start menu.</summary>
+        public static void BuildFinishScreen()
+        {
+            Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+            AddLoadingManager();
+            MakeText("Thanks", MakeCanvas("Canvas").transform, "Thanks for playing");
+            Make("LoadLevelOnInput").AddComponent<LoadLevelOnInput>()
+                .Set("sceneToLoad", Assets.Level(Assets.StartMenu))
+                .Set("inputActionForLevelLoad", InputActionReference.Create(InputSystem.actions.FindAction("UI/Submit")));
         }
 
         public static void BuildStartMenu()
