@@ -2,7 +2,7 @@ using UnityEngine;
 using JalveNor.Sprites;
 
 /// <summary>
-/// Leaving the attack state happens only through equip, idle, walk or a non-Running game state.
+/// Leaving the attack state happens only through equip, idle, walk or a non-Gameplay game state.
 /// </summary>
 public class AttackState : AnimationState
 {
@@ -34,7 +34,7 @@ public class AttackState : AnimationState
 	
     public void GameStateChangedEvent(AnimContext context, GameStates newState, Animator animator)
     {
-        if (newState != GameStates.Running)
+        if (newState != GameStates.Gameplay)
         {
             context.SetNewState(context.GetIdleState());
         }

@@ -37,7 +37,7 @@ public class BagManager : MonoBehaviour, ISave
 
     private void ChangedState(GameStates newState)
     {
-        if (newState == GameStates.BAG)
+        if (newState == GameStates.Inventory)
         {
             EnableBag(true);
             return;

@@ -46,15 +46,15 @@ public class ControllsHint : MonoBehaviour
     }
 
     /// <summary>
-    /// States other than Walk and Aim leave the current label unchanged but are still remembered.
+    /// States other than PrepareWalk and Targeting leave the current label unchanged but are still remembered.
     /// </summary>
     private void PlayerStateChanged(PlayerStates state)
     {
-        if(state ==  PlayerStates.Walk)
+        if(state ==  PlayerStates.PrepareWalk)
         {
             ShowWalkHint();
         }
-        else if(state == PlayerStates.Aim)
+        else if(state == PlayerStates.Targeting)
         {
             ShowAimHint();
         }
@@ -66,7 +66,7 @@ public class ControllsHint : MonoBehaviour
     /// </summary>
     private void ShowWalkHint()
     {
-        if(currentActiveScheme == InputScheme.mouse)
+        if(currentActiveScheme == InputScheme.MouseAndKeyboard)
         {
             controllerHintLabel.StringReference = mouseWalkHint;
         }
@@ -78,7 +78,7 @@ public class ControllsHint : MonoBehaviour
     }
     private void ShowAimHint()
     {
-        if (currentActiveScheme == InputScheme.mouse)
+        if (currentActiveScheme == InputScheme.MouseAndKeyboard)
         {
             controllerHintLabel.StringReference = mouseAimHint;
         }

@@ -112,9 +112,9 @@ Debug.Log("PLAYER TRigGER");
         StopCoroutine(gameplayCoroutine); //If cutscene ends propperly
         StopCoroutine(checkSkippCoroutine); //If cutscene ends propperly
 
-        // The game always returns to PlayerTurn here, whatever state was active before the
+        // The game always returns to Gameplay here, whatever state was active before the
         // cutscene.
-        StateManager.instance.ChangeState(GameStates.PlayerTurn);
+        StateManager.instance.ChangeState(GameStates.Gameplay);
         EndCutscene();
     }
 
@@ -162,7 +162,7 @@ Debug.Log("PLAYER TRigGER");
 
     public void ApplyCam(Camera _cam)
     {
-        CameraController.instance.SetMode(CameraController.CameraModes.Target);
+        CameraController.instance.SetMode(CameraController.CameraModes.CUTSCENEMODE);
         Camera.main.transform.position = _cam.transform.position;
         Camera.main.transform.rotation = _cam.transform.rotation;
         Camera.main.orthographicSize = _cam.orthographicSize;
@@ -249,7 +249,7 @@ Debug.Log("PLAYER TRigGER");
 
     public IEnumerator MoveCamera(Transform _start, Transform _end, float _speed)
     {
-        CameraController.instance.SetMode(CameraController.CameraModes.Target);
+        CameraController.instance.SetMode(CameraController.CameraModes.CUTSCENEMODE);
         Camera.main.transform.position = _start.position;
         Camera.main.transform.rotation = _start.rotation;
         // The name says field of view, but the value is only used as the start orthographic size.

@@ -107,13 +107,13 @@ public class DrinkStorage : MonoBehaviour, ISave
 
    private void OnstateChanged(GameStates newState)
    {
-      // True only on the transition out of ReviewDrinkSlots, so the re-send below fires once per
+      // True only on the transition out of Inventory, so the re-send below fires once per
       // visit.
-      var leftFromRevivewSlot = lastGameState == GameStates.ReviewDrinkSlots && newState != GameStates.ReviewDrinkSlots;
+      var leftFromRevivewSlot = lastGameState == GameStates.Inventory && newState != GameStates.Inventory;
 
       // Remembers the selected slot's tool on entering the review state so that on leaving,
       // selection events are sent only if the tool in that slot was swapped.
-      if (newState == GameStates.ReviewDrinkSlots && selectedSlot)
+      if (newState == GameStates.Inventory && selectedSlot)
       {
          cachedToolWhenEnterBag = selectedSlot.Tool;
       }
@@ -216,13 +216,13 @@ public class DrinkStorage : MonoBehaviour, ISave
    }
 
    /// <summary>
-   /// Only tools whose WhereToStore is Backpack are accepted. A null slot returns false; a slot
+   /// Only tools whose WhereToStore is INVENTORY are accepted. A null slot returns false; a slot
    /// that already holds a tool only gets its amount raised, without firing OnItemAdded or joining
    /// filledSlots.
    /// </summary>
    public bool AddNewDrink(ToolBase item, int ammount, DrinkSetupUi slot)
    {
-      if(item.WhereToStore != WhereToStore.Backpack)
+      if(item.WhereToStore != WhereToStore.INVENTORY)
       {
          Debug.Log($"{item} not ment to be stored in Slot");
          return false;
@@ -414,12 +414,12 @@ public class DrinkStorage : MonoBehaviour, ISave
    }
 
    /// <summary>
-   /// Selection changes only in the Walk state; slots with no tool, empty slots and bag slots are
+   /// Selection changes only in the Gameplay state; slots with no tool, empty slots and bag slots are
    /// refused. Highlight is exclusive across drink and item slots.
    /// </summary>
    public void SelectDrink(DrinkSetupUi drinkSlot)
    {
-      if (StateManager.instance.CurrentState != GameStates.Walk)
+      if (StateManager.instance.CurrentState != GameStates.Gameplay)
          return;
 
       if (drinkSlot.Tool == null)

@@ -111,13 +111,13 @@ public class DriverLinearv02 : MonoBehaviour, IWorldDriver
 
     private void OnGlobalstateChanged(GameStates gameState)
     {
-        // Any state other than GAMEPLAY sets paused; returning to GAMEPLAY clears it.
-        if (gameState != GameStates.GAMEPLAY)
+        // Any state other than Gameplay sets paused; returning to Gameplay clears it.
+        if (gameState != GameStates.Gameplay)
         {
             paused = true;
             return;
         }
-        if (gameState == GameStates.GAMEPLAY && paused)
+        if (gameState == GameStates.Gameplay && paused)
         {
             paused = false;
         }

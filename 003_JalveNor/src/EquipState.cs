@@ -3,7 +3,7 @@ using JalveNor.Sprites;
 
 /// <summary>
 /// Equip can be interrupted by attack, walk or idle, and falls back to idle when the game is not
-/// Running.
+/// in Gameplay.
 /// </summary>
 public class EquipState : AnimationState
 {
@@ -30,7 +30,7 @@ public class EquipState : AnimationState
 	
     public void GameStateChangedEvent(AnimContext context, GameStates newState, Animator animator)
     {
-        if (newState != GameStates.Running)
+        if (newState != GameStates.Gameplay)
         {
             context.SetNewState(context.GetIdleState());
         }

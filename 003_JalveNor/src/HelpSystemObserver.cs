@@ -127,18 +127,18 @@ public class HelpSystemObserver : MonoBehaviour, ISave
    }
 
    /// <summary>
-   /// Any state change other than a first visit to ReviewDrinkSlots or Upgrades closes all hints,
+   /// Any state change other than a first visit to Inventory or Upgradestore closes all hints,
    /// so a hint lasts only until the next state change.
    /// </summary>
    void CheckForBagHint(GameStates state)
    {
-      if(state == GameStates.ReviewDrinkSlots && !bagWasShown)
+      if(state == GameStates.Inventory && !bagWasShown)
       {
          CloseAllHints();
          bagHint.SetVisible(true);
          bagWasShown = true;
       }
-      else if(state == GameStates.Upgrades && !upgradeEquipHintWasShown)
+      else if(state == GameStates.Upgradestore && !upgradeEquipHintWasShown)
       {
          CloseAllHints();
          upgradeEquipHint.SetVisible(true);

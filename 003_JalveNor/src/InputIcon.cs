@@ -87,20 +87,20 @@ public partial class InputIcon : MonoBehaviour
     /// </summary>
     private SupportedDevices ConvertToSupported(InputScheme inputScheme)
     {
-        if (inputScheme == InputScheme.Mouse)
+        if (inputScheme == InputScheme.MouseAndKeyboard)
             return SupportedDevices.mouse;
 
-        else if (inputScheme == InputScheme.Keyboard)
+        else if (inputScheme == InputScheme.KeyboardOnly)
             return SupportedDevices.keyboard;
 
         else return SupportedDevices.xboxGamepad;
     }
     private string ConvertToControllSheme(InputScheme inputScheme)
     {
-        if (inputScheme == InputScheme.Mouse)
+        if (inputScheme == InputScheme.MouseAndKeyboard)
             return "Mouse";
 
-        else if (inputScheme == InputScheme.Keyboard)
+        else if (inputScheme == InputScheme.KeyboardOnly)
             return "Keyboard";
 
         else return "Gamepad";

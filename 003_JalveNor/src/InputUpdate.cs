@@ -206,7 +206,7 @@ public class InputUpdate : MonoBehaviour
         {
             currentScheme = InputScheme.MouseAndKeyboard;
         }
-        else if (currentScheme == InputScheme.MouseAndKeyboard && KeyboardWasUsed())
+        else if (currentScheme != InputScheme.KeyboardOnly && KeyboardWasUsed())
         {
             currentScheme = InputScheme.KeyboardOnly;
         }

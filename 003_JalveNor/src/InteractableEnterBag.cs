@@ -18,6 +18,6 @@ public class InteractableEnterBag : MonoBehaviour, JalveNor.Interactables.IInter
     {
         // The interactionDone callback is never invoked here, so the bag screen only opens through
         // the game state change.
-        StateManager.instance.ChangeState(GameStates.ShowBag);
+        StateManager.instance.ChangeState(GameStates.Inventory);
     }
 }

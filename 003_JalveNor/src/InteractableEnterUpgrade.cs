@@ -20,6 +20,6 @@ public class InteractableEnterUpgrade : MonoBehaviour, JalveNor.Interactables.II
     public void Interact(Action<bool> interactionDone, GameObject user)
     {
         // Only the game state changes here; interactionDone is not called.
-        StateManager.instance.ChangeState(GameStates.Upgrade);
+        StateManager.instance.ChangeState(GameStates.Upgradestore);
     }
 }

@@ -95,7 +95,12 @@ public class MovingPLF : MonoBehaviour
         List<MapEntity> riders = new List<MapEntity>();
         foreach (MapEntity block in blocks)
         {
-            foreach (MapEntity entity in MapManager.instance.GetEntities(block.GetTilePos() + Vector3Int.up))
+            MapEntity[] above = MapManager.instance.GetEntities(block.GetTilePos() + Vector3Int.up);
+            if (above == null)
+            {
+                continue;
+            }
+            foreach (MapEntity entity in above)
             {
                 if (!moving.Contains(entity))
                 {

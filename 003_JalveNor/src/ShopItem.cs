@@ -57,15 +57,15 @@ public class ShopItem : MonoBehaviour, IPointerClickHandler, IPointerEnterHandle
             toolImage.sprite = item.SpriteAsset.UiSprite;
 
         // playerswitch items reuse the tool indicator sprite.
-        if (itembase.ItemType == ItemsBase.ItemTypes.tool)
+        if (itembase.ItemType == ItemsBase.ItemTypes.Item)
         {
             typeIndicator.sprite = toolSprite;
         }
-        else if (itembase.ItemType == ItemsBase.ItemTypes.upgrade)
+        else if (itembase.ItemType == ItemsBase.ItemTypes.Upgrade)
         {
             typeIndicator.sprite = upgradeSprite;
         }
-        else if (itembase.ItemType == ItemsBase.ItemTypes.enhancement)
+        else if (itembase.ItemType == ItemsBase.ItemTypes.Enhancement)
         {
             typeIndicator.sprite = enhancementSprite;
         }

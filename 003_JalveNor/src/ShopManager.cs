@@ -65,7 +65,7 @@ public class ShopManager : MonoBehaviour
 
     private void ChangedState(GameStates newState)
     {
-        if (newState == GameStates.inShop)
+        if (newState == GameStates.Shop)
         {
             EnableShop(true);
         }

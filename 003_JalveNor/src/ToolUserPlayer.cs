@@ -124,7 +124,7 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
         OnNextTarget?.Invoke();
         targeting = true;
 
-        TargetState targetState = TargetState.active;
+        TargetState targetState = TargetState.RUNNING;
 
         while (targeting)
         {
@@ -150,7 +150,7 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
             if (toolConfirmCondition.Invoke())
             {
                 targeting = false;
-                if (targetState != TargetState.success)
+                if (targetState != TargetState.TARGETVALID)
                 {
                     FinishedAndContinuewithWorld.Invoke(false);
 
@@ -354,7 +354,7 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
     /// </summary>
     public bool CollectItem(ToolBase item)
     {
-        if (item.WhereToStore == WhereToStore.Slot)
+        if (item.WhereToStore == WhereToStore.INVENTORY)
         {
             DrinkSetupUi freeSlot = drinksStorage.GetFreeSlot(item);
 
@@ -378,12 +378,12 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
                 return true;
             }
         }
-        else if (item.WhereToStore == WhereToStore.Stats)
+        else if (item.WhereToStore == WhereToStore.STATSMODIFIER)
         {
             OnAddedStatsModifier?.Invoke(this.transform.position, item, StatsModFinished);
             return true;
         }
-        else if (item.WhereToStore == WhereToStore.Direct)
+        else if (item.WhereToStore == WhereToStore.INSTANTFX)
         {
             return true;
         }

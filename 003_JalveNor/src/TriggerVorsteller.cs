@@ -13,13 +13,13 @@ public class TriggerVorsteller : TriggerBase, ISave
 
     protected override IEnumerator ExecuteTigger()
     {
-        // The game stays in the Vorsteller state until every card has been shown in array order.
-        StateManager.instance.ChangeState(GameStates.Vorsteller);
+        // The game stays in the Cutscene state until every card has been shown in array order.
+        StateManager.instance.ChangeState(GameStates.Cutscene);
 
         foreach (AiSettingsContainer ai in aiSettingsContainers)
             yield return StartCoroutine(Vorsteller.instance.Present(ai.AiName, ai.VorstellerImage));
       
-        StateManager.instance.ChangeState(GameStates.PlayerTurn);
+        StateManager.instance.ChangeState(GameStates.Gameplay);
     }
 
     public object CapturePersistantState()

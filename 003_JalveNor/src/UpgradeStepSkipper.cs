@@ -36,13 +36,13 @@ public class UpgradeStepSkipper : MonoBehaviour
     /// </summary>
     private void StateChanged(GameStates gameState)
     {
-        if (lastState == GameStates.UpgradeWorkbench && gameState == GameStates.Game)
+        if (lastState == GameStates.Upgradestore && gameState == GameStates.Gameplay)
         {
             int skippingSteps = CalculateSkippingSteps(upgradeStorage.ActiveUpgrades);
             activeUpgradesWhenOpeningUpgradeMenu = new List<UpgradeData>();
             OnSkippingStepsChanged?.Invoke(skippingSteps);
         }
-        else if (gameState == GameStates.UpgradeWorkbench)
+        else if (gameState == GameStates.Upgradestore)
         {
             activeUpgradesWhenOpeningUpgradeMenu = new List<UpgradeData>(upgradeStorage.ActiveUpgrades);
 		}

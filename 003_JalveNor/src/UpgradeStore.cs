@@ -40,11 +40,11 @@ public class UpgradeStore : MonoBehaviour, ISave
 
     private void OnGameStateChanged(GameStates newState)
     {
-        if (newState == GameStates.InStore)
+        if (newState == GameStates.Upgradestore)
         {
             shopCanvas.enabled = true;
         }
-        else if (newState == GameStates.Playing)
+        else if (newState == GameStates.Gameplay)
         {
             shopCanvas.enabled = false;
         }

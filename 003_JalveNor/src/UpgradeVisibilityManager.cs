@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 
 /// <summary>
-/// Shows the upgrade canvas only while the game state is ShowingUpgradeTab.
+/// Shows the upgrade canvas only while the game state is Upgradestore.
 /// </summary>
 public class UpgradeVisibilityManager : MonoBehaviour
 {
@@ -27,7 +27,7 @@ public class UpgradeVisibilityManager : MonoBehaviour
     {
         // Any other state hides the canvas, including states that have nothing to do with
         // upgrades.
-        if (newState == GameStates.ShowingUpgradeTab)
+        if (newState == GameStates.Upgradestore)
             EnableUpgradeCanvas(true);
         else
             EnableUpgradeCanvas(false);

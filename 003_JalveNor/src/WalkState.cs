@@ -62,13 +62,13 @@ public class WalkState : AnimationState
 
     public void GameStateChangedEvent(AnimContext context, GameStates newState, Animator animator)
     {
-        // Cutscene is checked first because it is also not Running and would otherwise fall into
+        // Cutscene is checked first because it is also not Gameplay and would otherwise fall into
         // idle.
         if (newState == GameStates.Cutscene)
         {
             context.SetNewState(context.GetCutsceneState());
         }
-        else if (newState != GameStates.Running)
+        else if (newState != GameStates.Gameplay)
         {
             context.SetNewState(context.GetIdleState());
         }

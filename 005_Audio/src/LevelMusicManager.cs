@@ -54,7 +54,7 @@ public class LevelMusicManager : MonoBehaviour
 
     private void GameStateChanged(GameStates gameState)
     {
-        if (gameState == GameStates.Paused)
+        if (gameState == GameStates.Pause)
         {
             // Paused music plays at half the stored baseline, e.g. 0.8 becomes 0.4.
             AudioController.SetCategoryVolume("Music", defaultMusicVolume / 2);

@@ -274,7 +274,7 @@ public class SoundObserver : MonoBehaviour
     private void PlayDoorOpen(DoorTypes doorType)
     {
         // Only stone doors make a sound; other door types stay silent.
-        if (doorType == DoorTypes.Stone)
+        if (doorType == DoorTypes.STONE)
         {
             AudioController.Play("DoorStoneOpen");
         }
@@ -283,7 +283,7 @@ public class SoundObserver : MonoBehaviour
     private void PlayDoorClose(DoorTypes doorType)
     {
         // Only stone doors make a sound when closing.
-        if (doorType == DoorTypes.Stone)
+        if (doorType == DoorTypes.STONE)
         {
             AudioController.Play("DoorStoneClose");
         }

@@ -224,11 +224,11 @@ public class ShowEnemyStatsManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Scroll and button input is handled only while the state is PLAYING.
+    /// Scroll and button input is handled only while the state is Gameplay.
     /// </summary>
     void OnGameStateChanged(GameStates currentGameState)
     {
-        if (currentGameState == GameStates.PLAYING)
+        if (currentGameState == GameStates.Gameplay)
         {
             isActive = true;
         }

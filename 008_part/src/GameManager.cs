@@ -258,14 +258,14 @@ public class GameManager : MonoBehaviour
         // Waits one frame before the upgrade check and the first state change.
         yield return null;
 
-        // Pending upgrades send the game to the Upgrade state instead of Exploration.
+        // Pending upgrades send the game to the Upgradestore state instead of Gameplay.
         if (player[0].GetComponent<UpgradeStorage>().AvailableUpgrades.Count > 0)
         {
-            StateManager.instance.ChangeState(GameStates.Upgrade);
+            StateManager.instance.ChangeState(GameStates.Upgradestore);
         }
         else
         {
-            StateManager.instance.ChangeState(GameStates.Exploration);
+            StateManager.instance.ChangeState(GameStates.Gameplay);
         }
     }
 
@@ -298,8 +298,8 @@ public class GameManager : MonoBehaviour
     
     IEnumerator FallSequence(GameObject player)
     {
-        // Menu state holds gameplay during the sequence; it returns to Exploration at the end.
-        StateManager.instance.ChangeState(GameStates.Menu);
+        // Freeze state holds gameplay during the sequence; it returns to Gameplay at the end.
+        StateManager.instance.ChangeState(GameStates.Freeze);
         Debug.Log("FALL");
         CameraFlash.instance.DoFlash();
         yield return null;
@@ -311,7 +311,7 @@ public class GameManager : MonoBehaviour
         player.GetComponent<DrinkStorage>().LoadAllDrinkstoTheMax();
         player.GetComponent<PlayerStats>().SetStartHealthAfterDeath();
         player.transform.DOScale(Vector3.one, 1f);
-        StateManager.instance.ChangeState(GameStates.Exploration);
+        StateManager.instance.ChangeState(GameStates.Gameplay);
     }
 
     private void TriggerDeath(GameObject _playerStats, GameObject hurter)
@@ -381,7 +381,7 @@ public class GameManager : MonoBehaviour
 
     IEnumerator DeathSequence(GameObject _playerStats, GameObject hurter)
     {
-        StateManager.instance.ChangeState(GameStates.Menu);
+        StateManager.instance.ChangeState(GameStates.Freeze);
 
         if (hurter != null)
         {
@@ -393,7 +393,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Timeline: 1.5 s, death FX, 1.5 s, OnDeathStarted, 0.2 s, reset, 0.2 s, rewind; about 3.4
-        // s before Exploration resumes.
+        // s before Gameplay resumes.
         yield return new WaitForSeconds(1.5f);
         FxManager.instance.PlaySpriteFX(_playerStats.transform.position, SpriteFXTriggers.DEATH);
         if (hurter)
@@ -412,7 +412,7 @@ public class GameManager : MonoBehaviour
         CameraFlash.instance.DoFlash();
         _playerStats.GetComponent<DrinkStorage>().LoadAllDrinkstoTheMax();
         _playerStats.GetComponent<PlayerStats>().SetStartHealthAfterDeath();
-        StateManager.instance.ChangeState(GameStates.Exploration);
+        StateManager.instance.ChangeState(GameStates.Gameplay);
 
         OnDeathFinished?.Invoke();
         yield return new WaitForSeconds(1.8f);

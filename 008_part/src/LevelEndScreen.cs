@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the end canvas when DrivenEndTrigger fires and moves to the LevelEnd state.
+/// Shows the end canvas when DrivenEndTrigger fires and moves to the GameOverScreen state.
 /// </summary>
 public class LevelEndScreen : MonoBehaviour
 {
@@ -33,7 +33,7 @@ public class LevelEndScreen : MonoBehaviour
         // Reports the finished level before the state change and before the canvas is shown.
         GameEventManager.instance.LevelFinished();
 
-        StateManager.instance.ChangeState(GameStates.LevelEnd);
+        StateManager.instance.ChangeState(GameStates.GameOverScreen);
 
         levelToLoad = levelInfos;
 
@@ -43,7 +43,7 @@ public class LevelEndScreen : MonoBehaviour
     private void StartShop()
     {
         canvas.enabled = false;
-        StateManager.instance.ChangeState(GameStates.Shopping);
+        StateManager.instance.ChangeState(GameStates.Shop);
     }
 
     private void LoadScene()

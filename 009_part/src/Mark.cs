@@ -18,7 +18,7 @@ public class Mark : MonoBehaviour
 
     public void Show(MarkStates _input)
     {
-        if (_input == MarkStates.Danger)
+        if (_input == MarkStates.DANGER)
         {
             spriteR.color = activeColor;
             spriteR.sprite = danger;
@@ -30,7 +30,7 @@ public class Mark : MonoBehaviour
                 FadeIn();
             }
         }
-        else if (_input == MarkStates.InRange)
+        else if (_input == MarkStates.INRANGE)
         {
             spriteR.color = activeColor;
             spriteR.sprite = inRange;

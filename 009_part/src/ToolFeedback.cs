@@ -19,7 +19,7 @@ public class ToolFeedback : MonoBehaviour
             Mark newMark = Instantiate(markPrefab);
             newMark.transform.SetParent(transform.parent);
             markPool.Add(newMark);
-            newMark.Show(MarkStates.None);
+            newMark.Show(MarkStates.OFF);
         }
     }
 
@@ -74,7 +74,7 @@ public class ToolFeedback : MonoBehaviour
     {
         for (int i = 0; i < markPool.Count; i++)
         {
-            markPool[i].Show(MarkStates.None);
+            markPool[i].Show(MarkStates.OFF);
         }
     }
 }

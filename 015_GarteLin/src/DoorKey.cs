@@ -3,7 +3,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "DoorKey", menuName = "DoorKey")]
 public class DoorKey : ItemsBase
 {
-    [SerializeField] private KeyEnums key = KeyEnums.NONE;
+    [SerializeField] private KeyEnums key = KeyEnums.None;
 
     public KeyEnums KeyEnum { get => key; }
 

@@ -134,7 +134,7 @@ public class EffectBomb : EffecStrategy
         List <Vector3Int> dirsInRange =
             patterns[upgradedSize].BoolArrayToVector3IntDir();
 
-        OnEffectStep?.Invoke(AudioEnums.ToolBombExplosion, data.GetUser().GetUserGameObject().transform); //sound step explosion
+        OnEffectStep?.Invoke(AudioEnums.BombExplode, data.GetUser().GetUserGameObject().transform); //sound step explosion
         // Targets and affected tiles are replaced by the blast area, so following effects act on
         // where the bombs exploded.
         data.SetTargets(GetEntitiesArroundTarget(aimPositions, dirsInRange));

@@ -27,7 +27,7 @@ public abstract class ItemsBase : ScriptableObject
     public string UniqueID { get => uniqueID; }
     public string ItemName { get => GetItemName(); }
     public ItemTypes ItemType { get => itemType; }
-    public enum ItemTypes { Item, SingelUse, Upgrade, Enhancement }
+    public enum ItemTypes { Item, SingelUse, Upgrade, Enhancement, playerswitch }
 
     void OnValidate()
     {

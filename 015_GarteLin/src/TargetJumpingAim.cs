@@ -107,8 +107,8 @@ public class TargetJumpingAim : TargetBase
 
         timePassed += Time.deltaTime;
 
-        // Always None, so this targeting never reports itself as valid or invalid.
-        return TargetState.None;
+        // Always TARGETVALID: the jumping marks always give a target to confirm.
+        return TargetState.TARGETVALID;
     }
 
     public override void EndTargeting(ToolData data)

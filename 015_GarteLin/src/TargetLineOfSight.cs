@@ -92,7 +92,7 @@ public class TargetLineOfSight : TargetBase
             if (MapManager.instance.IsWalkable(mouseOverTile.TilePos) && freeFieldsAllowed == false)
             {
                 SetInvalidTarget(mouseOverTile, hit, data);
-                return TargetState.Invalid;
+                return TargetState.NOVALIDTARGET;
             }
 
             // A linecast that hits the entity standing on the aimed tile itself still counts as a
@@ -117,7 +117,7 @@ public class TargetLineOfSight : TargetBase
                 if (lineIsFree)
                 {
                     SetValidTarget(mouseOverTile, data);
-                    return TargetState.None;
+                    return TargetState.TARGETVALID;
                 }
             }
             else
@@ -125,19 +125,19 @@ public class TargetLineOfSight : TargetBase
                 if (lineIsFree && MapManager.instance.IsWalkable(mouseOverTile.TilePos) && MapManager.instance.IsGrounded(mouseOverTile.TilePos))
                 {
                     SetValidTarget(mouseOverTile, data);
-                    return TargetState.None;
+                    return TargetState.TARGETVALID;
                 }
 
             }
 
             SetInvalidTarget(mouseOverTile, hit, data);
 
-            return TargetState.Invalid;
+            return TargetState.NOVALIDTARGET;
         }
 
         // No tile under the cursor: the line keeps its previous end point and the affected tiles
         // are left untouched.
-        return TargetState.Invalid;
+        return TargetState.NOVALIDTARGET;
     }
 
     void UpdateJoyAimingPos(CustomInput input)
@@ -159,7 +159,7 @@ public class TargetLineOfSight : TargetBase
         // The sound plays only when the aimed tile changes, not on every frame.
         if (lastAimTile != aimTile)
         {
-            OnTargetAction?.Invoke(JalveNor.Lorvatix.Feedback.AudioEnums.Menu_Switch_Left, data.GetUser().GetUserGameObject().transform);
+            OnTargetAction?.Invoke(AudioEnums.Menu_Switch_Left, data.GetUser().GetUserGameObject().transform);
             lastAimTile = aimTile;
         }
     }
@@ -178,7 +178,7 @@ public class TargetLineOfSight : TargetBase
 
         if (lastAimTile != aimTile)
         {
-            OnTargetAction?.Invoke(JalveNor.Lorvatix.Feedback.AudioEnums.Menu_Switch_Right, data.GetUser().GetUserGameObject().transform);
+            OnTargetAction?.Invoke(AudioEnums.Menu_Switch_Right, data.GetUser().GetUserGameObject().transform);
             lastAimTile = aimTile;
         }
         Debug.Log("deny");

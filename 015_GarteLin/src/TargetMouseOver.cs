@@ -31,7 +31,7 @@ public class TargetMouseOver : TargetBase
     {
         UpdateJoyAimingPos(input);
         // Any scheme other than mouse and keyboard aims with the axis-driven cursor.
-        if (input.scheme != InputScheme.mouseAndKeyboard)
+        if (input.scheme != InputScheme.MouseAndKeyboard)
         {
             mouseOverTile = GetMouseOverTile(data.GetUser().GetTilePosition().y, joyAimPos);
         }
@@ -48,12 +48,12 @@ public class TargetMouseOver : TargetBase
         {
             data.SetAffectedTiles(new MapTile[] { mouseOverTile });
             aimMark.transform.position = mouseOverTile.TilePos;
-            return TargetState.Valid;
+            return TargetState.TARGETVALID;
         }
 
-        // No tile under the cursor clears the affected tiles and gives None, not Invalid.
+        // No tile under the cursor clears the affected tiles and gives NOVALIDTARGET.
         data.SetAffectedTiles(null);
-        return TargetState.None;
+        return TargetState.NOVALIDTARGET;
     }
 
     void UpdateJoyAimingPos(CustomInput input)

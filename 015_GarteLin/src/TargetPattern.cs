@@ -36,7 +36,7 @@ public class TargetPattern : TargetBase
     public override TargetState DoTargeting(ToolData data, CustomInput input)
     {
 
-        return TargetState.Valid;
+        return TargetState.TARGETVALID;
     }
 
     public override void EndTargeting(ToolData data)

@@ -32,7 +32,7 @@ public class TargetSelf : TargetBase
 
     public override TargetState DoTargeting(ToolData data, CustomInput input)
     {
-        return TargetState.Valid;
+        return TargetState.TARGETVALID;
     }
 
     public override float GetTargetValue()

@@ -60,7 +60,7 @@ public class TargetShotgun : TargetBase
         cachedAimDirArray[1] = cachedAimDirA;
         cachedAimDirArray[2] = cachedAimDirB;
         data.SetAimDir(cachedAimDirArray);
-        return TargetState.Valid;
+        return TargetState.TARGETVALID;
     }
 
     public override void EndTargeting(ToolData data)

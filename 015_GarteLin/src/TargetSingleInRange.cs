@@ -151,7 +151,7 @@ public class TargetSingleInRange : TargetBase
 
     public override TargetState DoTargeting(ToolData data, CustomInput input)
     {
-        if (input.scheme == InputScheme.mouseAndKeyboard)
+        if (input.scheme == InputScheme.MouseAndKeyboard)
         {
             return MouseAim(data, input);
         }
@@ -183,7 +183,7 @@ public class TargetSingleInRange : TargetBase
                 {
                     UpdatePushMark(data);
                 }
-                return TargetState.Valid;
+                return TargetState.TARGETVALID;
             }
             else
             {
@@ -194,7 +194,7 @@ public class TargetSingleInRange : TargetBase
                 {
                     directionMarkInstance.SetActive(false);
                 }
-                return TargetState.Invalid;
+                return TargetState.NOVALIDTARGET;
             }
 
         }
@@ -205,7 +205,7 @@ public class TargetSingleInRange : TargetBase
         {
             directionMarkInstance.SetActive(false);
         }
-        return TargetState.Invalid;
+        return TargetState.NOVALIDTARGET;
     }
 
     private TargetState KeyboardAim(ToolData data, CustomInput input)
@@ -280,10 +280,10 @@ public class TargetSingleInRange : TargetBase
         if (data.selectedTile != null)
         {
             aimMark.transform.position = data.selectedTile.TilePos;
-            return TargetState.Valid;
+            return TargetState.TARGETVALID;
         }
 
-        return TargetState.Invalid;
+        return TargetState.NOVALIDTARGET;
     }
 
     public override void EndTargeting(ToolData data)

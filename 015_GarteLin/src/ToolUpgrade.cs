@@ -31,5 +31,8 @@ public enum UpgradeType
     Frequently = 8,
     ChangePlayerStats = 9,
     Lasso = 10,
-    SwitchPos = 11
+    SwitchPos = 11,
+    MULTIPLIERDAMAGE = 12,
+    UpgradeTimer = 13,
+    UpgardeStatic = 14
 }

@@ -17,7 +17,7 @@ public class StartTimelineTrigger : MonoBehaviour
        {
             playableDirector.Play();
             // Playback starts before the game enters its cutscene state.
-            StateManager.instance.ChangeState(GameStates.CUTSCENE);
+            StateManager.instance.ChangeState(GameStates.Cutscene);
        }
     }
 }

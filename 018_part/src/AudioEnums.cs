@@ -27,5 +27,13 @@ public enum AudioEnums
     Heal,
     SwitchPos,
     Angle,
-    CoinCollect
+    CoinCollect,
+    ITEM_COLLECT,
+    ToolBeamMiss,
+    ToolBombStep,
+    ToolBombStepBounce,
+    ToolExplode,
+    ToolJump,
+    Menu_Switch_Left,
+    Menu_Switch_Right
 }

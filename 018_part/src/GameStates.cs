@@ -3,15 +3,17 @@
 /// </summary>
 public enum GameStates
 { 
-    Paused,
-    Running,
-    UpgradeStore,
+    Pause,
+    Gameplay,
+    Upgradestore,
     Shop,
     Freeze,
-    Bag,
-    Upgrade,
+    Inventory,
     Cutscene,
-    Settings,
-    Endscreen,
-    Thanks
+    SettingsSubMenu,
+    GameOverScreen,
+    Thanks,
+    Victory,
+    BagSlotsAppear,
+    SkillTree
 }

@@ -3,8 +3,8 @@
 /// </summary>
 public enum InputScheme 
 {
-    MOUSE,
+    MouseAndKeyboard,
     KEYBOARD,
-    CONTROLLER,
-    ONLYKEYBOARD
+    Gamepad,
+    KeyboardOnly
 }

@@ -13,6 +13,11 @@ public enum SpriteFXTriggers
     FireBurst,
     LineField,
     WalkMark,
-    Teleport
+    Teleport,
+    DEATH,
+    PoffUnder,
+    QuickPoff,
+    ToolSpecial,
+    longEarthExplode
 
 }

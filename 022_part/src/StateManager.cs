@@ -22,7 +22,7 @@ public class StateManager : MonoBehaviour
     /// </summary>
     private static readonly Dictionary< GameStates, HashSet<GameStates>> allowedTransitions = new()
     {   
-        {GameStates.Gameplay ,new HashSet<GameStates>{ GameStates.Pause, GameStates.Inventory, GameStates.Shop, GameStates.Victory, GameStates.GameOverScreen, GameStates.SettingsSubMenu, GameStates.BagSlotsAppear, GameStates.Upgradestore, GameStates.SkillTree }},
+        {GameStates.Gameplay ,new HashSet<GameStates>{ GameStates.Pause, GameStates.Inventory, GameStates.Shop, GameStates.Victory, GameStates.GameOverScreen, GameStates.SettingsSubMenu, GameStates.BagSlotsAppear, GameStates.Upgradestore, GameStates.SkillTree, GameStates.Gameplay, GameStates.Freeze, GameStates.Cutscene }},
         {GameStates.Pause, new HashSet<GameStates>{ GameStates.Gameplay, GameStates.SettingsSubMenu}},
         {GameStates.Inventory, new HashSet<GameStates>{ GameStates.Gameplay }},
         {GameStates.Shop, new HashSet<GameStates>{ GameStates.Gameplay  }},
@@ -32,6 +32,8 @@ public class StateManager : MonoBehaviour
         { GameStates.BagSlotsAppear, new HashSet<GameStates>{GameStates.Gameplay}},
         {GameStates.Victory, new HashSet<GameStates>{GameStates.Gameplay}},
         { GameStates.SkillTree, new HashSet<GameStates>{ GameStates.Gameplay, GameStates.GameOverScreen}},
+        {GameStates.Freeze, new HashSet<GameStates>{ GameStates.Gameplay }},
+        {GameStates.Cutscene, new HashSet<GameStates>{ GameStates.Gameplay }},
     };
     
     /// <summary>

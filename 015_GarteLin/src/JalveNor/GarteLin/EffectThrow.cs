@@ -101,7 +101,7 @@ namespace JalveNor.GarteLin
                 }
                     
 
-                OnEffectStep?.Invoke(AudioEnums.ToolBounce, data.GetUser().GetUserGameObject().transform);
+                OnEffectStep?.Invoke(AudioEnums.Bounce, data.GetUser().GetUserGameObject().transform);
                 speedMultiplier += 0.2f;
             }
 

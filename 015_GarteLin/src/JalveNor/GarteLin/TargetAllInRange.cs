@@ -42,7 +42,7 @@ namespace JalveNor.GarteLin
 
         public override TargetState DoTargeting(ToolData data, CustomStructs.CustomInput input)
         {
-            return TargetState.Fixed;
+            return TargetState.TARGETVALID;
         }
     }
 }

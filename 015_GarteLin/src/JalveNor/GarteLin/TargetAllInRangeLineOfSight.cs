@@ -54,7 +54,7 @@ namespace JalveNor.GarteLin
 
         public override TargetState DoTargeting(ToolData data, CustomStructs.CustomInput input)
         {
-            return TargetState.Fixed;
+            return TargetState.TARGETVALID;
         }
 
         /// <summary>

@@ -82,11 +82,11 @@ namespace JalveNor.GarteLin
             if (Vector3.Distance(cachedMousePos, data.playerPosAtEffectStart) < 0.5f && input.scheme == InputScheme.MouseAndKeyboard)
             {
                 ShowMarks(false);
-                return TargetState.Done;
+                return TargetState.NOVALIDTARGET;
             }
 
             ShowMarks(true);
-            return TargetState.Fixed;
+            return TargetState.TARGETVALID;
         }
 
         private void ShowMarks(bool visible)

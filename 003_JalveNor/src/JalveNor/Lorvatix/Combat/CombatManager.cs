@@ -33,7 +33,7 @@ namespace JalveNor.Lorvatix.Combat
 
             // The game stays frozen through the whole staggered intro and returns to running only
             // after the doors have closed.
-            StateManager.instance.ChangeState(GameStates.frozen);
+            StateManager.instance.ChangeState(GameStates.Freeze);
 
             foreach (DrivenBehaviour enemy in pack.Enemies)
             {
@@ -92,7 +92,7 @@ namespace JalveNor.Lorvatix.Combat
             // activePack is set only now, so a death during the intro calls PackMemberDied before
             // the pack is assigned.
             activePack = pack;
-            StateManager.instance.ChangeState(GameStates.running);
+            StateManager.instance.ChangeState(GameStates.Gameplay);
             GameEventManager.instance.CombatStart();
             // Saves at the start of the fight so enemiesDiscovered is stored.
             TempSaveManager.instance.SaveAllTemp();

@@ -1,0 +1,4 @@
+// Namespace of the input binding code; ChangeStateViaButton imports it.
+namespace JalveNor.InputBindings
+{
+}

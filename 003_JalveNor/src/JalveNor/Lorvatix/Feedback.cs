@@ -1,0 +1,4 @@
+// Namespace of the feedback code; ChangeStateViaButton and others import it.
+namespace JalveNor.Lorvatix.Feedback
+{
+}

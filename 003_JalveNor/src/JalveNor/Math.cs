@@ -1,0 +1,4 @@
+// Namespace of the math helpers; DrivenBehaviour imports it.
+namespace JalveNor.Math
+{
+}
