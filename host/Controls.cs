@@ -30,7 +30,12 @@ namespace Host
 
         public static string Status()
         {
-            return "scene=" + Engine.ActiveScene;
+            string status = "scene=" + Engine.ActiveScene;
+            if (StateManager.instance) status += " state=" + StateManager.instance.CurrentState;
+            if (MapManager.instance && MapManager.instance.GetPlayer()) status += " tile=" + MapManager.instance.GetCurrentPlayerPos();
+            PlayerStats stats = Object.FindObjectOfType<PlayerStats>();
+            if (stats) status += " health=" + stats.GetHealth() + " money=" + stats.GetMoney();
+            return status;
         }
     }
 }

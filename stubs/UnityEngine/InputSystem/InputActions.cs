@@ -195,6 +195,25 @@ namespace UnityEngine.InputSystem
             }
         }
 
+        /// <summary>End of frame: a value set for one frame is gone, so the action is released now and the next
+        /// press is a new one; the next frame reports the release.</summary>
+        internal void SettleAfterFrame()
+        {
+            if (!enabled) return;
+            Vector2 v = Compute(out InputControl control);
+            bool nowPressed = v.magnitude >= 0.5f, nowActuated = v.sqrMagnitude > 0f;
+            if (pressed && !nowPressed)
+            {
+                releasedFrame = Time.frameCount + 1;
+                if (type == InputActionType.Button) Fire(canceled, InputActionPhase.Canceled);
+            }
+            if (actuated && !nowActuated && type == InputActionType.Value) Fire(canceled, InputActionPhase.Canceled);
+            value = v;
+            activeControl = control;
+            pressed = nowPressed;
+            actuated = nowActuated;
+        }
+
         void Perform(int frame)
         {
             performedFrame = frame;

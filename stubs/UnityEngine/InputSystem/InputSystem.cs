@@ -172,6 +172,7 @@ namespace UnityEngine.InputSystem
         {
             foreach (InputControl c in AllControls()) c.EndFrame();
             foreach (InputAction a in allActions) a.frameValue = null;
+            foreach (InputAction a in allActions.ToArray()) a.SettleAfterFrame();
         }
 
         static void ResetAll()

@@ -54,6 +54,7 @@ namespace UnityEngine.Localization.Settings
 
     public class LocalizedStringDatabase
     {
+        public SmartFormat.SmartFormatter SmartFormatter { get; } = new SmartFormat.SmartFormatter();
         readonly Dictionary<(string table, string locale), StringTable> tables = new Dictionary<(string, string), StringTable>();
         readonly List<string> folders = new List<string>
         {

@@ -24,7 +24,7 @@ namespace JalveNor.GarteLin
                     IToolInteractable isInteractable = hit.GetComponent<IToolInteractable>();
                     if (isInteractable != null)
                     {
-                        if (isInteractable.GetTag() == InteractableTag.Bullet)
+                        if (isInteractable.GetTag() == IToolInteractable.Tags.BULLET)
                         {
                             isInteractable.SetIsActive(false);
                             FxManager.instance.PlayPuff(hit.transform.position);

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-namespace JalveNor.GarteLin
-{
+// Global like ToolBase, which uses it without a using.
     /// <summary>
     /// Prepares a tool before use; implementations must invoke finished exactly once.
     /// </summary>
@@ -9,4 +8,3 @@ namespace JalveNor.GarteLin
     {
         public abstract void StartEquiping(IToolUser user, System.Action<bool> finished);
     }
-}

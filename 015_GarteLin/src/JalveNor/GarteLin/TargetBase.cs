@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace JalveNor.GarteLin
-{
+// Global like its subclasses in src/, ToolBase and SoundObserver, which use it without a using.
     public abstract class TargetBase : ScriptableObject
     {
         public Sprite targetIcon;
@@ -90,4 +89,3 @@ namespace JalveNor.GarteLin
             return 1;
         }
     }
-}

@@ -1,0 +1,4 @@
+// Namespace of the shared tool helpers; UpgradeStore imports it.
+namespace Foundation.Tools
+{
+}
