@@ -63,7 +63,7 @@ namespace Host
                     return true;
                 case "click":
                     Button button = UnityEngine.Object.FindObjectsOfType<Button>()
-                        .FirstOrDefault(b => string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase));
+                        .FirstOrDefault(b => string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
                     if (button == null) { output.WriteLine("no button named " + arg); return true; }
                     button.Press();
                     Settle();
@@ -75,8 +75,26 @@ namespace Host
             }
         }
 
-        /// <summary>Runs the frame that reads the input, then lets the game settle for half a second.</summary>
-        static void Settle() => Engine.RunSeconds(0.5f);
+        /// <summary>A button can be clicked only where it is shown: no disabled canvas or hidden group above it.</summary>
+        static bool Visible(Button button) =>
+            button.GetComponentsInParent<Canvas>(true).All(c => c.enabled)
+            && button.GetComponentsInParent<CanvasGroup>(true).All(g => g.alpha > 0 && g.interactable);
+
+        static bool subscribed, playerWaiting;
+
+        /// <summary>Runs the frame that reads the input, then lets the game settle: until the world waits for the
+        /// player's next move again, or three seconds at the most (a command that starts no turn).</summary>
+        static void Settle()
+        {
+            if (!subscribed)
+            {
+                DriverLinearv02.OnWaitingForPlayer += player => playerWaiting = true;
+                subscribed = true;
+            }
+            playerWaiting = false;
+            Engine.RunSeconds(0.5f);
+            Engine.RunUntil(() => playerWaiting || Engine.QuitRequested, 125);
+        }
 
         public static string Status() => "[" + Controls.Status() + "]";
     }

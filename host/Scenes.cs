@@ -15,6 +15,8 @@ namespace Host
         {
             foreach (string name in Assets.SceneNames())
                 Engine.RegisterScene(name, () => BuildEmpty(name));
+            foreach (string level in Assets.Levels)
+                Engine.RegisterScene(level, () => LevelScene.Build(level));
             Engine.RegisterScene(Assets.Splash, BuildSplash);
             Engine.RegisterScene(Assets.StartMenu, BuildStartMenu);
             Engine.RegisterScene(Assets.Intro, BuildIntro);

@@ -1,0 +1,382 @@
+// Host: the level scenes (Level1, Level2), standing in for their scene files. A small playable level built from
+// the game's own components in the order the scene file gives them: camera, managers, geometry (floor, walls,
+// a gap, stairs, a crate, a moving platform), the exit trigger, the HUD and end screen, and last the
+// GameManager with its world driver, whose Awake starts the world. Prefabs (player, bullet, boulder, bomb,
+// pickup, FX, backup troop) sit under Engine.PrefabRoot.
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using TMPro;
+using Unity.Cinemachine;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+using static Host.SceneKit;
+
+namespace Host
+{
+    public static class LevelScene
+    {
+        /// <summary>Where the player starts, on the floor's second row.</summary>
+        public static readonly Vector3Int PlayerStart = new Vector3Int(1, 1, 1);
+        /// <summary>A floor tile left out: stepping onto the tile above it is a fall.</summary>
+        public static readonly Vector3Int Gap = new Vector3Int(3, 1, 1);
+        /// <summary>The level exit (DrivenEndTrigger).</summary>
+        public static readonly Vector3Int Exit = new Vector3Int(8, 1, 1);
+        /// <summary>A breakable crate (DrivenCrate) standing on the floor.</summary>
+        public static readonly Vector3Int Crate = new Vector3Int(6, 1, 0);
+
+        const int FloorFromX = 0, FloorToX = 9, FloorFromZ = 0, FloorToZ = 2;
+
+        static Vector3Int V(int x, int y, int z) => new Vector3Int(x, y, z);
+
+        public static void Build(string sceneName)
+        {
+            // 1 camera
+            GameObject camGo = Make("Main Camera");
+            camGo.tag = "MainCamera";
+            Camera cam = camGo.AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = 6;
+            CinemachineBrain brain = camGo.AddComponent<CinemachineBrain>();
+            CinemachineCamera vcam = Make("CinemachineCamera").AddComponent<CinemachineCamera>();
+            CameraController cameraController = Make("CameraController").AddComponent<CameraController>();
+            cameraController.cam = cam;
+            cameraController.cinemachineCamera = vcam;
+            cameraController.Set("brain", brain);
+            Make("PersistantGameSettings").AddComponent<PersistantGameSettings>();
+            Make("CamShake").AddComponent<CamShake>();
+
+            // 2 managers
+            Make("LoadingManager").AddComponent<LoadingManager>();
+            Make("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Make("GameEventManager").AddComponent<GameEventManager>();
+            Make("StateManager").AddComponent<StateManager>();
+            MapManager map = Make("MapManager").AddComponent<MapManager>()
+                .Set("mapOrigin", V(-2, -2, -2))
+                .Set("mapSize", V(14, 8, 9));
+            Make("AttackZoneManager").AddComponent<AttackZoneManager>();
+            FxManager fx = MakeFxManager();
+            TempSaveManager saveManager = Make("TempSaveManager").AddComponent<TempSaveManager>();
+            SceneDataHandler sceneData = Make("SceneDataHandler").AddComponent<SceneDataHandler>();
+            DungeonCreator dungeonCreator = Make("DungeonCreator").AddComponent<DungeonCreator>().Set("mapManager", map);
+            Pool pool = MakePool();
+            var combatManager = Make("CombatManager").AddComponent<JalveNor.Lorvatix.Combat.CombatManager>();
+            combatManager.gameObject.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "combat");
+            CombatSendNewTroops troops = combatManager.gameObject.AddComponent<CombatSendNewTroops>()
+                .Set("combatManager", combatManager)
+                .Set("backupTroops", MakeEnemyDataBase())
+                .Set("supportArrivedMessage", new UnityEngine.Localization.LocalizedString("Messages", "SupportArrived"));
+
+            GameObject saving = Make("SavingSystem");
+            SavingSystem savingSystem = saving.AddComponent<SavingSystem>();
+            GameObject progress = Make("ProgressStore");
+            progress.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "progress");
+            ProgressStore progressStore = progress.AddComponent<ProgressStore>();
+            progressStore.Set("clearedStages", new List<string> { Assets.StartMenu });
+
+            // 3 geometry
+            BuildGeometry();
+
+            // HUD, pause, shop and end screen
+            Canvas hud = MakeCanvas("Hud");
+            Button pauseIngame = MakeButton("PauseIngame", hud.transform, "Pause");
+            Image flash = MakeUi("Flash", hud.transform).AddComponent<Image>();
+            Make("CameraFlash").AddComponent<CameraFlash>().flashImage = flash;
+            PopUpText popUp = Make("PopUpText").AddComponent<PopUpText>();
+            popUp.label = MakeText("PopUpLabel", hud.transform);
+            popUp.hintImage = MakeUi("PopUpHint", hud.transform).AddComponent<Image>();
+            TitleManager titleManager = Make("TitleManager").AddComponent<TitleManager>()
+                .Set("titleImage", MakeUi("Title", hud.transform).AddComponent<Image>());
+
+            Canvas pauseCanvas = MakeCanvas("PauseMenu");
+            pauseCanvas.enabled = false;
+            Button pauseMenuButton = MakeButton("Resume", pauseCanvas.transform);
+
+            ShopManager shop = MakeShop();
+
+            Canvas endCanvas = MakeCanvas("LevelEndScreen");
+            endCanvas.enabled = false;
+            Make("LevelEndScreen", endCanvas.transform).AddComponent<LevelEndScreen>()
+                .Set("canvas", endCanvas)
+                .Set("BTNLevelselect", MakeButton("LevelSelect", endCanvas.transform))
+                .Set("BTNNextStage", MakeButton("Next", endCanvas.transform))
+                .Set("BTNShopExit", MakeButton("ShopExit", endCanvas.transform));
+
+            // 6-7 prefabs
+            GameObject playerPrefab = MakePlayerPrefab();
+
+            // 8 last: the GameManager with its world driver; its Awake starts the world
+            GameObject gm = Make("GameManager");
+            gm.AddComponent<DriverLinearv02>();
+            gm.AddComponent<GameManager>()
+                .Set("jsonDataManager", sceneData)
+                .Set("playerPrefabs", new[] { playerPrefab })
+                .Set("titleManager", titleManager)
+                .Set("map", map)
+                .Set("pool", pool)
+                .Set("fxPool", fx)
+                .Set("saveManager", saveManager)
+                .Set("combatManager", combatManager)
+                .Set("shopManager", shop)
+                .Set("pauseMenu", pauseCanvas.gameObject)
+                .Set("PauseButtonIngame", pauseIngame)
+                .Set("PauseButtonMenu", pauseMenuButton)
+                .Set("progressStore", progressStore)
+                .Set("savingSystem", savingSystem)
+                .Set("lootLibrary", MakeLootLibrary())
+                .Set("shopLibrary", MakeLootLibrary())
+                .Set("dungeonCreator", dungeonCreator)
+                .Set("enemyDataBase", MakeEnemyDataBase())
+                .Set("combatSendNewTroops", troops)
+                .Set("levelList", Assets.Config);
+        }
+
+        static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
+        {
+            GameObject go = Make(name, parent);
+            go.transform.position = pos;
+            return go.AddComponent<MapEntity>().Set("isSolid", solid);
+        }
+
+        static void BuildGeometry()
+        {
+            Transform level = Make("Level").transform;
+
+            // floor at y=0, with the gap left out
+            for (int x = FloorFromX; x <= FloorToX; x++)
+                for (int z = FloorFromZ; z <= FloorToZ; z++)
+                    if (V(x, 1, z) != Gap) Entity("Floor", V(x, 0, z), true, level);
+
+            // walls along both long sides, and one across the middle of the front row
+            for (int x = FloorFromX; x <= FloorToX; x++)
+            {
+                Entity("Wall", V(x, 1, FloorFromZ - 1), true, level);
+                Entity("Wall", V(x, 1, FloorToZ + 1), true, level);
+            }
+            Entity("Wall", V(4, 1, 0), true, level);
+
+            // stairs up to a raised block at the end of the back row
+            Entity("Stairs", V(9, 1, 2), false, level).gameObject.AddComponent<Stairs>();
+            Entity("Block", V(9, 1, 1), true, level);
+
+            // a crate that tools can break
+            Entity("Crate", Crate, true, level).gameObject.AddComponent<DrivenCrate>();
+
+            // a moving platform past the floor's far end (x=10 stays open): one solid block sliding back and forth on z
+            GameObject plf = Make("MovingPlatform", level);
+            plf.transform.position = V(11, 0, 1);
+            plf.AddComponent<MovingPLF>()
+                .Set("moveDirs", new[] { Vector3Int.forward, Vector3Int.back })
+                .Set("isActive", true);
+            Entity("PlatformBlock", V(11, 0, 1), true, plf.transform);
+
+            // the player's start tile
+            Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = PlayerStart;
+
+            // the exit: stepping on it ends the level
+            GameObject exit = Make("Exit", level);
+            exit.transform.position = Exit;
+            BoxCollider exitCollider = exit.AddComponent<BoxCollider>();
+            exitCollider.isTrigger = true;
+            exitCollider.size = new Vector3(0.5f, 0.5f, 0.5f);
+            exit.AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.Config.activeLevelList.levelSelect);
+        }
+
+        static FxManager MakeFxManager()
+        {
+            FxManager fx = Make("FxManager").AddComponent<FxManager>();
+            fx.appearFX = Prefab("AppearFX").AddComponent<ParticleSystem>();
+            fx.explodeFX = Prefab("ExplodeFX").AddComponent<ParticleSystem>();
+            fx.puffFX = Prefab("PuffFX").AddComponent<ParticleSystem>();
+            fx.beamSprite = Prefab("BeamFX").AddComponent<Animator>();
+            fx.spriteFX = Prefab("SpriteFX").AddComponent<Animator>();
+            GameObject text = Prefab("FlyingText");
+            IngameFlyingText flyingText = text.AddComponent<IngameFlyingText>();
+            flyingText.label = text.AddComponent<TextMeshPro>();
+            fx.flyingTextPrefab = flyingText;
+            return fx;
+        }
+
+        static GameObject Prefab(string name) => Make(name, Engine.PrefabRoot);
+
+        static Pool MakePool()
+        {
+            GameObject bullet = Prefab("Bullet");
+            GameObject visuals = Make("BulletVisuals", bullet.transform);
+            visuals.SetActive(false);
+            BoxCollider bulletCollider = bullet.AddComponent<BoxCollider>();
+            bulletCollider.isTrigger = true;
+            BulletHitBehaviour hit = ScriptableObject.CreateInstance<BulletHitBehaviour>()
+                .Set("enemyHitEnemy", new HitEffect[0])
+                .Set("enemyHitPlayer", new HitEffect[0])
+                .Set("playerHitEnemy", new HitEffect[0])
+                .Set("bulletHitSolid", new HitEffect[0])
+                .Set("hitGeneral", new HitEffect[0]);
+            DrivenBullet bulletPrefab = bullet.AddComponent<DrivenBullet>()
+                .Set("hitBehaviours", new[] { hit })
+                .Set("meshes", new GameObject[0])
+                .Set("visuals", visuals);
+
+            Boulder boulder = Prefab("Boulder").AddComponent<Boulder>();
+            GameObject bomb = Prefab("Bomb");
+            CollectableTrigger collectable = Prefab("Collectable").AddComponent<CollectableTrigger>();
+
+            return Make("Pool").AddComponent<Pool>()
+                .Set("bulletPrefab", bulletPrefab)
+                .Set("boulderPrefab", boulder)
+                .Set("bombPrefab", bomb)
+                .Set("collectablePrefab", collectable);
+        }
+
+        static LootLibrary MakeLootLibrary()
+        {
+            return ScriptableObject.CreateInstance<LootLibrary>()
+                .Set("loots", new[] { new LootBagItems { name = "Empty", thingsInBag = new ToolBase[0] } });
+        }
+
+        /// <summary>
+        /// One pack with one enemy: a walker whose tree (built in code from the game's tasks) waits its turn.
+        /// Only the backup troops are made from it here.
+        /// </summary>
+        static EnemyDataBase MakeEnemyDataBase()
+        {
+            GameObject enemy = Prefab("Grunt");
+            // Far off the map, so a pooled copy stands on no tile until it is sent.
+            enemy.transform.position = new Vector3(-100, 1, -100);
+            enemy.tag = "Enemy";
+            MapEntity entity = enemy.AddComponent<MapEntity>();
+            GameObject visuals = Make("GruntVisuals", enemy.transform);
+            GameObject bar = Make("HealthBar", enemy.transform);
+            HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar);
+            healthBar.hearts = new SpriteRenderer[0];
+            enemy.AddComponent<DamageHandlerEnemy>().Set("bar", healthBar);
+            BehaviorTree tree = enemy.AddComponent<BehaviorTree>();
+            tree.StartWhenEnabled = false;
+            enemy.AddComponent<DrivenBehaviour>()
+                .Set("behaviour", tree)
+                .Set("visableObj", new[] { visuals })
+                .Set("movement", ScriptableObject.CreateInstance<MoveLinear>())
+                .Set("myEntity", entity);
+
+            return ScriptableObject.CreateInstance<EnemyDataBase>()
+                .Set("packs", new[]
+                {
+                    new EPack { name = "Grunts", enemies = new[] { new EnemyDescription { enemy = enemy.GetComponent<DrivenBehaviour>(), probability = 100 } } }
+                });
+        }
+
+        static ShopManager MakeShop()
+        {
+            GameObject shopCanvasGo = MakeCanvas("Shop").gameObject;
+            CanvasGroup group = shopCanvasGo.AddComponent<CanvasGroup>();
+            ShopSetup setup = ScriptableObject.CreateInstance<ShopSetup>()
+                .Set("itemstoBuy", new ItemsBase[0])
+                .Set("shopOwnerName", "Trader")
+                .Set("shopOwnerIcon", Sprite.Create("Trader"));
+            setup.name = "DefaultShop";
+            TextMeshProUGUI itemName = MakeText("ItemName", shopCanvasGo.transform);
+            TextMeshProUGUI itemDescription = MakeText("ItemDescription", shopCanvasGo.transform);
+            TextMeshProUGUI storyLabel = MakeText("Story", shopCanvasGo.transform);
+            TypeWriter story = storyLabel.gameObject.AddComponent<TypeWriter>().Set("textMesh", storyLabel);
+            ShopManager shop = Make("ShopManager").AddComponent<ShopManager>();
+            shop.toolParent = (RectTransform)MakeUi("Tools", shopCanvasGo.transform).transform;
+            shop.itemName = itemName;
+            shop.itemType = MakeText("ItemType", shopCanvasGo.transform);
+            shop.itemDescription = itemDescription;
+            shop.buyButton = MakeButton("Buy", shopCanvasGo.transform);
+            shop.exitButton = MakeButton("ExitShop", shopCanvasGo.transform);
+            shop.Set("itemNameLoc", itemName.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>())
+                .Set("itemDescriptionLoc", itemDescription.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>())
+                .Set("itemSlots", new ShopItem[0])
+                .Set("shopCanvas", group)
+                .Set("storyText", story)
+                .Set("ownerImage", MakeUi("Owner", shopCanvasGo.transform).AddComponent<Image>())
+                .Set("defaultShop", setup);
+            return shop;
+        }
+
+        static DrinkSetupUi[] Slots(string name, Transform parent, int count, bool bag)
+        {
+            var slots = new DrinkSetupUi[count];
+            for (int i = 0; i < count; i++)
+            {
+                GameObject slot = MakeUi(name + "Slot" + (i + 1), parent);
+                GameObject highlight = MakeUi("Highlight", slot.transform);
+                highlight.SetActive(false);
+                slots[i] = slot.AddComponent<DrinkSetupUi>()
+                    .Set("icon", slot.AddComponent<Image>())
+                    .Set("ammountLabel", MakeText("Amount", slot.transform))
+                    .Set("highlight", highlight)
+                    .Set("isBagSlot", bag);
+            }
+            return slots;
+        }
+
+        /// <summary>
+        /// The player prefab: one GameObject with its map entity, movement, turn, tools, storages, stats and
+        /// damage handler; the sprite and animator on a child.
+        /// </summary>
+        static GameObject MakePlayerPrefab()
+        {
+            GameObject player = Prefab("Player");
+            player.tag = "Player";
+            MapEntity entity = player.AddComponent<MapEntity>();
+            entity.entityType = MapEntity.EntityTypes.Player;
+            player.AddComponent<Rigidbody>().isKinematic = true;
+            player.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+            InputUpdate input = player.AddComponent<InputUpdate>().Set("inputActions", InputSystem.actions);
+            PlayerMovementTileBased movement = player.AddComponent<PlayerMovementTileBased>().Set("myEntity", entity);
+            PlayerManager manager = player.AddComponent<PlayerManager>();
+
+            GameObject ui = Make("PlayerUi", player.transform);
+            ItemDraggerManager dragger = Make("ItemDragger", ui.transform).AddComponent<ItemDraggerManager>()
+                .Set("dragIcon", Make("DragIcon", ui.transform).AddComponent<Image>());
+            Transform drinkSlots = Make("DrinkSlots", ui.transform).transform;
+            Transform bagSlots = Make("BagSlots", ui.transform).transform;
+            Transform itemSlots = Make("ItemSlots", ui.transform).transform;
+            DrinkStorage drinks = player.AddComponent<DrinkStorage>()
+                .Set("drinkSlots", Slots("Drink", drinkSlots, 4, false))
+                .Set("bagSlots", Slots("Bag", bagSlots, 4, true))
+                .Set("itemslots", Slots("Item", itemSlots, 2, false))
+                .Set("drinkSlotsParent", drinkSlots)
+                .Set("bagSlotsParent", bagSlots)
+                .Set("itemsSlotsParent", itemSlots)
+                .Set("itemDragger", dragger);
+            UpgradeStorage upgrades = player.AddComponent<UpgradeStorage>();
+            player.AddComponent<UpgradeObserver>().Set("upgradeStorage", upgrades);
+            ToolTargetingFeedback targeting = Make("TargetingFeedback", ui.transform).AddComponent<ToolTargetingFeedback>()
+                .Set("toolImages", new Image[0]);
+            ToolUserPlayer toolUser = player.AddComponent<ToolUserPlayer>()
+                .Set("drinksStorage", drinks)
+                .Set("toolTargetingFeedback", targeting)
+                .Set("playerInput", input)
+                .Set("upgradeStorage", upgrades)
+                .Set("statsTransform", (RectTransform)MakeUi("Stats", ui.transform).transform)
+                .Set("myEntity", entity);
+            // The state keys (pause, bag, upgrades) travel with the player, so they point at its own storages.
+            Make("StateInput", ui.transform).AddComponent<ChangeStateViaButton>()
+                .Set("actionAsset", InputSystem.actions)
+                .Set("toogglePauseAction", InputActionReference.Create(InputSystem.actions.FindAction("Pause")))
+                .Set("drinkStorage", drinks)
+                .Set("bagButton", Make("BagButton", ui.transform))
+                .Set("upgradeStorage", upgrades)
+                .Set("upgradeButton", Make("UpgradeButton", ui.transform));
+            PlayerStats stats = player.AddComponent<PlayerStats>();
+            player.AddComponent<DamageHandler>().Set("playerStats", stats);
+            player.AddComponent<KeyStorage>();
+            player.AddComponent<EntityID>();
+
+            GameObject sprite = Make("Sprite", player.transform);
+            sprite.AddComponent<SpriteRenderer>();
+            Animator animator = sprite.AddComponent<Animator>();
+            player.AddComponent<PlayerAnimation>()
+                .Set("playerMovement", movement)
+                .Set("playerManager", manager)
+                .Set("animator", animator)
+                .Set("toolUser", toolUser)
+                .Set("storage", drinks);
+            return player;
+        }
+    }
+}
