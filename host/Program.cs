@@ -82,8 +82,11 @@ namespace Host
 
         static bool subscribed, playerWaiting;
 
+        /// <summary>The game holds play (a fall or death sequence, a cutscene) until it returns to a state that takes input.</summary>
+        static bool Holding() => StateManager.instance && (StateManager.instance.CurrentState == GameStates.Freeze || StateManager.instance.CurrentState == GameStates.Cutscene);
+
         /// <summary>Runs the frame that reads the input, then lets the game settle: until the world waits for the
-        /// player's next move again, or three seconds at the most (a command that starts no turn).</summary>
+        /// player's next move again, or five seconds at the most (a command that starts no turn).</summary>
         static void Settle()
         {
             if (!subscribed)
@@ -93,7 +96,7 @@ namespace Host
             }
             playerWaiting = false;
             Engine.RunSeconds(0.5f);
-            Engine.RunUntil(() => playerWaiting || Engine.QuitRequested, 125);
+            Engine.RunUntil(() => playerWaiting && !Holding() || Engine.QuitRequested, 250);
         }
 
         public static string Status() => "[" + Controls.Status() + "]";
