@@ -53,9 +53,6 @@ namespace BehaviorDesigner.Runtime
         }
 
         public bool StartWhenEnabled { get => startWhenEnabled; set => startWhenEnabled = value; }
-        public bool PauseWhenDisabled { get => pauseWhenDisabled; set => pauseWhenDisabled = value; }
-        public bool RestartWhenComplete { get => restartWhenComplete; set => restartWhenComplete = value; }
-        public string BehaviorName { get => behaviorName; set => behaviorName = value; }
         public TaskStatus ExecutionStatus => rt.status;
         /// <summary>The running tree's root once started, else the root that was set.</summary>
         public Task RootTask { get => rt.root ?? source?.root; set => SetRootTask(value); }
@@ -71,7 +68,6 @@ namespace BehaviorDesigner.Runtime
 
         // ---- variables ----
         public SharedVariable GetVariable(string name) => name == null ? null : variables.FirstOrDefault(v => v != null && v.Name == name);
-        public List<SharedVariable> GetAllVariables() => new List<SharedVariable>(variables);
 
         /// <summary>Adds or replaces the tree variable `name` (tasks that name it are re-pointed to it).</summary>
         public void SetVariable(string name, SharedVariable item)
@@ -92,9 +88,6 @@ namespace BehaviorDesigner.Runtime
         }
 
         // ---- tasks ----
-        /// <summary>Tasks of the running tree once started, else of the root that was set.</summary>
-        public T FindTask<T>() where T : Task => AllTasks().OfType<T>().FirstOrDefault();
-        public List<T> FindTasks<T>() where T : Task => AllTasks().OfType<T>().ToList();
 
         IEnumerable<Task> AllTasks()
         {

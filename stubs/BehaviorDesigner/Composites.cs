@@ -14,7 +14,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         [NonSerialized] private TaskStatus result = TaskStatus.Inactive;
 
         public Sequence() { }
-        public Sequence(params Task[] children) { Children.AddRange(children); }
 
         public override int CurrentChildIndex() => index;
         public override bool CanExecute() => index < Children.Count && result != TaskStatus.Failure;
@@ -30,7 +29,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         [NonSerialized] private TaskStatus result = TaskStatus.Inactive;
 
         public Selector() { }
-        public Selector(params Task[] children) { Children.AddRange(children); }
 
         public override int CurrentChildIndex() => index;
         public override bool CanExecute() => index < Children.Count && result != TaskStatus.Success;
@@ -43,7 +41,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public class Parallel : Composite
     {
         public Parallel() { }
-        public Parallel(params Task[] children) { Children.AddRange(children); }
         public override bool CanRunParallelChildren() => true;
     }
 
@@ -51,7 +48,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public class Inverter : Decorator
     {
         public Inverter() { }
-        public Inverter(Task child) { AddChild(child); }
         public override TaskStatus OverrideStatus(TaskStatus status)
             => status == TaskStatus.Success ? TaskStatus.Failure : status == TaskStatus.Failure ? TaskStatus.Success : status;
     }
@@ -66,7 +62,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         [NonSerialized] private TaskStatus last = TaskStatus.Inactive;
 
         public Repeater() { }
-        public Repeater(Task child, int count) { AddChild(child); this.count = count; }
 
         public override bool CanExecute() => (repeatForever || done < count) && !(endOnFailure && last == TaskStatus.Failure);
         public override void OnChildExecuted(TaskStatus childStatus) { done++; last = childStatus; }
@@ -79,7 +74,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         [NonSerialized] private TaskStatus last = TaskStatus.Inactive;
         public UntilSuccess() { }
-        public UntilSuccess(Task child) { AddChild(child); }
         public override bool CanExecute() => last != TaskStatus.Success;
         public override void OnChildExecuted(TaskStatus childStatus) => last = childStatus;
         public override void OnStart() => last = TaskStatus.Inactive;
@@ -91,7 +85,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         [NonSerialized] private TaskStatus last = TaskStatus.Inactive;
         public UntilFailure() { }
-        public UntilFailure(Task child) { AddChild(child); }
         public override bool CanExecute() => last != TaskStatus.Failure;
         public override void OnChildExecuted(TaskStatus childStatus) => last = childStatus;
         public override void OnStart() => last = TaskStatus.Inactive;
@@ -102,7 +95,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public class ReturnSuccess : Decorator
     {
         public ReturnSuccess() { }
-        public ReturnSuccess(Task child) { AddChild(child); }
         public override TaskStatus OverrideStatus(TaskStatus status) => status == TaskStatus.Running ? status : TaskStatus.Success;
     }
 
@@ -110,7 +102,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public class ReturnFailure : Decorator
     {
         public ReturnFailure() { }
-        public ReturnFailure(Task child) { AddChild(child); }
         public override TaskStatus OverrideStatus(TaskStatus status) => status == TaskStatus.Running ? status : TaskStatus.Failure;
     }
 }

@@ -20,9 +20,7 @@ namespace BehaviorDesigner.Runtime
         /// <summary>Shared but naming no variable: the "(None)" choice of the inspector, also what an unset task field gets.</summary>
         public bool IsNone => mIsShared && string.IsNullOrEmpty(mName);
 
-        public abstract object GetValue();
         public abstract void SetValue(object value);
-        public abstract Type ValueType { get; }
         internal abstract SharedVariable Copy();
     }
 
@@ -32,8 +30,6 @@ namespace BehaviorDesigner.Runtime
         [SerializeField] protected T mValue;
 
         public T Value { get => mValue; set => mValue = value; }
-        public override Type ValueType => typeof(T);
-        public override object GetValue() => mValue;
         public void SetValue(T value) => mValue = value;
         public override void SetValue(object value)
         {
@@ -55,13 +51,8 @@ namespace BehaviorDesigner.Runtime
     }
 
     [Serializable] public class SharedInt : SharedVariable<int> { public static implicit operator SharedInt(int value) => new SharedInt { mValue = value }; }
-    [Serializable] public class SharedFloat : SharedVariable<float> { public static implicit operator SharedFloat(float value) => new SharedFloat { mValue = value }; }
-    [Serializable] public class SharedBool : SharedVariable<bool> { public static implicit operator SharedBool(bool value) => new SharedBool { mValue = value }; }
-    [Serializable] public class SharedString : SharedVariable<string> { public static implicit operator SharedString(string value) => new SharedString { mValue = value }; }
-    [Serializable] public class SharedVector2 : SharedVariable<Vector2> { public static implicit operator SharedVector2(Vector2 value) => new SharedVector2 { mValue = value }; }
-    [Serializable] public class SharedVector3 : SharedVariable<Vector3> { public static implicit operator SharedVector3(Vector3 value) => new SharedVector3 { mValue = value }; }
+    [Serializable] public class SharedVector3 : SharedVariable<Vector3> { }
     [Serializable] public class SharedVector3Int : SharedVariable<Vector3Int> { public static implicit operator SharedVector3Int(Vector3Int value) => new SharedVector3Int { mValue = value }; }
-    [Serializable] public class SharedTransform : SharedVariable<Transform> { public static implicit operator SharedTransform(Transform value) => new SharedTransform { mValue = value }; }
-    [Serializable] public class SharedGameObject : SharedVariable<GameObject> { public static implicit operator SharedGameObject(GameObject value) => new SharedGameObject { mValue = value }; }
-    [Serializable] public class SharedObject : SharedVariable<UnityEngine.Object> { public static implicit operator SharedObject(UnityEngine.Object value) => new SharedObject { mValue = value }; }
+    [Serializable] public class SharedTransform : SharedVariable<Transform> { }
+    [Serializable] public class SharedGameObject : SharedVariable<GameObject> { }
 }

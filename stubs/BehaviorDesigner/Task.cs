@@ -25,9 +25,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         public string FriendlyName { get => string.IsNullOrEmpty(friendlyName) ? GetType().Name : friendlyName; set => friendlyName = value; }
         /// <summary>The tree that runs this task (null until the tree has started).</summary>
         public BehaviorTree Owner => owner;
-        /// <summary>The status this task returned the last time it ran.</summary>
-        public TaskStatus LastStatus => status;
-        public bool IsRunning => isRunning;
 
         protected GameObject gameObject => owner != null ? owner.gameObject : null;
         protected Transform transform => owner != null ? owner.transform : null;
@@ -39,23 +36,14 @@ namespace BehaviorDesigner.Runtime.Tasks
         public virtual void OnReset() { }
         public virtual void OnPause(bool paused) { }
         public virtual void OnBehaviorComplete() { }
-        public virtual void OnDrawGizmos() { }
 
         protected T GetComponent<T>() => owner.GetComponent<T>();
-        protected Component GetComponent(Type type) => owner.GetComponent(type);
 
         /// <summary>Runs the coroutine on the tree's MonoBehaviour.</summary>
         protected Coroutine StartCoroutine(IEnumerator routine) => owner.StartCoroutine(routine);
-        protected void StopCoroutine(IEnumerator routine) => owner.StopCoroutine(routine);
-        protected void StopCoroutine(Coroutine routine) => owner.StopCoroutine(routine);
 
-        protected static T Instantiate<T>(T original) where T : UnityEngine.Object => UnityEngine.Object.Instantiate(original);
-        protected static T Instantiate<T>(T original, Transform parent) where T : UnityEngine.Object => UnityEngine.Object.Instantiate(original, parent);
         protected static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : UnityEngine.Object
             => UnityEngine.Object.Instantiate(original, position, rotation);
-        protected static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : UnityEngine.Object
-            => UnityEngine.Object.Instantiate(original, position, rotation, parent);
-        protected static void Destroy(UnityEngine.Object obj) => UnityEngine.Object.Destroy(obj);
 
         public override string ToString() => FriendlyName;
     }
@@ -81,14 +69,6 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public List<Task> Children { get => children; set => children = value ?? new List<Task>(); }
 
-        public void AddChild(Task child) => AddChild(child, children.Count);
-        public void AddChild(Task child, int index)
-        {
-            if (children.Count >= MaxChildren()) throw new InvalidOperationException(FriendlyName + " takes at most " + MaxChildren() + " children");
-            children.Insert(index, child);
-        }
-
-        public virtual int MaxChildren() => int.MaxValue;
         public virtual bool CanRunParallelChildren() => false;
         public virtual int CurrentChildIndex() => 0;
         public virtual bool CanExecute() => true;
@@ -104,7 +84,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public abstract class Decorator : ParentTask
     {
         [NonSerialized] private bool childDone;
-        public override int MaxChildren() => 1;
         public override bool CanExecute() => !childDone;
         public override void OnChildExecuted(TaskStatus childStatus) => childDone = true;
         public override void OnStart() => childDone = false;
@@ -123,13 +102,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         public readonly string iconPath;
         public TaskIconAttribute(string iconPath) { this.iconPath = iconPath; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class TaskDescriptionAttribute : Attribute
-    {
-        public readonly string description;
-        public TaskDescriptionAttribute(string description) { this.description = description; }
     }
 }
 

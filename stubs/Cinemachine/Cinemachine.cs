@@ -28,7 +28,6 @@ namespace Unity.Cinemachine
 
         public PrioritySettings Priority;
         public Transform Follow;
-        public Transform LookAt;
         internal int enabledOrder;
 
         /// <summary>The last warp the game reported (target, delta); null before any.</summary>
@@ -38,14 +37,10 @@ namespace Unity.Cinemachine
 
         /// <summary>Told that a target jumped by positionDelta, so the camera does not damp across the jump.</summary>
         public void OnTargetObjectWarped(Transform target, Vector3 positionDelta) => LastTargetWarp = (target, positionDelta);
-
-        /// <summary>True while a CinemachineBrain has this as its live camera.</summary>
-        public bool IsLive => Engine.FindAll<CinemachineBrain>(false).Any(b => b.ActiveVirtualCamera == this);
     }
 
     public class CinemachineBrain : MonoBehaviour
     {
-        public CinemachineBlendDefinition DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Styles.EaseInOut, 2f);
 
         /// <summary>The enabled camera with the highest priority (the most recently enabled on a tie), or null.</summary>
         public CinemachineCamera ActiveVirtualCamera => Engine.FindAll<CinemachineCamera>(false)
@@ -66,8 +61,5 @@ namespace Unity.Cinemachine
     public struct CinemachineBlendDefinition
     {
         public enum Styles { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear }
-        public Styles Style;
-        public float Time;
-        public CinemachineBlendDefinition(Styles style, float time) { Style = style; Time = time; }
     }
 }

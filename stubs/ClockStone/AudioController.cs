@@ -39,11 +39,6 @@ public static class AudioController
 
     static AudioController() { Engine.Resetting += Clear; }
 
-    /// <summary>Every Play/PlayMusic call since the last Clear (or Engine.Reset), oldest first.</summary>
-    public static IReadOnlyList<PlayedAudio> Played => played;
-    /// <summary>The ID of the music that is playing and not being stopped, else null.</summary>
-    public static string CurrentMusic => music != null && float.IsPositiveInfinity(music.EndTime) ? music.AudioID : null;
-
     public static void Clear()
     {
         played.Clear();
@@ -63,7 +58,6 @@ public static class AudioController
         music = Add(audioID, true, null, null);
     }
 
-    public static void StopMusic() => StopMusic(0f);
     public static void StopMusic(float fadeOut)
     {
         if (music == null || !music.IsPlaying) return;

@@ -15,29 +15,6 @@ namespace DG.Tweening
         public static Ease defaultEaseType = Ease.OutQuad;
 
         public static Sequence Sequence() => new Sequence();
-
-        /// <summary>Kills the tweens whose target or id is targetOrId; returns how many.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            if (targetOrId == null) return 0;
-            Tween[] found = DOTweenManager.Live.Where(t => ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId)).ToArray();
-            foreach (Tween t in found) t.Kill(complete);
-            return found.Length;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            Tween[] all = DOTweenManager.Live.ToArray();
-            foreach (Tween t in all) t.Kill(complete);
-            return all.Length;
-        }
-
-        /// <summary>True when a live tween has this target or id (and, with alsoCheckIfIsPlaying, plays).</summary>
-        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
-            => DOTweenManager.Live.Any(t => (ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId)) && (!alsoCheckIfIsPlaying || t.IsPlaying()));
-
-        public static int TotalActiveTweens() => DOTweenManager.Live.Count();
-        public static int TotalPlayingTweens() => DOTweenManager.Live.Count(t => t.IsPlaying());
     }
 
     internal static class DOTweenManager

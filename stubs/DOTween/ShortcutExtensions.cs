@@ -37,9 +37,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
             => MakeVector3(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-            => DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-
         /// <summary>Swings the local scale by punch around its start value and returns to it.</summary>
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
         {

@@ -45,20 +45,6 @@ namespace DG.Tweening
         internal float Span => delay + duration * Math.Max(1, EffectiveLoops);
         internal float FullDuration => EffectiveLoops < 0 ? float.PositiveInfinity : delay + duration * Math.Max(1, EffectiveLoops);
 
-        // ---- public queries and controls ----
-        public bool IsActive() => active;
-        public bool IsPlaying() => active && playing && !complete;
-        public bool IsComplete() => complete;
-        public float Delay() => delay;
-        public float Duration(bool includeLoops = true) => includeLoops ? (loops < 0 ? float.PositiveInfinity : duration * Math.Max(1, loops)) : duration;
-        public float Elapsed(bool includeLoops = true)
-        {
-            float local = Math.Max(0, time - delay);
-            if (includeLoops || duration <= 0) return local;
-            return complete ? duration : local - completedLoops * duration;
-        }
-        public int CompletedLoops() => completedLoops;
-
         public void Kill(bool complete = false)
         {
             if (!active || parent != null) return;
@@ -110,12 +96,6 @@ namespace DG.Tweening
             completedLoops = 0;
             playing = false;
         }
-
-        public void TogglePause() { if (active) playing = !playing; }
-
-        /// <summary>Waits in a coroutine until the tween completes or is killed.</summary>
-        public CustomYieldInstruction WaitForCompletion() => new WaitForTween(this, t => t.active && !t.complete);
-        public CustomYieldInstruction WaitForKill() => new WaitForTween(this, t => t.active);
 
         sealed class WaitForTween : CustomYieldInstruction
         {
@@ -288,13 +268,6 @@ namespace DG.Tweening
         internal IEnumerable<Tween> Children => items.Where(i => i.tween != null).Select(i => i.tween);
 
         public Sequence Append(Tween t) => Insert(duration, t);
-        public Sequence Join(Tween t) => Insert(lastStart, t);
-        public Sequence Prepend(Tween t)
-        {
-            if (!Adoptable(t)) return this;
-            Shift(t.Span);
-            return Insert(0, t);
-        }
         public Sequence Insert(float atPosition, Tween t)
         {
             if (!Adoptable(t)) return this;
@@ -304,17 +277,6 @@ namespace DG.Tweening
             items.Add(new Item { start = atPosition, tween = t });
             lastStart = atPosition;
             duration = Math.Max(duration, atPosition + t.Span);
-            return this;
-        }
-        public Sequence AppendInterval(float interval) { duration += Math.Max(0, interval); return this; }
-        public Sequence PrependInterval(float interval) { Shift(Math.Max(0, interval)); return this; }
-        public Sequence AppendCallback(TweenCallback callback) => InsertCallback(duration, callback);
-        public Sequence PrependCallback(TweenCallback callback) => InsertCallback(0, callback);
-        public Sequence InsertCallback(float atPosition, TweenCallback callback)
-        {
-            if (callback == null || started) return this;
-            items.Add(new Item { start = atPosition, callback = callback });
-            duration = Math.Max(duration, atPosition);
             return this;
         }
 

@@ -9,9 +9,6 @@ namespace TMPro
         [SerializeField] protected string m_text = "";
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
         public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
-        public float fontSize { get; set; } = 36;
-        public void SetText(string sourceText) => text = sourceText;
-        public void SetText(string sourceText, float arg0) => text = sourceText.Replace("{0}", arg0.ToString());
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
         public static event Action quitting;
-        public static event Action<bool> focusChanged;
 
         public static string persistentDataPath
         {
@@ -27,18 +26,8 @@ namespace UnityEngine
                 return path;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isFocused => true;
-        public static bool isBatchMode => true;
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static string productName => "Game";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
 
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
@@ -46,7 +35,6 @@ namespace UnityEngine
             quitting?.Invoke();
             Engine.QuitRequested = true;
         }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {

@@ -35,8 +35,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transformComponent.parent == null || transformComponent.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string t) => tag == t;
@@ -68,11 +66,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => Live.FirstOrDefault(type.IsInstanceOfType);
-        public Component GetComponent(string type) => Live.FirstOrDefault(c => c.GetType().Name == type);
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => Live.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => Live.Where(type.IsInstanceOfType).ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(Live.OfType<T>()); }
 
         internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive)
         {
@@ -89,8 +84,6 @@ namespace UnityEngine
                 foreach (T t in g.Live.OfType<T>()) return t;
             return default;
         }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-            => SelfAndDescendantsForSearch(includeInactive).SelectMany(g => g.Live).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
             => SelfAndDescendantsForSearch(includeInactive).SelectMany(g => g.Live.OfType<T>()).ToArray();
@@ -120,9 +113,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool any = false;
@@ -130,10 +120,6 @@ namespace UnityEngine
                 any |= Engine.CallMessage(mb, methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject g in SelfAndDescendants(false).ToArray()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -151,8 +137,5 @@ namespace UnityEngine
             }
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.AllGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 }

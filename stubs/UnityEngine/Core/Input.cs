@@ -32,25 +32,15 @@ namespace UnityEngine
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
 
-        public static bool GetKey(KeyCode key) => held.Contains(KeyName(key));
         public static bool GetKey(string name) => held.Contains(name);
         public static bool GetKeyDown(KeyCode key) => down.Contains(KeyName(key));
         public static bool GetKeyDown(string name) => down.Contains(name);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKeyUp(string name) => false;
-        public static bool GetButton(string buttonName) => held.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
-        public static bool GetButtonUp(string buttonName) => false;
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetMouseButton(int button) => held.Contains("mouse " + button);
-        public static bool GetMouseButtonDown(int button) => down.Contains("mouse " + button);
-        public static bool GetMouseButtonUp(int button) => false;
         public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
         public static Vector3 mousePosition { get; private set; }
         public static Vector2 mouseScrollDelta { get; set; }
-        public static bool mousePresent => true;
-        public static string[] GetJoystickNames() => new string[0];
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         string objectName;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
         public override string ToString() => (name ?? "") + " (" + GetType().Name + ")";
         public override int GetHashCode() => instanceId;
@@ -41,8 +40,6 @@ namespace UnityEngine
             if (!obj) return;
             Engine.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -52,13 +49,7 @@ namespace UnityEngine
         // ---- Instantiate ----
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, null, null, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation, true);
-        public static Object Instantiate(Object original) => Clone(original, null, null, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null, null, false);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, position, rotation, true);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, position, rotation, true);
 
         static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays)
         {
@@ -82,17 +73,9 @@ namespace UnityEngine
 
         // ---- Find ----
         public static T FindObjectOfType<T>() where T : Object => Engine.FindAll<T>(false).FirstOrDefault();
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => Engine.FindAll<T>(includeInactive).FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Engine.FindAll(type, false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll<T>(false).ToArray();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindAll<T>(includeInactive).ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type, false).ToArray();
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => Engine.FindAll<T>(false).ToArray();
-        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode) where T : Object
-            => Engine.FindAll<T>(findObjectsInactive == FindObjectsInactive.Include).ToArray();
         public static T FindAnyObjectByType<T>() where T : Object => Engine.FindAll<T>(false).FirstOrDefault();
-        public static T FindAnyObjectByType<T>(FindObjectsInactive findObjectsInactive) where T : Object
-            => Engine.FindAll<T>(findObjectsInactive == FindObjectsInactive.Include).FirstOrDefault();
-        public static T FindFirstObjectByType<T>() where T : Object => Engine.FindAll<T>(false).FirstOrDefault();
     }
 }

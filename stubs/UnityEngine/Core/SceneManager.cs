@@ -11,24 +11,18 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
-        public string path => "Assets/Scenes/" + name + ".unity";
     }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
-        public static int sceneCount => 1;
 
         public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = IndexOf(Engine.ActiveScene) };
         static int IndexOf(string name) { int i = 0; foreach (string n in Engine.SceneNames) { if (n == name) return i; i++; } return -1; }
         static string NameOf(int index) { int i = 0; foreach (string n in Engine.SceneNames) { if (i++ == index) return n; } return "#" + index; }
 
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex));
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -37,7 +31,6 @@ namespace UnityEngine.SceneManagement
             Engine.pendingOps.Add(op);
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameOf(sceneBuildIndex));
 
         internal static void RaiseLoaded(string name)
         {

@@ -16,13 +16,6 @@ namespace UnityEngine
             Created(so);
             return so;
         }
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                foreach (Type t in asm.GetTypes())
-                    if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-            return null;
-        }
 
         internal static void Created(ScriptableObject so)
         {

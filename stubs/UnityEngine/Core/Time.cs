@@ -8,13 +8,8 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => Step * timeScale;
         public static float unscaledDeltaTime => Step;
-        public static float fixedDeltaTime { get; set; } = Step;
-        public static float fixedUnscaledDeltaTime => Step;
-        public static float smoothDeltaTime => deltaTime;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedTime => time;
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; private set; }
 

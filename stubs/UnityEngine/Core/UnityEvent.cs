@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public class PersistentCall
@@ -25,9 +24,6 @@ namespace UnityEngine.Events
     {
         [SerializeField] internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-        public int GetPersistentEventCount() => persistentCalls.Count;
-        public Object GetPersistentTarget(int index) => persistentCalls[index].target;
-        public string GetPersistentMethodName(int index) => persistentCalls[index].methodName;
         /// <summary>What the inspector sets in a scene file: call methodName on target, with an optional fixed argument.</summary>
         public void AddPersistentListener(Object target, string methodName, object argument = null)
             => persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
@@ -82,13 +78,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         [NonSerialized] readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
-        public void AddListener(UnityAction<T0, T1> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => listeners.Remove(call);
         public override void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> a in listeners.ToArray()) a(arg0, arg1);
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -58,8 +57,6 @@ namespace UnityEngine
     {
         public virtual bool isDone { get; internal set; }
         public virtual float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
     }

@@ -23,10 +23,6 @@ namespace UnityEngine.InputSystem
         public InputDevice device { get; internal set; }
         public InputControl parent { get; internal set; }
         public string path => parent == null ? "/" + name : parent.path + "/" + name;
-        public IReadOnlyList<InputControl> allChildren => children;
-        public float magnitude => Current.magnitude;
-        public bool IsActuated(float threshold = 0) => Current.magnitude > threshold;
-        public virtual object ReadValueAsObject() => Current.x;
         public override string ToString() => GetType().Name + ":" + path;
 
         internal virtual Vector2 Current => now;
@@ -70,8 +66,6 @@ namespace UnityEngine.InputSystem
     public abstract class InputControl<TValue> : InputControl where TValue : struct
     {
         public abstract TValue ReadValue();
-        public TValue value => ReadValue();
-        public override object ReadValueAsObject() => ReadValue();
     }
 
     public class InputDevice : InputControl
@@ -86,9 +80,6 @@ namespace UnityEngine.InputSystem
         public int deviceId { get; internal set; }
         public double lastUpdateTime { get; internal set; }
         public bool added => true;
-        public bool enabled => true;
-        public string layout => name;
-        public void MakeCurrent() => InputSystem.MarkUsed(this);
     }
 
     public enum Key
@@ -132,35 +123,10 @@ namespace UnityEngine.InputSystem
 
         public static Keyboard current => InputSystem.keyboard;
         public AnyKeyControl anyKey { get; }
-        public KeyControl this[Key key] => keys[key];
-        public KeyControl spaceKey => keys[Key.Space];
-        public KeyControl enterKey => keys[Key.Enter];
-        public KeyControl escapeKey => keys[Key.Escape];
-        public KeyControl tabKey => keys[Key.Tab];
-        public KeyControl backspaceKey => keys[Key.Backspace];
-        public KeyControl leftShiftKey => keys[Key.LeftShift];
-        public KeyControl wKey => keys[Key.W];
-        public KeyControl aKey => keys[Key.A];
-        public KeyControl sKey => keys[Key.S];
-        public KeyControl dKey => keys[Key.D];
-        public KeyControl eKey => keys[Key.E];
-        public KeyControl qKey => keys[Key.Q];
-        public KeyControl upArrowKey => keys[Key.UpArrow];
-        public KeyControl downArrowKey => keys[Key.DownArrow];
-        public KeyControl leftArrowKey => keys[Key.LeftArrow];
-        public KeyControl rightArrowKey => keys[Key.RightArrow];
-        public KeyControl digit1Key => keys[Key.Digit1];
-        public KeyControl digit2Key => keys[Key.Digit2];
-        public KeyControl digit3Key => keys[Key.Digit3];
-        public KeyControl digit4Key => keys[Key.Digit4];
-        public IEnumerable<KeyControl> allKeys => keys.Values;
 
         // ---- host/test API ----
         /// <summary>Presses the key for the coming frame (released after it).</summary>
         public void Press(Key key) => keys[key].Press();
-        /// <summary>Holds the key down until Release.</summary>
-        public void Hold(Key key) => keys[key].Hold();
-        public void Release(Key key) => keys[key].Release();
     }
 
     public class Mouse : InputDevice
@@ -183,17 +149,8 @@ namespace UnityEngine.InputSystem
         public ButtonControl leftButton { get; }
         public ButtonControl rightButton { get; }
         public ButtonControl middleButton { get; }
-        public void WarpCursorPosition(Vector2 newPosition) => SetPosition(newPosition);
 
         // ---- host/test API ----
-        /// <summary>Moves the pointer (screen pixels); the move is also this frame's delta. The position stays.</summary>
-        public void SetPosition(Vector2 screenPosition)
-        {
-            Vector2 moved = screenPosition - position.now;
-            position.SetState(screenPosition, false);
-            if (moved != Vector2.zero) SetDelta(moved, false);
-            Input.SetMousePosition(screenPosition);
-        }
         /// <summary>Mouse movement for the coming frame (legacy "Mouse X"/"Mouse Y" get delta * 0.1).</summary>
         public void SetDelta(Vector2 d) => SetDelta(d, true);
         void SetDelta(Vector2 d, bool movePosition)
@@ -203,15 +160,6 @@ namespace UnityEngine.InputSystem
             Input.SetAxis("Mouse X", d.x * 0.1f);
             Input.SetAxis("Mouse Y", d.y * 0.1f);
         }
-        /// <summary>Wheel movement for the coming frame.</summary>
-        public void SetScroll(Vector2 s)
-        {
-            scroll.SetState(s, false);
-            Input.mouseScrollDelta = s;
-            Input.SetAxis("Mouse ScrollWheel", s.y * 0.1f);
-        }
-        /// <summary>Presses the left button for the coming frame.</summary>
-        public void Click() => leftButton.Press();
     }
 
     public enum GamepadButton
@@ -244,15 +192,10 @@ namespace UnityEngine.InputSystem
         }
 
         public static Gamepad current => InputSystem.gamepad;
-        public static IReadOnlyList<Gamepad> all => new[] { InputSystem.gamepad };
         public ButtonControl buttonSouth { get; }
         public ButtonControl buttonEast { get; }
         public ButtonControl buttonWest { get; }
         public ButtonControl buttonNorth { get; }
-        public ButtonControl aButton => buttonSouth;
-        public ButtonControl bButton => buttonEast;
-        public ButtonControl xButton => buttonWest;
-        public ButtonControl yButton => buttonNorth;
         public ButtonControl leftShoulder { get; }
         public ButtonControl rightShoulder { get; }
         public ButtonControl leftTrigger { get; }
@@ -293,11 +236,6 @@ namespace UnityEngine.InputSystem
 
         // ---- host/test API ----
         public void PressButton(GamepadButton button) => this[button].Press();
-        public void HoldButton(GamepadButton button) => this[button].Hold();
-        public void ReleaseButton(GamepadButton button) => this[button].Release();
-        /// <summary>Stick deflection for the coming frame, or until set back to zero when hold is true.</summary>
-        public void SetLeftStick(Vector2 value, bool hold = false) => leftStick.Set(value, hold);
-        public void SetRightStick(Vector2 value, bool hold = false) => rightStick.Set(value, hold);
     }
 }
 
@@ -315,23 +253,15 @@ namespace UnityEngine.InputSystem.Controls
     public class AxisControl : InputControl<float>
     {
         public override float ReadValue() => Current.x;
-        public float ReadValueFromPreviousFrame() => Previous.x;
-        // ---- host/test API ----
-        public void Set(float value, bool hold = false) => SetState(new Vector2(value, 0), hold);
     }
 
     public class ButtonControl : AxisControl
     {
         public float pressPoint { get; set; } = 0.5f;
         public bool isPressed => Current.x >= pressPoint;
-        public bool wasPressedThisFrame => isPressed && Previous.x < pressPoint;
-        public bool wasReleasedThisFrame => !isPressed && Previous.x >= pressPoint;
         // ---- host/test API ----
         /// <summary>Pressed for the coming frame; the next frame sees it released.</summary>
         public void Press() => SetState(new Vector2(1, 0), false);
-        /// <summary>Pressed until Release.</summary>
-        public void Hold() => SetState(new Vector2(1, 0), true);
-        public void Release() { now = Vector2.zero; held = false; }
     }
 
     public class KeyControl : ButtonControl
@@ -350,11 +280,7 @@ namespace UnityEngine.InputSystem.Controls
     public class Vector2Control : InputControl<Vector2>
     {
         public override Vector2 ReadValue() => Current;
-        public Vector2 ReadValueFromPreviousFrame() => Previous;
         internal override bool IsVector => true;
-        // ---- host/test API ----
-        /// <summary>Value for the coming frame, or kept until set back to zero when hold is true.</summary>
-        public void Set(Vector2 value, bool hold = false) => SetState(value, hold);
     }
 
     public class StickControl : Vector2Control { }

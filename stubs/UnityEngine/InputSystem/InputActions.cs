@@ -23,7 +23,6 @@ namespace UnityEngine.InputSystem
         public string processors { get; set; }
         public bool isComposite { get; set; }
         public bool isPartOfComposite { get; set; }
-        public string effectivePath => path;
 
         public InputBinding(string path, string action = null, string groups = null, string processors = null, string interactions = null, string name = null)
         {
@@ -32,7 +31,6 @@ namespace UnityEngine.InputSystem
         }
 
         public static InputBinding MaskByGroup(string group) => new InputBinding { groups = group };
-        public static InputBinding MaskByGroups(params string[] groups) => new InputBinding { groups = string.Join(";", groups) };
 
         /// <summary>True when the binding has what this mask sets: one of its groups and its path.</summary>
         public bool Matches(InputBinding binding)
@@ -75,11 +73,8 @@ namespace UnityEngine.InputSystem
         public string expectedControlType { get; set; }
         public InputActionMap actionMap { get; internal set; }
         public ReadOnlyArray<InputBinding> bindings => new ReadOnlyArray<InputBinding>(bindingList);
-        public ReadOnlyArray<InputControl> controls => new ReadOnlyArray<InputControl>(bindingList.Select(b => InputSystem.FindControl(b.path)).Where(c => c != null).ToList());
         public bool enabled { get; private set; }
         public InputControl activeControl { get; private set; }
-        public InputActionPhase phase => !enabled ? InputActionPhase.Disabled : actuated ? InputActionPhase.Performed : InputActionPhase.Waiting;
-        public bool triggered => WasPerformedThisFrame();
 
         public event Action<CallbackContext> started;
         public event Action<CallbackContext> performed;
@@ -102,13 +97,11 @@ namespace UnityEngine.InputSystem
         }
 
         public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(enabled ? value : Vector2.zero);
-        public object ReadValueAsObject() => IsVector ? (object)value : value.x;
         public bool IsPressed() => enabled && pressed;
         public bool IsInProgress() => enabled && actuated;
         public bool WasPressedThisFrame() => enabled && pressedFrame == Time.frameCount;
         public bool WasReleasedThisFrame() => releasedFrame == Time.frameCount;
         public bool WasPerformedThisFrame() => enabled && performedFrame == Time.frameCount;
-        public float GetControlMagnitude() => enabled ? value.magnitude : 0f;
 
         public InputAction AddBinding(string path, string interactions = null, string processors = null, string groups = null)
         {
@@ -139,12 +132,8 @@ namespace UnityEngine.InputSystem
         // ---- host/test API ----
         /// <summary>Pressed for the coming frame: value 1, pressed, started and performed fire; the next frame sees the release.</summary>
         public void Press() => frameValue = new Vector2(1, 0);
-        /// <summary>Held at value 1 until Release.</summary>
-        public void Hold() => heldValue = new Vector2(1, 0);
-        public void Release() { heldValue = null; frameValue = null; }
         /// <summary>The action's value for the coming frame (or until Release when hold is true).</summary>
         public void SetValue(Vector2 v, bool hold = false) { if (hold) heldValue = v; else frameValue = v; }
-        public void SetValue(float v, bool hold = false) => SetValue(new Vector2(v, 0), hold);
 
         // ---- per frame ----
         bool IsVector => expectedControlType == "Vector2" || (expectedControlType == null && value.y != 0);
@@ -306,12 +295,7 @@ namespace UnityEngine.InputSystem
             public InputActionPhase phase { get; }
             public InputControl control { get; }
             public double time { get; }
-            public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
             public TValue ReadValue<TValue>() where TValue : struct => action == null ? default : InputAction.Convert<TValue>(value, action.IsVector || value.y != 0);
-            public object ReadValueAsObject() => action?.IsVector == true ? (object)value : value.x;
-            public bool ReadValueAsButton() => value.magnitude >= 0.5f;
             public override string ToString() => "{ action=" + action + " phase=" + phase + " value=" + value + " }";
         }
     }
@@ -323,9 +307,6 @@ namespace UnityEngine.InputSystem
         public InputActionMap(string name = null) { this.name = name; }
         public string name { get; }
         public InputActionAsset asset { get; internal set; }
-        public ReadOnlyArray<InputAction> actions => new ReadOnlyArray<InputAction>(actionList);
-        public ReadOnlyArray<InputBinding> bindings => new ReadOnlyArray<InputBinding>(actionList.SelectMany(a => a.bindingList).ToList());
-        public bool enabled => actionList.Any(a => a.enabled);
         public void Enable() { foreach (InputAction a in actionList) a.Enable(); }
         public void Disable() { foreach (InputAction a in actionList) a.Disable(); }
 
@@ -335,8 +316,6 @@ namespace UnityEngine.InputSystem
             if (found == null && throwIfNotFound) throw new ArgumentException("No action '" + actionName + "' in map '" + name + "'", nameof(actionName));
             return found;
         }
-
-        public InputAction this[string actionName] => FindAction(actionName) ?? throw new KeyNotFoundException("No action '" + actionName + "' in map '" + name + "'");
 
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value, string binding = null,
             string interactions = null, string processors = null, string groups = null, string expectedControlLayout = null)
@@ -356,11 +335,7 @@ namespace UnityEngine.InputSystem
     {
         readonly List<InputActionMap> maps = new List<InputActionMap>();
 
-        public ReadOnlyArray<InputActionMap> actionMaps => new ReadOnlyArray<InputActionMap>(maps);
-        public bool enabled => maps.Any(m => m.enabled);
         public void Enable() { foreach (InputActionMap m in maps) m.Enable(); }
-        public void Disable() { foreach (InputActionMap m in maps) m.Disable(); }
-        public IEnumerable<InputAction> AllActions() => maps.SelectMany(m => m.actions);
 
         /// <summary>"Map/Action" or just "Action" (the first map that has it).</summary>
         public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false)
@@ -381,8 +356,6 @@ namespace UnityEngine.InputSystem
             return found;
         }
 
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId) ?? throw new KeyNotFoundException("No action '" + actionNameOrId + "' in asset '" + name + "'");
-
         public InputActionMap AddActionMap(string mapName) => AddActionMap(new InputActionMap(mapName));
         public InputActionMap AddActionMap(InputActionMap map)
         {
@@ -397,7 +370,6 @@ namespace UnityEngine.InputSystem
     {
         [NonSerialized] InputAction m_Action;
         public InputAction action => m_Action;
-        public InputActionAsset asset => m_Action?.actionMap?.asset;
         public void Set(InputAction action)
         {
             m_Action = action;
@@ -410,7 +382,6 @@ namespace UnityEngine.InputSystem
             return r;
         }
         public static implicit operator InputAction(InputActionReference reference) => reference?.action;
-        public InputAction ToInputAction() => action;
         public override string ToString() => "InputActionReference(" + name + ")";
     }
 }

@@ -36,20 +36,14 @@ namespace UnityEngine.InputSystem
             set => projectActions = value;
         }
 
-        public static ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(new InputDevice[] { keyboard, mouse, gamepad });
-
         // ---- host/test API ----
         /// <summary>The device whose control the host or a test set last (null after a reset): what PlayerInput reports.</summary>
         public static InputDevice lastUsedDevice { get; private set; }
 
         /// <summary>Presses every action with this name ("Action" or "Map/Action") for the coming frame.</summary>
         public static void Press(string actionName) { foreach (InputAction a in Named(actionName)) a.Press(); }
-        /// <summary>Holds the named actions at value 1 until Release.</summary>
-        public static void Hold(string actionName) { foreach (InputAction a in Named(actionName)) a.Hold(); }
-        public static void Release(string actionName) { foreach (InputAction a in Named(actionName)) a.Release(); }
         /// <summary>Sets the named actions' value for the coming frame (e.g. Move = (0,1)), or until Release when hold is true.</summary>
         public static void SetValue(string actionName, Vector2 value, bool hold = false) { foreach (InputAction a in Named(actionName)) a.SetValue(value, hold); }
-        public static void SetValue(string actionName, float value, bool hold = false) { foreach (InputAction a in Named(actionName)) a.SetValue(value, hold); }
 
         /// <summary>A fresh asset with the game's action maps and their default bindings.</summary>
         public static InputActionAsset CreateDefaultActions()
@@ -190,32 +184,9 @@ namespace UnityEngine.InputSystem
         [SerializeField] InputActionAsset m_Actions;
         [SerializeField] string m_DefaultControlScheme;
 
-        public InputActionAsset actions { get => m_Actions ? m_Actions : InputSystem.actions; set => m_Actions = value; }
-        public string defaultControlScheme { get => m_DefaultControlScheme; set => m_DefaultControlScheme = value; }
-        public InputActionMap currentActionMap { get; set; }
-
-        /// <summary>"Gamepad", "Mouse" or "Keyboard", from the device used last ("Keyboard" before any input).</summary>
-        public string currentControlScheme
-        {
-            get
-            {
-                InputDevice d = InputSystem.lastUsedDevice;
-                if (d is Gamepad) return "Gamepad";
-                if (d is Mouse) return "Mouse";
-                return d == null && !string.IsNullOrEmpty(m_DefaultControlScheme) ? m_DefaultControlScheme : "Keyboard";
-            }
-        }
-
         /// <summary>The gamepad once it was used last; else keyboard and mouse.</summary>
         public ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(InputSystem.lastUsedDevice is Gamepad
             ? new InputDevice[] { InputSystem.lastUsedDevice }
             : new InputDevice[] { Keyboard.current, Mouse.current });
-
-        public void SwitchCurrentActionMap(string mapNameOrId)
-        {
-            currentActionMap?.Disable();
-            currentActionMap = actions.FindActionMap(mapNameOrId, true);
-            currentActionMap.Enable();
-        }
     }
 }

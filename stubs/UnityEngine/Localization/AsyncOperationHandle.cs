@@ -32,13 +32,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         public TObject Result => op != null ? op.result : default;
         public bool IsDone => op != null;
-        public AsyncOperationStatus Status => op?.status ?? AsyncOperationStatus.None;
-        public Exception OperationException => op?.exception;
-        public float PercentComplete => IsDone ? 1f : 0f;
-        public string DebugName => typeof(TObject).Name;
-        public bool IsValid() => op != null;
-        public TObject WaitForCompletion() => Result;
-        public System.Threading.Tasks.Task<TObject> Task => System.Threading.Tasks.Task.FromResult(Result);
 
         /// <summary>Runs the handler at once: the operation is already complete.</summary>
         public event Action<AsyncOperationHandle<TObject>> Completed

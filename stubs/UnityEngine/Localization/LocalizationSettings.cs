@@ -31,9 +31,6 @@ namespace UnityEngine.Localization.Settings
                 SelectedLocaleChanged?.Invoke(value);
             }
         }
-
-        public static AsyncOperationHandle<Locale> SelectedLocaleAsync => new AsyncOperationHandle<Locale>(SelectedLocale);
-        public static AsyncOperationHandle<LocalizationSettings> InitializationOperation => new AsyncOperationHandle<LocalizationSettings>(null);
     }
 
     public class LocalesProvider
@@ -48,8 +45,6 @@ namespace UnityEngine.Localization.Settings
                 return locales;
             }
         }
-        public Locale GetLocale(LocaleIdentifier id) => Locales.FirstOrDefault(l => string.Equals(l.Identifier.Code, id.Code, StringComparison.OrdinalIgnoreCase));
-        public void AddLocale(Locale locale) { if (!Locales.Contains(locale)) Locales.Add(locale); }
     }
 
     public class LocalizedStringDatabase
@@ -84,31 +79,9 @@ namespace UnityEngine.Localization.Settings
             return StringFormat.Apply(text, arguments);
         }
 
-        public AsyncOperationHandle<string> GetLocalizedStringAsync(TableReference tableReference, TableEntryReference tableEntryReference, Locale locale = null, params object[] arguments) =>
-            new AsyncOperationHandle<string>(GetLocalizedString(tableReference, tableEntryReference, locale, arguments));
-
         // ---- host API ----
-        /// <summary>Adds a folder to look for "&lt;TableName&gt;.csv" in (first added, first searched after the defaults); forgets loaded tables.</summary>
-        public void AddTableFolder(string folder)
-        {
-            folders.Insert(0, Path.GetFullPath(folder));
-            tables.Clear();
-        }
-
-        /// <summary>Registers a table in code, for one locale (code) or, with null, for every locale.</summary>
-        public StringTable RegisterTable(string tableName, IEnumerable<KeyValuePair<string, string>> entries, string localeCode = null)
-        {
-            var t = new StringTable(tableName, localeCode ?? "", true);
-            foreach (var e in entries) t.AddEntry(e.Key, e.Value);
-            registered[(tableName, localeCode ?? "")] = t;
-            foreach (var key in tables.Keys.Where(k => k.table == tableName).ToList()) tables.Remove(key);
-            return t;
-        }
 
         readonly Dictionary<(string table, string locale), StringTable> registered = new Dictionary<(string, string), StringTable>();
-
-        /// <summary>Forgets loaded tables, so files are read again.</summary>
-        public void ClearCache() => tables.Clear();
 
         StringTable Load(string name, string code)
         {

@@ -31,17 +31,8 @@ namespace UnityEngine.Localization.Components
             }
         }
 
-        public UnityEventString OnUpdateString { get => m_UpdateString; set => m_UpdateString = value; }
-
         /// <summary>The text last sent (null before the first refresh).</summary>
         public string CurrentText { get; private set; }
-
-        public void SetTable(string tableReference) => StringReference.TableReference = tableReference;
-        public void SetEntry(string entryName)
-        {
-            StringReference.TableEntryReference = entryName;
-            if (isActiveAndEnabled) RefreshString();
-        }
 
         public void RefreshString()
         {
@@ -52,14 +43,6 @@ namespace UnityEngine.Localization.Components
             if (label) label.text = text;
             m_UpdateString?.Invoke(text);
         }
-
-        protected virtual void OnEnable()
-        {
-            LocalizationSettings.SelectedLocaleChanged += LocaleChanged;
-            RefreshString();
-        }
-
-        protected virtual void OnDisable() => LocalizationSettings.SelectedLocaleChanged -= LocaleChanged;
 
         void LocaleChanged(Locale locale) => RefreshString();
     }

@@ -26,7 +26,6 @@ namespace UnityEngine.Localization
     {
         [SerializeField] LocaleIdentifier m_Identifier;
         public LocaleIdentifier Identifier { get => m_Identifier; set => m_Identifier = value; }
-        public string LocaleName { get => name; set => name = value; }
         public static Locale CreateLocale(string code)
         {
             var l = CreateInstance<Locale>();
@@ -66,7 +65,6 @@ namespace UnityEngine.Localization
             IsEmpty ? "" : LocalizationSettings.StringDatabase.GetLocalizedString(TableReference, TableEntryReference, null, arguments);
 
         public AsyncOperationHandle<string> GetLocalizedStringAsync() => new AsyncOperationHandle<string>(GetLocalizedString());
-        public AsyncOperationHandle<string> GetLocalizedStringAsync(params object[] arguments) => new AsyncOperationHandle<string>(GetLocalizedString(arguments));
     }
 
     [Serializable]
@@ -74,11 +72,6 @@ namespace UnityEngine.Localization
     {
         [SerializeField] TableReference m_TableReference;
         public LocalizedStringTable() { }
-        public LocalizedStringTable(TableReference tableReference) { m_TableReference = tableReference; }
-        public TableReference TableReference { get => m_TableReference; set => m_TableReference = value; }
-        public bool IsEmpty => m_TableReference.ReferenceType == TableReference.Type.Empty;
-        public StringTable GetTable() => LocalizationSettings.StringDatabase.GetTable(m_TableReference);
-        public AsyncOperationHandle<StringTable> GetTableAsync() => new AsyncOperationHandle<StringTable>(GetTable());
         public override string ToString() => m_TableReference.ToString();
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.Localization.SmartFormat.PersistentVariables
 {
     public interface IVariable
     {
-        object GetSourceValue();
     }
 
     [Serializable]
@@ -19,10 +18,8 @@ namespace UnityEngine.Localization.SmartFormat.PersistentVariables
             get => m_Value;
             set { m_Value = value; ValueChanged?.Invoke(this); }
         }
-        public object GetSourceValue() => m_Value;
         public override string ToString() => m_Value?.ToString() ?? "";
     }
 
     [Serializable] public class StringVariable : Variable<string> { }
-    [Serializable] public class IntVariable : Variable<int> { }
 }

@@ -49,6 +49,5 @@ namespace UnityEngine.Localization.SmartFormat.PersistentVariables
         readonly Dictionary<string, IVariable> variables = new Dictionary<string, IVariable>();
 
         public IVariable this[string name] => variables[name];
-        public void Add(string name, IVariable variable) => variables[name] = variable;
     }
 }

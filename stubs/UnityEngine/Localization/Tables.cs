@@ -16,11 +16,8 @@ namespace UnityEngine.Localization.Tables
 
         public Type ReferenceType => string.IsNullOrEmpty(m_TableCollectionName) ? Type.Empty
             : m_TableCollectionName.StartsWith("GUID:") ? Type.Guid : Type.Name;
-        public string TableCollectionName => ReferenceType == Type.Name ? m_TableCollectionName : null;
-        public Guid TableCollectionNameGuid => ReferenceType == Type.Guid ? Guid.Parse(m_TableCollectionName.Substring(5)) : Guid.Empty;
 
         public static implicit operator TableReference(string tableCollectionName) => new TableReference { m_TableCollectionName = tableCollectionName };
-        public static implicit operator TableReference(Guid tableCollectionNameGuid) => new TableReference { m_TableCollectionName = "GUID:" + tableCollectionNameGuid.ToString("N") };
         public static implicit operator string(TableReference reference) => reference.m_TableCollectionName;
 
         /// <summary>The name tables are found by (the collection name, or "GUID:…").</summary>
@@ -46,7 +43,6 @@ namespace UnityEngine.Localization.Tables
             KeyIds.Of(key);
             return new TableEntryReference { m_Key = key };
         }
-        public static implicit operator TableEntryReference(long keyId) => new TableEntryReference { m_KeyId = keyId };
 
         public override string ToString() => ReferenceType == Type.Name ? "TableEntryReference(" + m_Key + ")"
             : ReferenceType == Type.Id ? "TableEntryReference(" + m_KeyId + ")" : "TableEntryReference(Empty)";
@@ -88,10 +84,6 @@ namespace UnityEngine.Localization.Tables
         public string Key { get; }
         public long KeyId { get; }
         public string Value { get; set; }
-        public string LocalizedValue => Value;
-        public bool IsSmart { get; set; }
-        public string GetLocalizedString() => Value;
-        public string GetLocalizedString(params object[] args) => StringFormat.Apply(Value, args);
         public override string ToString() => Key + ": " + Value;
     }
 
@@ -111,8 +103,6 @@ namespace UnityEngine.Localization.Tables
         public LocaleIdentifier LocaleIdentifier { get; }
         /// <summary>False for a table the project does not ship: its lookups give each key as its own text.</summary>
         public bool IsShipped { get; }
-        public IReadOnlyCollection<StringTableEntry> Values => entries.Values;
-        public int Count => entries.Count;
 
         public StringTableEntry AddEntry(string key, string localized)
         {
@@ -120,8 +110,6 @@ namespace UnityEngine.Localization.Tables
             entries[e.KeyId] = e;
             return e;
         }
-
-        public StringTableEntry GetEntry(string key) => GetEntry(KeyIds.Of(key));
 
         public StringTableEntry GetEntry(long keyId)
         {

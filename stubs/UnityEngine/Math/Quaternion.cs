@@ -7,7 +7,6 @@ namespace UnityEngine
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>, IFormattable
     {
-        public const float kEpsilon = 0.000001f;
 
         public float x;
         public float y;
@@ -15,34 +14,6 @@ namespace UnityEngine
         public float w;
 
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
@@ -123,16 +94,6 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = normalized;
-            double w = Math.Max(-1.0, Math.Min(1.0, q.w));
-            angle = (float)(2.0 * Math.Acos(w) * 180.0 / Math.PI);
-            double s = Math.Sqrt(1.0 - w * w);
-            if (s < 1e-6) axis = new Vector3(1f, 0f, 0f);
-            else axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-        }
-
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             Vector3 a = fromDirection.normalized;
@@ -150,7 +111,6 @@ namespace UnityEngine
             Quaternion q = new Quaternion(c.x, c.y, c.z, 1f + d);
             return q.normalized;
         }
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -167,8 +127,6 @@ namespace UnityEngine
             Vector3 u = Vector3.Cross(f, r);
             return FromBasis(r, u, f);
         }
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
         // Rotation whose local X/Y/Z axes map to the given orthonormal vectors.
         private static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
@@ -217,12 +175,6 @@ namespace UnityEngine
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 1f - kEpsilon ? 0f : (float)(Math.Acos(dot) * 2.0 * 180.0 / Math.PI);
-        }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             float n = Dot(rotation, rotation);
@@ -237,7 +189,6 @@ namespace UnityEngine
             if (mag < Mathf.Epsilon) return identity;
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
-        public void Normalize() { this = Normalize(this); }
         public Quaternion normalized { get { return Normalize(this); } }
 
         // ---- interpolation ----
@@ -253,42 +204,6 @@ namespace UnityEngine
             return r.normalized;
         }
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double dot = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
-            double bx = b.x, by = b.y, bz = b.z, bw = b.w;
-            if (dot < 0)
-            {
-                dot = -dot; bx = -bx; by = -by; bz = -bz; bw = -bw;
-            }
-            double wa, wb;
-            if (dot > 0.9995)
-            {
-                wa = 1.0 - t; wb = t;
-            }
-            else
-            {
-                double theta = Math.Acos(Math.Min(1.0, dot));
-                double sinTheta = Math.Sin(theta);
-                wa = Math.Sin((1.0 - t) * theta) / sinTheta;
-                wb = Math.Sin(t * theta) / sinTheta;
-            }
-            Quaternion r = new Quaternion(
-                (float)(wa * a.x + wb * bx),
-                (float)(wa * a.y + wb * by),
-                (float)(wa * a.z + wb * bz),
-                (float)(wa * a.w + wb * bw));
-            return r.normalized;
-        }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
 
         // ---- operators ----
 
@@ -313,15 +228,11 @@ namespace UnityEngine
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 1f - kEpsilon; }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
         public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
         public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F5";

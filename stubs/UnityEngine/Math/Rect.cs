@@ -13,25 +13,10 @@ namespace UnityEngine
         private float m_Height;
 
         public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
-        public Rect(Vector2 position, Vector2 size) { m_XMin = position.x; m_YMin = position.y; m_Width = size.x; m_Height = size.y; }
-        public Rect(Rect source) { m_XMin = source.m_XMin; m_YMin = source.m_YMin; m_Width = source.m_Width; m_Height = source.m_Height; }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
-
-        public void Set(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
-
-        public float x { get { return m_XMin; } set { m_XMin = value; } }
-        public float y { get { return m_YMin; } set { m_YMin = value; } }
         public float width { get { return m_Width; } set { m_Width = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
 
-        public Vector2 position
-        {
-            get { return new Vector2(m_XMin, m_YMin); }
-            set { m_XMin = value.x; m_YMin = value.y; }
-        }
         public Vector2 center
         {
             get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
@@ -41,17 +26,6 @@ namespace UnityEngine
         {
             get { return new Vector2(m_Width, m_Height); }
             set { m_Width = value.x; m_Height = value.y; }
-        }
-        public Vector2 extents { get { return new Vector2(m_Width / 2f, m_Height / 2f); } }
-        public Vector2 min
-        {
-            get { return new Vector2(xMin, yMin); }
-            set { xMin = value.x; yMin = value.y; }
-        }
-        public Vector2 max
-        {
-            get { return new Vector2(xMax, yMax); }
-            set { xMax = value.x; yMax = value.y; }
         }
 
         public float xMin
@@ -75,56 +49,6 @@ namespace UnityEngine
             set { m_Height = value - m_YMin; }
         }
 
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-        public bool Contains(Vector3 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-        public bool Contains(Vector3 point, bool allowInverse)
-        {
-            // xMin/xMax already normalise negative sizes.
-            return Contains(point);
-        }
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
-        public bool Overlaps(Rect other, bool allowInverse) { return Overlaps(other); }
-
-        // Convenience alias (Unity's Rect uses Overlaps).
-        public bool Intersects(Rect other) { return Overlaps(other); }
-
-        // Grows the rect to include the point (convenience; not part of Unity's Rect API).
-        public void Encapsulate(Vector2 point)
-        {
-            float nxMin = Math.Min(xMin, point.x), nyMin = Math.Min(yMin, point.y);
-            float nxMax = Math.Max(xMax, point.x), nyMax = Math.Max(yMax, point.y);
-            m_XMin = nxMin; m_YMin = nyMin; m_Width = nxMax - nxMin; m_Height = nyMax - nyMin;
-        }
-
-        public static Vector2 NormalizedToPoint(Rect rectangle, Vector2 normalizedRectCoordinates)
-        {
-            return new Vector2(
-                Mathf.Lerp(rectangle.x, rectangle.xMax, normalizedRectCoordinates.x),
-                Mathf.Lerp(rectangle.y, rectangle.yMax, normalizedRectCoordinates.y));
-        }
-        public static Vector2 PointToNormalized(Rect rectangle, Vector2 point)
-        {
-            return new Vector2(
-                Mathf.InverseLerp(rectangle.x, rectangle.xMax, point.x),
-                Mathf.InverseLerp(rectangle.y, rectangle.yMax, point.y));
-        }
-
-        public static bool operator ==(Rect lhs, Rect rhs)
-        {
-            return lhs.m_XMin == rhs.m_XMin && lhs.m_YMin == rhs.m_YMin && lhs.m_Width == rhs.m_Width && lhs.m_Height == rhs.m_Height;
-        }
-        public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
-
         public override bool Equals(object other) { return other is Rect r && Equals(r); }
         public bool Equals(Rect other)
         {
@@ -136,7 +60,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F2";

@@ -15,7 +15,6 @@ namespace UnityEngine.Pool
 
         public int CountAll { get; private set; }
         public int CountInactive => inactive.Count;
-        public int CountActive => CountAll - CountInactive;
 
         public ObjectPool(Func<T> createFunc, Action<T> actionOnGet = null, Action<T> actionOnRelease = null, Action<T> actionOnDestroy = null,
             bool collectionCheck = true, int defaultCapacity = 10, int maxSize = 10000)

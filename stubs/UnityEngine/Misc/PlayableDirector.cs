@@ -47,15 +47,12 @@ namespace UnityEngine.Playables
             }
         }
 
-        public PlayableAsset playableAsset { get => m_Asset; set => m_Asset = value; }
         /// <summary>The length in seconds: the one the host set, else the asset's, else 5 s.</summary>
         public double duration
         {
             get => m_DurationSet || !m_Asset ? m_Duration : m_Asset.duration;
             set { m_Duration = value; m_DurationSet = true; }
         }
-        public double time { get => currentTime; set => currentTime = value; }
-        public PlayState state => started ? playState : PlayState.Paused;
         // Started means being on the clock's list (so a copy made by Instantiate starts stopped).
         bool started => running.Exists(x => ReferenceEquals(x, this));
 

@@ -41,15 +41,10 @@ namespace UnityEngine.Video
             }
         }
 
-        public string url { get => m_Url; set => m_Url = value; }
-        public bool isLooping { get => m_IsLooping; set => m_IsLooping = value; }
         /// <summary>The video's length in seconds (host-settable; default 5).</summary>
         public double length { get => m_Length; set => m_Length = value; }
-        public double time { get => currentTime; set => currentTime = value; }
         // Playing means being on the clock's list (so a copy made by Instantiate starts stopped).
         bool playing => running.Exists(x => ReferenceEquals(x, this));
-        public bool isPlaying => playing && !pausedState;
-        public bool isPaused => playing && pausedState;
 
         public void Play()
         {

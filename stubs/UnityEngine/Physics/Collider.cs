@@ -20,9 +20,6 @@ namespace UnityEngine
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
         public Rigidbody attachedRigidbody => gameObject ? gameObject.GetComponentInParent<Rigidbody>(true) : null;
 
-        /// <summary>The world-space axis-aligned box of the collider.</summary>
-        public Bounds bounds => WorldBox();
-
         // The collider's box in local space (center, size); a plain Collider is a unit box.
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.one;
@@ -44,7 +41,6 @@ namespace UnityEngine
         [SerializeField] Vector3 m_Center = Vector3.zero;
         [SerializeField] Vector3 m_Size = Vector3.one;
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
         public Vector3 size { get => m_Size; set => m_Size = value; }
 
         internal override Vector3 LocalCenter => m_Center;
@@ -58,8 +54,6 @@ namespace UnityEngine
         [SerializeField] Vector3 m_Velocity;
 
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
-        public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-        public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
 
         /// <summary>Reads and writes the transform's world position, as a physics step would sync them.</summary>
         public Vector3 position { get => transform.position; set => transform.position = value; }

@@ -31,7 +31,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
 
         public AnimatorOverrideController() { }
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { baseController = controller; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get => baseController; set => baseController = value; }
 
@@ -61,15 +60,6 @@ namespace UnityEngine
         internal int m_FullPath, m_Name;
         internal float m_NormalizedTime, m_Length, m_Speed;
         public int fullPathHash => m_FullPath;
-        public int shortNameHash => m_Name;
-        public float normalizedTime => m_NormalizedTime;
-        public float length => m_Length;
-        public float speed => m_Speed;
-        public bool IsName(string name)
-        {
-            int h = Animator.StringToHash(name);
-            return h == m_FullPath || h == m_Name;
-        }
     }
 
     public class Animator : Behaviour
@@ -86,9 +76,6 @@ namespace UnityEngine
         float markNormalized, markTime;
 
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
-
-        public RuntimeAnimatorController runtimeAnimatorController { get => m_Controller; set => m_Controller = value; }
-        public bool keepAnimatorStateOnDisable { get; set; }
 
         public float speed
         {
@@ -112,36 +99,18 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => bools[StringToHash(name)] = true;
-        public void SetTrigger(int id) => bools[id] = true;
         public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
-        public void ResetTrigger(int id) => bools[id] = false;
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => bools[id] = value;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => floats[id] = value;
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
-        public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => ints[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
-
-        /// <summary>Host/test API: whether a trigger is set (set by SetTrigger and not reset; no transition consumes it).</summary>
-        public bool IsTriggerSet(string name) => GetBool(name);
 
         // ---- states ----
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
         public void Play(string stateName, int layer, float normalizedTime)
         {
             string full = stateName.Contains('.') ? stateName : "Base Layer." + stateName;
             string shortName = stateName.Contains('.') ? stateName.Substring(stateName.LastIndexOf('.') + 1) : stateName;
             Enter(shortName, StringToHash(full), StringToHash(shortName), normalizedTime);
         }
-        public void Play(int stateNameHash) => Play(stateNameHash, -1, float.NegativeInfinity);
-        public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, float.NegativeInfinity);
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             string known;
@@ -187,9 +156,6 @@ namespace UnityEngine
         }
 
         float CurrentNormalizedTime() => markNormalized + (Time.time - markTime) * m_Speed / StateLength();
-
-        /// <summary>Host/test API: the short name of the state played last (the controller's default state before any).</summary>
-        public string currentStateName => statePlayed ? stateName : DefaultState();
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

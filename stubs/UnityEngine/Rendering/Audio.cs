@@ -7,8 +7,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         [SerializeField] float m_Length = 1f;
-        /// <summary>The clip's length in seconds (settable by the host, which stands in for the asset).</summary>
-        public float length { get => m_Length; set => m_Length = value; }
     }
 }
 
@@ -22,8 +20,6 @@ namespace UnityEngine.Audio
 
         /// <summary>Sets an exposed parameter; true as the mixer takes any name.</summary>
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
-        /// <summary>An exposed parameter's value; false when it was never set.</summary>
-        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
     }
 
     public class AudioMixerSnapshot : Object

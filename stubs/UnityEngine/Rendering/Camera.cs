@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static bool fullScreen { get; set; } = true;
     }
 
     public class Camera : Behaviour
@@ -33,7 +32,6 @@ namespace UnityEngine
         public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
-        public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)pixelWidth / pixelHeight;
@@ -49,19 +47,6 @@ namespace UnityEngine
             float x = (position.x / pixelWidth - 0.5f) * 2f * h * aspect;
             float y = (position.y / pixelHeight - 0.5f) * 2f * h;
             return t.position + t.right * x + t.up * y + t.forward * position.z;
-        }
-
-        /// <summary>A world point to the screen (pixels; z = distance in front of the camera).</summary>
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Transform t = transform;
-            Vector3 d = position - t.position;
-            float z = Vector3.Dot(d, t.forward);
-            float h = HalfHeight(z);
-            if (Mathf.Abs(h) < 1e-9f) return new Vector3(pixelWidth * 0.5f, pixelHeight * 0.5f, z);
-            float x = Vector3.Dot(d, t.right) / (2f * h * aspect) + 0.5f;
-            float y = Vector3.Dot(d, t.up) / (2f * h) + 0.5f;
-            return new Vector3(x * pixelWidth, y * pixelHeight, z);
         }
     }
 }

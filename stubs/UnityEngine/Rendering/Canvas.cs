@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         [SerializeField] RenderMode m_RenderMode;
         [SerializeField] int m_SortingOrder;
-        public RenderMode renderMode { get => m_RenderMode; set => m_RenderMode = value; }
-        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public class CanvasGroup : Behaviour
@@ -30,6 +28,5 @@ namespace UnityEngine.Rendering
         [SerializeField] int m_SortingOrder;
         [SerializeField] string m_SortingLayerName = "Default";
         public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
-        public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value; }
     }
 }

@@ -26,20 +26,9 @@ namespace UnityEngine
             keywords.UnionWith(source.keywords);
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color v) ? v : Color.clear;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
-        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
 
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
-
-        /// <summary>True once a value of that name has been set (there is no shader to declare properties).</summary>
-        public bool HasProperty(string name) => floats.ContainsKey(name) || colors.ContainsKey(name) || offsets.ContainsKey(name);
     }
 }

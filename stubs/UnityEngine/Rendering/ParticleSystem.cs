@@ -42,16 +42,12 @@ namespace UnityEngine
             readonly ParticleSystem system;
             internal MainModule(ParticleSystem system) { this.system = system; }
             public float duration { get => system.m_Duration; set => system.m_Duration = value; }
-            public bool loop { get => system.m_Loop; set => system.m_Loop = value; }
         }
 
         public MainModule main => new MainModule(this);
 
         // Playing means being on the clock's list (so a copy made by Instantiate starts stopped).
         bool playing => running.Exists(x => ReferenceEquals(x, this));
-        public bool isPlaying => playing && !paused;
-        public bool isPaused => playing && paused;
-        public bool isStopped => !playing;
 
         IEnumerable<ParticleSystem> Systems(bool withChildren)
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -75,7 +71,5 @@ namespace UnityEngine
         {
             foreach (ParticleSystem ps in Systems(withChildren)) if (ps.playing) ps.paused = true;
         }
-        public void Clear() => Clear(true);
-        public void Clear(bool withChildren) { }
     }
 }

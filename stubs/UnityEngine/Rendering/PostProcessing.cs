@@ -17,15 +17,6 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
 
-        /// <summary>Adds new settings of that type (host API, as the profile asset would hold them).</summary>
-        public T AddSettings<T>() where T : PostProcessEffectSettings
-        {
-            T s = ScriptableObject.CreateInstance<T>();
-            s.name = typeof(T).Name;
-            settings.Add(s);
-            return s;
-        }
-
         public bool TryGetSettings<T>(out T outSetting) where T : PostProcessEffectSettings
         {
             outSetting = settings.OfType<T>().FirstOrDefault(s => s);
@@ -36,9 +27,6 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class PostProcessVolume : MonoBehaviour
     {
         public PostProcessProfile sharedProfile;
-        public bool isGlobal;
-        public float weight = 1f;
-        public float priority;
         [SerializeField] PostProcessProfile m_Profile;
 
         /// <summary>The volume's profile (the shared one unless another is set).</summary>

@@ -16,25 +16,12 @@ namespace UnityEngine
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
-        public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value; }
-        /// <summary>Drawn: enabled on an active GameObject (there is no camera culling).</summary>
-        public bool isVisible => m_Enabled && gameObject && gameObject.activeInHierarchy;
-        /// <summary>A box at the transform's position, sized by its scale.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            }
-        }
 
         public Material sharedMaterial
         {
             get => m_Materials.Length > 0 ? m_Materials[0] : null;
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
         }
-        public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
 
         /// <summary>This renderer's own copy of its first material (made on first use; a blank one when none is set).</summary>
         public Material material
@@ -46,15 +33,6 @@ namespace UnityEngine
                 return m_Materials[0];
             }
             set => sharedMaterial = value;
-        }
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; i++) m_Materials[i] = Own(m_Materials[i]);
-                return (Material[])m_Materials.Clone();
-            }
-            set => sharedMaterials = value;
         }
 
         Material Own(Material m)
@@ -76,8 +54,6 @@ namespace UnityEngine
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
-        public bool flipX { get => m_FlipX; set => m_FlipX = value; }
-        public bool flipY { get => m_FlipY; set => m_FlipY = value; }
         /// <summary>The drawn size (for sliced and tiled sprites).</summary>
         public Vector2 size { get => m_Size; set => m_Size = value; }
     }
@@ -108,11 +84,6 @@ namespace UnityEngine
             if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException("LineRenderer.SetPosition index " + index + " out of bounds (positionCount " + m_Positions.Length + ")");
             m_Positions[index] = position;
         }
-        public Vector3 GetPosition(int index)
-        {
-            if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException("LineRenderer.GetPosition index " + index + " out of bounds (positionCount " + m_Positions.Length + ")");
-            return m_Positions[index];
-        }
         /// <summary>Sets the first positions from the array (no more than positionCount), as Unity does.</summary>
         public void SetPositions(Vector3[] positions)
         {
@@ -121,8 +92,5 @@ namespace UnityEngine
 
         public Color startColor { get => m_StartColor; set => m_StartColor = value; }
         public Color endColor { get => m_EndColor; set => m_EndColor = value; }
-        public float startWidth { get => m_StartWidth; set => m_StartWidth = value; }
-        public float endWidth { get => m_EndWidth; set => m_EndWidth = value; }
-        public bool useWorldSpace { get => m_UseWorldSpace; set => m_UseWorldSpace = value; }
     }
 }

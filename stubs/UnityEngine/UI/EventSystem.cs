@@ -33,12 +33,7 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject => m_CurrentSelected ? m_CurrentSelected : null;
-        public GameObject firstSelectedGameObject { get => m_FirstSelected; set => m_FirstSelected = value; }
         public bool sendNavigationEvents { get => m_sendNavigationEvents; set => m_sendNavigationEvents = value; }
-        public bool alreadySelecting => selecting;
-
-        protected virtual void OnEnable() { if (!systems.Contains(this)) systems.Add(this); }
-        protected virtual void OnDisable() { systems.Remove(this); }
 
         protected virtual void Start()
         {
@@ -68,19 +63,6 @@ namespace UnityEngine.EventSystems
 
         // ---- host API: what the input module would send ----
 
-        /// <summary>A move (arrow keys, stick) to the selected object; false when navigation events are off or nothing is selected.</summary>
-        public bool Navigate(MoveDirection direction)
-        {
-            if (!sendNavigationEvents || !currentSelectedGameObject) return false;
-            var data = new AxisEventData(this) { moveDir = direction };
-            data.moveVector = direction switch
-            {
-                MoveDirection.Left => Vector2.left, MoveDirection.Right => Vector2.right,
-                MoveDirection.Up => Vector2.up, MoveDirection.Down => Vector2.down, _ => Vector2.zero,
-            };
-            return UIEvents.Execute<IMoveHandler>(currentSelectedGameObject, h => h.OnMove(data));
-        }
-
         /// <summary>Submit (confirm) on the selected object, as the input module sends it.</summary>
         public bool Submit()
         {
@@ -89,62 +71,7 @@ namespace UnityEngine.EventSystems
             return UIEvents.Execute<ISubmitHandler>(currentSelectedGameObject, h => h.OnSubmit(data));
         }
 
-        /// <summary>A left click on target: pointer enter, down (which selects a Selectable), up and click,
-        /// each sent to the nearest handler at or above target, as a pointer raycast hit on target would.</summary>
-        public void Click(GameObject target)
-        {
-            if (!target) return;
-            var data = new PointerEventData(this) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerEnter = target };
-            Hover(target, data);
-            GameObject pressed = UIEvents.ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data));
-            data.pointerPress = pressed ?? UIEvents.HandlerAbove<IPointerClickHandler>(target);
-            UIEvents.ExecuteHierarchy<IPointerUpHandler>(target, h => h.OnPointerUp(data));
-            GameObject clickHandler = UIEvents.HandlerAbove<IPointerClickHandler>(target);
-            if (clickHandler && (data.pointerPress == null || data.pointerPress == clickHandler))
-                UIEvents.Execute<IPointerClickHandler>(clickHandler, h => h.OnPointerClick(data));
-        }
-
-        /// <summary>A left-button drag from one object to another: begin drag and drag on the handler at or above
-        /// from, then drop on the handler at or above to, then end drag, in the order Unity sends them.</summary>
-        public void Drag(GameObject from, GameObject to)
-        {
-            if (!from) return;
-            var data = new PointerEventData(this) { button = PointerEventData.InputButton.Left, pointerEnter = from };
-            Hover(from, data);
-            UIEvents.ExecuteHierarchy<IPointerDownHandler>(from, h => h.OnPointerDown(data));
-            data.pointerDrag = UIEvents.HandlerAbove<IDragHandler>(from);
-            data.dragging = true;
-            if (data.pointerDrag) UIEvents.Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
-            Hover(to, data);
-            if (data.pointerDrag) UIEvents.Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
-            UIEvents.ExecuteHierarchy<IPointerUpHandler>(from, h => h.OnPointerUp(data));
-            if (to) UIEvents.ExecuteHierarchy<IDropHandler>(to, h => h.OnDrop(data));
-            data.dragging = false;
-            if (data.pointerDrag) UIEvents.Execute<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
-        }
-
         GameObject hovered;
-
-        /// <summary>Moves the pointer onto target (null: off everything): exit on the objects left, enter on the ones entered.</summary>
-        public void Hover(GameObject target, PointerEventData data = null)
-        {
-            data ??= new PointerEventData(this);
-            if (target == hovered) return;
-            var oldChain = Chain(hovered);
-            var newChain = Chain(target);
-            foreach (GameObject go in oldChain.Where(g => !newChain.Contains(g)))
-            {
-                data.pointerEnter = go;
-                UIEvents.Execute<IPointerExitHandler>(go, h => h.OnPointerExit(data));
-            }
-            foreach (GameObject go in Enumerable.Reverse(newChain).Where(g => !oldChain.Contains(g)))
-            {
-                data.pointerEnter = target;
-                UIEvents.Execute<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
-            }
-            data.pointerEnter = target;
-            hovered = target;
-        }
 
         static List<GameObject> Chain(GameObject go)
         {

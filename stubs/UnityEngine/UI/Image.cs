@@ -7,11 +7,6 @@ namespace UnityEngine.UI
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get; set; } = 1f;
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
 }

@@ -18,11 +18,8 @@ namespace UnityEngine.UI
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
-        public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
         public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
         public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-        public Vector2 velocity { get; set; }
-        public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         RectTransform ViewRect => m_Viewport ? m_Viewport : transform as RectTransform;
 
@@ -33,8 +30,6 @@ namespace UnityEngine.UI
         }
         public float horizontalNormalizedPosition { get => GetNormalized(0); set => SetNormalized(value, 0); }
         public float verticalNormalizedPosition { get => GetNormalized(1); set => SetNormalized(value, 1); }
-
-        public void StopMovement() => velocity = Vector2.zero;
 
         static float Axis(Vector2 v, int axis) => axis == 0 ? v.x : v.y;
 

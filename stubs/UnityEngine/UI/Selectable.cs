@@ -33,7 +33,6 @@ namespace UnityEngine.UI
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Navigation navigation { get => m_Navigation; set => m_Navigation = value; }
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
 
         /// <summary>Interactable and not inside a CanvasGroup that blocks interaction.</summary>
         public virtual bool IsInteractable() => m_Interactable && GroupsAllowInteraction();
@@ -46,41 +45,12 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual void Select()
-        {
-            EventSystem es = EventSystem.current;
-            if (es == null || es.alreadySelecting) return;
-            es.SetSelectedGameObject(gameObject);
-        }
-
-        public virtual void OnMove(AxisEventData eventData)
-        {
-            Selectable next = eventData.moveDir switch
-            {
-                MoveDirection.Left => FindSelectableOnLeft(),
-                MoveDirection.Right => FindSelectableOnRight(),
-                MoveDirection.Up => FindSelectableOnUp(),
-                MoveDirection.Down => FindSelectableOnDown(),
-                _ => null,
-            };
-            if (next != null && next.IsActive())
-            {
-                eventData.Use();
-                next.Select();
-            }
-        }
-
         public virtual void OnPointerDown(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
             if (IsInteractable() && navigation.mode != Navigation.Mode.None && EventSystem.current != null)
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
         }
-
-        public virtual Selectable FindSelectableOnLeft() => Find(Navigation.Mode.Horizontal, m_Navigation.selectOnLeft, Vector3.left);
-        public virtual Selectable FindSelectableOnRight() => Find(Navigation.Mode.Horizontal, m_Navigation.selectOnRight, Vector3.right);
-        public virtual Selectable FindSelectableOnUp() => Find(Navigation.Mode.Vertical, m_Navigation.selectOnUp, Vector3.up);
-        public virtual Selectable FindSelectableOnDown() => Find(Navigation.Mode.Vertical, m_Navigation.selectOnDown, Vector3.down);
 
         Selectable Find(Navigation.Mode axis, Selectable explicitTarget, Vector3 localDir)
         {
@@ -139,7 +109,6 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public bool isOn { get => m_IsOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
         void Set(bool value, bool notify)
         {
