@@ -37,7 +37,6 @@ namespace UnityEngine
 
         // ---- host API ----
         public static void RegisterScene(string name, Action builder) => sceneBuilders[name] = builder;
-        public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
 
         /// <summary>An inactive holder for prefabs: neither awake nor found, never unloaded.</summary>
         public static Transform PrefabRoot
@@ -72,7 +71,7 @@ namespace UnityEngine
             ActiveScene = name;
             Time.timeSinceLevelLoad = 0;
             Build(builder);
-            SceneManagement.SceneManager.RaiseLoaded(name);
+            SceneManagement.SceneManager.RaiseLoaded();
         }
 
         public static void Frame()
@@ -142,7 +141,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Roots() => AllGameObjects().Where(g => g.transform.parent == null);
         static bool IsPrefab(GameObject g) => prefabRoot && g.transform.root == prefabRoot.transform;
         internal static void MarkDontDestroy(GameObject go) => go.dontDestroy = true;
-        public static bool IsDontDestroyOnLoad(GameObject go) => go.transform.root.gameObject.dontDestroy;
 
         internal static IEnumerable<T> FindAll<T>(bool includeInactive) where T : Object => FindAll(typeof(T), includeInactive).Cast<T>();
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
@@ -332,7 +330,6 @@ namespace UnityEngine
         // ---- coroutines ----
         static readonly object NextFrame = new object();
         static readonly object EndOfFrame = new object();
-        static int stepFrame(Coroutine c) => c.yieldFrame;
 
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
@@ -397,7 +394,7 @@ namespace UnityEngine
                 case WaitForSeconds: return Time.time >= c.resumeAt - 1e-5f;
                 case Coroutine other: return other.done;
                 case AsyncOperation op: return op.isDone;
-                default: return c.waitingFor == NextFrame && stepFrame(c) < Time.frameCount;
+                default: return c.waitingFor == NextFrame && c.yieldFrame < Time.frameCount;
             }
         }
 

@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = IndexOf(Engine.ActiveScene) };
         static int IndexOf(string name) { int i = 0; foreach (string n in Engine.SceneNames) { if (n == name) return i; i++; } return -1; }
@@ -32,11 +31,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        internal static void RaiseLoaded(string name)
-        {
-            Scene s = GetActiveScene();
-            sceneLoaded?.Invoke(s, LoadSceneMode.Single);
-        }
-        internal static void RaiseUnloaded(string name) => sceneUnloaded?.Invoke(new Scene { name = name });
+        internal static void RaiseLoaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
     }
 }

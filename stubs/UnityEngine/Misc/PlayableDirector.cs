@@ -2,8 +2,6 @@
 // runs on the simulated clock for `duration` seconds (set by the host, which stands in for the timeline asset),
 // then stops and raises `stopped`.
 using System;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Playables
 {
@@ -25,26 +23,13 @@ namespace UnityEngine.Playables
 
         public event Action<PlayableDirector> played, paused, stopped;
 
-        static readonly List<PlayableDirector> running = new List<PlayableDirector>();
+        static readonly PlayClock<PlayableDirector> running = new PlayClock<PlayableDirector>(Advance);
 
-#pragma warning disable CA2255 // the stand-in hooks itself onto the engine clock when the assembly loads
-        [ModuleInitializer]
-#pragma warning restore CA2255
-        internal static void InitClock()
+        static void Advance(PlayableDirector d)
         {
-            Engine.Updated += Tick;
-            Engine.Resetting += running.Clear;
-        }
-
-        static void Tick()
-        {
-            foreach (PlayableDirector d in running.ToArray())
-            {
-                if (!d) { running.RemoveAll(x => ReferenceEquals(x, d)); continue; }
-                if (d.playState != PlayState.Playing || !d.isActiveAndEnabled) continue;
-                d.currentTime += Time.deltaTime;
-                if (d.currentTime >= d.duration - 1e-5) d.Stop();
-            }
+            if (d.playState != PlayState.Playing || !d.isActiveAndEnabled) return;
+            d.currentTime += Time.deltaTime;
+            if (d.currentTime >= d.duration - 1e-5) d.Stop();
         }
 
         /// <summary>The length in seconds: the one the host set, else the asset's, else 5 s.</summary>
@@ -54,7 +39,7 @@ namespace UnityEngine.Playables
             set { m_Duration = value; m_DurationSet = true; }
         }
         // Started means being on the clock's list (so a copy made by Instantiate starts stopped).
-        bool started => running.Exists(x => ReferenceEquals(x, this));
+        bool started => running.Contains(this);
 
         public void Play()
         {
@@ -77,7 +62,7 @@ namespace UnityEngine.Playables
         public void Stop()
         {
             bool was = started;
-            running.RemoveAll(x => ReferenceEquals(x, this));
+            running.Remove(this);
             playState = PlayState.Paused;
             currentTime = 0;
             if (was) stopped?.Invoke(this);

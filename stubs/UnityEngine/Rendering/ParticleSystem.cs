@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -15,26 +14,13 @@ namespace UnityEngine
         bool paused;
         float time;
 
-        static readonly List<ParticleSystem> running = new List<ParticleSystem>();
+        static readonly PlayClock<ParticleSystem> running = new PlayClock<ParticleSystem>(Advance);
 
-#pragma warning disable CA2255 // the stand-in hooks itself onto the engine clock when the assembly loads
-        [ModuleInitializer]
-#pragma warning restore CA2255
-        internal static void InitClock()
+        static void Advance(ParticleSystem ps)
         {
-            Engine.Updated += Tick;
-            Engine.Resetting += running.Clear;
-        }
-
-        static void Tick()
-        {
-            foreach (ParticleSystem ps in running.ToArray())
-            {
-                if (!ps) { running.RemoveAll(x => ReferenceEquals(x, ps)); continue; }
-                if (ps.paused || !ps.gameObject.activeInHierarchy) continue;
-                ps.time += Time.deltaTime;
-                if (!ps.m_Loop && ps.time >= ps.m_Duration - 1e-5f) running.RemoveAll(x => ReferenceEquals(x, ps));
-            }
+            if (ps.paused || !ps.gameObject.activeInHierarchy) return;
+            ps.time += Time.deltaTime;
+            if (!ps.m_Loop && ps.time >= ps.m_Duration - 1e-5f) running.Remove(ps);
         }
 
         public struct MainModule
@@ -47,7 +33,7 @@ namespace UnityEngine
         public MainModule main => new MainModule(this);
 
         // Playing means being on the clock's list (so a copy made by Instantiate starts stopped).
-        bool playing => running.Exists(x => ReferenceEquals(x, this));
+        bool playing => running.Contains(this);
 
         IEnumerable<ParticleSystem> Systems(bool withChildren)
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
@@ -64,7 +50,7 @@ namespace UnityEngine
         public void Stop() => Stop(true);
         public void Stop(bool withChildren)
         {
-            foreach (ParticleSystem ps in Systems(withChildren)) { running.RemoveAll(x => ReferenceEquals(x, ps)); ps.paused = false; ps.time = 0; }
+            foreach (ParticleSystem ps in Systems(withChildren)) { running.Remove(ps); ps.paused = false; ps.time = 0; }
         }
         public void Pause() => Pause(true);
         public void Pause(bool withChildren)
