@@ -25,23 +25,12 @@ public static class VectorHelper
     }
 
     /// <summary>
-    /// The ground direction the vector points to, turned to the nearest multiple of 90 degrees.
+    /// The ground direction the vector points to, turned to the nearest multiple of 90 degrees:
+    /// the nearest of the four ground directions.
     /// </summary>
     public static Vector3Int Get90DegreeDirection(Vector3 dir)
     {
-        if (dir.x == 0f && dir.z == 0f)
-        {
-            return Vector3Int.zero;
-        }
-        float angle = Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
-        int quarter = ((Mathf.RoundToInt(angle / 90f) % 4) + 4) % 4;
-        switch (quarter)
-        {
-            case 0: return Vector3Int.right;
-            case 1: return Vector3Int.forward;
-            case 2: return Vector3Int.left;
-            default: return Vector3Int.back;
-        }
+        return GetCardinalDirection(dir);
     }
 
     /// <summary>
