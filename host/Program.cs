@@ -12,7 +12,7 @@ namespace Host
 {
     public static class Program
     {
-        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, wait [seconds], status, help, quit";
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, wait [seconds], look, status, help, quit";
 
         public static int Main(string[] args)
         {
@@ -54,8 +54,12 @@ namespace Host
                     return true;
                 case "status":
                     return true;
+                case "look":
+                    foreach (string shown in Look.Lines()) output.WriteLine(shown);
+                    return true;
                 case "wait":
                     Engine.RunSeconds(arg.Length > 0 ? float.Parse(arg, CultureInfo.InvariantCulture) : 1f);
+                    Engine.Frame(); // a scene loaded in the last frame starts
                     return true;
                 case "key":
                     Input.Press(arg);

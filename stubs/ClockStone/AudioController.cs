@@ -37,6 +37,9 @@ public static class AudioController
     static readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
     static PlayedAudio music;
 
+    /// <summary>Every Play and PlayMusic call since the last reset, oldest first.</summary>
+    public static IReadOnlyList<PlayedAudio> Played => played;
+
     static AudioController() { Engine.Resetting += Clear; }
 
     public static void Clear()

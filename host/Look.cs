@@ -1,0 +1,53 @@
+// Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
+// the shown texts and images, the entities on the map with their health, what the AudioController plays, and the
+// active camera. Plain map blocks (a GameObject with only a MapEntity) are counted, not listed.
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Look
+    {
+        public static IEnumerable<string> Lines()
+        {
+            foreach (TMP_Text text in Object.FindObjectsOfType<TMP_Text>())
+                if (Shown(text) && text.text.Length > 0) yield return "text " + text.name + ": " + text.text.Replace("\n", " / ");
+            foreach (Image image in Object.FindObjectsOfType<Image>())
+                if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "");
+
+            int blocks = 0;
+            if (MapManager.instance)
+                foreach (MapEntity entity in Object.FindObjectsOfType<MapEntity>())
+                {
+                    MapEntity[] onTile = MapManager.instance.GetEntities(entity.GetTilePos());
+                    if (onTile == null || !onTile.Contains(entity)) continue;
+                    if (entity.GetComponents<Component>().Length <= 2) { blocks++; continue; }
+                    yield return "entity " + entity.name + " at " + entity.GetTilePos() + Health(entity);
+                }
+            if (blocks > 0) yield return "map blocks: " + blocks;
+
+            foreach (AudioController.PlayedAudio audio in AudioController.Played.Where(a => a.IsPlaying))
+                yield return (audio.IsMusic ? "music " : "sound ") + audio.AudioID;
+            if (Camera.main) yield return "camera " + Camera.main.name + " at " + Camera.main.transform.position;
+        }
+
+        static string Health(MapEntity entity)
+        {
+            PlayerStats stats = entity.GetComponent<PlayerStats>();
+            if (stats) return " health " + stats.GetHealth();
+            DamageHandlerEnemy enemy = entity.GetComponent<DamageHandlerEnemy>();
+            if (enemy) return " health " + enemy.GetHealth();
+            DamageHandler damage = entity.GetComponent<DamageHandler>();
+            return damage ? " health " + damage.GetHealth() : "";
+        }
+
+        /// <summary>Shown as the player sees it: enabled, under enabled canvases and visible groups, not see-through.</summary>
+        static bool Shown(Graphic graphic) =>
+            graphic.enabled && graphic.color.a > 0
+            && graphic.GetComponentsInParent<Canvas>(true).All(c => c.enabled)
+            && graphic.GetComponentsInParent<CanvasGroup>(true).All(g => g.enabled == false || g.alpha > 0);
+    }
+}
