@@ -1,8 +1,10 @@
-// Host: the level scenes (Level1, Level2), standing in for their scene files. A small playable level built from
-// the game's own components in the order the scene file gives them: camera, managers, geometry (floor, walls,
-// a gap, stairs, a crate, a moving platform), the exit trigger, the HUD and end screen, and last the
-// GameManager with its world driver, whose Awake starts the world. Prefabs (player, bullet, boulder, bomb,
+// Host: the level scenes, standing in for their scene files. Each level is built from the game's own components
+// in the order the scene file gives them: camera, managers, the HUD and end screen, the level's content
+// (Content: its geometry and areas, one builder per area in the files beside this one), prefabs, and last the GameManager
+// with its world driver, whose Awake starts the world. Level1 and Level2 hold the small first level (floor,
+// walls, a gap, stairs, a crate, a moving platform and the exit). Prefabs (player, bullet, boulder, bomb,
 // pickup, FX, backup troop) sit under Engine.PrefabRoot.
+using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
@@ -29,6 +31,16 @@ namespace Host
         const int FloorFromX = 0, FloorToX = 9, FloorFromZ = 0, FloorToZ = 2;
 
         static Vector3Int V(int x, int y, int z) => new Vector3Int(x, y, z);
+
+        /// <summary>The HUD canvas of the level being built, for the areas' own HUD parts.</summary>
+        public static Canvas Hud { get; private set; }
+
+        /// <summary>What each level holds beyond the shared core: its geometry and areas, by scene name.</summary>
+        public static readonly Dictionary<string, System.Action> Content = new Dictionary<string, System.Action>
+        {
+            { "Level1", BuildGeometry },
+            { "Level2", BuildGeometry },
+        };
 
         public static void Build(string sceneName)
         {
@@ -75,11 +87,8 @@ namespace Host
             ProgressStore progressStore = progress.AddComponent<ProgressStore>();
             progressStore.Set("clearedStages", new List<string> { Assets.StartMenu });
 
-            // 3 geometry
-            BuildGeometry();
-
             // HUD, pause, shop and end screen
-            Canvas hud = MakeCanvas("Hud");
+            Canvas hud = Hud = MakeCanvas("Hud");
             Button pauseIngame = MakeButton("PauseIngame", hud.transform, "Pause");
             Image flash = MakeUi("Flash", hud.transform).AddComponent<Image>();
             Make("CameraFlash").AddComponent<CameraFlash>().flashImage = flash;
@@ -102,6 +111,9 @@ namespace Host
                 .Set("BTNLevelselect", MakeButton("LevelSelect", endCanvas.transform))
                 .Set("BTNNextStage", MakeButton("Next", endCanvas.transform))
                 .Set("BTNShopExit", MakeButton("ShopExit", endCanvas.transform));
+
+            // the level's geometry and areas
+            Content[sceneName]();
 
             // 6-7 prefabs
             GameObject playerPrefab = MakePlayerPrefab();
@@ -132,7 +144,7 @@ namespace Host
                 .Set("levelList", Assets.Config);
         }
 
-        static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
+        public static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
         {
             GameObject go = Make(name, parent);
             go.transform.position = pos;
@@ -144,9 +156,7 @@ namespace Host
             Transform level = Make("Level").transform;
 
             // floor at y=0, with the gap left out
-            for (int x = FloorFromX; x <= FloorToX; x++)
-                for (int z = FloorFromZ; z <= FloorToZ; z++)
-                    if (V(x, 1, z) != Gap) Entity("Floor", V(x, 0, z), true, level);
+            Floor(level, FloorFromX, FloorToX, FloorFromZ, FloorToZ, Gap);
 
             // walls along both long sides, and one across the middle of the front row
             for (int x = FloorFromX; x <= FloorToX; x++)
@@ -175,13 +185,31 @@ namespace Host
             Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = PlayerStart;
 
             // the exit: stepping on it ends the level
-            GameObject exit = Make("Exit", level);
-            exit.transform.position = Exit;
-            BoxCollider exitCollider = exit.AddComponent<BoxCollider>();
-            exitCollider.isTrigger = true;
-            exitCollider.size = new Vector3(0.5f, 0.5f, 0.5f);
-            exit.AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.Config.activeLevelList.levelSelect);
+            MakeExit(level, Exit);
         }
+
+        /// <summary>Floor blocks at y=0 under the tiles from x, z to x, z, leaving out those under the gaps (tiles at y=1).</summary>
+        public static void Floor(Transform parent, int fromX, int toX, int fromZ, int toZ, params Vector3Int[] gaps)
+        {
+            for (int x = fromX; x <= toX; x++)
+                for (int z = fromZ; z <= toZ; z++)
+                    if (Array.IndexOf(gaps, V(x, 1, z)) < 0) Entity("Floor", V(x, 0, z), true, parent);
+        }
+
+        /// <summary>A trigger box of one tile at pos, the size the game's triggers use.</summary>
+        public static GameObject TriggerBox(string name, Transform parent, Vector3Int pos)
+        {
+            GameObject go = Make(name, parent);
+            go.transform.position = pos;
+            BoxCollider collider = go.AddComponent<BoxCollider>();
+            collider.isTrigger = true;
+            collider.size = new Vector3(0.5f, 0.5f, 0.5f);
+            return go;
+        }
+
+        /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger) and Next goes to level select.</summary>
+        public static DrivenEndTrigger MakeExit(Transform parent, Vector3Int pos) =>
+            TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.Config.activeLevelList.levelSelect);
 
         static FxManager MakeFxManager()
         {
@@ -198,7 +226,7 @@ namespace Host
             return fx;
         }
 
-        static GameObject Prefab(string name) => Make(name, Engine.PrefabRoot);
+        public static GameObject Prefab(string name) => Make(name, Engine.PrefabRoot);
 
         static Pool MakePool()
         {
