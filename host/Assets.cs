@@ -49,6 +49,14 @@ namespace Host
             }
         }
 
+        /// <summary>The stage after this one in the level list; after the last stage (or a scene not in the list) the finish screen.</summary>
+        public static LevelInfos NextStage(string sceneName)
+        {
+            LevelList list = Config.activeLevelList;
+            int i = list.Levels.FindIndex(info => info.LevelName() == sceneName);
+            return i < 0 || i + 1 >= list.Levels.Count || list.lastStage.LevelName() == sceneName ? list.finishScreen : list.Levels[i + 1];
+        }
+
         /// <summary>Every scene name the level list holds, the start scenes first.</summary>
         public static IEnumerable<string> SceneNames()
         {

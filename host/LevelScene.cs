@@ -106,11 +106,17 @@ namespace Host
 
             Canvas endCanvas = MakeCanvas("LevelEndScreen");
             endCanvas.enabled = false;
-            Make("LevelEndScreen", endCanvas.transform).AddComponent<LevelEndScreen>()
+            GameObject endScreen = Make("LevelEndScreen", endCanvas.transform);
+            endScreen.AddComponent<LevelEndScreen>()
                 .Set("canvas", endCanvas)
                 .Set("BTNLevelselect", MakeButton("LevelSelect", endCanvas.transform))
                 .Set("BTNNextStage", MakeButton("Next", endCanvas.transform))
                 .Set("BTNShopExit", MakeButton("ShopExit", endCanvas.transform));
+            LevelStatsDisplay statsDisplay = endScreen.AddComponent<LevelStatsDisplay>();
+            statsDisplay.statsObserver = endScreen.AddComponent<LevelStatsObserver>();
+            statsDisplay.stepsMadeLabel = MakeText("Steps", endCanvas.transform);
+            statsDisplay.diedLabel = MakeText("Deaths", endCanvas.transform);
+            statsDisplay.killedLabel = MakeText("Kills", endCanvas.transform);
 
             // the level's geometry and areas
             Content[sceneName]();
@@ -207,9 +213,9 @@ namespace Host
             return go;
         }
 
-        /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger) and Next goes to level select.</summary>
+        /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger); Next goes to the next stage of the list.</summary>
         public static DrivenEndTrigger MakeExit(Transform parent, Vector3Int pos) =>
-            TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.Config.activeLevelList.levelSelect);
+            TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.NextStage(Engine.ActiveScene));
 
         static FxManager MakeFxManager()
         {

@@ -21,6 +21,7 @@ namespace Host
             Engine.RegisterScene(Assets.StartMenu, BuildStartMenu);
             Engine.RegisterScene(Assets.Intro, BuildIntro);
             Engine.RegisterScene(Assets.FinishScreen, BuildFinishScreen);
+            Engine.RegisterScene(Assets.LevelSelect, LevelSelectScene.Build);
         }
 
         /// <summary>The loader that survives scene loads; every scene has one, as a duplicate destroys itself.</summary>
@@ -65,18 +66,24 @@ namespace Host
                 .Set("inputActionForLevelLoad", InputActionReference.Create(InputSystem.actions.FindAction("UI/Submit")));
         }
 
+        /// <summary>The saving system and the progress store, which holds the start menu as its one entry until a save is loaded.</summary>
+        public static (SavingSystem, ProgressStore) MakeProgress()
+        {
+            SavingSystem savingSystem = Make("SavingSystem").AddComponent<SavingSystem>();
+            GameObject progress = Make("ProgressStore");
+            progress.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "progress");
+            ProgressStore progressStore = progress.AddComponent<ProgressStore>();
+            progressStore.Set("clearedStages", new System.Collections.Generic.List<string> { Assets.StartMenu });
+            return (savingSystem, progressStore);
+        }
+
         public static void BuildStartMenu()
         {
             Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
             AddLoadingManager();
             MakeEventSystem();
 
-            GameObject saving = Make("SavingSystem");
-            SavingSystem savingSystem = saving.AddComponent<SavingSystem>();
-            GameObject progress = Make("ProgressStore");
-            progress.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "progress");
-            ProgressStore progressStore = progress.AddComponent<ProgressStore>();
-            progressStore.Set("clearedStages", new System.Collections.Generic.List<string> { Assets.StartMenu });
+            (SavingSystem savingSystem, ProgressStore progressStore) = MakeProgress();
 
             Canvas canvas = MakeCanvas("Canvas");
             Button start = MakeButton("Start", canvas.transform);

@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheExitShowsTheEndScreenAndNextLoadsLevelSelectWithTheStageCleared()
+        public void TheExitShowsTheEndScreenAndLevelSelectLoadsLevelSelectWithTheStageCleared()
         {
             LoadLevel();
             bool finished = false;
@@ -96,7 +96,7 @@ namespace Tests
             Canvas endScreen = GameObject.Find("LevelEndScreen").GetComponent<Canvas>();
             Assert.True(endScreen.enabled);
 
-            GameObject.Find("Next").GetComponent<Button>().Press();
+            GameObject.Find("LevelSelect").GetComponent<Button>().Press();
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == Assets.LevelSelect, 600), "level select was not loaded");
 
             string save = File.ReadAllText(Path.Combine(dataPath, "Progress.sav"));

@@ -17,15 +17,15 @@ public class LevelEndScreen : MonoBehaviour
     void Start()
     {
         DrivenEndTrigger.OnTriggerScene += InitScreen;
-        // Only the next stage button gets a listener; it calls SaveAndLoadFollwing, not LoadScene
-        // with levelToLoad.
-        BTNNextStage.onClick.AddListener(LoadLevelSelect);
+        BTNNextStage.onClick.AddListener(LoadScene);
+        BTNLevelselect.onClick.AddListener(LoadLevelSelect);
     }
 
     void OnDestroy()
     {
         DrivenEndTrigger.OnTriggerScene -= InitScreen;
-        BTNNextStage.onClick.RemoveListener(LoadLevelSelect);
+        BTNNextStage.onClick.RemoveListener(LoadScene);
+        BTNLevelselect.onClick.RemoveListener(LoadLevelSelect);
     }
 
     private void InitScreen(LevelInfos levelInfos)

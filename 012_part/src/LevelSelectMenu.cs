@@ -5,6 +5,7 @@ using UnityEngine.InputSystem;
 /// <summary>
 /// Level-select map: the navigate input walks the NavigationElement graph, submit opens the
 /// enter-stage menu of the selected stage, a second submit loads it and cancel returns to the map.
+/// A locked stage does not open its menu.
 /// </summary>
 public class LevelSelectMenu : MonoBehaviour
 {
@@ -15,9 +16,18 @@ public class LevelSelectMenu : MonoBehaviour
     [SerializeField] private InputActionReference submitAction;
     [SerializeField] private InputActionReference cancelAction;
     [SerializeField] private CanvasGroup enterStageMenu;
+    [SerializeField] private SavingSystem savingSystem;
 
     private NavigationElement currentElement;
     private MapStates mapState = MapStates.waitForSelect;
+
+    /// <summary>
+    /// The progress is loaded before the dots read it in their Start.
+    /// </summary>
+    private void Awake()
+    {
+        savingSystem.Load();
+    }
 
     private void OnEnable()
     {
@@ -45,7 +55,7 @@ public class LevelSelectMenu : MonoBehaviour
                 {
                     Navigate(navigateAction.action.ReadValue<Vector2>());
                 }
-                else if (submitAction.action.WasPressedThisFrame() && currentElement.GetComponent<LevelSelectDot>())
+                else if (submitAction.action.WasPressedThisFrame() && currentElement.GetComponent<LevelSelectDot>() && !currentElement.GetComponent<LevelSelectDot>().IsLocked)
                 {
                     mapState = MapStates.enterStageMen;
                     ShowEnterStageMenu(true);

@@ -88,7 +88,7 @@ namespace UnityEngine.InputSystem
             Arrows(navigate, KM);
             navigate.AddBinding("<Gamepad>/leftStick", groups: G).AddBinding("<Gamepad>/dpad", groups: G);
             ui.AddAction("Submit", InputActionType.Button).AddBinding("<Keyboard>/enter", groups: KM).AddBinding("<Keyboard>/space", groups: KM).AddBinding("<Gamepad>/buttonSouth", groups: G);
-            ui.AddAction("Cancel", InputActionType.Button).AddBinding("<Keyboard>/escape", groups: KM).AddBinding("<Gamepad>/buttonEast", groups: G);
+            ui.AddAction("Cancel", InputActionType.Button).AddBinding("<Keyboard>/escape", groups: KM).AddBinding("<Keyboard>/backspace", groups: KM).AddBinding("<Gamepad>/buttonEast", groups: G);
             ui.AddAction("Point", InputActionType.PassThrough, "<Mouse>/position", groups: M, expectedControlLayout: "Vector2");
             ui.AddAction("Click", InputActionType.PassThrough, "<Mouse>/leftButton", groups: M, expectedControlLayout: "Button");
             ui.AddAction("RightClick", InputActionType.PassThrough, "<Mouse>/rightButton", groups: M, expectedControlLayout: "Button");
