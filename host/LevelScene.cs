@@ -148,6 +148,8 @@ namespace Host
                 .Set("enemyDataBase", MakeEnemyDataBase())
                 .Set("combatSendNewTroops", troops)
                 .Set("levelList", Assets.Config);
+            // spawns the core only in a scene that lacks one, so here it finds the GameManager
+            Make("CoreSpawner").AddComponent<CoreSpawner>().core = gm.GetComponent<GameManager>();
         }
 
         public static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
@@ -188,7 +190,10 @@ namespace Host
             Entity("PlatformBlock", V(11, 0, 1), true, plf.transform);
 
             // the player's start tile
-            Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = PlayerStart;
+            GameObject start = Make("PlayerStartPos", level);
+            start.transform.position = PlayerStart;
+            start.AddComponent<PlayerStartPos>();
+            start.AddComponent<CheckPoint>();
 
             // the exit: stepping on it ends the level
             MakeExit(level, Exit);

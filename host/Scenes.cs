@@ -22,6 +22,7 @@ namespace Host
             Engine.RegisterScene(Assets.Intro, BuildIntro);
             Engine.RegisterScene(Assets.FinishScreen, BuildFinishScreen);
             Engine.RegisterScene(Assets.LevelSelect, LevelSelectScene.Build);
+            Engine.RegisterScene(TestScene, BuildTestScene);
         }
 
         /// <summary>The loader that survives scene loads; every scene has one, as a duplicate destroys itself.</summary>
@@ -33,10 +34,26 @@ namespace Host
             AddLoadingManager();
         }
 
+        /// <summary>The developers' test scene, reached only as the host's first scene: the crash logger with the
+        /// example that crashes a second after the start, and the other test and example components.</summary>
+        public const string TestScene = "TestScene";
+
+        public static void BuildTestScene()
+        {
+            Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+            Make("CrashLogger").AddComponent<CrashLogger>();
+            Make("CrashExample").AddComponent<CrashExample>();
+            Make("SteamInputKeyboardTest").AddComponent<SteamInputKeyboardTest>();
+            Make("Simulator").AddComponent<Simulator>();
+            Make("FreeMoveHandleExample").AddComponent<FreeMoveHandleExample>();
+        }
+
+        /// <summary>The first scene: the crash logger survives every later load from here.</summary>
         public static void BuildSplash()
         {
             Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
             AddLoadingManager();
+            Make("CrashLogger").AddComponent<CrashLogger>();
             Make("Splash").AddComponent<LoadLevelAfterTime>()
                 .Set("waitTime", 3f)
                 .Set("config", Assets.Config);

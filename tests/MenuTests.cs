@@ -111,5 +111,32 @@ namespace Tests
             Engine.Frames(3);
             Assert.Equal(Assets.FinishScreen, Engine.ActiveScene);
         }
+
+        // ---- job 6: the crash log ----
+
+        [Fact]
+        public void AnExceptionInTheGameWritesTheCrashLogWithItsStack()
+        {
+            Play("wait 2\n", Scenes.TestScene);
+            string log = File.ReadAllText(Path.Combine(dataPath, "crashlog.txt"));
+            Assert.Contains("Exception: Exception: Test-Crash!", log);
+            Assert.Contains("at CrashExample.Start()", log);
+        }
+
+        [Fact]
+        public void TheCrashLogKeepsWarningsAndErrorsSkipsPlainLogsAndStartsOverPastOneMegabyte()
+        {
+            string path = Path.Combine(dataPath, "crashlog.txt");
+            File.WriteAllText(path, new string('x', 1024 * 1024 + 1));
+            Engine.LoadSceneNow(Assets.Splash);
+            Debug.Log("plain");
+            Debug.LogWarning("careful");
+            Debug.LogError("broken");
+            string log = File.ReadAllText(path);
+            Assert.DoesNotContain("xxx", log);
+            Assert.DoesNotContain("plain", log);
+            Assert.Contains("Warning: careful", log);
+            Assert.Contains("Error: broken", log);
+        }
     }
 }

@@ -18,7 +18,9 @@ namespace UnityEngine
                 string prefix = type == LogType.Log ? "" : type + ": ";
                 Console.WriteLine(prefix + text);
             }
-            Application.RaiseLog(text, type == LogType.Exception ? Environment.StackTrace : "", type);
+            // As Unity does, an exception is reported as "Type: message" with the exception's own stack.
+            if (message is Exception ex) Application.RaiseLog(ex.GetType().Name + ": " + ex.Message, ex.StackTrace ?? "", type);
+            else Application.RaiseLog(text, "", type);
         }
 
         public static void Log(object message) => Write(LogType.Log, message);
