@@ -56,8 +56,7 @@ namespace Host
             cameraController.cam = cam;
             cameraController.cinemachineCamera = vcam;
             cameraController.Set("brain", brain);
-            Make("PersistantGameSettings").AddComponent<PersistantGameSettings>();
-            Make("CamShake").AddComponent<CamShake>();
+            Make("CamShake").AddComponent<CamShake>().DoShake = new UnityEngine.Events.UnityEvent();
 
             // 2 managers
             Make("LoadingManager").AddComponent<LoadingManager>();
@@ -107,16 +106,19 @@ namespace Host
             Canvas endCanvas = MakeCanvas("LevelEndScreen");
             endCanvas.enabled = false;
             GameObject endScreen = Make("LevelEndScreen", endCanvas.transform);
+            Button next = MakeButton("Next", endCanvas.transform);
             endScreen.AddComponent<LevelEndScreen>()
                 .Set("canvas", endCanvas)
                 .Set("BTNLevelselect", MakeButton("LevelSelect", endCanvas.transform))
-                .Set("BTNNextStage", MakeButton("Next", endCanvas.transform))
+                .Set("BTNNextStage", next)
                 .Set("BTNShopExit", MakeButton("ShopExit", endCanvas.transform));
             LevelStatsDisplay statsDisplay = endScreen.AddComponent<LevelStatsDisplay>();
             statsDisplay.statsObserver = endScreen.AddComponent<LevelStatsObserver>();
             statsDisplay.stepsMadeLabel = MakeText("Steps", endCanvas.transform);
             statsDisplay.diedLabel = MakeText("Deaths", endCanvas.transform);
             statsDisplay.killedLabel = MakeText("Kills", endCanvas.transform);
+            // the menus and HUD parts that follow the game state, and the settings (before CamShake starts)
+            MenuParts.LevelUi(hud, pauseCanvas, pauseMenuButton, next);
 
             // the level's geometry and areas
             Content[sceneName]();
@@ -365,6 +367,7 @@ namespace Host
             player.AddComponent<Rigidbody>().isKinematic = true;
             player.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
             InputUpdate input = player.AddComponent<InputUpdate>().Set("inputActions", InputSystem.actions);
+            MenuParts.AddInputIcon(player, input);
             PlayerMovementTileBased movement = player.AddComponent<PlayerMovementTileBased>().Set("myEntity", entity);
             PlayerManager manager = player.AddComponent<PlayerManager>();
 

@@ -1,10 +1,11 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
-// the shown texts and images, the entities on the map with their health, what the AudioController plays, and the
+// the shown texts, images and toggles, the selected UI object, the entities on the map with their health, what the AudioController plays, and the
 // active camera. Plain map blocks (a GameObject with only a MapEntity) are counted, not listed.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -17,6 +18,9 @@ namespace Host
                 if (Shown(text) && text.text.Length > 0) yield return "text " + text.name + ": " + text.text.Replace("\n", " / ");
             foreach (Image image in Object.FindObjectsOfType<Image>())
                 if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "");
+            foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
+                if (toggle.targetGraphic && Shown(toggle.targetGraphic)) yield return "toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off");
+            if (EventSystem.current && EventSystem.current.currentSelectedGameObject) yield return "focus " + EventSystem.current.currentSelectedGameObject.name;
 
             int blocks = 0;
             if (MapManager.instance)

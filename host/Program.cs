@@ -26,7 +26,7 @@ namespace Host
             Engine.Reset();
             Scenes.RegisterAll();
             Engine.LoadSceneNow(firstScene);
-            Engine.Frame();
+            Engine.Frames(2); // the scene starts, and what it sets up a frame after its start is done
             output.WriteLine(Status());
             string line;
             while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
@@ -66,10 +66,11 @@ namespace Host
                     Settle();
                     return true;
                 case "click":
-                    Button button = UnityEngine.Object.FindObjectsOfType<Button>()
-                        .FirstOrDefault(b => string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
-                    if (button == null) { output.WriteLine("no button named " + arg); return true; }
-                    button.Press();
+                    Selectable clicked = UnityEngine.Object.FindObjectsOfType<Selectable>()
+                        .FirstOrDefault(b => (b is Button || b is Toggle) && string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
+                    if (clicked == null) { output.WriteLine("no button named " + arg); return true; }
+                    if (clicked is Toggle toggle) toggle.Press();
+                    else ((Button)clicked).Press();
                     Settle();
                     return true;
                 default:
@@ -79,8 +80,8 @@ namespace Host
             }
         }
 
-        /// <summary>A button can be clicked only where it is shown: no disabled canvas or hidden group above it.</summary>
-        static bool Visible(Button button) =>
+        /// <summary>A button or toggle can be clicked only where it is shown: no disabled canvas or hidden group above it.</summary>
+        static bool Visible(Selectable button) =>
             button.GetComponentsInParent<Canvas>(true).All(c => c.enabled)
             && button.GetComponentsInParent<CanvasGroup>(true).All(g => g.alpha > 0 && g.interactable);
 

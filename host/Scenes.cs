@@ -2,6 +2,7 @@
 // from the game's own components and sets their serialized fields as the scene file would.
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.Video;
 using TMPro;
@@ -98,7 +99,7 @@ namespace Host
         {
             Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
             AddLoadingManager();
-            MakeEventSystem();
+            EventSystem eventSystem = MakeEventSystem();
 
             (SavingSystem savingSystem, ProgressStore progressStore) = MakeProgress();
 
@@ -108,6 +109,30 @@ namespace Host
             delete.onClick.AddPersistentListener(delete.gameObject.AddComponent<DeleteGameButton>(), nameof(DeleteGameButton.Delete));
             Button quit = MakeButton("Quit", canvas.transform);
             quit.onClick.AddPersistentListener(quit.gameObject.AddComponent<QuitGame>(), nameof(QuitGame.Quit));
+
+            // the settings and controls panels, which their buttons open and Back closes (the buttons' click lists)
+            Button settings = MakeButton("Settings", canvas.transform);
+            Button controls = MakeButton("Controls", canvas.transform);
+            Button back = MakeButton("Back", canvas.transform);
+            GameObject settingsPanel = MakeUi("SettingsPanel", canvas.transform);
+            MenuParts.Settings(settingsPanel.transform);
+            GameObject controlsPanel = MakeUi("ControlsPanel", canvas.transform);
+            MenuParts.KeyBindingLabel("MoveKeys", controlsPanel.transform, "Move: [Up] [Left] [Down] [Right]");
+            MenuParts.KeyBindingLabel("ActionKeys", controlsPanel.transform, "Confirm: [Confirm], cancel: [Cancel], interact: [Interact], bag: [Bag], pause: [Pause]");
+            settingsPanel.SetActive(false);
+            controlsPanel.SetActive(false);
+            settings.onClick.AddPersistentListener(settingsPanel, nameof(GameObject.SetActive), true);
+            controls.onClick.AddPersistentListener(controlsPanel, nameof(GameObject.SetActive), true);
+            back.onClick.AddPersistentListener(settingsPanel, nameof(GameObject.SetActive), false);
+            back.onClick.AddPersistentListener(controlsPanel, nameof(GameObject.SetActive), false);
+            Make("NavigationFocus").AddComponent<StartMenuNavigationFocus>()
+                .Set("eventSystem", eventSystem)
+                .Set("defaultFocus", start.gameObject)
+                .Set("settingsFocus", settingsPanel.transform.Find("CamShake").gameObject)
+                .Set("controllsFocus", back.gameObject)
+                .Set("ChangeToSettings", new[] { settings })
+                .Set("ChangeToControlls", controls)
+                .Set("ChangeToDefault", back);
 
             TextMeshProUGUI version = MakeText("Version", canvas.transform);
             Make("VersionInfo", canvas.transform).AddComponent<VersionInfoDisplay>()

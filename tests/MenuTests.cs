@@ -93,11 +93,15 @@ namespace Tests
             Engine.RegisterScene(last, () => LevelScene.Build("Level1"));
             Engine.LoadSceneNow(last);
             Engine.Frames(3);
+            int steps = 0;
+            GameEventManager.instance.OnWorldFinished += () => steps++;
             foreach (Key key in new[] { Key.W, Key.D, Key.D, Key.D, Key.D, Key.D, Key.D, Key.D, Key.S })
             {
+                int before = steps;
                 Keyboard.current.Press(key);
-                Engine.RunSeconds(1.5f);
+                Engine.RunUntil(() => steps > before, 600);
             }
+            Engine.Frames(2);
             Assert.True(GameObject.Find("LevelEndScreen").GetComponent<Canvas>().enabled);
         }
 
@@ -110,6 +114,99 @@ namespace Tests
             GameObject.Find(button).GetComponent<Button>().Press();
             Engine.Frames(3);
             Assert.Equal(Assets.FinishScreen, Engine.ActiveScene);
+        }
+
+        // ---- job 3: settings, key bindings and input glyphs ----
+
+        static Toggle FindToggle(string name) => Object.FindObjectsOfType<Toggle>(true).First(t => t.name == name);
+
+        [Fact]
+        public void DifficultyAndCamShakeSetInTheStartMenuHoldAfterARestartAndChangeTheGame()
+        {
+            Play("click Settings\nclick Hard\nclick CamShake\n", Assets.StartMenu);
+
+            Engine.Reset();                           // a restart: a fresh player, the settings as a new run has them
+            Scenes.RegisterAll();
+            GameSettings.difficulty = GameSettings.Difficulty.Normal;
+            Engine.LoadSceneNow("Level1");
+            Engine.Frames(2);
+            Assert.Equal(GameSettings.Difficulty.Hard, GameSettings.difficulty);
+            Assert.True(FindToggle("Hard").isOn);
+            Assert.False(FindToggle("CamShake").isOn);
+
+            int shakes = 0;
+            CamShake.instance.DoShake.AddListener(() => shakes++);
+            CamShake.instance.Shake();
+            Assert.Equal(0, shakes);
+            FindToggle("CamShake").isOn = true;       // switched on again in the level's settings menu
+            CamShake.instance.Shake();
+            Assert.Equal(1, shakes);
+        }
+
+        [Fact]
+        public void KeyBindingLabelsShowTheBoundKeysAndTheHintsFollowTheDeviceInUse()
+        {
+            Assert.Contains("text MoveKeys: Move: W A S D", Play("click Controls\nlook\n", Assets.StartMenu));
+
+            Engine.Reset();
+            Scenes.RegisterAll();
+            Engine.LoadSceneNow("Level1");
+            Engine.Frames(3);
+            TMPro.TMP_Text icons = GameObject.Find("IconHints").GetComponent<TMPro.TMP_Text>();
+            Keyboard.current.Press(Key.Digit1);
+            Engine.Frames(2);
+            Assert.Equal("<sprite=\"Keyboard\" name=\"e\"> interact, <sprite=\"Keyboard\" name=\"b\"> bag", icons.text);
+            Assert.NotNull(Shown("KeyboardHints"));
+
+            Gamepad.current.PressButton(GamepadButton.North);
+            Engine.Frames(2);
+            Assert.Equal("<sprite=\"Xbox\" name=\"buttonWest\"> interact, <sprite=\"Xbox\" name=\"select\"> bag", icons.text);
+            Assert.NotNull(Shown("GamepadHints"));
+            Assert.Null(Shown("KeyboardHints"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ---- job 4: the menu state UI ----
+
+        [Fact]
+        public void PauseAndSettingsMenusShowHideAndTakeFocusPerState()
+        {
+            Engine.LoadSceneNow("Level1");
+            Engine.Frames(3);
+            Canvas hud = GameObject.Find("Hud").GetComponent<Canvas>();
+            Canvas pause = GameObject.Find("PauseMenu").GetComponent<Canvas>();
+            Canvas settings = GameObject.Find("SettingsMenu").GetComponent<Canvas>();
+            Button resume = GameObject.Find("Resume").GetComponent<Button>();
+            UnityEngine.EventSystems.EventSystem events = UnityEngine.EventSystems.EventSystem.current;
+
+            Press(Key.Escape);
+            Assert.Equal(GameStates.Pause, StateManager.instance.CurrentState);
+            Assert.True(pause.enabled);
+            Assert.False(hud.enabled);
+            Assert.True(resume.interactable);
+            Assert.Same(resume.gameObject, events.currentSelectedGameObject);
+
+            GameObject.Find("Settings").GetComponent<Button>().Press();
+            Assert.Equal(GameStates.SettingsSubMenu, StateManager.instance.CurrentState);
+            Assert.True(settings.enabled);
+            Assert.False(pause.enabled);
+            Assert.False(resume.interactable);
+            Assert.Equal("CamShake", events.currentSelectedGameObject.name);
+
+            GameObject.Find("SettingsBack").GetComponent<Button>().Press();
+            resume.Press();
+            Assert.Equal(GameStates.Gameplay, StateManager.instance.CurrentState);
+            Assert.False(pause.enabled);
+            Assert.False(settings.enabled);
+            Assert.True(hud.enabled);
+            Assert.False(events.sendNavigationEvents);
+
+            Toggle settingsToggle = FindToggle("SettingsToggle");
+            settingsToggle.Press();
+            Assert.Equal(GameStates.SettingsSubMenu, StateManager.instance.CurrentState);
+            settingsToggle.Press();
+            Assert.Equal(GameStates.Gameplay, StateManager.instance.CurrentState);
+            Assert.Empty(Engine.Exceptions);
         }
 
         // ---- job 6: the crash log ----

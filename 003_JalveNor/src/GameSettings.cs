@@ -4,9 +4,13 @@
 /// </summary>
 public static class GameSettings
 {
+    /// <summary>
+    /// Hard leaves out the help that Normal gives, such as the danger warning of the walk preview.
+    /// </summary>
     public enum Difficulty
     {
-        Normal
+        Normal,
+        Hard
     }
 
     /// <summary>

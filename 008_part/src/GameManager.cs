@@ -319,8 +319,12 @@ public class GameManager : MonoBehaviour
         StartCoroutine(DeathSequence(_playerStats, hurter));
     }
 
+    /// <summary>
+    /// Pause is a toggle state, so the same call opens and closes the pause menu.
+    /// </summary>
     public void TogglePause()
     {
+        StateManager.instance.ChangeState(GameStates.Pause);
     }
 
     /// <summary>

@@ -83,6 +83,16 @@ namespace UnityEngine.Localization.Settings
 
         readonly Dictionary<(string table, string locale), StringTable> registered = new Dictionary<(string, string), StringTable>();
 
+        /// <summary>Registers a table in code, for every locale (a table the project keeps as an asset).</summary>
+        public StringTable RegisterTable(string tableName, IEnumerable<KeyValuePair<string, string>> entries)
+        {
+            var t = new StringTable(tableName, "", true);
+            foreach (var e in entries) t.AddEntry(e.Key, e.Value);
+            registered[(tableName, "")] = t;
+            foreach (var key in tables.Keys.Where(k => k.table == tableName).ToList()) tables.Remove(key);
+            return t;
+        }
+
         StringTable Load(string name, string code)
         {
             if (registered.TryGetValue((name, code), out StringTable reg) || registered.TryGetValue((name, ""), out reg)) return reg;

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Localization.Components.LocalizeStringEvent (Unity Localization package): a
 // component holding a LocalizedString; RefreshString sends its text through OnUpdateString and, as a
 // scene's usual wiring does, writes it into a TMP text on the same GameObject. It refreshes when enabled,
-// when its reference is set, and when the selected locale changes.
+// when its reference is set, when the selected locale changes and when a global variable changes its value.
 using System;
 using TMPro;
 using UnityEngine.Events;
@@ -42,6 +42,19 @@ namespace UnityEngine.Localization.Components
             TMP_Text label = GetComponent<TMP_Text>();
             if (label) label.text = text;
             m_UpdateString?.Invoke(text);
+        }
+
+        protected virtual void OnEnable()
+        {
+            LocalizationSettings.SelectedLocaleChanged += LocaleChanged;
+            UnityEngine.Localization.SmartFormat.Extensions.PersistentVariablesSource.ValueChanged += RefreshString;
+            RefreshString();
+        }
+
+        protected virtual void OnDisable()
+        {
+            LocalizationSettings.SelectedLocaleChanged -= LocaleChanged;
+            UnityEngine.Localization.SmartFormat.Extensions.PersistentVariablesSource.ValueChanged -= RefreshString;
         }
 
         void LocaleChanged(Locale locale) => RefreshString();

@@ -8,8 +8,13 @@ namespace UnityEngine.Localization.SmartFormat.PersistentVariables
     {
     }
 
+    public interface IVariableValueChanged : IVariable
+    {
+        event Action<IVariable> ValueChanged;
+    }
+
     [Serializable]
-    public class Variable<T> : IVariable
+    public class Variable<T> : IVariableValueChanged
     {
         [SerializeField] T m_Value;
         public event Action<IVariable> ValueChanged;

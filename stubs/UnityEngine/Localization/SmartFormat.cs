@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Localization.SmartFormat (Unity Localization package): the formatter's source
-// extensions and the persistent-variables source with its named variable groups, held as set.
+// extensions and the persistent-variables source with its named variable groups, held as set. Smart strings
+// read a group's variable as "{group.variable}"; a change of a variable's value refreshes the texts shown.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Localization.SmartFormat.PersistentVariables;
@@ -26,6 +27,16 @@ namespace UnityEngine.Localization.SmartFormat.Extensions
     {
         readonly Dictionary<string, VariablesGroupAsset> groups = new Dictionary<string, VariablesGroupAsset>();
 
+        /// <summary>Raised when a variable of any group changes its value (texts that may use it refresh).</summary>
+        internal static event Action ValueChanged;
+        internal static void RaiseValueChanged() => ValueChanged?.Invoke();
+
+        internal bool TryGetVariable(string group, string name, out IVariable variable)
+        {
+            variable = null;
+            return groups.TryGetValue(group, out VariablesGroupAsset g) && g.TryGetValue(name, out variable);
+        }
+
         public VariablesGroupAsset this[string name]
         {
             get
@@ -49,5 +60,13 @@ namespace UnityEngine.Localization.SmartFormat.PersistentVariables
         readonly Dictionary<string, IVariable> variables = new Dictionary<string, IVariable>();
 
         public IVariable this[string name] => variables[name];
+
+        public bool TryGetValue(string name, out IVariable value) => variables.TryGetValue(name, out value);
+
+        public void Add(string name, IVariable variable)
+        {
+            variables.Add(name, variable);
+            if (variable is IVariableValueChanged changing) changing.ValueChanged += v => Extensions.PersistentVariablesSource.RaiseValueChanged();
+        }
     }
 }

@@ -129,7 +129,11 @@ namespace UnityEngine.Localization.Tables
     {
         internal static string Apply(string text, object[] args)
         {
-            if (text == null || args == null || args.Length == 0) return text;
+            if (text == null) return text;
+            var globals = Settings.LocalizationSettings.StringDatabase.SmartFormatter.GetSourceExtension<SmartFormat.Extensions.PersistentVariablesSource>();
+            text = System.Text.RegularExpressions.Regex.Replace(text, @"\{(\w+)\.(\w+)\}",
+                m => globals.TryGetVariable(m.Groups[1].Value, m.Groups[2].Value, out var v) ? v.ToString() : m.Value);
+            if (args == null || args.Length == 0) return text;
             try { return string.Format(System.Globalization.CultureInfo.InvariantCulture, text, args); }
             catch (FormatException) { return text; }
         }

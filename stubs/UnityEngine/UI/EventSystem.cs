@@ -35,6 +35,9 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject => m_CurrentSelected ? m_CurrentSelected : null;
         public bool sendNavigationEvents { get => m_sendNavigationEvents; set => m_sendNavigationEvents = value; }
 
+        protected virtual void OnEnable() { if (!systems.Contains(this)) systems.Add(this); }
+        protected virtual void OnDisable() { systems.Remove(this); }
+
         protected virtual void Start()
         {
             if (m_FirstSelected && !currentSelectedGameObject) SetSelectedGameObject(m_FirstSelected);
