@@ -1,5 +1,6 @@
 // Host: the game-play commands, typed as keys on the keyboard stand-in (so the actions bound to them fire and
-// the keyboard is the last device used), and the status line read from the game's own components.
+// the keyboard is the last device used), the mouse commands on the mouse stand-in, and the status line read from
+// the game's own components.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -18,6 +19,7 @@ namespace Host
 
         public static bool Apply(string verb, string arg)
         {
+            if (verb == "mouse") return Mouse(arg);
             if (verb == "slot" && int.TryParse(arg, out int slot) && slot >= 1 && slot <= 4)
             {
                 Keyboard.current.Press(Key.Digit1 + (slot - 1));
@@ -25,6 +27,27 @@ namespace Host
             }
             if (!keys.TryGetValue(verb, out Key key)) return false;
             Keyboard.current.Press(key);
+            return true;
+        }
+
+        /// <summary>
+        /// "mouse click" clicks the left button for a frame; "mouse x z" moves the pointer over the tile (x, z) at the
+        /// player's height, as the main camera shows it.
+        /// </summary>
+        static bool Mouse(string arg)
+        {
+            string[] parts = arg.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 1 && parts[0] == "click")
+            {
+                UnityEngine.InputSystem.Mouse.current.leftButton.Press();
+                return true;
+            }
+            if (parts.Length != 2 || !int.TryParse(parts[0], out int x) || !int.TryParse(parts[1], out int z) || !Camera.main) return false;
+            float y = MapManager.instance && MapManager.instance.GetPlayer() ? MapManager.instance.GetCurrentPlayerPos().y : 1;
+            Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, z));
+            UnityEngine.InputSystem.Mouse mouse = UnityEngine.InputSystem.Mouse.current;
+            Vector2 from = mouse.position.ReadValue();
+            mouse.SetDelta(new Vector2(screen.x - from.x, screen.y - from.y));
             return true;
         }
 

@@ -40,6 +40,7 @@ namespace Host
         {
             { "Level1", BuildGeometry },
             { "Level2", BuildGeometry },
+            { MousePlay.Outpost, MousePlay.BuildOutpost },
         };
 
         public static void Build(string sceneName)
@@ -52,6 +53,9 @@ namespace Host
             cam.orthographicSize = 6;
             CinemachineBrain brain = camGo.AddComponent<CinemachineBrain>();
             CinemachineCamera vcam = Make("CinemachineCamera").AddComponent<CinemachineCamera>();
+            // above the level, looking down: the screen's x and y are the map's x and z
+            vcam.transform.position = new Vector3(4.5f, 10, 1);
+            vcam.transform.eulerAngles = new Vector3(90, 0, 0);
             CameraController cameraController = Make("CameraController").AddComponent<CameraController>();
             cameraController.cam = cam;
             cameraController.cinemachineCamera = vcam;
@@ -418,6 +422,7 @@ namespace Host
                 .Set("animator", animator)
                 .Set("toolUser", toolUser)
                 .Set("storage", drinks);
+            MousePlay.AddToPlayer(player);
             return player;
         }
     }

@@ -1,6 +1,7 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
-// the shown texts, images and toggles, the selected UI object, the entities on the map with their health, what the AudioController plays, and the
-// active camera. Plain map blocks (a GameObject with only a MapEntity) are counted, not listed.
+// the shown texts, images and toggles, the sprites shown in the world, the selected UI object, the entities on
+// the map with their health, what the AudioController plays, and the active camera. Plain map blocks (a
+// GameObject with only a MapEntity) are counted, not listed.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -20,6 +21,10 @@ namespace Host
                 if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "");
             foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
                 if (toggle.targetGraphic && Shown(toggle.targetGraphic)) yield return "toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off");
+            foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
+                if (sprite.enabled && sprite.sprite && sprite.color.a > 0)
+                    yield return "sprite " + sprite.name + ": " + sprite.sprite.name + " at " + Vector3Int.RoundToInt(sprite.transform.position)
+                        + (sprite.color.Equals(Color.red) ? " red" : sprite.color.Equals(Color.white) ? "" : " " + sprite.color);
             if (EventSystem.current && EventSystem.current.currentSelectedGameObject) yield return "focus " + EventSystem.current.currentSelectedGameObject.name;
 
             int blocks = 0;

@@ -12,7 +12,7 @@ namespace Host
 {
     public static class Program
     {
-        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, wait [seconds], look, status, help, quit";
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
 
         public static int Main(string[] args)
         {

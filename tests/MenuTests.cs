@@ -209,6 +209,82 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void TheShowStatsKeyShowsTheIngameStatsWhileItIsHeld()
+        {
+            Engine.LoadSceneNow("Level1");
+            Engine.Frames(3);
+            Keyboard.current.Press(Key.Tab);
+            Engine.Frame();
+            Assert.NotNull(Shown("IngameStats"));
+            Engine.Frames(2);
+            Assert.Null(Shown("IngameStats"));
+        }
+
+        // ---- job 5: mouse play ----
+
+        int worldSteps;
+
+        void LoadOutpost()
+        {
+            Engine.LoadSceneNow(MousePlay.Outpost);
+            Engine.Frames(3);
+            GameEventManager.instance.OnWorldFinished += () => worldSteps++;
+        }
+
+        static SpriteRenderer[] WalkMarks() => Object.FindObjectsOfType<SpriteRenderer>()
+            .Where(s => s.enabled && s.name == "WalkMark(Clone)").OrderBy(s => s.transform.position.x).ToArray();
+
+        static Vector3Int Tile(Component c) => Vector3Int.RoundToInt(c.transform.position);
+
+        [Fact]
+        public void HoveringPreviewsTheWalkRedWhereTheSentryThreatensAndAClickWalksThereStepByStep()
+        {
+            LoadOutpost();
+            Controls.Apply("mouse", "7 1");
+            Engine.Frames(2);
+            SpriteRenderer[] marks = WalkMarks();
+            Assert.Equal(new[] { 2, 3, 4, 5, 6, 7 }, marks.Select(m => Tile(m).x));
+            Assert.All(marks, m => Assert.Equal(1, Tile(m).z));
+            Assert.Equal(new[] { 5 }, marks.Where(m => m.color.Equals(Color.red)).Select(m => Tile(m).x));
+
+            Controls.Apply("mouse", "click");
+            Assert.True(Engine.RunUntil(() => worldSteps == 6, 3000));
+            Assert.Equal(new Vector3Int(7, 1, 1), MapManager.instance.GetCurrentPlayerPos());
+            Engine.RunSeconds(1);
+            Assert.Equal(6, worldSteps);        // there it waits for the next move
+
+            // the sentry's walk area is drawn after its step: its tile and the three open tiles around it
+            var area = Object.FindObjectsOfType<WalkAreaBitmaskMark>().Select(m => m.GetComponent<SpriteRenderer>()).Where(r => r.enabled);
+            Assert.Equal(new[] { new Vector3Int(4, 1, 2), new Vector3Int(5, 1, 1), new Vector3Int(5, 1, 2), new Vector3Int(6, 1, 2) },
+                area.Select(Tile).OrderBy(t => t.x).ThenBy(t => t.z));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void OnHardThePreviewWarnsOfNoDanger()
+        {
+            LoadOutpost();
+            FindToggle("Hard").isOn = true;
+            Controls.Apply("mouse", "7 1");
+            Engine.Frames(2);
+            Assert.Equal(6, WalkMarks().Length);
+            Assert.All(WalkMarks(), m => Assert.Equal(Color.white, m.color));
+        }
+
+        [Fact]
+        public void TheMouseWalkEndsWhereThePreviewEndsBeforeAWall()
+        {
+            LoadOutpost();
+            Controls.Apply("mouse", "1 3");        // over the wall behind the start tile
+            Engine.Frames(2);
+            Assert.Equal(new[] { new Vector3Int(1, 1, 2) }, WalkMarks().Select(Tile));
+            Controls.Apply("mouse", "click");
+            Engine.RunSeconds(3);
+            Assert.Equal(1, worldSteps);
+            Assert.Equal(new Vector3Int(1, 1, 2), MapManager.instance.GetCurrentPlayerPos());
+        }
+
         // ---- job 6: the crash log ----
 
         [Fact]

@@ -67,7 +67,7 @@ public class MousePreviewWalk : MonoBehaviour
     }
     private void ChangedInput(InputScheme newSheme)
     {
-        if (newSheme == InputScheme.Gamepad)
+        if (newSheme == InputScheme.MouseAndKeyboard)
         {
             foreach (SpriteRenderer sprite in markPool)
             {

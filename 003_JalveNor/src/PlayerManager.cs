@@ -8,7 +8,9 @@ using UnityEngine;
 /// frame and ends once the player made a move: a step to the next tile, a drink used to its end,
 /// or an interaction that reports itself done. A refused step, a cancelled drink or an
 /// interaction that reports nothing keep the turn open. Input is only taken during Gameplay, so
-/// menus, cutscenes and the death and fall sequences hold the turn.
+/// menus, cutscenes and the death and fall sequences hold the turn. With the mouse, a walk confirm
+/// (a click) makes the hovered tile the walk target, and each turn then walks one step toward it
+/// on the line the walk preview shows, until the target or the end of the walkable ground.
 /// </summary>
 public class PlayerManager : MonoBehaviour
 {
@@ -24,6 +26,8 @@ public class PlayerManager : MonoBehaviour
 
     private bool moveDone;
     private bool interactHeld;
+    private bool showMarksHeld;
+    private Vector3Int? mouseWalkTarget;
 
     /// <summary>
     /// Called once by the driver before its loop starts. The parts all sit on the player's
@@ -64,6 +68,13 @@ public class PlayerManager : MonoBehaviour
             {
                 CustomStructs.CustomInput input = playerInput.GetInput();
 
+                // The show-stats input is reported when it is pressed and when it is let go.
+                if (input.ShowMarks != showMarksHeld)
+                {
+                    showMarksHeld = input.ShowMarks;
+                    GameEventManager.instance.ShowEnemyInfos(showMarksHeld);
+                }
+
                 if (toolUser && input.Targeting && toolUser.GetToolStatus() == ToolUserPlayer.ToolStatus.Ready)
                 {
                     GameEventManager.instance.PlayerStateChanged(PlayerStates.Targeting);
@@ -87,6 +98,14 @@ public class PlayerManager : MonoBehaviour
 
                     // Move is read as (x, y) on the stick or keys and walks on the x/z grid.
                     Vector3Int dir = VectorHelper.GetCardinalDirection(new Vector3(input.MoveDirection.x, 0, input.MoveDirection.y));
+                    if (dir != Vector3Int.zero)
+                    {
+                        mouseWalkTarget = null;
+                    }
+                    else if (input.scheme == InputScheme.MouseAndKeyboard)
+                    {
+                        dir = MouseWalkDirection(input);
+                    }
                     if (!moveDone && dir != Vector3Int.zero)
                     {
                         if (movement.CanWalk(dir))
@@ -109,6 +128,34 @@ public class PlayerManager : MonoBehaviour
             }
             yield return null;
         }
+    }
+
+    /// <summary>
+    /// The step toward the mouse walk target, zero when there is none, it is reached or the next
+    /// tile has no walkable ground (the walk ends there, as the preview does).
+    /// </summary>
+    private Vector3Int MouseWalkDirection(CustomStructs.CustomInput input)
+    {
+        Vector3Int currentPos = Vector3Int.RoundToInt(transform.position);
+        if (input.WalkConfirmed)
+        {
+            Vector3 mousePos = input.MouseWorldPosition;
+            mouseWalkTarget = new Vector3Int(Mathf.RoundToInt(mousePos.x), currentPos.y, Mathf.RoundToInt(mousePos.z));
+        }
+        if (mouseWalkTarget == null || mouseWalkTarget.Value == currentPos)
+        {
+            mouseWalkTarget = null;
+            return Vector3Int.zero;
+        }
+
+        Vector3Int dir = VectorHelper.Get90DegreeDirection(mouseWalkTarget.Value - currentPos);
+        Vector3Int next = currentPos + dir;
+        if (!MapManager.instance.IsGrounded(next) || !MapManager.instance.IsWalkable(next))
+        {
+            mouseWalkTarget = null;
+            return Vector3Int.zero;
+        }
+        return dir;
     }
 
     private void ToolFinished(bool continueWithWorld)

@@ -48,5 +48,17 @@ namespace UnityEngine
             float y = (position.y / pixelHeight - 0.5f) * 2f * h;
             return t.position + t.right * x + t.up * y + t.forward * position.z;
         }
+
+        /// <summary>A world point to the screen (pixels; z = distance from the camera): the inverse of ScreenToWorldPoint.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 d = position - t.position;
+            float depth = Vector3.Dot(d, t.forward);
+            float h = HalfHeight(depth);
+            float x = Vector3.Dot(d, t.right) / (2f * h * aspect) + 0.5f;
+            float y = Vector3.Dot(d, t.up) / (2f * h) + 0.5f;
+            return new Vector3(x * pixelWidth, y * pixelHeight, depth);
+        }
     }
 }
