@@ -41,6 +41,7 @@ namespace Host
             { "Level1", BuildGeometry },
             { "Level2", BuildGeometry },
             { MousePlay.Outpost, MousePlay.BuildOutpost },
+            { "StoryWalk", StoryWalk.Build },
         };
 
         public static void Build(string sceneName)
@@ -100,6 +101,7 @@ namespace Host
             popUp.hintImage = MakeUi("PopUpHint", hud.transform).AddComponent<Image>();
             TitleManager titleManager = Make("TitleManager").AddComponent<TitleManager>()
                 .Set("titleImage", MakeUi("Title", hud.transform).AddComponent<Image>());
+            StoryHud.Build(hud.transform);
 
             Canvas pauseCanvas = MakeCanvas("PauseMenu");
             pauseCanvas.enabled = false;
@@ -408,6 +410,7 @@ namespace Host
                 .Set("bagButton", Make("BagButton", ui.transform))
                 .Set("upgradeStorage", upgrades)
                 .Set("upgradeButton", Make("UpgradeButton", ui.transform));
+            StoryHud.BuildPlayerParts(ui.transform, input, upgrades);
             PlayerStats stats = player.AddComponent<PlayerStats>();
             player.AddComponent<DamageHandler>().Set("playerStats", stats);
             player.AddComponent<KeyStorage>();
@@ -420,6 +423,7 @@ namespace Host
                 .Set("playerMovement", movement)
                 .Set("playerManager", manager)
                 .Set("animator", animator)
+                .Set("overrideController", new AnimatorOverrideController())
                 .Set("toolUser", toolUser)
                 .Set("storage", drinks);
             MousePlay.AddToPlayer(player);

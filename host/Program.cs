@@ -28,6 +28,12 @@ namespace Host
             Engine.LoadSceneNow(firstScene);
             Engine.Frames(2); // the scene starts, and what it sets up a frame after its start is done
             output.WriteLine(Status());
+            Commands(input, output);
+        }
+
+        /// <summary>Plays the commands on the running game; returns when the input ends or the game quits.</summary>
+        public static void Commands(TextReader input, TextWriter output)
+        {
             string line;
             while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
             {

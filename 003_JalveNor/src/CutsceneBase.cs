@@ -146,14 +146,18 @@ Debug.Log("PLAYER TRigGER");
         TriggerGameplayCam();
     }
 
+    /// <summary>
+    /// Holds the world (enemies, bullets, platforms, triggers) while the cutscene plays, e.g. a
+    /// fight it starts; the driver still runs the cutscenes.
+    /// </summary>
     public void Pause() 
     { 
-        
+        FindObjectOfType<DriverLinearv02>().SetFreeze(true);
     }
 
     public void Continue() 
     { 
-        
+        FindObjectOfType<DriverLinearv02>().SetFreeze(false);
     }
 
     #endregion
@@ -430,10 +434,15 @@ Debug.Log("PLAYER TRigGER");
 
     public void PlaySound(string _soundID)
     {
+        AudioController.Play(_soundID);
     }
 
     public void SetPlayerLookDir(Vector3 _lookDir)
     {
+        if (playerTrigged)
+        {
+            playerTrigged.LookTo(_lookDir.ToVector3Int());
+        }
     }
 
     public void SetAllowedPlayerrMoveDir(bool _horizMovmen, bool _verticalMovem)

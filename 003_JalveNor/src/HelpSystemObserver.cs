@@ -83,19 +83,38 @@ public class HelpSystemObserver : MonoBehaviour, ISave
       openBagHint.SetVisible(true);
    }
 
+   /// <summary>
+   /// Delayed, so the state change that starts the level does not close it at once.
+   /// </summary>
    void ShowWalkHint()
    {
       CloseAllHints();
-      walkHint.SetVisible(true);
+      StartCoroutine(ShowDelayed(walkHint));
       walkHintWasShown = true;
    }
 
    private void HandlePush(GameObject enemy)
    {
+      if(!pushWasShown)
+      {
+         CloseAllHints();
+         pushHint.SetVisible(true);
+         pushWasShown = true;
+      }
    }
 
+   /// <summary>
+   /// The first fight shows where enemies will strike; later fights only count.
+   /// </summary>
    private void HandleCombatHints()
    {
+      combatsStarted++;
+
+      if (combatsStarted == 1)
+      {
+         CloseAllHints();
+         showDangerAreaHint.SetVisible(true);
+      }
    }
 
    private void HandleInstantHint(string effect)
@@ -161,9 +180,13 @@ public class HelpSystemObserver : MonoBehaviour, ISave
       slotSelectHint.SetVisible(true);
    }
 
+   /// <summary>
+   /// The first tool explains aiming with it.
+   /// </summary>
    void FirstToolAdded()
    {
-
+      CloseAllHints();
+      targetHint.SetVisible(true);
    }
 
    void ShowGenericHint(string hintText)

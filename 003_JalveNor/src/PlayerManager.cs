@@ -92,7 +92,7 @@ public class PlayerManager : MonoBehaviour
                     // switch every frame.
                     if (input.interact && !interactHeld)
                     {
-                        Interact();
+                        Interact(input);
                     }
                     interactHeld = input.interact;
 
@@ -178,18 +178,21 @@ public class PlayerManager : MonoBehaviour
 
     /// <summary>
     /// Of the interactables in reach (their own CanInteract), the one nearest to the tile the
-    /// player faces is used.
+    /// player faces is used: an IInteractor, or an Interactable, whose turn ends when it is set to
+    /// progressAfterInteract.
     /// </summary>
-    private void Interact()
+    private void Interact(CustomStructs.CustomInput input)
     {
         Vector3 facedTile = transform.position + movement.LookDir;
-        IInteractor nearest = null;
+        MonoBehaviour nearest = null;
         float nearestDistance = float.MaxValue;
 
         foreach (MonoBehaviour behaviour in FindObjectsByType<MonoBehaviour>(FindObjectsSortMode.None))
         {
             IInteractor interactor = behaviour as IInteractor;
-            if (interactor == null || !interactor.CanInteract(gameObject))
+            Interactable interactable = behaviour as Interactable;
+            bool canInteract = interactor != null ? interactor.CanInteract(gameObject) : interactable && interactable.CanInteract(gameObject);
+            if (!canInteract)
             {
                 continue;
             }
@@ -198,13 +201,18 @@ public class PlayerManager : MonoBehaviour
             if (distance < nearestDistance)
             {
                 nearestDistance = distance;
-                nearest = interactor;
+                nearest = behaviour;
             }
         }
 
-        if (nearest != null)
+        if (nearest is IInteractor nearestInteractor)
         {
-            nearest.Interact(InteractionDone, gameObject);
+            nearestInteractor.Interact(InteractionDone, gameObject);
+        }
+        else if (nearest is Interactable nearestInteractable)
+        {
+            nearestInteractable.Interact(gameObject, new CustomStructs.PlayerInputData(input.Skipp, false, false, false, input.MoveDirection, default));
+            InteractionDone(nearestInteractable.progressAfterInteract);
         }
     }
 

@@ -33,7 +33,7 @@ public class StateManager : MonoBehaviour
         {GameStates.Victory, new HashSet<GameStates>{GameStates.Gameplay}},
         { GameStates.SkillTree, new HashSet<GameStates>{ GameStates.Gameplay, GameStates.GameOverScreen}},
         {GameStates.Freeze, new HashSet<GameStates>{ GameStates.Gameplay }},
-        {GameStates.Cutscene, new HashSet<GameStates>{ GameStates.Gameplay }},
+        {GameStates.Cutscene, new HashSet<GameStates>{ GameStates.Gameplay, GameStates.Freeze }},
     };
     
     /// <summary>
