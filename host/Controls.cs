@@ -17,9 +17,27 @@ namespace Host
             { "pause", Key.Escape }, { "upgrades", Key.U }, { "skip", Key.Space },
         };
 
+        static readonly Dictionary<string, Key> arrows = new Dictionary<string, Key>
+        {
+            { "up", Key.UpArrow }, { "down", Key.DownArrow }, { "left", Key.LeftArrow }, { "right", Key.RightArrow },
+        };
+
+        /// <summary>How long an aim holds its arrow: the aim cursor moves four tiles a second, so this is one tile.</summary>
+        const int AimFrames = 13;
+
         public static bool Apply(string verb, string arg)
         {
             if (verb == "mouse") return Mouse(arg);
+            // the arrows are the keyboard's aim: the first one starts aiming the selected drink
+            if (verb == "aim" && arrows.TryGetValue(arg, out Key arrow))
+            {
+                for (int i = 0; i < AimFrames; i++)
+                {
+                    Keyboard.current.Press(arrow);
+                    Engine.Frame();
+                }
+                return true;
+            }
             if (verb == "slot" && int.TryParse(arg, out int slot) && slot >= 1 && slot <= 4)
             {
                 Keyboard.current.Press(Key.Digit1 + (slot - 1));

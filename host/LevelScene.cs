@@ -42,6 +42,7 @@ namespace Host
             { "Level2", BuildGeometry },
             { MousePlay.Outpost, MousePlay.BuildOutpost },
             { "StoryWalk", StoryWalk.Build },
+            { "DrinkLab", DrinkLab.Build },
         };
 
         public static void Build(string sceneName)
@@ -72,6 +73,7 @@ namespace Host
                 .Set("mapOrigin", V(-2, -2, -2))
                 .Set("mapSize", V(14, 8, 9));
             Make("AttackZoneManager").AddComponent<AttackZoneManager>();
+            Make("Hole").AddComponent<Hole>();
             FxManager fx = MakeFxManager();
             TempSaveManager saveManager = Make("TempSaveManager").AddComponent<TempSaveManager>();
             SceneDataHandler sceneData = Make("SceneDataHandler").AddComponent<SceneDataHandler>();
@@ -343,19 +345,25 @@ namespace Host
             return shop;
         }
 
-        static DrinkSetupUi[] Slots(string name, Transform parent, int count, bool bag)
+        static DrinkSetupUi[] Slots(string name, Transform parent, int count, bool bag, ToolSelector selector = null)
         {
             var slots = new DrinkSetupUi[count];
             for (int i = 0; i < count; i++)
             {
                 GameObject slot = MakeUi(name + "Slot" + (i + 1), parent);
-                GameObject highlight = MakeUi("Highlight", slot.transform);
+                GameObject highlight = MakeUi(slot.name + "Lit", slot.transform);
+                highlight.AddComponent<Image>().sprite = Sprite.Create("SlotHighlight");
                 highlight.SetActive(false);
                 slots[i] = slot.AddComponent<DrinkSetupUi>()
                     .Set("icon", slot.AddComponent<Image>())
                     .Set("ammountLabel", MakeText("Amount", slot.transform))
                     .Set("highlight", highlight)
-                    .Set("isBagSlot", bag);
+                    .Set("isBagSlot", bag)
+                    .Set("toolSelector", selector);
+                // the slot for an equipped tool, beside the drink
+                MakeUi("EquipSlot", slot.transform).AddComponent<ToolEquipSlot>()
+                    .Set("icon", MakeUi("EquipIcon", slot.transform).AddComponent<Image>())
+                    .Set("ammountLabel", MakeText("EquipAmount", slot.transform));
             }
             return slots;
         }
@@ -383,18 +391,20 @@ namespace Host
             Transform drinkSlots = Make("DrinkSlots", ui.transform).transform;
             Transform bagSlots = Make("BagSlots", ui.transform).transform;
             Transform itemSlots = Make("ItemSlots", ui.transform).transform;
+            ToolSelector selector = Make("ToolSelector", ui.transform).AddComponent<ToolSelector>();
             DrinkStorage drinks = player.AddComponent<DrinkStorage>()
-                .Set("drinkSlots", Slots("Drink", drinkSlots, 4, false))
+                .Set("drinkSlots", Slots("Drink", drinkSlots, 4, false, selector))
                 .Set("bagSlots", Slots("Bag", bagSlots, 4, true))
-                .Set("itemslots", Slots("Item", itemSlots, 2, false))
+                .Set("itemslots", Slots("Item", itemSlots, 2, false, selector))
+                .Set("toolDataBase", Drinks.DataBase)
+                .Set("toolIconDataBase", Drinks.SpriteDataBase)
                 .Set("drinkSlotsParent", drinkSlots)
                 .Set("bagSlotsParent", bagSlots)
                 .Set("itemsSlotsParent", itemSlots)
                 .Set("itemDragger", dragger);
             UpgradeStorage upgrades = player.AddComponent<UpgradeStorage>();
             player.AddComponent<UpgradeObserver>().Set("upgradeStorage", upgrades);
-            ToolTargetingFeedback targeting = Make("TargetingFeedback", ui.transform).AddComponent<ToolTargetingFeedback>()
-                .Set("toolImages", new Image[0]);
+            ToolTargetingFeedback targeting = ToolHud.Build(player, ui.transform, entity);
             ToolUserPlayer toolUser = player.AddComponent<ToolUserPlayer>()
                 .Set("drinksStorage", drinks)
                 .Set("toolTargetingFeedback", targeting)

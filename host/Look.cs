@@ -1,5 +1,5 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
-// the shown texts, images and toggles, the sprites shown in the world, the selected UI object, the entities on
+// the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI object, the entities on
 // the map with their health, what the AudioController plays, and the active camera. Plain map blocks (a
 // GameObject with only a MapEntity) are counted, not listed.
 using System.Collections.Generic;
@@ -18,7 +18,8 @@ namespace Host
             foreach (TMP_Text text in Object.FindObjectsOfType<TMP_Text>())
                 if (Shown(text) && text.text.Length > 0) yield return "text " + text.name + ": " + text.text.Replace("\n", " / ");
             foreach (Image image in Object.FindObjectsOfType<Image>())
-                if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "");
+                if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "")
+                    + (image.color.Equals(Color.grey) ? " (grey)" : "");
             foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
                 if (toggle.targetGraphic && Shown(toggle.targetGraphic)) yield return "toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off");
             foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
@@ -26,6 +27,11 @@ namespace Host
                     yield return "sprite " + sprite.name + ": " + sprite.sprite.name + " at " + Vector3Int.RoundToInt(sprite.transform.position)
                         + (sprite.color.Equals(Color.red) ? " red" : sprite.color.Equals(Color.white) ? "" : " " + sprite.color);
             if (EventSystem.current && EventSystem.current.currentSelectedGameObject) yield return "focus " + EventSystem.current.currentSelectedGameObject.name;
+            foreach (LineRenderer line in Object.FindObjectsOfType<LineRenderer>())
+                if (line.enabled && line.positionCount > 1)
+                    yield return "line " + line.name + " from " + line.GetPosition(0) + " to " + line.GetPosition(line.positionCount - 1);
+            foreach (DrivenBullet bullet in Object.FindObjectsOfType<DrivenBullet>())
+                if (bullet.GetIsActive()) yield return "bullet at " + Vector3Int.RoundToInt(bullet.transform.position);
 
             int blocks = 0;
             if (MapManager.instance)

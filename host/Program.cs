@@ -6,13 +6,14 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
 {
     public static class Program
     {
-        public const string Help = "commands: up|down|left|right (or w|a|s|d), confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), aim up|down|left|right, confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, hover [name], mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
 
         public static int Main(string[] args)
         {
@@ -74,10 +75,17 @@ namespace Host
                 case "click":
                     Selectable clicked = UnityEngine.Object.FindObjectsOfType<Selectable>()
                         .FirstOrDefault(b => (b is Button || b is Toggle) && string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
-                    if (clicked == null) { output.WriteLine("no button named " + arg); return true; }
                     if (clicked is Toggle toggle) toggle.Press();
-                    else ((Button)clicked).Press();
+                    else if (clicked is Button button) button.Press();
+                    else if (Pointed<IPointerClickHandler>(arg) is GameObject pointed) EventSystem.current.Click(pointed);
+                    else { output.WriteLine("no button named " + arg); return true; }
                     Settle();
+                    return true;
+                case "hover":
+                    GameObject hovered = Pointed<IPointerEnterHandler>(arg);
+                    if (hovered == null && arg.Length > 0) { output.WriteLine("nothing to hover named " + arg); return true; }
+                    EventSystem.current.Hover(hovered);
+                    Engine.Frame();
                     return true;
                 default:
                     if (!Controls.Apply(verb, arg)) { output.WriteLine("unknown command: " + line + " (" + Help + ")"); return true; }
@@ -85,6 +93,12 @@ namespace Host
                     return true;
             }
         }
+
+        /// <summary>A shown UI object of that name that takes the pointer (a drink slot), or null.</summary>
+        static GameObject Pointed<T>(string name) where T : class =>
+            UnityEngine.Object.FindObjectsOfType<RectTransform>()
+                .Where(t => string.Equals(t.name, name, StringComparison.OrdinalIgnoreCase) && t.GetComponent<T>() != null)
+                .Select(t => t.gameObject).FirstOrDefault();
 
         /// <summary>A button or toggle can be clicked only where it is shown: no disabled canvas or hidden group above it.</summary>
         static bool Visible(Selectable button) =>

@@ -32,6 +32,10 @@ public class DrinkSetupUi : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
     /// Slots under the bag take tools that do not fit into the drink bar; they cannot be selected.
     /// </summary>
     [SerializeField] private bool isBagSlot;
+    /// <summary>
+    /// Lights the clicked slot; a slot is registered there while it holds a tool. Bag slots have none.
+    /// </summary>
+    [SerializeField] private ToolSelector toolSelector;
 
     private ToolBase tool;
     private int currAmmount;
@@ -54,6 +58,10 @@ public class DrinkSetupUi : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
 
         icon.sprite = tool.SpriteAsset.UiSprite;
         icon.color = filledColor;
+        if (toolSelector)
+        {
+            toolSelector.RegisterTool(this);
+        }
 
         if (feedback)
         {
@@ -67,6 +75,10 @@ public class DrinkSetupUi : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
     /// </summary>
     public void Empty()
     {
+        if (toolSelector && tool != null)
+        {
+            toolSelector.UnregisterTool(this);
+        }
         tool = null;
         currAmmount = 0;
         icon.sprite = null;
@@ -115,7 +127,8 @@ public class DrinkSetupUi : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
     }
 
     /// <summary>
-    /// The label shows the uses left; an empty slot shows nothing.
+    /// The label shows the uses left; an empty slot shows nothing. A tool with no use left is
+    /// greyed until it is loaded again.
     /// </summary>
     public void UpdateLabels()
     {
@@ -125,6 +138,7 @@ public class DrinkSetupUi : MonoBehaviour, IPointerClickHandler, IPointerEnterHa
             return;
         }
         ammountLabel.text = currAmmount.ToString();
+        icon.color = currAmmount > 0 ? filledColor : Color.grey;
     }
 
     public void Highlight(bool _input)

@@ -8,8 +8,9 @@ using UnityEngine;
 /// along its direction, and every entity on a tile it enters goes through its BulletHitBehaviour,
 /// whose HitEffects decide what a hit does (damage, FX, RemoveBullet). It is not a Driven: the
 /// driver steps player bullets right after the player's move and enemy bullets after the enemies.
+/// Tools see it as a bullet (IToolInteractable) and can take it out of the air.
 /// </summary>
-public class DrivenBullet : MonoBehaviour
+public class DrivenBullet : MonoBehaviour, IToolInteractable
 {
     /// <summary>
     /// Chosen by BulletStats.bulletHitBehaviourID.
@@ -76,6 +77,22 @@ public class DrivenBullet : MonoBehaviour
     public bool GetIsActive()
     {
         return isActive;
+    }
+
+    /// <summary>
+    /// False ends the flight as a hit would. True changes nothing: a bullet starts flying through Init.
+    /// </summary>
+    public void SetIsActive(bool _input)
+    {
+        if (!_input)
+        {
+            RemoveBullet();
+        }
+    }
+
+    public IToolInteractable.Tags GetTag()
+    {
+        return IToolInteractable.Tags.BULLET;
     }
 
     public bool GetIsEnemyBullet()

@@ -121,6 +121,9 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
         }
 
         drink.targetStrategy.InitTargeting(data);
+        // The drink in use is lit while it aims; ResetTargeting greys it when targeting ends.
+        toolTargetingFeedback.SetupTargeting(new Sprite[] { drink.SpriteAsset.UiSprite });
+        toolTargetingFeedback.SelectTool(0);
         OnNextTarget?.Invoke();
         targeting = true;
 
@@ -204,7 +207,7 @@ public class ToolUserPlayer : MonoBehaviour, IToolUser
 
         //Attention: this is a bit fusky we need to remove a step before reseting feedback set
         //because else feedback would be gone already but the remove step check would fail
-        if (!drink.IsReloadable)
+        if (removeStep)
         {
             drinksStorage.RemoveStepFromSelected();
         }

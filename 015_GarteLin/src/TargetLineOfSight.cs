@@ -41,7 +41,7 @@ public class TargetLineOfSight : TargetBase
         }
 
         isVisible = false;
-
+        joyAimPos = data.playerPosAtEffectStart;
     }
 
     public override TargetState DoTargeting(ToolData data, CustomInput input)

@@ -11,8 +11,19 @@ public class ToolTargetingFeedback : MonoBehaviour
         ClearTargeting();
     }
 
+    /// <summary>
+    /// Shows one image per icon, in order, and hides the images left over.
+    /// </summary>
     public void SetupTargeting(Sprite[] toolIcons)
     {
+        for (int i = 0; i < toolImages.Length; i++)
+        {
+            toolImages[i].enabled = i < toolIcons.Length;
+            if (i < toolIcons.Length)
+            {
+                toolImages[i].sprite = toolIcons[i];
+            }
+        }
     }
 
     /// <summary>

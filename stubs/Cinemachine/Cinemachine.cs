@@ -33,7 +33,16 @@ namespace Unity.Cinemachine
         /// <summary>The last warp the game reported (target, delta); null before any.</summary>
         public (Transform target, Vector3 delta)? LastTargetWarp { get; private set; }
 
-        void OnEnable() => enabledOrder = ++enableCounter;
+        /// <summary>The enabled cameras, so the brain need not search the scene every frame.</summary>
+        internal static readonly List<CinemachineCamera> enabledCameras = new List<CinemachineCamera>();
+
+        void OnEnable()
+        {
+            enabledOrder = ++enableCounter;
+            enabledCameras.Add(this);
+        }
+
+        void OnDisable() => enabledCameras.Remove(this);
 
         /// <summary>Told that a target jumped by positionDelta, so the camera does not damp across the jump.</summary>
         public void OnTargetObjectWarped(Transform target, Vector3 positionDelta) => LastTargetWarp = (target, positionDelta);
@@ -43,8 +52,8 @@ namespace Unity.Cinemachine
     {
 
         /// <summary>The enabled camera with the highest priority (the most recently enabled on a tie), or null.</summary>
-        public CinemachineCamera ActiveVirtualCamera => Engine.FindAll<CinemachineCamera>(false)
-            .Where(c => c.isActiveAndEnabled)
+        public CinemachineCamera ActiveVirtualCamera => CinemachineCamera.enabledCameras
+            .Where(c => c && c.isActiveAndEnabled)
             .OrderByDescending(c => (int)c.Priority).ThenByDescending(c => c.enabledOrder)
             .FirstOrDefault();
 

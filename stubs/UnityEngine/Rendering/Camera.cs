@@ -19,13 +19,17 @@ namespace UnityEngine
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] int m_CullingMask = -1;
 
-        /// <summary>The enabled camera tagged "MainCamera" first, else the first enabled camera, else null.</summary>
+        static Camera mainCache;
+
+        /// <summary>The enabled camera tagged "MainCamera" first, else the first enabled camera, else null. As in Unity, the
+        /// main camera found is kept while it stays enabled, active and tagged, so the scene is not searched every call.</summary>
         public static Camera main
         {
             get
             {
+                if (mainCache && mainCache.enabled && mainCache.gameObject.activeInHierarchy && mainCache.CompareTag("MainCamera")) return mainCache;
                 Camera[] all = Engine.FindAll<Camera>(false).Where(c => c.enabled).ToArray();
-                return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
+                return mainCache = all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
             }
         }
 

@@ -84,6 +84,7 @@ namespace UnityEngine
             if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException("LineRenderer.SetPosition index " + index + " out of bounds (positionCount " + m_Positions.Length + ")");
             m_Positions[index] = position;
         }
+        public Vector3 GetPosition(int index) => m_Positions[index];
         /// <summary>Sets the first positions from the array (no more than positionCount), as Unity does.</summary>
         public void SetPositions(Vector3[] positions)
         {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem (Unity UI package): the current selection, with
 // OnDeselect/OnSelect sent to the handlers of the old and new selected objects as Unity does. The player's
-// input module is the host's part: it calls Navigate, Submit and Click (host API, not Unity's) to send the
+// input module is the host's part: it calls Submit, Hover and Click (host API, not Unity's) to send the
 // events a pointer or a gamepad would.
 using System;
 using System.Collections.Generic;
@@ -75,6 +75,28 @@ namespace UnityEngine.EventSystems
         }
 
         GameObject hovered;
+
+        /// <summary>Moves the pointer onto target (null: off everything): exit on the objects left, enter on the ones entered.</summary>
+        public void Hover(GameObject target)
+        {
+            if (target == hovered) return;
+            var data = new PointerEventData(this);
+            var oldChain = Chain(hovered);
+            var newChain = Chain(target);
+            foreach (GameObject go in oldChain.Where(g => !newChain.Contains(g)))
+                UIEvents.Execute<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+            foreach (GameObject go in Enumerable.Reverse(newChain).Where(g => !oldChain.Contains(g)))
+                UIEvents.Execute<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
+            hovered = target;
+        }
+
+        /// <summary>A left click on target: the pointer moves onto it and the nearest click handler at or above it gets the click.</summary>
+        public void Click(GameObject target)
+        {
+            Hover(target);
+            var data = new PointerEventData(this) { button = PointerEventData.InputButton.Left };
+            UIEvents.ExecuteHierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+        }
 
         static List<GameObject> Chain(GameObject go)
         {
