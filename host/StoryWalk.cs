@@ -69,9 +69,9 @@ namespace Host
             GameObject bottle = LevelScene.Entity("Bottle", V(3, 1), false, level).gameObject;
             bottle.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Bottle");
             Cutscene<CS_GetFisrtDrink>(level, V(3, 1), CS.TRIGGERENTER)
-                .Set("drinkReadyToUse", StoryAssets.Drink(StoryAssets.FirstDrink))
+                .Set("drinkReadyToUse", Drinks.Get(Drinks.Zap))
                 .Set("bottleImage", bottle)
-                .Set("feedbackImage", Sprite.Create(StoryAssets.FirstDrink));
+                .Set("feedbackImage", Sprite.Create(Drinks.Zap));
 
             // two narration lines; the second zone opens when the first line has been spoken
             NarrationTrigger first = Narration(level, "NarrationTrigger", V(4, 1), "Hole");
@@ -95,9 +95,9 @@ namespace Host
 
             GameObject bottle2 = Make("Bottle2", level, V(9, 1));
             Cutscene<CS_GetShoot>(level, V(9, 1), CS.TRIGGERENTER)
-                .Set("drinkReadyToUse", StoryAssets.Drink(StoryAssets.SecondDrink))
+                .Set("drinkReadyToUse", Drinks.Get(Drinks.Recoil))
                 .Set("bottleImage", bottle2.AddComponent<SpriteRenderer>())
-                .Set("feedbackImage", Sprite.Create(StoryAssets.SecondDrink))
+                .Set("feedbackImage", Sprite.Create(Drinks.Recoil))
                 .Set("description", "Keep Off Me");
 
             // three seconds after the turn the way to the exit shows

@@ -75,7 +75,7 @@ namespace Tests
             Assert.Equal(GameStates.Cutscene, State);
             Assert.Contains("text CutsceneLabel: Da fand Paul ein kleines Fläschlein.", shown);
             Assert.Contains("text VorstellerLabel: Vergiss mich", shown);
-            Assert.Contains("image VorstellerImage: ForgetMe", shown);
+            Assert.Contains("image VorstellerImage: Zap", shown);
             Assert.DoesNotContain("entity Bottle", shown);
 
             Assert.Contains("text CutsceneLabel: Und weil er durstig war", Type("confirm"));
@@ -83,13 +83,13 @@ namespace Tests
             Engine.RunSeconds(1);
             string done = Look();
             Assert.Equal(GameStates.Gameplay, State);
-            Assert.Contains("image DrinkSlot1: ForgetMe", done);
+            Assert.Contains("image DrinkSlot1: ZapIcon", done);
             Assert.DoesNotContain("VorstellerLabel", done);
 
             Type("left", "right");
             Assert.Equal(V(3, 1), Tile);
             Assert.Equal(GameStates.Gameplay, State);
-            Assert.Equal(StoryAssets.Drink(StoryAssets.FirstDrink), Player.GetComponent<DrinkStorage>().OwnedDrinks.Single().Tool);
+            Assert.Equal(Drinks.Get(Drinks.Zap), Player.GetComponent<DrinkStorage>().OwnedDrinks.Single().Tool);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -231,16 +231,16 @@ namespace Tests
             Assert.Contains("text WalkHintText: Walk with W A S D.", Look());
 
             ToolUserPlayer tools = Player.GetComponent<ToolUserPlayer>();
-            tools.CollectItem(StoryAssets.Drink(StoryAssets.FirstDrink));   // as a pickup does
+            tools.CollectItem(Drinks.Get(Drinks.Zap));   // as a pickup does
             string first = Look();
             Assert.Contains("text TargetHintText: Aim a drink", first);
             Assert.DoesNotContain("WalkHintText", first);
-            Assert.Contains("text ItemCollectedName: Forget Me", first);
+            Assert.Contains("text ItemCollectedName: Zap", first);
 
-            tools.CollectItem(StoryAssets.Drink(StoryAssets.SecondDrink));
+            tools.CollectItem(Drinks.Get(Drinks.Recoil));
             string second = Look();
             Assert.Contains("text SlotSelectHintText: Press 1 to 4 to choose a drink.", second);
-            Assert.Contains("text ItemCollectedName: Keep Off Me", second);
+            Assert.Contains("text ItemCollectedName: Recoil", second);
 
             string newest = Type("cancel");
             Assert.DoesNotContain("SlotSelectHintText", newest);
