@@ -2,12 +2,10 @@
 // in the order the scene file gives them: camera, managers, the HUD and end screen, the level's content
 // (Content: its geometry and areas, one builder per area in the files beside this one), prefabs, and last the GameManager
 // with its world driver, whose Awake starts the world. Level1 and Level2 hold the small first level (floor,
-// walls, a gap, stairs, a crate, a moving platform and the exit). Prefabs (player, bullet, boulder, bomb,
-// pickup, FX, backup troop) sit under Engine.PrefabRoot.
+// walls, a gap, stairs, a crate, a moving platform and the exit); the Arena holds the enemies (Arena.cs). Prefabs
+// (player, bullet, boulder, bomb, pickup, FX, the enemy kinds of Enemies.cs) sit under Engine.PrefabRoot.
 using System;
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Tasks;
 using TMPro;
 using Unity.Cinemachine;
 using UnityEngine;
@@ -43,6 +41,7 @@ namespace Host
             { MousePlay.Outpost, MousePlay.BuildOutpost },
             { "StoryWalk", StoryWalk.Build },
             { "DrinkLab", DrinkLab.Build },
+            { "Arena", Arena.Build },
         };
 
         public static void Build(string sceneName)
@@ -81,9 +80,10 @@ namespace Host
             Pool pool = MakePool();
             var combatManager = Make("CombatManager").AddComponent<JalveNor.Lorvatix.Combat.CombatManager>();
             combatManager.gameObject.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "combat");
+            EnemyDataBase enemyPacks = Enemies.Packs();
             CombatSendNewTroops troops = combatManager.gameObject.AddComponent<CombatSendNewTroops>()
                 .Set("combatManager", combatManager)
-                .Set("backupTroops", MakeEnemyDataBase())
+                .Set("backupTroops", enemyPacks)
                 .Set("supportArrivedMessage", new UnityEngine.Localization.LocalizedString("Messages", "SupportArrived"));
 
             GameObject saving = Make("SavingSystem");
@@ -155,7 +155,7 @@ namespace Host
                 .Set("lootLibrary", MakeLootLibrary())
                 .Set("shopLibrary", MakeLootLibrary())
                 .Set("dungeonCreator", dungeonCreator)
-                .Set("enemyDataBase", MakeEnemyDataBase())
+                .Set("enemyDataBase", enemyPacks)
                 .Set("combatSendNewTroops", troops)
                 .Set("levelList", Assets.Config);
             // spawns the core only in a scene that lacks one, so here it finds the GameManager
@@ -253,6 +253,7 @@ namespace Host
         {
             GameObject bullet = Prefab("Bullet");
             GameObject visuals = Make("BulletVisuals", bullet.transform);
+            visuals.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Bullet");
             visuals.SetActive(false);
             BoxCollider bulletCollider = bullet.AddComponent<BoxCollider>();
             bulletCollider.isTrigger = true;
@@ -263,12 +264,14 @@ namespace Host
                 .Set("bulletHitSolid", new HitEffect[0])
                 .Set("hitGeneral", new HitEffect[0]);
             DrivenBullet bulletPrefab = bullet.AddComponent<DrivenBullet>()
-                .Set("hitBehaviours", new[] { hit })
+                .Set("hitBehaviours", new[] { hit, Enemies.BulletHits() })
                 .Set("meshes", new GameObject[0])
                 .Set("visuals", visuals);
 
             Boulder boulder = Prefab("Boulder").AddComponent<Boulder>();
+            boulder.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Boulder");
             GameObject bomb = Prefab("Bomb");
+            bomb.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Bomb");
             CollectableTrigger collectable = Prefab("Collectable").AddComponent<CollectableTrigger>();
 
             return Make("Pool").AddComponent<Pool>()
@@ -282,37 +285,6 @@ namespace Host
         {
             return ScriptableObject.CreateInstance<LootLibrary>()
                 .Set("loots", new[] { new LootBagItems { name = "Empty", thingsInBag = new ToolBase[0] } });
-        }
-
-        /// <summary>
-        /// One pack with one enemy: a walker whose tree (built in code from the game's tasks) waits its turn.
-        /// Only the backup troops are made from it here.
-        /// </summary>
-        static EnemyDataBase MakeEnemyDataBase()
-        {
-            GameObject enemy = Prefab("Grunt");
-            // Far off the map, so a pooled copy stands on no tile until it is sent.
-            enemy.transform.position = new Vector3(-100, 1, -100);
-            enemy.tag = "Enemy";
-            MapEntity entity = enemy.AddComponent<MapEntity>();
-            GameObject visuals = Make("GruntVisuals", enemy.transform);
-            GameObject bar = Make("HealthBar", enemy.transform);
-            HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar);
-            healthBar.hearts = new SpriteRenderer[0];
-            enemy.AddComponent<DamageHandlerEnemy>().Set("bar", healthBar);
-            BehaviorTree tree = enemy.AddComponent<BehaviorTree>();
-            tree.StartWhenEnabled = false;
-            enemy.AddComponent<DrivenBehaviour>()
-                .Set("behaviour", tree)
-                .Set("visableObj", new[] { visuals })
-                .Set("movement", ScriptableObject.CreateInstance<MoveLinear>())
-                .Set("myEntity", entity);
-
-            return ScriptableObject.CreateInstance<EnemyDataBase>()
-                .Set("packs", new[]
-                {
-                    new EPack { name = "Grunts", enemies = new[] { new EnemyDescription { enemy = enemy.GetComponent<DrivenBehaviour>(), probability = 100 } } }
-                });
         }
 
         static ShopManager MakeShop()

@@ -1,7 +1,7 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
 // the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI object, the entities on
-// the map with their health, what the AudioController plays, and the active camera. Plain map blocks (a
-// GameObject with only a MapEntity) are counted, not listed.
+// the map with their health (enemies with their facing, intent and countdown), what the AudioController plays,
+// and the active camera. Plain map blocks (a GameObject with only a MapEntity) are counted, not listed.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -40,7 +40,9 @@ namespace Host
                     MapEntity[] onTile = MapManager.instance.GetEntities(entity.GetTilePos());
                     if (onTile == null || !onTile.Contains(entity)) continue;
                     if (entity.GetComponents<Component>().Length <= 2) { blocks++; continue; }
-                    yield return "entity " + entity.name + " at " + entity.GetTilePos() + Health(entity);
+                    DrivenBehaviour driven = entity.GetComponent<DrivenBehaviour>();
+                    if (driven && !driven.isVisible) continue; // a hidden (pooled) enemy
+                    yield return "entity " + entity.name + " at " + entity.GetTilePos() + Health(entity) + Enemy(entity);
                 }
             if (blocks > 0) yield return "map blocks: " + blocks;
 
@@ -57,6 +59,18 @@ namespace Host
             if (enemy) return " health " + enemy.GetHealth();
             DamageHandler damage = entity.GetComponent<DamageHandler>();
             return damage ? " health " + damage.GetHealth() : "";
+        }
+
+        /// <summary>An enemy's facing, the intent its foreshadow shows and its countdown where the bar is shown.</summary>
+        static string Enemy(MapEntity entity)
+        {
+            if (!entity.GetComponent<DrivenBehaviour>()) return "";
+            string shown = " facing " + VectorHelper.GetOneDir3(entity.transform.forward);
+            EnemyForeShadow foreshadow = entity.GetComponent<EnemyForeShadow>();
+            if (foreshadow && foreshadow.foreShadowSprite.sprite) shown += " shows " + foreshadow.foreShadowSprite.sprite.name;
+            CooldownTimer timer = entity.GetComponent<CooldownTimer>();
+            if (timer && entity.GetComponentInChildren<CountdownBar>()) shown += " countdown " + timer.Round;
+            return shown;
         }
 
         /// <summary>Shown as the player sees it: enabled, under enabled canvases and visible groups, not see-through.</summary>

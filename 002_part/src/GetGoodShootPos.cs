@@ -30,9 +30,8 @@ public class GetGoodShootPos : Action
 
         for (int i = 0; i < aiSettings.MoveDirections.Count; i++)
         {
-            // The loop stops before WalkSteps, so the farthest step tried is WalkSteps - 1. A
-            // blocked tile does not end a direction here.
-            for (int step = 1; step < aiSettings.WalkSteps; step++)
+            // A blocked tile does not end a direction here.
+            for (int step = 1; step <= aiSettings.WalkSteps; step++)
             {
                 Vector3Int aim = currPos + aiSettings.MoveDirections[i] * step;
                 if (MapManager.instance.IsWalkableForWalkingEnemy(aim))

@@ -8,7 +8,9 @@ using UnityEngine;
 /// </summary>
 public class GetWaypointDir : Action {
     private MapEntity myEntity;
+    [SerializeField]
     private SharedVector3IntArray wayPointDir;
+    [SerializeField]
     private SharedVector3Int nextDir;
     private int wpID;
 

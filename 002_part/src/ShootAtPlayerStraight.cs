@@ -24,7 +24,7 @@ public class ShootAtPlayerStraight : Action {
        
         
         DrivenBullet bullet = Pool.instance.GetEnemyBullet();
-        Vector3Int shootdir = VectorHelper.GetCardinalDirection(transform.position - (Vector3)MapManager.instance.GetCurrentPlayerPos());
+        Vector3Int shootdir = VectorHelper.GetCardinalDirection((Vector3)MapManager.instance.GetCurrentPlayerPos() - transform.position);
         string shooterID = GetComponent<EntityID>().GetEnityID();
 
         // A missing bullet setting is only logged, and the pooled bullet is then left

@@ -372,6 +372,17 @@ public class DrivenBehaviour : Driven, IFreezeable, ITempSaveable, IPoolable
         this.currLifeTime = lifetime;
     }
 
+    /// <summary>
+    /// Brings a dead or pooled enemy back: full health, and OnReset lets its listeners reset the
+    /// behaviour tree's variables.
+    /// </summary>
+    public override void ResetToAlive()
+    {
+        this.isDead = false;
+        if (damageHandler) damageHandler.ResetHealth();
+        OnReset?.Invoke();
+    }
+
     public void Freeze(bool _input)
     {
         this.frozen = _input;

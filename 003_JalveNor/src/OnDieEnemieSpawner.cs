@@ -80,11 +80,12 @@ public class OnDieEnemieSpawner : MonoBehaviour, ITempSaveable
     }
 
     /// <summary>
-    /// Only the spawned enemy's dead flag is saved; ApplySave expects exactly a boxed bool.
+    /// Only the spawned enemy's dead flag is saved; ApplySave expects exactly a boxed bool. The level's
+    /// first save comes before Start has made that enemy, so it saves nothing.
     /// </summary>
     public object GetSaveInfos()
     {
-        return pooled.isDead;
+        return pooled != null ? (object)pooled.isDead : null;
     }
 
     public void ApplySave(object _infos)

@@ -21,7 +21,8 @@ namespace BehaviorDesigner.Runtime
     /// variable (IsNone); named ones are replaced by the tree variable of that name (a name the tree lacks adds
     /// the task's variable to the tree), so tasks naming one variable share it. OnAwake runs once per task.
     /// A copy made by Instantiate shares the root it was given as a template and builds its own tasks from it
-    /// (public/[SerializeField] fields, as Behavior Designer serializes them); the tree the root was set on
+    /// (public/[SerializeField] fields, as Behavior Designer serializes them; objects of the template's hierarchy
+    /// are re-pointed to the matching ones of the copy, as Instantiate does); the tree the root was set on
     /// uses the given task objects themselves. An exception thrown by a task is logged and fails the tick.
     /// </summary>
     public class BehaviorTree : MonoBehaviour
@@ -274,9 +275,13 @@ namespace BehaviorDesigner.Runtime
         {
             if (rt.initialized) return true;
             if (source == null || source.root == null) return false;
-            Task root = source.origin == this && (source.root.owner == null || source.root.owner == this)
-                ? source.root
-                : (Task)CopyForTask(source.root, new Dictionary<object, object>(ReferenceEqualityComparer.Instance), 0);
+            Task root = source.root;
+            if (source.origin != this || (source.root.owner != null && source.root.owner != this))
+            {
+                var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+                if (source.origin) MapHierarchy(source.origin.transform, transform, map);
+                root = (Task)CopyForTask(source.root, map, 0);
+            }
             rt.root = root;
             rt.tasks = new List<Task>();
             Collect(root, new HashSet<Task>());
@@ -290,6 +295,15 @@ namespace BehaviorDesigner.Runtime
                 Safe(t.OnAwake);
             }
             return true;
+        }
+
+        // The template tree's GameObject and everything under it, paired with the same objects of this copy.
+        static void MapHierarchy(Transform from, Transform to, Dictionary<object, object> map)
+        {
+            map[from.gameObject] = to.gameObject;
+            Component[] a = from.GetComponents<Component>(), b = to.GetComponents<Component>();
+            for (int i = 0; i < a.Length && i < b.Length; i++) map[a[i]] = b[i];
+            for (int i = 0; i < from.children.Count && i < to.children.Count; i++) MapHierarchy(from.children[i], to.children[i], map);
         }
 
         void Collect(Task t, HashSet<Task> seen)
@@ -349,11 +363,13 @@ namespace BehaviorDesigner.Runtime
         }
 
         // A task graph copy as Behavior Designer's serialization would give: serialized fields only, tasks and
-        // shared variables copied once each (identity kept), arrays and lists copied, Unity objects referenced.
+        // shared variables copied once each (identity kept), arrays and lists copied, Unity objects referenced
+        // (those the map holds, the template's own hierarchy, re-pointed).
         static object CopyForTask(object v, Dictionary<object, object> map, int depth)
         {
             if (v == null) return null;
-            if (v is UnityEngine.Object || v is string) return v;
+            if (v is UnityEngine.Object o) return map.TryGetValue(o, out object mapped) ? mapped : o;
+            if (v is string) return v;
             Type type = v.GetType();
             if (type.IsPrimitive || type.IsEnum || type.IsValueType) return v;
             if (typeof(Delegate).IsAssignableFrom(type)) return null;

@@ -25,6 +25,7 @@ namespace UnityEngine
         }
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
 
         /// <summary>The layer index of a name, -1 when no layer has that name.</summary>
         public static int NameToLayer(string layerName)
