@@ -57,17 +57,21 @@ namespace Host
         static EnemyDescription Chance(GameObject kind, int probability) =>
             new EnemyDescription { enemy = kind.GetComponent<DrivenBehaviour>(), probability = probability };
 
-        /// <summary>How the pool's bullets hit (index 1, the enemies' bullets): every HitEffect kind has its place.</summary>
+        /// <summary>
+        /// How the pool's bullets hit (index 1, the enemies' bullets), every HitEffect kind in its place: they hurt the
+        /// player, and an enemy they run into, bursting around it; they break on solid blocks.
+        /// </summary>
         public static BulletHitBehaviour BulletHits()
         {
             ParticleSystem sparks = LevelScene.Prefab("SparksFX").AddComponent<ParticleSystem>();
             var remove = ScriptableObject.CreateInstance<HitFX_RemoveBullet>();
             var damage = ScriptableObject.CreateInstance<HitFX_RemoveBulletDamage>();
+            var poff = ScriptableObject.CreateInstance<HitFX_PlaySpriteFX>();
             return ScriptableObject.CreateInstance<BulletHitBehaviour>()
-                .Set("enemyHitPlayer", new HitEffect[] { damage, ScriptableObject.CreateInstance<HitFX_PlaySpriteFX>(), remove })
-                .Set("enemyHitEnemy", new HitEffect[] { ScriptableObject.CreateInstance<HitFX_AreaExplode>().Set("pattern", Ring),
-                    ScriptableObject.CreateInstance<HitFX_PatternSpriteFX>().Set("pattern", Ring), remove })
-                .Set("playerHitEnemy", new HitEffect[] { damage, remove })
+                .Set("enemyHitPlayer", new HitEffect[] { damage, poff, remove })
+                .Set("enemyHitEnemy", new HitEffect[] { damage, ScriptableObject.CreateInstance<HitFX_PatternSpriteFX>().Set("pattern", Ring),
+                    ScriptableObject.CreateInstance<HitFX_AreaExplode>().Set("pattern", Ring), remove })
+                .Set("playerHitEnemy", new HitEffect[] { damage, poff, remove })
                 .Set("bulletHitSolid", new HitEffect[] { ScriptableObject.CreateInstance<HitFX_PlayParticle>().Set("particlePrefab", sparks), remove })
                 .Set("hitGeneral", new HitEffect[] { damage, remove });
         }
@@ -184,13 +188,14 @@ namespace Host
                         Sel(Seq(New<HealthIsLess>(), New<FilterFarestAwayFromPlayer>("positionsInput", A("reach"), "output", V("goal"))),
                             New<FilterGoodToReachFarFromPlayer>("positionsInput", A("reach"), "output", V("goal"))),
                         New<SetAimPosForDriven>("aimPos", V("goal"))),
-                    // else a tile that sees the player from afar, or the best tile for its pattern
-                    Seq(Sel(Seq(New<GetGoodShootPos>("result", V("goal")), Not(New<IsOnTilePos>("aimTilePos", V("goal")))),
-                            Seq(New<SetReachableFields>("reachablePositions", A("reach")), New<FilterLineOfSight>("positionsToFilter", A("reach"), "layerMask", (LayerMask)Walls),
-                                New<EvaluateBestAttackPos>("input", A("reach"), "output", V("goal"), "layerMask", (LayerMask)Walls), Not(New<IsOnTilePos>("aimTilePos", V("goal"))))),
-                        New<IsWalkable>("tilePos", V("goal")), New<SetAimPosForDriven>("aimPos", V("goal")),
-                        New<GetDirToPlayerNotClamped>("dirToPlayer", F("aimDir")), New<SpreadAimDir>("aimDir", F("aimDir"), "maxSpread", 0.2f), New<SetLookDirForDrivenB>("dir", F("aimDir"))),
-                    Seq(New<GetLookDir>("currLookDir", V("lookDir")), Not(New<IsLookDirEqual>("compareValue", V("shootDir"))), New<LookAtPlayer>()))));
+                    // else a tile that sees the player from afar; on such a tile turn to it; else the best tile for its pattern
+                    Seq(New<GetGoodShootPos>("result", V("goal")), Not(New<IsOnTilePos>("aimTilePos", V("goal"))), New<IsWalkable>("tilePos", V("goal")),
+                        New<SetAimPosForDriven>("aimPos", V("goal")), New<GetDirToPlayerNotClamped>("dirToPlayer", F("aimDir")),
+                        New<SpreadAimDir>("aimDir", F("aimDir"), "maxSpread", 0.2f), New<SetLookDirForDrivenB>("dir", F("aimDir"))),
+                    Seq(New<GetLookDir>("currLookDir", V("lookDir")), Not(New<IsLookDirEqual>("compareValue", V("shootDir"))), New<LookAtPlayer>()),
+                    Seq(New<SetReachableFields>("reachablePositions", A("reach")), New<FilterLineOfSight>("positionsToFilter", A("reach"), "layerMask", (LayerMask)Walls),
+                        New<EvaluateBestAttackPos>("input", A("reach"), "output", V("goal"), "layerMask", (LayerMask)Walls), Not(New<IsOnTilePos>("aimTilePos", V("goal"))),
+                        New<IsWalkable>("tilePos", V("goal")), New<SetAimPosForDriven>("aimPos", V("goal"))))));
             return go;
         }
 
@@ -210,7 +215,7 @@ namespace Host
             go.AddComponent<AISpawnablePool>().Set("poolSize", 3).Set("drivenPrefab", Crawler.GetComponent<DrivenBehaviour>());
             go.AddComponent<OnDieEnemieSpawner>().Set("damageHandler", damage).Set("mapEntity", go.GetComponent<MapEntity>()).Set("enemyToSpawn", Crawler.GetComponent<DrivenBehaviour>());
             go.AddComponent<OnDieSpawner>().Set("damageHandler", damage).Set("mapEntity", go.GetComponent<MapEntity>()).Set("spawnable", Husk());
-            // the thorn circles the nest: a child on the map that hurts whoever it lands on
+            // the thorn circles the nest (which therefore never turns): a child on the map that hurts whoever it lands on
             GameObject thorn = Make("Thorn", SpriteOf(go).transform);
             thorn.transform.localPosition = Vector3Int.left;
             thorn.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Thorn");
@@ -226,7 +231,7 @@ namespace Host
                 New<ManageCountdownReset>("countDown", I("countdown")),
                 New<CircleArroundDamage>("circlePath", (SharedVector3IntArray)around, "circleBash", thornEntity, "currentBashPos", V("thornPos")),
                 Try(New<AttackField>("fieldToAttack", V("thornPos"))),
-                New<GetLookDirection>("lookDir", V("lookDir")), New<DrivenRotate>("dir", V("lookDir")),
+                New<GetLookDirection>("lookDir", V("lookDir")),
                 Sel(
                     // the step after the "!": spawn, erupt, fire or break the ground
                     Seq(CountdownAt("fireAt"), New<HideBulletForeshadow>(), New<HideAllMarks>(), Foreshadow(ForeShadowTypes.ATTACK),
@@ -314,14 +319,14 @@ namespace Host
                                 New<GetSteeringToTilePos>("targetTile", V("below"), "bestDir", V("steerDir"), "obstacleMask", (LayerMask)Walls))),
                         New<IsWalkableInDir>("walkDir", V("steerDir")), New<SetAimInDirForDriven>("dir", V("steerDir")),
                         New<TriggerAnimatorMovedir>("animatedObject", new SharedGameObject { Name = "sprite" }, "moveDirection", V("steerDir"))),
-                    // else wander: the waypoints, on along its way, a random way
-                    Seq(New<GetWaypointDir>("wayPointDir", A("wayPoints"), "nextDir", V("wayDir")), New<IsGroundedInDir>("walkDir", V("wayDir")),
-                        New<IsWalkableInDir>("walkDir", V("wayDir")), New<SetAimInDirForDriven>("dir", V("wayDir"))),
-                    Seq(New<GetPathFromAi>("nextAimDir", V("pathDir"), "curPathID", I("pathID")), New<IsOppositeVector3Int>("v01", V("pathDir"), "v02", V("walkDir")),
-                        New<invertVector3Int>("vectorToInvert", V("walkDir")), New<MoveForthAndBackInDir>()),
+                    // else wander: a hop (a rook's move), the waypoints, on along its way, a random way
                     Seq(New<SetRandomDir>("dir", V("hopDir")), New<IsWalkableInDir>("walkDir", V("hopDir")), New<GetPosInDir>("lookDir", V("hopDir"), "result", V("goal"), "distance", 2),
                         New<ChessTurmMovement>("aimPos", V("goal"), "walkAim", V("hop"), "posDirections", A("wayPoints")), Not(New<IsOnTilePos>("aimTilePos", V("hop"))),
                         New<MoveEntity>("aimTilePos", V("hop"))),
+                    Seq(New<GetWaypointDir>("wayPointDir", A("wayPoints"), "nextDir", V("wayDir")), New<IsGroundedInDir>("walkDir", V("wayDir")),
+                        New<IsWalkableInDir>("walkDir", V("wayDir")), New<SetAimInDirForDriven>("dir", V("wayDir")), New<DrivenRotate>("dir", V("wayDir"))),
+                    Seq(New<GetPathFromAi>("nextAimDir", V("pathDir"), "curPathID", I("pathID")), New<IsOppositeVector3Int>("v01", V("pathDir"), "v02", V("walkDir")),
+                        New<invertVector3Int>("vectorToInvert", V("walkDir")), New<MoveForthAndBackInDir>()),
                     new RepeatWalksteps { Children = { Seq(New<GetRndFreePosFromPattern>("result", V("goal")), New<GetPossibleWalkDirection>("walkDir", V("walkDir")),
                         New<SetAimInDirForDriven>("dir", V("walkDir"))) } })));
             return go;

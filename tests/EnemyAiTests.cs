@@ -148,6 +148,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NextToThePlayerACrawlerBurstsAndIsGoneAndAShooterStrikesAndBeamsAway()
+        {
+            Load((Enemies.Crawler, V(3, 1)), (Enemies.Shooter, V(3, 0)));
+            DrivenBehaviour crawler = enemies[0], shooter = enemies[1];
+            crawler.Appear();
+            Step(1, 0);                                           // the player to (2,1,1), next to both
+            Assert.True(crawler.isDead && !OnMap(crawler));
+            Assert.True(PlayerHealth <= 3);
+            Assert.NotEqual(V(3, 0), Tile(shooter));
+            Assert.True(Shown("sound Beam"));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void BombsAndBouldersAreThrownToTheAimedTileAndHitThere()
         {
             Load((Enemies.Shooter, V(6, 1)));
@@ -170,8 +184,8 @@ namespace Tests
             Step(1, 0);
             Assert.True(ShownSprite("Boulder"));
             Engine.RunSeconds(1);
-            Boulder boulder = Object.FindObjectsOfType<Boulder>(true).Single(b => b.transform.parent.name == "POOL" && b.transform.position != Vector3.zero);
-            Assert.False(boulder.gameObject.activeSelf);          // landed on the aimed tile
+            Boulder boulder = Pool.instance.GetBoulder();         // back in the pool, where it landed
+            Assert.False(boulder.gameObject.activeSelf);
             Assert.Equal(aim.Value, Vector3Int.RoundToInt(boulder.transform.position));
             Assert.Empty(Engine.Exceptions);
         }
