@@ -253,7 +253,6 @@ namespace Host
         {
             GameObject bullet = Prefab("Bullet");
             GameObject visuals = Make("BulletVisuals", bullet.transform);
-            visuals.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Bullet");
             visuals.SetActive(false);
             BoxCollider bulletCollider = bullet.AddComponent<BoxCollider>();
             bulletCollider.isTrigger = true;

@@ -121,11 +121,11 @@ namespace Tests
             Assert.True(Shown("text FlyingText(Clone): !"));
 
             Step(1, 0);                                           // it shoots: the bullet leaves its tile
-            Assert.True(ShownSprite("Bullet", "(5, 1, 1)"));
+            Assert.True(Shown("bullet at (5, 1, 1)"));
             Assert.False(ShownSprite("Foreshadow"));
             Step(1, 0);                                           // the player (4,1,1) meets the bullet
             Assert.Equal(3, PlayerHealth);
-            Assert.False(ShownSprite("Bullet"));
+            Assert.DoesNotContain(Look.Lines(), l => l.StartsWith("bullet at"));
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -206,7 +206,7 @@ namespace Tests
             Assert.True(ShownSprite("Foreshadow"));
             Step(0, 1);                                           // round 0 acts: a bullet; then round 1
             Assert.EndsWith(" countdown 2", Line());
-            Assert.True(ShownSprite("Bullet"));
+            Assert.Contains(Look.Lines(), l => l.StartsWith("bullet at"));
             Assert.Equal(1, ((SharedInt)Tree(shooter).GetVariable("round")).Value);
             Step(0, -1);
             Step(0, 1);                                           // round 1 aims with the aimer, no bullet path
