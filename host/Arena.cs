@@ -38,8 +38,7 @@ namespace Host
         }
 
         /// <summary>
-        /// A floor from (0, 0) to (toX, toZ) with the gaps left out, walls around it, the player's start and the
-        /// level's Hole (which breaks holes into the map).
+        /// A floor from (0, 0) to (toX, toZ) with the gaps left out, walls around it and the player's start.
         /// </summary>
         public static Transform Room(int toX, int toZ, params Vector3Int[] gaps)
         {
@@ -56,7 +55,6 @@ namespace Host
                 LevelScene.Entity("Wall", V(toX + 1, 1, z), true, level);
             }
             Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = Start;
-            Make("Hole", level).AddComponent<global::Hole>();
             return level;
         }
     }

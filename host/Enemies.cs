@@ -3,7 +3,8 @@
 // behaviour with its movement asset, and a behaviour tree built here from the game's own tasks (002_part), as
 // the tree asset would hold it, with the parts its tasks talk to (marks, foreshadows, cooldown bar, spawners).
 // Every task class of 002_part sits in one of the four trees. Areas place the kinds with Place; the level's
-// enemy packs (Pack) name them too. The prefabs live under Engine.PrefabRoot and are built once per player.
+// enemy packs (Packs) name them too. The prefabs are built once and kept under Engine.PrefabRoot until the engine
+// is reset.
 using System.Linq;
 using Array2DEditor;
 using BehaviorDesigner.Runtime;
@@ -92,11 +93,12 @@ namespace Host
             go.GetComponent<AiSettingsContainer>()
                 .Set("attackPattern", Ring).Set("moveDirections", Plus).Set("lookDirections", Plus)
                 .Set("walkPath", new[] { Vector3Int.right, Vector3Int.right }).Set("lookDir", Vector3Int.left)
-                .Set("damage", 1).Set("healthWhenToChangeState", 2).Set("maxWaitTime", 2).Set("attackBlockingMask", (LayerMask)Walls);
+                .Set("damage", 1).Set("healthWhenToChangeState", 2).Set("attackBlockingMask", (LayerMask)Walls);
             go.AddComponent<HealthBarHover>().Set("healthBar", go.GetComponentInChildren<HealthBar>(true));
             go.AddComponent<CombatArea>().Set("markPrefab", Mark("Threat")).Set("aiSettings", go.GetComponent<AiSettingsContainer>())
                 .Set("myEntity", go.GetComponent<MapEntity>()).Set("driven", go.GetComponent<DrivenBehaviour>());
             go.AddComponent<ResetBehaviourOnDie>().Set("tree", tree);
+            Marks(go);
             Vars(tree, ("attackState", (SharedATTACKSTATES)ATTACKSTATES.IDLE), ("pathID", (SharedInt)0), ("sprite", Shared(SpriteOf(go))));
 
             tree.SetRootTask(Seq(
@@ -212,6 +214,7 @@ namespace Host
             Cooldown(go, tree);
             DamageHandlerEnemy damage = go.GetComponent<DamageHandlerEnemy>();
             go.AddComponent<BulletForeshadowContainer>().Set("markPrefab", Mark("Foreshadow")).Set("damageHandler", damage);
+            Marks(go);
             go.AddComponent<AISpawnablePool>().Set("poolSize", 3).Set("drivenPrefab", Crawler.GetComponent<DrivenBehaviour>());
             go.AddComponent<OnDieEnemieSpawner>().Set("damageHandler", damage).Set("mapEntity", go.GetComponent<MapEntity>()).Set("enemyToSpawn", Crawler.GetComponent<DrivenBehaviour>());
             go.AddComponent<OnDieSpawner>().Set("damageHandler", damage).Set("mapEntity", go.GetComponent<MapEntity>()).Set("spawnable", Husk());
@@ -350,15 +353,14 @@ namespace Host
             SpriteRenderer body = visuals.AddComponent<SpriteRenderer>();
             body.sprite = Sprite.Create(name);
             visuals.AddComponent<Animator>();
-            GameObject intent = Make("Intent", visuals.transform);
-            go.AddComponent<EnemyForeShadow>().foreShadowSprite = intent.AddComponent<SpriteRenderer>();
-            EnemyForeShadow foreshadow = go.GetComponent<EnemyForeShadow>();
+            EnemyForeShadow foreshadow = go.AddComponent<EnemyForeShadow>();
+            foreshadow.foreShadowSprite = Make("Intent", visuals.transform).AddComponent<SpriteRenderer>();
             foreshadow.idle = Sprite.Create("Idle");
             foreshadow.chase = Sprite.Create("Chase");
             foreshadow.attack = Sprite.Create("Attack");
 
             GameObject bar = Make("HealthBar", go.transform);
-            HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar).Set("fullSprite", Sprite.Create("Heart"));
+            HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar);
             healthBar.hearts = Enumerable.Range(0, health).Select(i => Make("Heart", bar.transform).AddComponent<SpriteRenderer>()).ToArray();
 
             AiSettingsContainer ai = go.AddComponent<AiSettingsContainer>()
@@ -376,7 +378,6 @@ namespace Host
                 .Set("movement", movement)
                 .Set("canFall", canFall)
                 .Set("myEntity", entity);
-            go.AddComponent<AttackMarkManager>().Set("markPrefab", Mark("Mark")).Set("damageHandler", damage);
             go.AddComponent<OnDiedDissappear>().Set("characterSprite", body).Set("damageHandlerEnemy", damage);
             return go;
         }
@@ -395,6 +396,10 @@ namespace Host
             go.AddComponent<CooldownRndmOnAwake>().Set("behaviorTree", tree).Set("aiSettings", go.GetComponent<AiSettingsContainer>()).Set("cooldownTimer", timer);
             go.AddComponent<CoolDownAnticipateFeedback>().Set("cooldownTimer", timer);
         }
+
+        /// <summary>The marks its tree places on tiles (MarkFields) and hides (HideAllMarks, its death).</summary>
+        static void Marks(GameObject go) =>
+            go.AddComponent<AttackMarkManager>().Set("markPrefab", Mark("Mark")).Set("damageHandler", go.GetComponent<DamageHandlerEnemy>());
 
         /// <summary>What stays of a nest: a prop on the map whose animation plays while the world steps.</summary>
         static GameObject Husk()
