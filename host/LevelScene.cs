@@ -256,12 +256,15 @@ namespace Host
             visuals.SetActive(false);
             BoxCollider bulletCollider = bullet.AddComponent<BoxCollider>();
             bulletCollider.isTrigger = true;
+            // the drinks' bullets (index 0): they hurt what they hit and break on solid blocks
+            var damage = ScriptableObject.CreateInstance<HitFX_RemoveBulletDamage>();
+            var remove = ScriptableObject.CreateInstance<HitFX_RemoveBullet>();
             BulletHitBehaviour hit = ScriptableObject.CreateInstance<BulletHitBehaviour>()
                 .Set("enemyHitEnemy", new HitEffect[0])
                 .Set("enemyHitPlayer", new HitEffect[0])
-                .Set("playerHitEnemy", new HitEffect[0])
-                .Set("bulletHitSolid", new HitEffect[0])
-                .Set("hitGeneral", new HitEffect[0]);
+                .Set("playerHitEnemy", new HitEffect[] { damage, remove })
+                .Set("bulletHitSolid", new HitEffect[] { remove })
+                .Set("hitGeneral", new HitEffect[] { damage, remove });
             DrivenBullet bulletPrefab = bullet.AddComponent<DrivenBullet>()
                 .Set("hitBehaviours", new[] { hit, Enemies.BulletHits() })
                 .Set("meshes", new GameObject[0])

@@ -143,6 +143,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ADrinksBulletHurtsTheEnemyItHitsAndIsGone()
+        {
+            Load();
+            Give(Drinks.Recoil);
+            Play("aim up", "confirm", "down");
+            Assert.Equal(DrinkLab.WalkerHealth - 1, Health("Walker1"));
+            // gone from the player's column (the turret's bullets fly along the back row)
+            Assert.DoesNotContain(Object.FindObjectsOfType<DrivenBullet>(), b => b.GetIsActive() && b.transform.position.x == 5 && b.transform.position.z < 5);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void BeamAndSwitchMoveThePlayerAndSwapHealthWithTheTarget()
         {
             Load();
