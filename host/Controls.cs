@@ -75,7 +75,7 @@ namespace Host
             if (StateManager.instance) status += " state=" + StateManager.instance.CurrentState;
             if (MapManager.instance && MapManager.instance.GetPlayer()) status += " tile=" + MapManager.instance.GetCurrentPlayerPos();
             PlayerStats stats = Object.FindObjectOfType<PlayerStats>();
-            if (stats) status += " health=" + stats.GetHealth() + " money=" + stats.GetMoney();
+            if (stats) status += " health=" + stats.GetHealth() + " money=" + stats.GetMoney() + " xp=" + stats.GetXP();
             return status;
         }
     }

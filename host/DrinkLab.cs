@@ -84,7 +84,7 @@ namespace Host
         /// effect store for temporary effects, and a box for the range and sight queries. Its tree is the root given
         /// (none: it stands and waits).
         /// </summary>
-        static GameObject Enemy(string name, Vector3Int pos, Transform parent, BehaviorDesigner.Runtime.Tasks.Task root)
+        public static GameObject Enemy(string name, Vector3Int pos, Transform parent, BehaviorDesigner.Runtime.Tasks.Task root, int health = WalkerHealth)
         {
             GameObject enemy = Make(name, parent);
             enemy.transform.position = pos;
@@ -98,7 +98,7 @@ namespace Host
             healthBar.hearts = new SpriteRenderer[0];
             enemy.AddComponent<DamageHandlerEnemy>().Set("bar", healthBar);
             AiSettingsContainer settings = enemy.AddComponent<AiSettingsContainer>()
-                .Set("initHealth", WalkerHealth)
+                .Set("initHealth", health)
                 .Set("bullet", Drinks.Bullet);
             enemy.AddComponent<DistributeAiSettings>().Set("aiSettingsContainer", settings);
             SpriteRenderer icon = Make("EffectIcon", enemy.transform).AddComponent<SpriteRenderer>();

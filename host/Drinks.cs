@@ -2,7 +2,8 @@
 // their code reads: each ToolBase with its SpriteLibAsset, its targeting and its effects (every TargetBase,
 // EffecStrategy and TempEffectBase kind is in one of them), the ToolDataBase and SpriteDataBase that name them, and
 // the prefabs the targetings instantiate (marks, aim lines, arrows). Levels hand drinks out as pickups (Pickup), which
-// store them in the player's slots through CollectStrategyAddToInventory; the coin is a pickup that adds money.
+// store them in the player's slots through CollectStrategyAddToInventory; the coin is a pickup that adds money, the
+// gem one that adds XP.
 using System.Collections.Generic;
 using Array2DEditor;
 using JalveNor.GarteLin;
@@ -16,7 +17,7 @@ namespace Host
     {
         public const string Zap = "Zap", Blink = "Blink", Swap = "Swap", Shove = "Shove", Ring = "Ring", Scatter = "Scatter",
             Triple = "Triple", Recoil = "Recoil", Vacuum = "Vacuum", Frost = "Frost", Refill = "Refill", Bomb = "Bomb",
-            Dig = "Dig", Mine = "Mine", Coin = "Coin";
+            Dig = "Dig", Mine = "Mine", Coin = "Coin", Gem = "Gem";
 
         static ToolDataBase dataBase;
         static BulletBase bullet;
@@ -116,6 +117,8 @@ namespace Host
 
             ToolBase coin = Tool(Coin, ScriptableObject.CreateInstance<CollectAddMoney>().Set("ammount", 5), null, false);
             coin.effectStrategies = new EffecStrategy[0];
+            ToolBase gem = Tool(Gem, ScriptableObject.CreateInstance<CollectStrategyAddXP>().Set("ammount", 5), null, false);
+            gem.effectStrategies = new EffecStrategy[0];
 
             var all = new List<ToolBase>(tools.Values);
             dataBase = ScriptableObject.CreateInstance<ToolDataBase>().Set("availableTools", all.ToArray());
@@ -150,7 +153,7 @@ namespace Host
             return tool;
         }
 
-        static T Asset<T>(string name, params (string field, object value)[] fields) where T : ScriptableObject
+        public static T Asset<T>(string name, params (string field, object value)[] fields) where T : ScriptableObject
         {
             T asset = ScriptableObject.CreateInstance<T>();
             asset.name = name;

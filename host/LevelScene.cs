@@ -42,6 +42,7 @@ namespace Host
             { "StoryWalk", StoryWalk.Build },
             { "DrinkLab", DrinkLab.Build },
             { "Arena", Arena.Build },
+            { Market.Name, Market.Build },
         };
 
         public static void Build(string sceneName)
@@ -109,7 +110,8 @@ namespace Host
             pauseCanvas.enabled = false;
             Button pauseMenuButton = MakeButton("Resume", pauseCanvas.transform);
 
-            ShopManager shop = MakeShop();
+            ShopManager shop = ShopHud.Shop();
+            UpgradeStore upgradeStore = ShopHud.Store();
 
             Canvas endCanvas = MakeCanvas("LevelEndScreen");
             endCanvas.enabled = false;
@@ -147,6 +149,7 @@ namespace Host
                 .Set("saveManager", saveManager)
                 .Set("combatManager", combatManager)
                 .Set("shopManager", shop)
+                .Set("upgradeStore", upgradeStore)
                 .Set("pauseMenu", pauseCanvas.gameObject)
                 .Set("PauseButtonIngame", pauseIngame)
                 .Set("PauseButtonMenu", pauseMenuButton)
@@ -289,34 +292,6 @@ namespace Host
                 .Set("loots", new[] { new LootBagItems { name = "Empty", thingsInBag = new ToolBase[0] } });
         }
 
-        static ShopManager MakeShop()
-        {
-            GameObject shopCanvasGo = MakeCanvas("Shop").gameObject;
-            CanvasGroup group = shopCanvasGo.AddComponent<CanvasGroup>();
-            ShopSetup setup = ScriptableObject.CreateInstance<ShopSetup>()
-                .Set("itemstoBuy", new ItemsBase[0])
-                .Set("shopOwnerName", "Trader")
-                .Set("shopOwnerIcon", Sprite.Create("Trader"));
-            setup.name = "DefaultShop";
-            TextMeshProUGUI itemName = MakeText("ItemName", shopCanvasGo.transform);
-            TextMeshProUGUI itemDescription = MakeText("ItemDescription", shopCanvasGo.transform);
-            TextMeshProUGUI storyLabel = MakeText("Story", shopCanvasGo.transform);
-            TypeWriter story = storyLabel.gameObject.AddComponent<TypeWriter>().Set("textMesh", storyLabel);
-            ShopManager shop = Make("ShopManager").AddComponent<ShopManager>();
-            shop.toolParent = (RectTransform)MakeUi("Tools", shopCanvasGo.transform).transform;
-            shop.itemName = itemName;
-            shop.itemType = MakeText("ItemType", shopCanvasGo.transform);
-            shop.itemDescription = itemDescription;
-            shop.buyButton = MakeButton("Buy", shopCanvasGo.transform);
-            shop.exitButton = MakeButton("ExitShop", shopCanvasGo.transform);
-            shop.Set("itemNameLoc", itemName.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>())
-                .Set("itemDescriptionLoc", itemDescription.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>())
-                .Set("itemSlots", new ShopItem[0])
-                .Set("shopCanvas", group)
-                .Set("storyText", story)
-                .Set("ownerImage", MakeUi("Owner", shopCanvasGo.transform).AddComponent<Image>())
-                .Set("defaultShop", setup);
-            return shop;
         }
 
         static DrinkSetupUi[] Slots(string name, Transform parent, int count, bool bag, ToolSelector selector = null)
@@ -375,9 +350,10 @@ namespace Host
                 .Set("drinkSlotsParent", drinkSlots)
                 .Set("bagSlotsParent", bagSlots)
                 .Set("itemsSlotsParent", itemSlots)
-                .Set("itemDragger", dragger);
+                .Set("itemDragger", dragger)
+                .Set("collectableTriggerPrefab", Wares.DroppedDrink);
             UpgradeStorage upgrades = player.AddComponent<UpgradeStorage>();
-            player.AddComponent<UpgradeObserver>().Set("upgradeStorage", upgrades);
+            UpgradeObserver upgradeObserver = player.AddComponent<UpgradeObserver>().Set("upgradeStorage", upgrades);
             ToolTargetingFeedback targeting = ToolHud.Build(player, ui.transform, entity);
             ToolUserPlayer toolUser = player.AddComponent<ToolUserPlayer>()
                 .Set("drinksStorage", drinks)
@@ -391,14 +367,15 @@ namespace Host
                 .Set("actionAsset", InputSystem.actions)
                 .Set("toogglePauseAction", InputActionReference.Create(InputSystem.actions.FindAction("Pause")))
                 .Set("drinkStorage", drinks)
-                .Set("bagButton", Make("BagButton", ui.transform))
+                .Set("bagButton", UpgradeHud.Bag(ui.transform, bagSlots))
                 .Set("upgradeStorage", upgrades)
-                .Set("upgradeButton", Make("UpgradeButton", ui.transform));
+                .Set("upgradeButton", UpgradeHud.Build(ui.transform, upgrades, upgradeObserver));
             StoryHud.BuildPlayerParts(ui.transform, input, upgrades);
             PlayerStats stats = player.AddComponent<PlayerStats>();
             player.AddComponent<DamageHandler>().Set("playerStats", stats);
             player.AddComponent<KeyStorage>();
             player.AddComponent<EntityID>();
+            player.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "player");
 
             GameObject sprite = Make("Sprite", player.transform);
             sprite.AddComponent<SpriteRenderer>();

@@ -13,7 +13,7 @@ namespace Host
 {
     public static class Program
     {
-        public const string Help = "commands: up|down|left|right (or w|a|s|d), aim up|down|left|right, confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, hover [name], mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), aim up|down|left|right, confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, hover [name], drag <slot> [slot], mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
 
         public static int Main(string[] args)
         {
@@ -75,11 +75,21 @@ namespace Host
                 case "click":
                     Selectable clicked = UnityEngine.Object.FindObjectsOfType<Selectable>()
                         .FirstOrDefault(b => (b is Button || b is Toggle) && string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
-                    if (clicked is Toggle toggle) toggle.Press();
+                    // a button that is also a shop or store item takes the pointer as the item does
+                    if (clicked && clicked.GetComponents<IPointerClickHandler>().Length > 1) EventSystem.current.Click(clicked.gameObject);
+                    else if (clicked is Toggle toggle) toggle.Press();
                     else if (clicked is Button button) button.Press();
-                    else if (Pointed<IPointerClickHandler>(arg) is GameObject pointed) EventSystem.current.Click(pointed);
+                    else if ((Pointed<IPointerClickHandler>(arg) ?? Pointed<IPointerDownHandler>(arg)) is GameObject pointed) EventSystem.current.Click(pointed);
                     else { output.WriteLine("no button named " + arg); return true; }
                     Settle();
+                    return true;
+                case "drag":
+                    string[] ends = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    GameObject from = ends.Length > 0 ? Pointed<IBeginDragHandler>(ends[0]) : null;
+                    GameObject to = ends.Length > 1 ? Pointed<IDropHandler>(ends[1]) : null;
+                    if (from == null || ends.Length > 1 && to == null) { output.WriteLine("nothing to drag named " + arg); return true; }
+                    EventSystem.current.Drag(from, to);
+                    Engine.RunSeconds(0.5f);
                     return true;
                 case "hover":
                     GameObject hovered = Pointed<IPointerEnterHandler>(arg);
@@ -110,8 +120,12 @@ namespace Host
         /// <summary>The game holds play (a fall or death sequence, a cutscene) until it returns to a state that takes input.</summary>
         static bool Holding() => StateManager.instance && (StateManager.instance.CurrentState == GameStates.Freeze || StateManager.instance.CurrentState == GameStates.Cutscene);
 
+        /// <summary>The shop, the bag and the upgrade screen take the input while the world waits.</summary>
+        static bool InMenu() => StateManager.instance && (StateManager.instance.CurrentState == GameStates.Shop
+            || StateManager.instance.CurrentState == GameStates.Inventory || StateManager.instance.CurrentState == GameStates.Upgradestore);
+
         /// <summary>Runs the frame that reads the input, then lets the game settle: until the world waits for the
-        /// player's next move again, or five seconds at the most (a command that starts no turn).</summary>
+        /// player's next move again or a menu takes the input, or five seconds at the most (a command that starts no turn).</summary>
         static void Settle()
         {
             if (!subscribed)
@@ -121,7 +135,7 @@ namespace Host
             }
             playerWaiting = false;
             Engine.RunSeconds(0.5f);
-            Engine.RunUntil(() => playerWaiting && !Holding() || Engine.QuitRequested, 250);
+            Engine.RunUntil(() => playerWaiting && !Holding() || InMenu() || Engine.QuitRequested, 250);
         }
 
         public static string Status() => "[" + Controls.Status() + "]";

@@ -84,11 +84,9 @@ public class ChangeStateViaButton : MonoBehaviour
     {
         bagButton.SetActive(true);
     }
-    /// <summary>
-    /// Empty, so the upgrade button is never shown even when upgrades exist.
-    /// </summary>
     private void SetUpgradeAvailable()
     {
+        upgradeButton.SetActive(true);
     }
 
     void OnToggleBag(InputAction.CallbackContext context)
@@ -101,6 +99,10 @@ public class ChangeStateViaButton : MonoBehaviour
 
     void OnToggleUpgrades(InputAction.CallbackContext context)
     {
+        // Ignores the input until an upgrade is available, as the bag key waits for the bag.
+        if (!UpgradeAvailable()) return;
+
+        StateManager.instance.ChangeState(GameStates.Upgradestore);
     }
 
     void TogglePause(InputAction.CallbackContext context)

@@ -43,7 +43,7 @@ public class UpgradeHudElement : MonoBehaviour
         textMeshProUGUI.enabled = active;
         if (data)
         {
-			timerBar.enabled = IsFrequentUpgrade(data);
+			timerBar.enabled = active && IsFrequentUpgrade(data);
 		}
 		else
         {

@@ -132,7 +132,7 @@ public class UpgradeStore : MonoBehaviour, ISave
     {
         foreach (var item in shopItems)
         {
-            if (item.GetItemState() == UpgradeItemUI.ItemState.owning)
+            if (item.GetItemState() == UpgradeItemUI.ItemState.owning && itemsBought.Contains(item.upgradeData.UniqueID))
             {
                 item.SetState(UpgradeItemUI.ItemState.locked);
                 // A negative amount is passed to RemoveXP to refund the price.

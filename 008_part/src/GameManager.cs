@@ -47,6 +47,8 @@ public class GameManager : MonoBehaviour
 
     [SerializeField] private ShopManager shopManager;
 
+    [SerializeField] private UpgradeStore upgradeStore;
+
     [SerializeField] private GameObject pauseMenu;
     [SerializeField] private Button PauseButtonIngame;
     [SerializeField] private Button PauseButtonMenu;
@@ -234,6 +236,7 @@ public class GameManager : MonoBehaviour
         }
 
         shopManager.Init(player[0].GetComponent<IToolUser>());
+        upgradeStore.Init(player[0].GetComponent<ICharacterStats>());
 
         // Birdbrain Start
         {

@@ -19,6 +19,7 @@ public class LevelEndScreen : MonoBehaviour
         DrivenEndTrigger.OnTriggerScene += InitScreen;
         BTNNextStage.onClick.AddListener(LoadScene);
         BTNLevelselect.onClick.AddListener(LoadLevelSelect);
+        BTNShopExit.onClick.AddListener(StartShop);
     }
 
     void OnDestroy()
@@ -26,6 +27,7 @@ public class LevelEndScreen : MonoBehaviour
         DrivenEndTrigger.OnTriggerScene -= InitScreen;
         BTNNextStage.onClick.RemoveListener(LoadScene);
         BTNLevelselect.onClick.RemoveListener(LoadLevelSelect);
+        BTNShopExit.onClick.RemoveListener(StartShop);
     }
 
     private void InitScreen(LevelInfos levelInfos)

@@ -42,7 +42,8 @@ public class StateManager : MonoBehaviour
     /// </summary>
     private static readonly HashSet<GameStates> toggleStates = new()
     {   GameStates.Inventory, 
-        GameStates.Pause
+        GameStates.Pause,
+        GameStates.Upgradestore
         
     };
     

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem (Unity UI package): the current selection, with
 // OnDeselect/OnSelect sent to the handlers of the old and new selected objects as Unity does. The player's
-// input module is the host's part: it calls Submit, Hover and Click (host API, not Unity's) to send the
+// input module is the host's part: it calls Submit, Hover, Click and Drag (host API, not Unity's) to send the
 // events a pointer or a gamepad would.
 using System;
 using System.Collections.Generic;
@@ -90,12 +90,27 @@ namespace UnityEngine.EventSystems
             hovered = target;
         }
 
-        /// <summary>A left click on target: the pointer moves onto it and the nearest click handler at or above it gets the click.</summary>
+        /// <summary>A left click on target: the pointer moves onto it, and the nearest handlers at or above it get the press, then the click.</summary>
         public void Click(GameObject target)
         {
             Hover(target);
             var data = new PointerEventData(this) { button = PointerEventData.InputButton.Left };
+            UIEvents.ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             UIEvents.ExecuteHierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+        }
+
+        /// <summary>A drag with the left button from one object to another (null: let go over nothing): begin and drag on
+        /// the dragged object, drop on the one under the pointer, then the end of the drag on the dragged one.</summary>
+        public void Drag(GameObject from, GameObject to)
+        {
+            Hover(from);
+            var data = new PointerEventData(this) { button = PointerEventData.InputButton.Left };
+            GameObject dragged = UIEvents.ExecuteHierarchy<IBeginDragHandler>(from, h => h.OnBeginDrag(data));
+            Hover(to);
+            if (to) data.position = to.transform.position;
+            UIEvents.ExecuteHierarchy<IDragHandler>(dragged, h => h.OnDrag(data));
+            UIEvents.ExecuteHierarchy<IDropHandler>(to, h => h.OnDrop(data));
+            UIEvents.ExecuteHierarchy<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
         }
 
         static List<GameObject> Chain(GameObject go)
