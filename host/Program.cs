@@ -125,7 +125,8 @@ namespace Host
             || StateManager.instance.CurrentState == GameStates.Inventory || StateManager.instance.CurrentState == GameStates.Upgradestore);
 
         /// <summary>Runs the frame that reads the input, then lets the game settle: until the world waits for the
-        /// player's next move again or a menu takes the input, or five seconds at the most (a command that starts no turn).</summary>
+        /// player's next move again, a menu takes the input or play goes on after one, or five seconds at the most
+        /// (a command that starts no turn).</summary>
         static void Settle()
         {
             if (!subscribed)
@@ -134,8 +135,10 @@ namespace Host
                 subscribed = true;
             }
             playerWaiting = false;
+            bool fromMenu = InMenu();
             Engine.RunSeconds(0.5f);
-            Engine.RunUntil(() => playerWaiting && !Holding() || InMenu() || Engine.QuitRequested, 250);
+            Engine.RunUntil(() => playerWaiting && !Holding() || InMenu() || fromMenu && StateManager.instance.CurrentState == GameStates.Gameplay
+                || Engine.QuitRequested, 250);
         }
 
         public static string Status() => "[" + Controls.Status() + "]";

@@ -112,6 +112,8 @@ public class PlayerManager : MonoBehaviour
                         {
                             OnWillWalk?.Invoke();
                             yield return StartCoroutine(movement.Walk(dir));
+                            // The player stands again once the step ends, before the upgrades of the turn apply.
+                            OnIdle?.Invoke();
                             moveDone = true;
                         }
                         else
