@@ -292,8 +292,6 @@ namespace Host
                 .Set("loots", new[] { new LootBagItems { name = "Empty", thingsInBag = new ToolBase[0] } });
         }
 
-        }
-
         static DrinkSetupUi[] Slots(string name, Transform parent, int count, bool bag, ToolSelector selector = null)
         {
             var slots = new DrinkSetupUi[count];

@@ -165,7 +165,7 @@ namespace Tests
             // the two walkers die to the Ring from the tile between them: the timer upgrades fire on the kills
             Do("upgrades", "bag", "drag BagSlot1 DrinkSlot1", "bag", "slot 1", "right", "aim up", "confirm");
             Assert.Equal(6, Stats.GetHealth());              // Mending: a heart a kill, up to Tough's six
-            Assert.Equal(4, Look().Count(l => l.StartsWith("bullet at")));
+            Assert.Contains("bullet at (9, 1, 1)", Look());            // Star shot, after the second kill
 
             Do("upgrades", "click UpgradeSlot1", "click UpgradeSlot3");    // off again: Tough's six hearts go, Mending's timer hides
             Assert.Equal(4, MaxHealth);
