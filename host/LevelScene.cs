@@ -58,11 +58,12 @@ namespace Host
             // above the level, looking down: the screen's x and y are the map's x and z
             vcam.transform.position = new Vector3(4.5f, 10, 1);
             vcam.transform.eulerAngles = new Vector3(90, 0, 0);
+            AudioCamParts.FollowCamera(vcam);
             CameraController cameraController = Make("CameraController").AddComponent<CameraController>();
             cameraController.cam = cam;
             cameraController.cinemachineCamera = vcam;
             cameraController.Set("brain", brain);
-            Make("CamShake").AddComponent<CamShake>().DoShake = new UnityEngine.Events.UnityEvent();
+            AudioCamParts.MakeCamShake();
 
             // 2 managers
             Make("LoadingManager").AddComponent<LoadingManager>();
@@ -98,6 +99,7 @@ namespace Host
             Canvas hud = Hud = MakeCanvas("Hud");
             Button pauseIngame = MakeButton("PauseIngame", hud.transform, "Pause");
             Image flash = MakeUi("Flash", hud.transform).AddComponent<Image>();
+            flash.sprite = Sprite.Create("White");
             Make("CameraFlash").AddComponent<CameraFlash>().flashImage = flash;
             PopUpText popUp = Make("PopUpText").AddComponent<PopUpText>();
             popUp.label = MakeText("PopUpLabel", hud.transform);
@@ -129,6 +131,9 @@ namespace Host
             statsDisplay.killedLabel = MakeText("Kills", endCanvas.transform);
             // the menus and HUD parts that follow the game state, and the settings (before CamShake starts)
             MenuParts.LevelUi(hud, pauseCanvas, pauseMenuButton, next);
+            AudioCamParts.ControlsPanel(pauseCanvas);
+            AudioCamParts.LevelSounds();
+            AudioCamParts.LevelSights(hud);
 
             // the level's geometry and areas
             Content[sceneName]();
@@ -163,6 +168,8 @@ namespace Host
                 .Set("levelList", Assets.Config);
             // spawns the core only in a scene that lacks one, so here it finds the GameManager
             Make("CoreSpawner").AddComponent<CoreSpawner>().core = gm.GetComponent<GameManager>();
+            AudioCamParts.FadeInAfterDeath(gm.GetComponent<GameManager>());
+            AudioCamParts.ButtonSounds();
         }
 
         public static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
@@ -238,9 +245,9 @@ namespace Host
         static FxManager MakeFxManager()
         {
             FxManager fx = Make("FxManager").AddComponent<FxManager>();
-            fx.appearFX = Prefab("AppearFX").AddComponent<ParticleSystem>();
-            fx.explodeFX = Prefab("ExplodeFX").AddComponent<ParticleSystem>();
-            fx.puffFX = Prefab("PuffFX").AddComponent<ParticleSystem>();
+            fx.appearFX = AudioCamParts.SortedParticle(Prefab("AppearFX"));
+            fx.explodeFX = AudioCamParts.SortedParticle(Prefab("ExplodeFX"));
+            fx.puffFX = AudioCamParts.SortedParticle(Prefab("PuffFX"));
             fx.beamSprite = Prefab("BeamFX").AddComponent<Animator>();
             fx.spriteFX = Prefab("SpriteFX").AddComponent<Animator>();
             GameObject text = Prefab("FlyingText");
@@ -376,7 +383,7 @@ namespace Host
             player.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "player");
 
             GameObject sprite = Make("Sprite", player.transform);
-            sprite.AddComponent<SpriteRenderer>();
+            AudioCamParts.PlayerSights(player, sprite.AddComponent<SpriteRenderer>(), ui.transform);
             Animator animator = sprite.AddComponent<Animator>();
             player.AddComponent<PlayerAnimation>()
                 .Set("playerMovement", movement)

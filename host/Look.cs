@@ -1,7 +1,9 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
-// the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI object, the entities on
-// the map with their health (enemies with their facing, intent and countdown), what the AudioController plays,
-// and the active camera. Plain map blocks (a GameObject with only a MapEntity) are counted, not listed.
+// the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI
+// object, the entities on the map with their health (enemies with their facing, intent and countdown), what the
+// AudioController plays (with the music's volume when it is turned down), and the active camera with its view size.
+// Plain map blocks (a GameObject with only a MapEntity) are counted, not listed; what is scaled to nothing or slid
+// off the screen is not shown.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -23,12 +25,12 @@ namespace Host
             foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
                 if (toggle.targetGraphic && Shown(toggle.targetGraphic)) yield return "toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off");
             foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
-                if (sprite.enabled && sprite.sprite && sprite.color.a > 0)
+                if (sprite.enabled && sprite.sprite && sprite.color.a > 0 && sprite.transform.lossyScale != Vector3.zero)
                     yield return "sprite " + sprite.name + ": " + sprite.sprite.name + " at " + Vector3Int.RoundToInt(sprite.transform.position)
                         + (sprite.color.Equals(Color.red) ? " red" : sprite.color.Equals(Color.white) ? "" : " " + sprite.color);
             if (EventSystem.current && EventSystem.current.currentSelectedGameObject) yield return "focus " + EventSystem.current.currentSelectedGameObject.name;
             foreach (LineRenderer line in Object.FindObjectsOfType<LineRenderer>())
-                if (line.enabled && line.positionCount > 1)
+                if (line.enabled && line.positionCount > 1 && line.GetPosition(0) != line.GetPosition(line.positionCount - 1))
                     yield return "line " + line.name + " from " + line.GetPosition(0) + " to " + line.GetPosition(line.positionCount - 1);
             foreach (DrivenBullet bullet in Object.FindObjectsOfType<DrivenBullet>())
                 if (bullet.GetIsActive()) yield return "bullet at " + Vector3Int.RoundToInt(bullet.transform.position);
@@ -46,9 +48,10 @@ namespace Host
                 }
             if (blocks > 0) yield return "map blocks: " + blocks;
 
+            float musicVolume = AudioController.GetCategoryVolume("Music");
             foreach (AudioController.PlayedAudio audio in AudioController.Played.Where(a => a.IsPlaying))
-                yield return (audio.IsMusic ? "music " : "sound ") + audio.AudioID;
-            if (Camera.main) yield return "camera " + Camera.main.name + " at " + Camera.main.transform.position;
+                yield return (audio.IsMusic ? "music " : "sound ") + audio.AudioID + (audio.IsMusic && musicVolume != 1f ? " (volume " + musicVolume + ")" : "");
+            if (Camera.main) yield return "camera " + Camera.main.name + " at " + Camera.main.transform.position + " size " + Camera.main.orthographicSize;
         }
 
         static string Health(MapEntity entity)
@@ -75,8 +78,17 @@ namespace Host
 
         /// <summary>Shown as the player sees it: enabled, under enabled canvases and visible groups, not see-through.</summary>
         static bool Shown(Graphic graphic) =>
-            graphic.enabled && graphic.color.a > 0
+            graphic.enabled && graphic.color.a > 0 && graphic.transform.lossyScale != Vector3.zero && OnScreen(graphic.transform)
             && graphic.GetComponentsInParent<Canvas>(true).All(c => c.enabled)
             && graphic.GetComponentsInParent<CanvasGroup>(true).All(g => g.enabled == false || g.alpha > 0);
+
+        /// <summary>Within the screen by the anchored positions from the canvas down (the UI's own offsets).</summary>
+        static bool OnScreen(Transform ui)
+        {
+            Vector2 at = Vector2.zero;
+            for (Transform t = ui; t != null; t = t.parent)
+                if (t is RectTransform rect) at += rect.anchoredPosition;
+            return Mathf.Abs(at.x) <= Screen.width / 2f && Mathf.Abs(at.y) <= Screen.height / 2f;
+        }
     }
 }

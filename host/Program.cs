@@ -75,8 +75,8 @@ namespace Host
                 case "click":
                     Selectable clicked = UnityEngine.Object.FindObjectsOfType<Selectable>()
                         .FirstOrDefault(b => (b is Button || b is Toggle) && string.Equals(b.name, arg, StringComparison.OrdinalIgnoreCase) && Visible(b));
-                    // a button that is also a shop or store item takes the pointer as the item does
-                    if (clicked && clicked.GetComponents<IPointerClickHandler>().Length > 1) EventSystem.current.Click(clicked.gameObject);
+                    // a pointer click goes to every click handler on the object (the button's own, its sound, a shop or store item's)
+                    if (clicked != null && EventSystem.current) EventSystem.current.Click(clicked.gameObject);
                     else if (clicked is Toggle toggle) toggle.Press();
                     else if (clicked is Button button) button.Press();
                     else if ((Pointed<IPointerClickHandler>(arg) ?? Pointed<IPointerDownHandler>(arg)) is GameObject pointed) EventSystem.current.Click(pointed);

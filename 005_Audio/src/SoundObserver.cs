@@ -153,6 +153,7 @@ public class SoundObserver : MonoBehaviour
     }
 
     private void PlayHealthRemove(PlayerStatsData playerStats) {
+        PlayAudioEnum(AudioEnums.Punch);
     }
     private void PlayAudioID(string audioID) {
         AudioController.Play(audioID);

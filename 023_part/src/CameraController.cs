@@ -68,9 +68,13 @@ public class CameraController : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// After a beam, a door teleport or a reset the follow camera cuts to the player on its next
+    /// update instead of gliding after it.
+    /// </summary>
     public void JumpToPlayer()
     {
-
+        cinemachineCamera.PreviousStateIsValid = false;
     }
 
     /// <summary>

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController, AnimatorOverrideController and
-// AnimationClip (Unity engine): no state machine runs and nothing is animated. The Animator keeps its parameters
-// and the state last played; that state's normalized time runs on the simulated clock at the Animator's speed,
-// over the length of the controller's clip named like the state (1 s when there is none).
+// Stand-in for UnityEngine.Animator, AnimatorStateInfo, RuntimeAnimatorController, AnimatorOverrideController,
+// AnimationClip and AnimationEvent (Unity engine): no state machine runs and nothing is animated. The Animator
+// keeps its parameters and the state last played; that state's normalized time runs on the simulated clock at the
+// Animator's speed, over the length of the controller's clip named like the state (1 s when there is none), and
+// the clip (looping) sends its animation events to the GameObject's scripts as that time passes them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,17 @@ namespace UnityEngine
         [SerializeField] float m_Length = 1f;
         /// <summary>The clip's length in seconds (settable by the host, which stands in for the asset).</summary>
         public float length { get => m_Length; set => m_Length = value; }
+        [SerializeField] AnimationEvent[] m_Events = new AnimationEvent[0];
+        public AnimationEvent[] events { get => m_Events; set => m_Events = value ?? new AnimationEvent[0]; }
+    }
+
+    /// <summary>A call to functionName (with stringParameter when the method takes one) at time seconds into the clip.</summary>
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time { get; set; }
+        public string functionName { get; set; }
+        public string stringParameter { get; set; }
     }
 
     public class RuntimeAnimatorController : Object
@@ -76,6 +88,9 @@ namespace UnityEngine
         float markNormalized, markTime;
 
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+        // Animators whose state's clip has events, and the state's time (seconds) at the last check.
+        static readonly PlayClock<Animator> withEvents = new PlayClock<Animator>(a => a.SendEvents());
+        float eventsCheckedAt;
 
         public float speed
         {
@@ -131,6 +146,21 @@ namespace UnityEngine
             statePlayed = true;
             markNormalized = start;
             markTime = Time.time;
+            AnimationClip clip = StateClip();
+            eventsCheckedAt = start * StateLength();
+            if (clip && clip.events.Length > 0) withEvents.Add(this); else withEvents.Remove(this);
+        }
+
+        void SendEvents()
+        {
+            AnimationClip clip = StateClip();
+            if (!isActiveAndEnabled || !clip) return;
+            float length = StateLength(), now = CurrentNormalizedTime() * length;
+            foreach (AnimationEvent e in clip.events)
+                for (float t = e.time + (Mathf.Floor((eventsCheckedAt - e.time) / length) + 1) * length; t <= now + 1e-5f; t += length)
+                    foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                        Engine.CallMessage(mb, e.functionName, e.stringParameter);
+            eventsCheckedAt = now;
         }
 
         string DefaultState()
@@ -146,12 +176,17 @@ namespace UnityEngine
             return d == null ? 0 : StringToHash(d.Contains('.') ? d : "Base Layer." + d);
         }
 
-        float StateLength()
+        AnimationClip StateClip()
         {
             string n = statePlayed ? stateName : DefaultState();
-            if (n == null || !m_Controller) return 1f;
+            if (n == null || !m_Controller) return null;
             if (n.Contains('.')) n = n.Substring(n.LastIndexOf('.') + 1);
-            AnimationClip clip = m_Controller is AnimatorOverrideController o ? o.FindClip(n) : m_Controller.animationClips.FirstOrDefault(c => c && c.name == n);
+            return m_Controller is AnimatorOverrideController o ? o.FindClip(n) : m_Controller.animationClips.FirstOrDefault(c => c && c.name == n);
+        }
+
+        float StateLength()
+        {
+            AnimationClip clip = StateClip();
             return clip && clip.length > 0 ? clip.length : 1f;
         }
 

@@ -28,6 +28,7 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => floats[name] = value;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
+        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
 
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
     }
