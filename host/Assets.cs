@@ -11,7 +11,7 @@ namespace Host
         public const string Intro = "Intro";
         public const string LevelSelect = "LevelSelect";
         public const string FinishScreen = "FinishScreen";
-        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, MousePlay.Outpost, "StoryWalk", "DrinkLab", Market.Name };
+        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, MousePlay.Outpost, "StoryWalk", "DrinkLab", Market.Name, AudioCamArea.Cave };
 
         static GameVersionConfig config;
         static readonly Dictionary<string, LevelInfos> infos = new Dictionary<string, LevelInfos>();
@@ -23,6 +23,7 @@ namespace Host
                 info = ScriptableObject.CreateInstance<LevelInfos>();
                 info.name = sceneName;
                 info.Set("sceneName", sceneName);
+                if (sceneName == AudioCamArea.Cave) info.Set("defaultMusic", AudioCamArea.CaveMusic);
                 infos[sceneName] = info;
             }
             return info;

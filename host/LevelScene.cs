@@ -43,6 +43,7 @@ namespace Host
             { "DrinkLab", DrinkLab.Build },
             { "Arena", Arena.Build },
             { Market.Name, Market.Build },
+            { AudioCamArea.Cave, AudioCamArea.Build },
         };
 
         public static void Build(string sceneName)

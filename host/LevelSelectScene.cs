@@ -57,6 +57,7 @@ namespace Host
                 .Set("cancelAction", InputActionReference.Create(InputSystem.actions.FindAction("UI/Cancel")))
                 .Set("enterStageMenu", enterStageMenu)
                 .Set("savingSystem", saving);
+            AudioCamParts.MenuSounds();
         }
 
         /// <summary>An image on the dot that is shown or hidden as a whole.</summary>

@@ -1,9 +1,9 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
 // the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI
 // object, the entities on the map with their health (enemies with their facing, intent and countdown), what the
-// AudioController plays (with the music's volume when it is turned down), and the active camera with its view size.
-// Plain map blocks (a GameObject with only a MapEntity) are counted, not listed; what is scaled to nothing or slid
-// off the screen is not shown.
+// AudioController plays or played during the last command (with the music's volume when it is turned down), and
+// the active camera with its view size. Plain map blocks (a GameObject with only a MapEntity) are counted, not
+// listed; what is scaled to nothing or slid off the screen is not shown.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -15,6 +15,9 @@ namespace Host
 {
     public static class Look
     {
+        /// <summary>When the last command other than look began (unscaled time): the sounds it played are listed.</summary>
+        public static float CommandStart { get; set; }
+
         public static IEnumerable<string> Lines()
         {
             foreach (TMP_Text text in Object.FindObjectsOfType<TMP_Text>())
@@ -49,7 +52,7 @@ namespace Host
             if (blocks > 0) yield return "map blocks: " + blocks;
 
             float musicVolume = AudioController.GetCategoryVolume("Music");
-            foreach (AudioController.PlayedAudio audio in AudioController.Played.Where(a => a.IsPlaying))
+            foreach (AudioController.PlayedAudio audio in AudioController.Played.Where(a => a.IsPlaying || a.Time >= CommandStart))
                 yield return (audio.IsMusic ? "music " : "sound ") + audio.AudioID + (audio.IsMusic && musicVolume != 1f ? " (volume " + musicVolume + ")" : "");
             if (Camera.main) yield return "camera " + Camera.main.name + " at " + Camera.main.transform.position + " size " + Camera.main.orthographicSize;
         }

@@ -26,6 +26,7 @@ namespace Host
         {
             Engine.Reset();
             Scenes.RegisterAll();
+            Look.CommandStart = 0;
             Engine.LoadSceneNow(firstScene);
             Engine.Frames(2); // the scene starts, and what it sets up a frame after its start is done
             output.WriteLine(Status());
@@ -40,6 +41,7 @@ namespace Host
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (!line.StartsWith("look")) Look.CommandStart = Time.unscaledTime;
                 if (!Command(line, output)) break;
                 if (!Engine.QuitRequested) output.WriteLine(Status());
             }

@@ -67,18 +67,22 @@ namespace Host
             AddLoadingManager();
             VideoPlayer video = Make("Video").AddComponent<VideoPlayer>();
             video.length = 8;
+            Make("StopMusic").AddComponent<StopMusicOnEnter>();
             Make("VideoSceneLoader").AddComponent<VideoSceneLoader>()
                 .Set("videoPlayer", video)
                 .Set("sceneToLoad", Assets.Levels[0])
                 .Set("inputActionToSkipp", InputActionReference.Create(InputSystem.actions.FindAction("Player/Skipp")));
         }
 
-        /// <summary>The end of the game; submit goes back to the start menu.</summary>
+        public const string FinishMusic = "Credits";
+
+        /// <summary>The end of the game with its music; submit goes back to the start menu.</summary>
         public static void BuildFinishScreen()
         {
             Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
             AddLoadingManager();
             MakeText("Thanks", MakeCanvas("Canvas").transform, "Thanks for playing");
+            Make("FinishMusic").AddComponent<PlayMusicOnEnter>().Set("musicID", FinishMusic);
             Make("LoadLevelOnInput").AddComponent<LoadLevelOnInput>()
                 .Set("sceneToLoad", Assets.Level(Assets.StartMenu))
                 .Set("inputActionForLevelLoad", InputActionReference.Create(InputSystem.actions.FindAction("UI/Submit")));
@@ -119,12 +123,13 @@ namespace Host
             GameObject controlsPanel = MakeUi("ControlsPanel", canvas.transform);
             MenuParts.KeyBindingLabel("MoveKeys", controlsPanel.transform, "Move: [Up] [Left] [Down] [Right]");
             MenuParts.KeyBindingLabel("ActionKeys", controlsPanel.transform, "Confirm: [Confirm], cancel: [Cancel], interact: [Interact], bag: [Bag], pause: [Pause]");
-            settingsPanel.SetActive(false);
-            controlsPanel.SetActive(false);
-            settings.onClick.AddPersistentListener(settingsPanel, nameof(GameObject.SetActive), true);
-            controls.onClick.AddPersistentListener(controlsPanel, nameof(GameObject.SetActive), true);
-            back.onClick.AddPersistentListener(settingsPanel, nameof(GameObject.SetActive), false);
-            back.onClick.AddPersistentListener(controlsPanel, nameof(GameObject.SetActive), false);
+            // each panel pops up with a bounce (UiTweener) when its button is clicked and goes when Back is
+            UiTweener settingsPopup = Popup("SettingsPopup", settingsPanel);
+            UiTweener controlsPopup = Popup("ControlsPopup", controlsPanel);
+            settings.onClick.AddPersistentListener(settingsPopup, nameof(UiTweener.Appear));
+            controls.onClick.AddPersistentListener(controlsPopup, nameof(UiTweener.Appear));
+            back.onClick.AddPersistentListener(settingsPopup, nameof(UiTweener.Dissapear));
+            back.onClick.AddPersistentListener(controlsPopup, nameof(UiTweener.Dissapear));
             Make("NavigationFocus").AddComponent<StartMenuNavigationFocus>()
                 .Set("eventSystem", eventSystem)
                 .Set("defaultFocus", start.gameObject)
@@ -144,6 +149,17 @@ namespace Host
                 .Set("savingSystem", savingSystem)
                 .Set("progressStore", progressStore)
                 .Set("gameVersionConfig", Assets.Config);
+            AudioCamParts.MenuSounds();
+        }
+
+        /// <summary>A hidden panel that pops up from nothing.</summary>
+        static UiTweener Popup(string name, GameObject panel)
+        {
+            panel.SetActive(false);
+            panel.transform.localScale = Vector3.zero;
+            return Make(name, panel.transform.parent).AddComponent<UiTweener>()
+                .Set("popupObjects", new[] { (RectTransform)panel.transform })
+                .Set("appearObjects", new GameObject[0]);
         }
     }
 }
