@@ -105,8 +105,8 @@ namespace Host
             sprite.gameObject.AddComponent<BillboardOneAxis>();
 
             LineRenderer line = LevelScene.Prefab("AimLine").AddComponent<LineRenderer>();
-            GameObject aimMark = LevelScene.Prefab("AimMark");
-            aimMark.AddComponent<SpriteRenderer>().sprite = Sprite.Create("AimMark");
+            GameObject aimMark = LevelScene.Prefab("FieldMark");
+            aimMark.AddComponent<SpriteRenderer>().sprite = Sprite.Create("FieldMark");
             aimMark.SetActive(false);
             player.AddComponent<FieldMarker>().Set("lineRendererPrefab", line).Set("markPrefab", aimMark);
 

@@ -63,7 +63,7 @@ namespace Tests
         }
 
         static List<string> Look() => Host.Look.Lines().ToList();
-        static IEnumerable<string> Marks() => Look().Where(l => l.StartsWith("sprite") && l.Contains("(Clone)"));
+        static IEnumerable<string> Marks() => Look().Where(l => l.StartsWith("sprite") && l.Contains("(Clone)") && !l.StartsWith("sprite ActivePlayerMark"));
 
         [Fact]
         public void ConfirmRunsTheEffectsOnTheAimedTileUsesALoadAndStepsTheWorldOnceWhileCancelKeepsBoth()
