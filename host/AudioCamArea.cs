@@ -3,10 +3,10 @@
 // stopped a tile on, a music area whose track starts on entering and fades out on leaving, a stretch where the
 // camera follows, a room that fixes the camera above it, a spot that takes a reference camera's view, a lookout
 // whose own (turned) Cinemachine camera takes over until the way back to the default one, an emoji spot, and a beam
-// to the far hall, after which the camera cuts to the player. Dressing: torches (sorted, turned to the camera, their
-// flames sorted by the torch), water whose UV frames run, a barrel and a moving platform sorted as groups (a chain's
-// UV frames follow the platform), rubble that may be gone, and bats that flap while the player moves, heard only
-// near the camera.
+// to the far hall, after which the camera cuts to the player. Dressing: bats by the music area that flap while the
+// player moves (the near one heard, the far one too far from the camera), torches (sorted, turned to the camera,
+// their flames sorted by the torch), water whose UV frames run, a barrel and a moving platform sorted as groups (a
+// chain's UV frames follow the platform) and rubble that may be gone.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering;
@@ -22,7 +22,7 @@ namespace Host
         public const int Splash = 2, Waterfall = 3, WaterfallStop = 4, MusicFrom = 6, MusicStop = 9;
         public const int CamRoomFrom = 18, CamRoomTo = 20, ZoomFrom = 22, ZoomTo = 23, Lookout = 25, LookoutBack = 28, Emoji = 29, Beam = 31;
         public static readonly Vector3Int BeamTarget = new Vector3Int(40, 1, 1), Exit = new Vector3Int(44, 1, 1);
-        public static readonly Vector3 NearBat = new Vector3(26, 1, 3), FarBat = new Vector3(26, 1, -14);
+        public static readonly Vector3 NearBat = new Vector3(6, 1, 3), FarBat = new Vector3(6, 1, -14);
         public static readonly Vector3 LookoutCam = new Vector3(26.5f, 9, -4), LookoutAngles = new Vector3(60, 20, 0);
 
         static Transform level;

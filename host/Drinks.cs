@@ -45,6 +45,7 @@ namespace Host
             pickup.sprite = sprite;
             pickup.visObj = visuals;
             pickup.isActive = true;
+            go.AddComponent<CollectTriggerPlaySound>().Set("collectableTrigger", pickup);
             return pickup;
         }
 
@@ -117,6 +118,7 @@ namespace Host
 
             ToolBase coin = Tool(Coin, ScriptableObject.CreateInstance<CollectAddMoney>().Set("ammount", 5), null, false);
             coin.effectStrategies = new EffecStrategy[0];
+            coin.Set("collectSound", AudioEnums.CoinCollect);
             ToolBase gem = Tool(Gem, ScriptableObject.CreateInstance<CollectStrategyAddXP>().Set("ammount", 5), null, false);
             gem.effectStrategies = new EffecStrategy[0];
 

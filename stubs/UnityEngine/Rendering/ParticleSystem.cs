@@ -34,6 +34,7 @@ namespace UnityEngine
 
         // Playing means being on the clock's list (so a copy made by Instantiate starts stopped).
         bool playing => running.Contains(this);
+        public bool isPlaying => playing && !paused;
 
         IEnumerable<ParticleSystem> Systems(bool withChildren)
             => withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
