@@ -372,12 +372,17 @@ namespace Host
             tree = go.AddComponent<BehaviorTree>();
             tree.StartWhenEnabled = false;
             go.AddComponent<BehaviourTreeChecker>().Set("behaviorTree", tree);
-            go.AddComponent<DrivenBehaviour>()
+            DrivenBehaviour driven = go.AddComponent<DrivenBehaviour>()
                 .Set("behaviour", tree)
                 .Set("visableObj", new[] { visuals, bar })
                 .Set("movement", movement)
                 .Set("canFall", canFall)
                 .Set("myEntity", entity);
+            // its step (a hop or a slide, as it moves) and death sounds, and its sprite sorted where it walks
+            go.AddComponent<StepSoundEnemyObserver>().Set("drivenBehaviour", driven)
+                .Set("stepSound", movement is MoveJump ? AudioEnums.EnemyHopp : AudioEnums.EnemySlideMove);
+            go.AddComponent<CustomEntitySounds>();
+            visuals.AddComponent<SortSpriteDynamic>().spriteR = body;
             go.AddComponent<OnDiedDissappear>().Set("characterSprite", body).Set("damageHandlerEnemy", damage);
             return go;
         }

@@ -180,6 +180,18 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void AnEnemysStepsAndItsStrikeOnThePlayerPlayTheirSounds()
+        {
+            // the grunt slides up beside the player and strikes; the nest and its crawlers hop
+            Play("right\nup\ndown\n", Arena.Scene);
+            Assert.Equal(3, MapManager.instance.GetPlayer().GetComponent<PlayerStats>().GetHealth());
+            Assert.Equal(1, Plays(AudioEnums.Punch.ToString()));
+            Assert.True(Plays(AudioEnums.EnemySlideMove.ToString()) > 0);
+            Assert.True(Plays(AudioEnums.EnemyHopp.ToString()) > 0);
+            Assert.All(AudioController.Played.Where(a => a.AudioID.StartsWith("Enemy")), a => Assert.Null(a.Position));    // heard in 2D
+        }
+
         // ---- job 3: camera ----
 
         [Fact]
