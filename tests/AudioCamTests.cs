@@ -70,6 +70,12 @@ namespace Tests
         {
             Load();
             Assert.True(Playing(AudioCamArea.CaveMusic));
+            UnityEngine.Audio.AudioMixer mixer = UnityEngine.Object.FindObjectOfType<MusciController>().masterMixer;
+            Input.Press("space");                                 // the beat snapshot while a key is held
+            Engine.Frame();
+            Assert.Equal("BeatOn", mixer.currentSnapshot.name);
+            Engine.Frames(2);
+            Assert.Equal("BeatOff", mixer.currentSnapshot.name);
             Controls.Apply("pause", "");
             Engine.Frames(2);
             Assert.Equal(0.5f, AudioController.GetCategoryVolume("Music"));
