@@ -11,7 +11,7 @@ namespace Host
         public const string Intro = "Intro";
         public const string LevelSelect = "LevelSelect";
         public const string FinishScreen = "FinishScreen";
-        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, MousePlay.Outpost, "StoryWalk", "DrinkLab", Market.Name, AudioCamArea.Cave };
+        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, Barracks.Scene, MousePlay.Outpost, "StoryWalk", "DrinkLab", Market.Name, AudioCamArea.Cave };
 
         static GameVersionConfig config;
         static readonly Dictionary<string, LevelInfos> infos = new Dictionary<string, LevelInfos>();
@@ -24,6 +24,7 @@ namespace Host
                 info.name = sceneName;
                 info.Set("sceneName", sceneName);
                 if (sceneName == AudioCamArea.Cave) info.Set("defaultMusic", AudioCamArea.CaveMusic);
+                if (sceneName == Barracks.Scene) info.Set("enemyPackID", Barracks.EnemyPack);
                 infos[sceneName] = info;
             }
             return info;

@@ -384,6 +384,7 @@ namespace Host
             go.AddComponent<CustomEntitySounds>();
             visuals.AddComponent<SortSpriteDynamic>().spriteR = body;
             go.AddComponent<OnDiedDissappear>().Set("characterSprite", body).Set("damageHandlerEnemy", damage);
+            CombatHud.EnemyParts(go, body, damage);
             return go;
         }
 

@@ -44,6 +44,7 @@ namespace Host
             { "Arena", Arena.Build },
             { Market.Name, Market.Build },
             { AudioCamArea.Cave, AudioCamArea.Build },
+            { Barracks.Scene, Barracks.Build },
         };
 
         public static void Build(string sceneName)
@@ -108,6 +109,7 @@ namespace Host
             TitleManager titleManager = Make("TitleManager").AddComponent<TitleManager>()
                 .Set("titleImage", MakeUi("Title", hud.transform).AddComponent<Image>());
             StoryHud.Build(hud.transform);
+            CombatHud.Build(hud.transform, combatManager, troops, fx);
 
             Canvas pauseCanvas = MakeCanvas("PauseMenu");
             pauseCanvas.enabled = false;
@@ -386,6 +388,7 @@ namespace Host
             GameObject sprite = Make("Sprite", player.transform);
             AudioCamParts.PlayerSights(player, sprite.AddComponent<SpriteRenderer>(), ui.transform);
             Animator animator = sprite.AddComponent<Animator>();
+            CombatHud.BuildPlayerParts(player, ui.transform, stats, sprite.GetComponent<SpriteRenderer>());
             player.AddComponent<PlayerAnimation>()
                 .Set("playerMovement", movement)
                 .Set("playerManager", manager)

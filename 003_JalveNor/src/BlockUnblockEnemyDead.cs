@@ -1,3 +1,4 @@
+using JalveNor.Lorvatix.Combat;
 using UnityEngine;
 
 /// <summary>
@@ -9,9 +10,23 @@ public class BlockUnblockEnemyDead : MonoBehaviour
 
     int enemiesAlive = 0;
 
+    /// <summary>
+    /// Every enemy a fight brings in counts until it dies.
+    /// </summary>
+    private void Start()
+    {
+        CombatManager.OnAppeared += Register;
+    }
+
+    private void OnDestroy()
+    {
+        CombatManager.OnAppeared -= Register;
+    }
+
     public void Register(DrivenBehaviour _drivenBehaviour)
     {
         enemiesAlive++;
+        _drivenBehaviour.OnDied += () => OneGotKilled(_drivenBehaviour);
     }
 
     public void OneGotKilled(DrivenBehaviour drivenBehaviour)

@@ -19,5 +19,6 @@ public class GameplayEventVisualFeedback : MonoBehaviour
 
     private void OnTroopsWhereSent(Vector3Int troopsPos)
     {
+        FxManager.instance.PlayerIngameText(troopsPos, troopsWhereSendText);
     }
 }

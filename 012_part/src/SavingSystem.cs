@@ -18,7 +18,8 @@ public class SavingSystem : MonoBehaviour
     private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
     {
         TypeNameHandling = TypeNameHandling.All,
-        ContractResolver = new FieldContractResolver()
+        ContractResolver = new FieldContractResolver(),
+        Converters = { new EnumConverter() }
     };
 
     public void Save()
@@ -91,6 +92,36 @@ public class SavingSystem : MonoBehaviour
             property.Readable = true;
             property.Writable = true;
             return property;
+        }
+    }
+
+    /// <summary>
+    /// A boxed enum (a trigger's state) is written with its type, {"$type": …, "$value": …}, so it is
+    /// read back as that enum rather than as a number.
+    /// </summary>
+    private class EnumConverter : JsonConverter
+    {
+        public override bool CanRead => false;
+
+        public override bool CanConvert(System.Type objectType)
+        {
+            return objectType.IsEnum;
+        }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            System.Type type = value.GetType();
+            writer.WriteStartObject();
+            writer.WritePropertyName("$type");
+            writer.WriteValue(type.FullName + ", " + type.Assembly.GetName().Name);
+            writer.WritePropertyName("$value");
+            writer.WriteValue(System.Convert.ToInt64(value));
+            writer.WriteEndObject();
+        }
+
+        public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            throw new System.NotSupportedException();
         }
     }
 }

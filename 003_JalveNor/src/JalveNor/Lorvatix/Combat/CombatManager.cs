@@ -39,6 +39,7 @@ namespace JalveNor.Lorvatix.Combat
             {
                 if (enemy == null) continue;
                 enemy.Appear();
+                OnAppeared?.Invoke(enemy);
 
                 // Removing before adding keeps the handler subscribed only once if the same enemy
                 // shows up again.
