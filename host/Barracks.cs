@@ -17,7 +17,7 @@ namespace Host
         /// <summary>The enemy pack of the level (EnemyDataBase index), in LevelData.json and its level infos.</summary>
         public const int EnemyPack = 1;
 
-        public static readonly Vector3Int Zap = V(2, 1), Sign = V(1, 0), Dummy = V(0, 4), Crate = V(1, 5);
+        public static readonly Vector3Int Zap = V(2, 1), Sign = V(1, 0), Dummy = V(2, 4), Crate = V(0, 1);
         public static readonly Vector3Int HallDoor = V(3, 2), HallTrigger = V(4, 2), GruntAt = V(6, 1), ShooterAt = V(7, 4);
         public static readonly Vector3Int Gate = V(8, 2), EastTrigger = V(9, 2), Exit = V(10, 2);
 

@@ -64,7 +64,9 @@ namespace Host
             DamageHandlerEnemy enemy = entity.GetComponent<DamageHandlerEnemy>();
             if (enemy) return " health " + enemy.GetHealth();
             DamageHandler damage = entity.GetComponent<DamageHandler>();
-            return damage ? " health " + damage.GetHealth() : "";
+            if (damage) return " health " + damage.GetHealth();
+            DamageHandlerGeneral general = entity.GetComponent<DamageHandlerGeneral>();
+            return general ? " health " + general.GetHealth() : "";
         }
 
         /// <summary>An enemy's facing, the intent its foreshadow shows and its countdown where the bar is shown.</summary>

@@ -134,5 +134,111 @@ namespace Tests
             Assert.DoesNotContain(Look(), l => l.StartsWith("entity Grunt"));
             Assert.Empty(Engine.Exceptions);
         }
+
+        // ---- job 3: backup troops ----
+
+        [Fact]
+        public void EveryThirtyOneStepsATroopAppearsNearThePlayerTheTimerShowsTheLastNineStepsAndAfterAHundredTheFightEnds()
+        {
+            Load();
+            StartTheHallFight();
+            Grunt.Freeze(true);
+            Shooter.Freeze(true);
+            TMPro.TextMeshProUGUI timer = Find<TMPro.TextMeshProUGUI>("TroopTimerLabel");
+            Assert.False(timer.enabled);
+            Find<CombatSendNewTroops>("CombatManager").Set("fightDuration", 18);    // 18 steps on
+            for (int step = 19; step <= 30; step++)
+            {
+                Play(step % 2 == 1 ? "right" : "left");
+                Assert.Equal(step >= 21, timer.enabled);
+                if (step == 21) Assert.Contains("text TroopTimerLabel: 9", Look());
+                if (step == 28) Assert.Equal(Color.red, timer.color);
+            }
+            int before = Look().Count(l => l.StartsWith("entity"));
+
+            Play("right");
+            List<string> shown = Look();
+            Assert.Equal(before + 1, shown.Count(l => l.StartsWith("entity")));
+            DrivenBehaviour troop = Object.FindObjectsOfType<DrivenBehaviour>().Single(d => d.isVisible && d != Grunt && d != Shooter);
+            Vector3Int at = troop.GetComponent<MapEntity>().GetTilePos();
+            Assert.True(Mathf.Abs(at.x - 5) <= 5 && Mathf.Abs(at.z - 2) <= 5 && at != V(5, 2));
+            Assert.Contains("text PopUpLabel: SupportArrived", shown);
+            Assert.Contains("text FlyingText(Clone): Verstärkung ist eingetroffen", shown);
+            Assert.False(timer.enabled);
+
+            // the observer ends a fight that has run a hundred steps
+            Find<CombatObserver>("CombatManager").Set("fightDuration", 100);
+            Play("left");
+            Assert.Equal(1, combatEnds);
+            Assert.True(HallDoor.IsOpen);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ---- job 4: damage ----
+
+        [Fact]
+        public void ADrinksHitLowersAnEnemysHealthBarAndAnEnemysHitLowersThePlayersHeartsWithAFloatingNumber()
+        {
+            Load();
+            StartTheHallFight();
+            Shooter.Freeze(true);
+            Play("slot 1", "aim right", "aim right", "aim down", "confirm");     // the Zap on the grunt
+            Assert.Equal(2, Grunt.GetComponent<DamageHandlerEnemy>().GetHealth());
+            Assert.Equal(2, Grunt.GetComponentInChildren<HealthBar>().hearts.Count(h => h.enabled));
+            Assert.Contains("text DamageText(Clone): -1", Look());
+
+            for (int step = 0; step < 8 && Player.GetComponent<PlayerStats>().GetHealth() == 4; step++) Play(step % 2 == 0 ? "up" : "down");
+            List<string> shown = Look();
+            Assert.Equal(3, Player.GetComponent<PlayerStats>().GetHealth());
+            Assert.Contains("text FlyingText(Clone): -1", shown);
+            Assert.Equal(3, shown.Count(l => l.StartsWith("image Heart") && l.EndsWith("Full: HeartFull")));
+            Assert.Contains("image Heart4Bg: HeartBg", shown);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ADrinkBreaksTheCrateAndTheDummyTakesTheHit()
+        {
+            Load();
+            Play("right", "slot 1", "aim left", "aim left", "confirm");
+            Assert.DoesNotContain(Look(), l => l.StartsWith("entity Crate"));
+            Assert.False(Solid(Barracks.Crate));
+            Play("aim up", "aim up", "aim up", "confirm");
+            Assert.Contains("entity Dummy at (2, 1, 4) health 99", Look());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ---- job 5: death and rewind ----
+
+        [Fact]
+        public void AtZeroHealthTheDeathSequenceRunsAndTheGameRewindsToTheFightsStartWithHealthAndDrinksRefilled()
+        {
+            Load();
+            StartTheHallFight();
+            Shooter.Freeze(true);
+            Play("slot 1", "aim right", "aim right", "aim down", "confirm");
+            Assert.Equal(1, Player.GetComponentInChildren<DrinkSetupUi>().CurrAmmount);
+            Player.GetComponent<PlayerStats>().SetHealth(1);
+            for (int step = 0; step < 8 && State == GameStates.Gameplay; step++)
+            {
+                waiting = false;
+                Controls.Apply(step % 2 == 0 ? "up" : "down", "");
+                Engine.RunUntil(() => waiting || State == GameStates.Freeze, 600);
+            }
+            Assert.Equal(GameStates.Freeze, State);
+            Assert.Contains(Look(), l => l.StartsWith("sprite Threat(Clone)"));     // the killer's area blinks
+            Engine.RunSeconds(3.1f);
+            Assert.Equal(GameStates.Freeze, State);
+            Assert.True(Engine.RunUntil(() => State == GameStates.Gameplay, 100));
+
+            Assert.Equal(4, Player.GetComponent<PlayerStats>().GetHealth());
+            Assert.Equal(2, Player.GetComponentInChildren<DrinkSetupUi>().CurrAmmount);
+            Assert.Equal(Barracks.HallTrigger, MapManager.instance.GetCurrentPlayerPos());   // where the fight's save was taken
+            Assert.Equal(3, Grunt.GetComponent<DamageHandlerEnemy>().GetHealth());
+            Assert.Contains(Grunt.GetComponent<MapEntity>().GetTilePos(), new[] { Barracks.GruntAt, Barracks.ShooterAt });
+            Assert.False(HallDoor.IsOpen);
+            Assert.Contains("image Heart4Full: HeartFull", Look());
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
