@@ -103,6 +103,15 @@ namespace Tests
             Assert.Equal(1, combatStarts);
         }
 
+        /// <summary>Aims the Zap (slot 1) from the player's tile at the grunt, a tile an arrow key, and uses it. The
+        /// fight's start puts its enemies on their start tiles in a random order.</summary>
+        void ZapTheGrunt()
+        {
+            Vector3Int to = Grunt.GetComponent<MapEntity>().GetTilePos() - MapManager.instance.GetCurrentPlayerPos();
+            var aims = Enumerable.Repeat("aim right", to.x).Concat(Enumerable.Repeat(to.z < 0 ? "aim down" : "aim up", Mathf.Abs(to.z)));
+            Play(new[] { "slot 1" }.Concat(aims).Append("confirm").ToArray());
+        }
+
         /// <summary>Hurts the enemy as a drink's hurt effect does.</summary>
         static void Hurt(Component enemy, int damage) => enemy.GetComponent<DamageHandlerEnemy>().RemoveCompleteHealth(damage);
 
@@ -182,12 +191,12 @@ namespace Tests
             Load();
             StartTheHallFight();
             Shooter.Freeze(true);
-            Play("slot 1", "aim right", "aim right", "aim down", "confirm");     // the Zap on the grunt
+            ZapTheGrunt();
             Assert.Equal(2, Grunt.GetComponent<DamageHandlerEnemy>().GetHealth());
             Assert.Equal(2, Grunt.GetComponentInChildren<HealthBar>().hearts.Count(h => h.enabled));
             Assert.Contains("text DamageText(Clone): -1", Look());
 
-            for (int step = 0; step < 8 && Player.GetComponent<PlayerStats>().GetHealth() == 4; step++) Play(step % 2 == 0 ? "up" : "down");
+            for (int step = 0; step < 12 && Player.GetComponent<PlayerStats>().GetHealth() == 4; step++) Play(step % 2 == 0 ? "up" : "down");
             List<string> shown = Look();
             Assert.Equal(3, Player.GetComponent<PlayerStats>().GetHealth());
             Assert.Contains("text FlyingText(Clone): -1", shown);
@@ -216,10 +225,10 @@ namespace Tests
             Load();
             StartTheHallFight();
             Shooter.Freeze(true);
-            Play("slot 1", "aim right", "aim right", "aim down", "confirm");
+            ZapTheGrunt();
             Assert.Equal(1, Player.GetComponentInChildren<DrinkSetupUi>().CurrAmmount);
             Player.GetComponent<PlayerStats>().SetHealth(1);
-            for (int step = 0; step < 8 && State == GameStates.Gameplay; step++)
+            for (int step = 0; step < 12 && State == GameStates.Gameplay; step++)
             {
                 waiting = false;
                 Controls.Apply(step % 2 == 0 ? "up" : "down", "");
