@@ -34,20 +34,8 @@ namespace Host
         public static TargetMark PatternMark { get { Build(); return markPrefab.GetComponent<TargetMark>(); } }
 
         /// <summary>A pickup of the drink (or coin) on the tile: stepping on it collects it.</summary>
-        public static CollectableTrigger Pickup(Transform parent, string id, Vector3Int pos)
-        {
-            ToolBase tool = Get(id);
-            GameObject go = LevelScene.TriggerBox(id + "Pickup", parent, pos);
-            GameObject visuals = Make("Bottle", go.transform);
-            SpriteRenderer sprite = visuals.AddComponent<SpriteRenderer>();
-            sprite.sprite = tool.SpriteAsset.InGameSrite;
-            CollectableTrigger pickup = go.AddComponent<CollectableTrigger>().Set("tool", tool);
-            pickup.sprite = sprite;
-            pickup.visObj = visuals;
-            pickup.isActive = true;
-            go.AddComponent<CollectTriggerPlaySound>().Set("collectableTrigger", pickup);
-            return pickup;
-        }
+        public static CollectableTrigger Pickup(Transform parent, string id, Vector3Int pos) =>
+            LevelScene.Pickup(parent, Get(id), pos, id + "Pickup");
 
         static void Build()
         {

@@ -45,6 +45,7 @@ namespace Host
             { Market.Name, Market.Build },
             { AudioCamArea.Cave, AudioCamArea.Build },
             { Barracks.Scene, Barracks.Build },
+            { Vault.Scene, Vault.Build },
         };
 
         public static void Build(string sceneName)
@@ -163,7 +164,7 @@ namespace Host
                 .Set("PauseButtonMenu", pauseMenuButton)
                 .Set("progressStore", progressStore)
                 .Set("savingSystem", savingSystem)
-                .Set("lootLibrary", MakeLootLibrary())
+                .Set("lootLibrary", Loot.Library)
                 .Set("shopLibrary", MakeLootLibrary())
                 .Set("dungeonCreator", dungeonCreator)
                 .Set("enemyDataBase", enemyPacks)
@@ -241,6 +242,23 @@ namespace Host
             return go;
         }
 
+        /// <summary>
+        /// A pickup of the tool on the tile (the pool's prefab has none yet): stepping on it collects it, and its
+        /// sound plays; the tool's in-game sprite lies on it.
+        /// </summary>
+        public static CollectableTrigger Pickup(Transform parent, ToolBase tool, Vector3Int pos, string name)
+        {
+            GameObject go = TriggerBox(name, parent, pos);
+            GameObject visuals = Make("Bottle", go.transform);
+            CollectableTrigger pickup = go.AddComponent<CollectableTrigger>();
+            pickup.sprite = visuals.AddComponent<SpriteRenderer>();
+            pickup.visObj = visuals;
+            pickup.isActive = true;
+            if (tool) pickup.Init(tool);
+            go.AddComponent<CollectTriggerPlaySound>().Set("collectableTrigger", pickup);
+            return pickup;
+        }
+
         /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger); Next goes to the next stage of the list.</summary>
         public static DrivenEndTrigger MakeExit(Transform parent, Vector3Int pos) =>
             TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.NextStage(Engine.ActiveScene));
@@ -287,7 +305,7 @@ namespace Host
             boulder.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Boulder");
             GameObject bomb = Prefab("Bomb");
             bomb.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Bomb");
-            CollectableTrigger collectable = Prefab("Collectable").AddComponent<CollectableTrigger>();
+            CollectableTrigger collectable = Pickup(Engine.PrefabRoot, null, Vector3Int.zero, "Collectable");
 
             return Make("Pool").AddComponent<Pool>()
                 .Set("bulletPrefab", bulletPrefab)

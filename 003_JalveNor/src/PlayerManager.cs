@@ -179,7 +179,7 @@ public class PlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Of the interactables in reach (their own CanInteract), the one nearest to the tile the
+    /// Of the interactables in reach (their own CanInteract) whose collider is not off, the one nearest to the tile the
     /// player faces is used: an IInteractor, or an Interactable, whose turn ends when it is set to
     /// progressAfterInteract.
     /// </summary>
@@ -194,7 +194,9 @@ public class PlayerManager : MonoBehaviour
             IInteractor interactor = behaviour as IInteractor;
             Interactable interactable = behaviour as Interactable;
             bool canInteract = interactor != null ? interactor.CanInteract(gameObject) : interactable && interactable.CanInteract(gameObject);
-            if (!canInteract)
+            // One whose collider is off is used up (an opened loot box).
+            Collider collider = behaviour.GetComponent<Collider>();
+            if (!canInteract || collider && !collider.enabled)
             {
                 continue;
             }

@@ -85,11 +85,12 @@ public class PlayerStats : MonoBehaviour, ICharacterStats, ISave, ITempSaveable
 
 
     /// <summary>
-    /// This always returns true, even when it caps at max and reports failure.
+    /// False when it caps at max and reports failure.
     /// </summary>
     public bool AddHealth(int _ammount)
     {
         currentStats.Health += _ammount;
+        bool added = currentStats.Health <= currentStats.MaxHealth;
         if (currentStats.Health > currentStats.MaxHealth)
         {
             currentStats.Health = currentStats.MaxHealth;
@@ -104,7 +105,7 @@ public class PlayerStats : MonoBehaviour, ICharacterStats, ISave, ITempSaveable
 
         }
         OnStatsChanged?.Invoke(currentStats);
-        return true;
+        return added;
     }
 
 

@@ -29,17 +29,14 @@ public class CollectableTrigger : MonoBehaviour, ISave
     }
 
     /// <summary>
-    /// The Collect result is not checked. Passing CanCollect is enough to deactivate the pickup and
-    /// raise OnCollected.
+    /// Only a pickup whose Collect took effect is deactivated and raises OnCollected.
     /// </summary>
     public virtual void Collect(IToolUser user)
     {
         if (tool)
         {
-            if (tool.CanCollect(user))
+            if (tool.CanCollect(user) && tool.Collect(user))
             {
-                tool.Collect(user);
-
                 SetActive(false);
 
                 OnCollected?.Invoke(tool.CollectSound);
