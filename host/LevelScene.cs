@@ -46,6 +46,7 @@ namespace Host
             { AudioCamArea.Cave, AudioCamArea.Build },
             { Barracks.Scene, Barracks.Build },
             { Vault.Scene, Vault.Build },
+            { Traps.Scene, Traps.Build },
         };
 
         public static void Build(string sceneName)

@@ -1,6 +1,7 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
 // the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI
-// object, the entities on the map with their health (enemies with their facing, intent and countdown), what the
+// object, the entities on the map with their health (enemies with their facing, intent and countdown,
+// and whether they are inactive), what the
 // AudioController plays or played during the last command (with the music's volume when it is turned down), and
 // the active camera with its view size. Plain map blocks (a GameObject with only a MapEntity) are counted, not
 // listed; what is scaled to nothing or slid off the screen is not shown.
@@ -69,7 +70,7 @@ namespace Host
             return general ? " health " + general.GetHealth() : "";
         }
 
-        /// <summary>An enemy's facing, the intent its foreshadow shows and its countdown where the bar is shown.</summary>
+        /// <summary>An enemy's facing, the intent its foreshadow shows, its countdown where the bar is shown, and whether it is inactive.</summary>
         static string Enemy(MapEntity entity)
         {
             if (!entity.GetComponent<DrivenBehaviour>()) return "";
@@ -78,6 +79,7 @@ namespace Host
             if (foreshadow && foreshadow.foreShadowSprite.sprite) shown += " shows " + foreshadow.foreShadowSprite.sprite.name;
             CooldownTimer timer = entity.GetComponent<CooldownTimer>();
             if (timer && entity.GetComponentInChildren<CountdownBar>()) shown += " countdown " + timer.Round;
+            if (!entity.GetComponent<DrivenBehaviour>().GetIsActive()) shown += " inactive";
             return shown;
         }
 
