@@ -1,7 +1,7 @@
 // Host: the items that lie about in the levels, as the project keeps them as assets, made once from the game's own
 // classes: a tool for each collect strategy the drinks do not bring (a heart, a heart piece, XP, a brain cell and an
-// instant shock that hurts what stands around the collector; money is the drinks' coin), the door key and the brain
-// item, and the loot library whose first bag (every level's loot pack 0) loot boxes and enemies' loot bags draw from.
+// instant shock that hurts what stands around the collector; money is the drinks' coin), and the loot library whose
+// first bag (every level's loot pack 0) loot boxes and enemies' loot bags draw from.
 using System.Collections.Generic;
 using JalveNor.GarteLin;
 using UnityEngine;
@@ -15,16 +15,11 @@ namespace Host
 
         static readonly Dictionary<string, ToolBase> tools = new Dictionary<string, ToolBase>();
         static LootLibrary library;
-        static DoorKey key;
-        static AddBrain brainItem;
         static ToolBase coin;
 
         /// <summary>The pickup's tool by its id; the drinks (and the coin) come from Drinks.</summary>
         public static ToolBase Get(string id) { Build(); return tools.TryGetValue(id, out ToolBase tool) ? tool : Drinks.Get(id); }
         public static LootLibrary Library { get { Build(); return library; } }
-        /// <summary>The blue key the vault's door needs.</summary>
-        public static DoorKey Key { get { Build(); return key; } }
-        public static AddBrain BrainItem { get { Build(); return brainItem; } }
 
         static void Build()
         {
@@ -38,11 +33,6 @@ namespace Host
             ToolBase shock = Tool(Shock, Collect<CollectInstantFX>(), AudioEnums.Fire);
             shock.targetStrategy = ScriptableObject.CreateInstance<TargetAllInRange>().Set("searchRadius", 1);
             shock.effectStrategies = new EffecStrategy[] { ScriptableObject.CreateInstance<EffectHurt>() };
-
-            key = Item<DoorKey>("BlueKey").Set("key", KeyEnums.blueKey);
-            key.price = 5;
-            brainItem = Item<AddBrain>("BrainItem");
-            brainItem.price = 5;
 
             // a coin is likely, a heart or a bomb less so
             coin = Drinks.Get(Drinks.Coin);
@@ -63,27 +53,21 @@ namespace Host
         /// <summary>A tool that is used up where it is collected, so it needs no free slot.</summary>
         static ToolBase Tool(string id, CollectStrategy collect, AudioEnums sound)
         {
-            ToolBase tool = Item<ToolBase>(id)
-                .Set("collectStrategy", collect)
-                .Set("isReloadable", false)
-                .Set("whereToStore", WhereToStore.INSTANTFX)
-                .Set("collectSound", sound);
-            tool.effectStrategies = new EffecStrategy[0];
-            return tools[id] = tool;
-        }
-
-        static T Item<T>(string id) where T : ItemsBase
-        {
             SpriteLibAsset sprites = ScriptableObject.CreateInstance<SpriteLibAsset>()
                 .Set("uiSprite", Sprite.Create(id + "Icon"))
                 .Set("inGameSrite", Sprite.Create(id))
                 .Set("spriteID", id);
-            T item = ScriptableObject.CreateInstance<T>()
+            ToolBase tool = ScriptableObject.CreateInstance<ToolBase>()
                 .Set("uniqueID", id)
                 .Set("spriteAssets", sprites)
-                .Set("itemName", new LocalizedString("Items", id));
-            item.name = id;
-            return item;
+                .Set("itemName", new LocalizedString("Items", id))
+                .Set("collectStrategy", collect)
+                .Set("isReloadable", false)
+                .Set("whereToStore", WhereToStore.INSTANTFX)
+                .Set("collectSound", sound);
+            tool.name = id;
+            tool.effectStrategies = new EffecStrategy[0];
+            return tools[id] = tool;
         }
     }
 }

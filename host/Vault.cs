@@ -3,8 +3,8 @@
 // and a second Zap stay where the player cannot take them; the last pickup, a shock, fells the hoarder beside it,
 // whose loot bag may drop loot. Behind a save point lies a moat that only the platform crosses, started and stopped
 // by its lever (the player rides it, ParentTrigger); a switch lights the lamps. On the far bank a key door closes the
-// treasury and a lever door the room with the loot box, the exit and a restart tile. The pickups are saved with the
-// progress.
+// treasury and a lever door the room with the loot box and the exit. Next to the start a tile restarts the level.
+// The pickups are saved with the progress.
 using JalveNor.Interactables;
 using UnityEngine;
 using static Host.SceneKit;
@@ -19,7 +19,7 @@ namespace Host
 
         public static readonly Vector3Int Start = V(0, 0), Spikes = V(1, 0), Hoarder = V(10, 1), SavePoint = V(5, 1),
             PlatformLever = V(4, 1), LampSwitch = V(7, 1), Platform = new Vector3Int(5, 0, 2), KeyDoor = V(3, 4),
-            DoorLever = V(6, 5), LeverDoor = V(7, 4), LootBox = V(9, 5), Exit = V(10, 4), Restart = V(10, 5);
+            DoorLever = V(6, 5), LeverDoor = V(7, 4), LootBox = V(9, 5), Exit = V(10, 4), Restart = V(0, 1);
         public static readonly Vector3Int[] Lamps = { V(3, -1), V(7, -1) };
 
         /// <summary>The pickups: their name, their item (Loot.Get) and their tile.</summary>

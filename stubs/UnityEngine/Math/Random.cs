@@ -15,6 +15,11 @@ namespace UnityEngine
             lock (s_lock) { return s_rng.NextInt64(maxExclusive); }
         }
 
+        public static void InitState(int seed)
+        {
+            lock (s_lock) { s_rng = new System.Random(seed); }
+        }
+
         // Uniform in [0, 1], both ends included (like Unity).
         public static float value
         {

@@ -117,6 +117,8 @@ namespace UnityEngine
         public void ResetTrigger(string name) => bools[StringToHash(name)] = false;
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
+        /// <summary>A bool parameter, or whether a trigger is set and not yet used.</summary>
+        public bool GetBool(string name) => bools.TryGetValue(StringToHash(name), out bool value) && value;
 
         // ---- states ----
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
