@@ -2,8 +2,8 @@
 // pickup of every collect strategy behind a spike that hurts (so the hearts have something to heal); a second heart
 // and a second Zap stay where the player cannot take them; the last pickup, a shock, fells the hoarder beside it,
 // whose loot bag may drop loot. Behind a save point lies a moat that only the platform crosses, started and stopped
-// by its lever (the player rides it, ParentTrigger); a switch lights the lamps. On the far bank a key door closes the
-// treasury and a lever door the room with the loot box and the exit. Next to the start a tile restarts the level.
+// by its lever (the player rides it, ParentTrigger); a switch lights the lamps. On the far bank the keeper sells the
+// key to the key door of the treasury, and a lever door closes the room with the loot box and the exit. Next to the start a tile restarts the level.
 // The pickups are saved with the progress.
 using JalveNor.Interactables;
 using UnityEngine;
@@ -19,14 +19,14 @@ namespace Host
 
         public static readonly Vector3Int Start = V(0, 0), Spikes = V(1, 0), Hoarder = V(10, 1), SavePoint = V(5, 1),
             PlatformLever = V(4, 1), LampSwitch = V(7, 1), Platform = new Vector3Int(5, 0, 2), KeyDoor = V(3, 4),
-            DoorLever = V(6, 5), LeverDoor = V(7, 4), LootBox = V(9, 5), Exit = V(10, 4), Restart = V(0, 1);
+            DoorLever = V(6, 5), LeverDoor = V(7, 4), Keeper = V(4, 5), LootBox = V(9, 5), Exit = V(10, 4), Restart = V(0, 1);
         public static readonly Vector3Int[] Lamps = { V(3, -1), V(7, -1) };
 
         /// <summary>The pickups: their name, their item (Loot.Get) and their tile.</summary>
         public static readonly (string name, string item, Vector3Int tile)[] Pickups =
         {
             ("HeartPiece", Loot.HeartPiece, V(2, 0)), ("Heart", Loot.Heart, V(3, 0)), ("SpareHeart", Loot.Heart, V(4, 0)),
-            ("Coin", Drinks.Coin, V(5, 0)), ("Star", Loot.Star, V(6, 0)), ("Brain", Loot.Brain, V(7, 0)),
+            ("Coin", Drinks.Coin, V(5, 0)), ("Gem", Drinks.Gem, V(6, 0)), ("Brain", Loot.Brain, V(7, 0)),
             ("Zap", Drinks.Zap, V(8, 0)), ("SpareZap", Drinks.Zap, V(9, 0)), ("Shock", Loot.Shock, V(10, 0)),
             ("TreasureCoin", Drinks.Coin, V(1, 4)), ("TreasureCoin2", Drinks.Coin, V(1, 5)),
         };
@@ -60,8 +60,7 @@ namespace Host
             foreach (var (name, item, tile) in Pickups)
                 LevelScene.Pickup(level, Loot.Get(item), tile, name).gameObject.AddComponent<SaveableEntity>().Set("uniqueIdentifier", Scene + "/" + name);
 
-            GameObject hoarder = DrinkLab.Enemy("Hoarder", Hoarder, level, null);
-            hoarder.GetComponent<AiSettingsContainer>().Set("initHealth", 1);
+            GameObject hoarder = DrinkLab.Enemy("Hoarder", Hoarder, level, null, 1);
             hoarder.AddComponent<LootBag>()
                 .Set("damageHandler", hoarder.GetComponent<DamageHandlerEnemy>())
                 .Set("mapEntity", hoarder.GetComponent<MapEntity>());
@@ -106,6 +105,9 @@ namespace Host
                 .Set("openSprite", Sprite.Create("KeyDoorOpen"))
                 .Set("closedSprite", Sprite.Create("KeyDoor"))
                 .Set("keyNeeded", KeyEnums.blueKey);
+            MapEntity keeper = LevelScene.Entity("Keeper", Keeper, true, level);
+            keeper.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Keeper");
+            keeper.gameObject.AddComponent<InteractableEnterShop>().Set("shopSetup", Loot.VaultShop);
             Door leverDoor = MakeDoor("LeverDoor", level, LeverDoor, DoorTypes.STONE);
             SpriteRenderer doorLever = Thing("DoorLever", level, DoorLever, "LeverOff");
             doorLever.gameObject.AddComponent<InteractableDoorTrigger>()

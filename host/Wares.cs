@@ -24,6 +24,7 @@ namespace Host
         public static ShopSetup DefaultShop { get { Build(); return roadside; } }
         public static CollectableTrigger DroppedDrink { get { Build(); return dropped; } }
         public static UpgradeData Upgrade(string id) { Build(); return (UpgradeData)items[id]; }
+        public static ItemsBase Item(string id) { Build(); return items[id]; }
 
         static void Build()
         {

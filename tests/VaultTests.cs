@@ -44,11 +44,19 @@ namespace Tests
             foreach (string command in commands)
             {
                 waiting = false;
+                if (command.StartsWith("click")) { Program.Commands(new System.IO.StringReader(command), new System.IO.StringWriter()); continue; }
                 string[] parts = command.Split(' ');
                 Assert.True(Controls.Apply(parts[0], parts.Length > 1 ? parts[1] : ""), command);
                 if (command == "interact") Engine.RunUntil(() => waiting, 25);   // most uses end no turn
                 else Assert.True(Engine.RunUntil(() => waiting, 600), command);
             }
+        }
+
+        /// <summary>A move into something solid only turns the player, and takes no turn.</summary>
+        static void Face(string direction)
+        {
+            Controls.Apply(direction, "");
+            Engine.Frames(3);
         }
 
         static string[] Times(int n, string command) => Enumerable.Repeat(command, n).ToArray();
@@ -72,13 +80,13 @@ namespace Tests
             Play("right", "right", "right", "right", "right");
             Assert.False(Taken("SpareHeart"));                  // full health: it stays
             Assert.Equal(5, Stats.GetMoney());
-            Assert.Equal(10, Stats.GetXP());
+            Assert.Equal(5, Stats.GetXP());
             Assert.Equal(cells + 1, Player.GetComponent<UpgradeStorage>().SpaceAvailable);
             Play("right");
             Assert.Same(Drinks.Get(Drinks.Zap), Player.GetComponent<DrinkStorage>().GetDrinkSlots()[0].Tool);
             Play("right");
             Assert.False(Taken("SpareZap"));                    // already owned: it stays
-            foreach (string pickup in new[] { "HeartPiece", "Heart", "Coin", "Star", "Brain", "Zap" }) Assert.True(Taken(pickup), pickup);
+            foreach (string pickup in new[] { "HeartPiece", "Heart", "Coin", "Gem", "Brain", "Zap" }) Assert.True(Taken(pickup), pickup);
 
             List<string> look = Look();
             Assert.Contains("image ItemCollectedImage: ZapBottle", look);
@@ -88,22 +96,33 @@ namespace Tests
         }
 
         [Fact]
-        public void TheKeyDoorStaysShutWithoutItsKeyAndTheLeverOpensAndClosesItsDoor()
+        public void TheKeyDoorOpensWithItsKeyWhichItUsesUpAndTheLeverOpensAndClosesItsDoor()
         {
             Load(Vault.Scene);
-            Play(FrontRow);
-            Play("up");
-            Play(ToTheFarBank);
+            Play(Times(5, "right"));                            // the coin pays for the key
+            Play("up", "interact", "up", "up", "right");
             MapManager map = MapManager.instance;
             Play("interact");
             Assert.False(map.IsSolid(Vault.LeverDoor));
             Assert.DoesNotContain(Look(), l => l.StartsWith("sprite LeverDoor"));
             Play("interact");
             Assert.True(map.IsSolid(Vault.LeverDoor));
-            Play("interact", "left", "left", "interact");
+
+            Play("left", "left", "interact");
             Assert.Equal(Vault.KeyDoor + Vector3Int.right, Tile);
             Assert.True(map.IsSolid(Vault.KeyDoor));
             Assert.Contains("text PopUpLabel: You need a blueKey to open this door.", Look());
+            Face("up");
+            Play("interact", "click ShopItem1", "click ExitShop");
+            KeyStorage keys = Player.GetComponent<KeyStorage>();
+            Assert.True(keys.HasKey(KeyEnums.blueKey));
+            Face("left");
+            Play("interact");
+            Assert.False(map.IsSolid(Vault.KeyDoor));
+            Assert.False(keys.HasKey(KeyEnums.blueKey));
+            Assert.Contains("text PopUpLabel: blueKey used", Look());
+            Play("left", "left", "left");
+            Assert.Equal(8, Stats.GetMoney());                  // 5 - 2 for the key + a coin of the treasury
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -226,7 +245,7 @@ namespace Tests
             Assert.False(MapManager.instance.IsGrounded(Traps.Bridge));
             Assert.Equal(4, Stats.GetHealth());
 
-            // the Vault's coin taken and the stage left through its exit is saved; a restart keeps that, not the star taken since
+            // the Vault's coin taken and the stage left through its exit is saved; a restart keeps that, not the gem taken since
             Load(Vault.Scene);
             Play(Times(5, "right"));
             Play("up", "interact", "up", "up", "right", "interact", "right", "right", "right", "right");
@@ -234,12 +253,12 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == Assets.LevelSelect, 600));
             Load(Vault.Scene);
             Assert.True(Taken("Coin"));
-            Assert.False(Taken("Star"));
+            Assert.False(Taken("Gem"));
             Play(Times(6, "right"));
-            Assert.True(Taken("Star"));
+            Assert.True(Taken("Gem"));
             Play(Times(6, "left"));
             Controls.Apply("up", "");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == Vault.Scene && MapManager.instance && Tile == Vault.Start && Find("Star") && !Taken("Star"), 600));
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == Vault.Scene && MapManager.instance && Tile == Vault.Start && Find("Gem") && !Taken("Gem"), 600));
             Assert.True(Taken("Coin"));
             Assert.Empty(Engine.Exceptions);
         }
