@@ -1,10 +1,9 @@
 // Host: the `look` command, the screen as text. Read from the game's components and the stand-ins' own state:
 // the shown texts, images and toggles, the sprites shown in the world, the lines and flying bullets, the selected UI
-// object, the entities on the map with their health (enemies with their facing, intent and countdown,
-// and whether they are inactive), what the
-// AudioController plays or played during the last command (with the music's volume when it is turned down), and
-// the active camera with its view size. Plain map blocks (a GameObject with only a MapEntity) are counted, not
-// listed; what is scaled to nothing or slid off the screen is not shown.
+// object, the entities on the map with their health (enemies with their facing, intent and countdown, and whether
+// they are inactive), what the AudioController plays or played during the last command (with the music's volume when
+// it is turned down), and the active camera with its view size. Plain map blocks (a GameObject with only a
+// MapEntity) are counted, not listed; what is scaled to nothing or slid off the screen is not shown.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
