@@ -47,9 +47,11 @@ namespace Host
             Vault.Plate("FlashPlate", level, Flash).AddComponent<TriggerFlash>();
             Animator gong = Vault.Thing("Gong", level, Gong + Vector3Int.forward, "Gong").gameObject.AddComponent<Animator>();
             GameObject gongPlate = Vault.Plate("GongPlate", level, Gong);
+            // the gong also rings when the player's shot crosses its plate
             gongPlate.AddComponent<TriggerAnimator>()
                 .Set("myCollider", gongPlate.GetComponent<BoxCollider>())
-                .Set("animator", gong);
+                .Set("animator", gong)
+                .triggeredByBubble = true;
 
             // the bridge: a floor block that the plate shows and hides again, with its sign
             MapEntity bridge = LevelScene.Entity("Bridge", Bridge + Vector3Int.down, true, level);

@@ -220,6 +220,21 @@ namespace Tests
         }
 
         [Fact]
+        public void APlateSetForShotsTakesThePlayersShotButNotAnEnemysNorAnEnemyStandingOnIt()
+        {
+            Load(Traps.Scene);
+            TriggerBase gong = Find("GongPlate").GetComponent<TriggerBase>();
+            Find("Guard").transform.position = Traps.Gong;
+            Pool.instance.GetEnemyBullet().Init(Vector3Int.zero, Traps.Gong, true, "Guard", new BulletStats());
+            Engine.Frames(2);
+            Assert.False(gong.WasTriggered());
+            Pool.instance.GetPlayerBullet().Init(Vector3Int.zero, Traps.Gong, false, "Player", new BulletStats());
+            Engine.Frames(2);
+            Assert.True(gong.WasTriggered());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AFallOrDeathAfterASavePointRewindsToItAndTheProgressSaveOutlivesARestart()
         {
             // the fall into the Vault's moat: back on the save point; what is not temp-saved stays as it is
