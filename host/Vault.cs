@@ -3,8 +3,8 @@
 // and a second Zap stay where the player cannot take them; the last pickup, a shock, fells the hoarder beside it,
 // whose loot bag may drop loot. Behind a save point lies a moat that only the platform crosses, started and stopped
 // by its lever (the player rides it, ParentTrigger); a switch lights the lamps. On the far bank the keeper sells the
-// key to the key door of the treasury, and a lever door closes the room with the loot box and the exit. Next to the start a tile restarts the level.
-// The pickups are saved with the progress.
+// key to the key door of the treasury, and a lever door closes the room with the loot box and the exit. Next to the
+// start a tile restarts the level. The pickups are saved with the progress.
 using JalveNor.Interactables;
 using UnityEngine;
 using static Host.SceneKit;
@@ -96,7 +96,7 @@ namespace Host
                 .Set("offSprite", Sprite.Create("SwitchOff"))
                 .Set("onSprite", Sprite.Create("SwitchOn"));
 
-            // the key door opens itself when the player holds the blue key; the lever opens and closes its door
+            // the key door opens for a player holding the blue key, which it uses up; the lever opens and closes its door
             Door keyDoor = MakeDoor("KeyDoor", level, KeyDoor, DoorTypes.METAL);
             keyDoor.gameObject.AddComponent<InteractableDoorTrigger>()
                 .Set("doorElements", new[] { keyDoor })
@@ -127,7 +127,7 @@ namespace Host
                 .Set("myCollider", boxCollider);
 
             LevelScene.MakeExit(level, Exit);
-            LevelScene.TriggerBox("RestartTrigger", level, Restart).AddComponent<RestartTrigger>();
+            Plate("RestartTrigger", level, Restart).AddComponent<RestartTrigger>();
         }
 
         /// <summary>A thing on the tile that shows a sprite and takes no room on the map.</summary>

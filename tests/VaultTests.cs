@@ -61,7 +61,7 @@ namespace Tests
 
         static string[] Times(int n, string command) => Enumerable.Repeat(command, n).ToArray();
 
-        /// <summary>From the Vault's start along the front row to the shock, and up onto the hoarder's tile.</summary>
+        /// <summary>From the Vault's start along the front row onto the shock.</summary>
         static readonly string[] FrontRow = Times(10, "right");
 
         /// <summary>From the hoarder's tile to the save point, across the moat on the platform, and to the lever door.</summary>
@@ -240,9 +240,9 @@ namespace Tests
             // the fall into the Vault's moat: back on the save point; what is not temp-saved stays as it is
             Load(Vault.Scene);
             Play(FrontRow);
-            Play("up", "left", "left", "left", "interact", "left", "left");
+            Play("up", "left", "left", "left", "left", "left");
             Assert.Equal(Vault.SavePoint, Tile);
-            Play("left");
+            Play("right", "right", "interact", "left");         // the lamps lit after the save
             waiting = false;
             Controls.Apply("up", "");
             Assert.True(Engine.RunUntil(() => waiting && StateManager.instance.CurrentState == GameStates.Gameplay && Tile == Vault.SavePoint, 600));
