@@ -144,6 +144,30 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void TheEastRoomsFightIsDrawnFromTheLevelsPackAndLocksTheExitDoorUntilItIsWon()
+        {
+            Load();
+            StartTheHallFight();
+            Hurt(Grunt, 3);
+            Hurt(Shooter, 2);
+            Play("right", "right", "right", "right", "right");
+            Assert.Equal(2, combatStarts);
+            DrivenBehaviour[] drawn = ((Pack)Find<CombatTriggerRandom>("EastFight").Get("pack")).enemies;
+            EPack pack = Enemies.Packs().GetEnemies(Barracks.EnemyPack);
+            Assert.All(drawn, e => Assert.Contains(pack.enemies, d => e.name == d.enemy.name + "(Clone)"));
+            Assert.Equal(new[] { V(10, 0), V(10, 4) }, drawn.Select(e => e.GetComponent<MapEntity>().GetTilePos()));
+            Assert.All(drawn, e => Assert.True(e.isVisible && e.GetIsActive()));
+            Assert.False(Find<Door>("ExitDoor").IsOpen);
+
+            foreach (DrivenBehaviour enemy in drawn) Hurt(enemy, 5);
+            Assert.Equal(2, combatEnds);
+            Assert.True(Find<Door>("ExitDoor").IsOpen);
+            Controls.Apply("right", "");
+            Assert.True(Engine.RunUntil(() => State == GameStates.GameOverScreen, 300));   // the level's end
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // ---- job 3: backup troops ----
 
         [Fact]
