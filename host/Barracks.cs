@@ -40,7 +40,7 @@ namespace Host
                 .Set("aiSettingsContainers", new[] { Enemies.Crawler.GetComponent<AiSettingsContainer>() });
 
             // the hall and its fight
-            Door hallDoor = MakeDoor<Door>(level, "HallDoor", HallDoor, false);
+            Door hallDoor = Vault.MakeDoor("HallDoor", level, HallDoor, DoorTypes.STONE);
             DoorWall doorWall = hallDoor.gameObject.AddComponent<DoorWall>();
             doorWall.door = hallDoor;
             TriggerAction near = LevelScene.TriggerBox("HallDoorNear", level, HallDoor + Vector3Int.left).AddComponent<TriggerAction>();
@@ -65,28 +65,12 @@ namespace Host
             Make("GateKeeper", level).AddComponent<BlockUnblockEnemyDead>().blockToUnblock = new[] { gate };
 
             // the east room: its fight drawn from the level's pack, its door the exit's
-            DungeonDoor exitDoor = MakeDoor<DungeonDoor>(level, "ExitDoor", Exit, true);
+            DungeonDoor exitDoor = Vault.MakeDoor<DungeonDoor>("ExitDoor", level, Exit, DoorTypes.STONE);
+            exitDoor.IsOpen = true;
             CombatTriggerRandom random = LevelScene.TriggerBox("EastFight", level, EastTrigger).AddComponent<CombatTriggerRandom>()
                 .Set("doors", new Door[] { exitDoor });
             random.enemiePositionsOffset = new[] { new Vector3(1, 0, -2), new Vector3(1, 0, 2) };
             LevelScene.MakeExit(level, Exit);
-        }
-
-        /// <summary>A door of one tile: its block, the sprite shown while it is shut, the sign shown while it is open, its dust.</summary>
-        static T MakeDoor<T>(Transform level, string name, Vector3Int tile, bool open) where T : Door
-        {
-            MapEntity block = LevelScene.Entity(name, tile, !open, level);
-            GameObject sprite = Make(name + "Shut", block.transform);
-            sprite.AddComponent<SpriteRenderer>().sprite = Sprite.Create("Door");
-            GameObject sign = Make(name + "Open", block.transform);
-            sign.AddComponent<SpriteRenderer>().sprite = Sprite.Create("DoorOpen");
-            return block.gameObject.AddComponent<T>()
-                .Set("doorEntities", new[] { block })
-                .Set("visObjects", new[] { sprite.GetComponent<SpriteRenderer>() })
-                .Set("openDoorIndicators", new[] { sign })
-                .Set("doorDust", Make(name + "Dust", block.transform).AddComponent<ParticleSystem>())
-                .Set("doorType", DoorTypes.STONE)
-                .Set("isOpen", open);
         }
     }
 }

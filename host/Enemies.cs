@@ -398,6 +398,8 @@ namespace Host
                 .Set("fullWarning", barGo.AddComponent<Animator>())
                 .Set("barElements", Enumerable.Range(0, max + 1).Select(i => Make("Cell", barGo.transform).AddComponent<SpriteRenderer>()).ToArray());
             Vars(tree, ("countdown", (SharedInt)0));
+            DrivenBehaviour driven = go.GetComponent<DrivenBehaviour>();   // the bar hides with the enemy (a fight's pack before it)
+            driven.Set("visableObj", ((GameObject[])driven.Get("visableObj")).Append(barGo).ToArray());
             CooldownTimer timer = go.AddComponent<CooldownTimer>().Set("bar", bar);
             go.AddComponent<CooldownRndmOnAwake>().Set("behaviorTree", tree).Set("aiSettings", go.GetComponent<AiSettingsContainer>()).Set("cooldownTimer", timer);
             go.AddComponent<CoolDownAnticipateFeedback>().Set("cooldownTimer", timer);

@@ -2,10 +2,10 @@
 // right along the lower corridor and back left along the upper one, past the story parts: every cutscene
 // (CutsceneBase subclass) armed as its code reads (level load, its own trigger box, HandleDeadEnemiesCutscene or
 // InteractableStartCutscene), a dialogue trigger, two narration triggers chained by NarrationFinishedEnableTrigger,
-// the generic hint, a shiny icon, a driven story line and a timeline. The fights the cutscenes start are short:
-// their enemies leave at their first step or fall into a hole.
+// the generic hint, a shiny icon, a driven story line and a timeline. The fights (CombatTrigger) are the enemy kinds
+// of Enemies.cs under their story names: the bureaucrats' room and the fights the cutscenes start (the media worm
+// stands over the hole and falls at its first step).
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime;
 using JalveNor.Lorvatix.Combat;
 using TMPro;
 using UnityEngine;
@@ -25,6 +25,8 @@ namespace Host
         public static readonly Vector3Int Start = V(1, 1), Exit = V(0, 4), Hole = V(6, 5);
         /// <summary>The bureaucrats whose deaths arm CS_FormularWorks (HandleDeadEnemiesCutscene).</summary>
         public static readonly Vector3Int[] Bureaucrats = { V(7, 0), V(7, 2) };
+        /// <summary>The tile between them: stepping on it starts their fight.</summary>
+        public static readonly Vector3Int FormsFight = V(7, 1);
         /// <summary>The guard: interacting with it starts CS_ActivatePresentDialogue.</summary>
         public static readonly Vector3Int Guard = V(8, 5);
 
@@ -81,14 +83,22 @@ namespace Host
                 .Set("narrationTrigger", first)
                 .Set("triggerToEnable", second.GetComponent<BoxCollider>());
 
-            // the bureaucrats: once both are gone, CS_FormularWorks runs
+            // the bureaucrats' room: the tile between them starts their fight (two form throwers) and shuts the way on
+            // (x=8) until both are gone; then CS_FormularWorks runs
             Cutscene<CS_Attention>(level, V(6, 1), CS.TRIGGERENTER).Set("boringGuy", Sprite.Create("Felix"));
-            var bureaucrats = new List<DamageHandlerEnemy>();
-            foreach (Vector3Int pos in Bureaucrats)
-                bureaucrats.Add(Enemy(level, "Bureaucrat", pos, "Felix", 1).GetComponent<DamageHandlerEnemy>());
+            var bureaucrats = new List<DrivenBehaviour>();
+            foreach (Vector3Int pos in Bureaucrats) bureaucrats.Add(Enemy(level, Enemies.Shooter, "Bureaucrat", "Felix", pos, 1));
+            var formsDoors = new List<Door>();
+            for (int z = 0; z <= 2; z++)
+            {
+                Door door = Vault.MakeDoor("FormsDoor", level, V(8, z), DoorTypes.STONE);
+                door.IsOpen = true;
+                formsDoors.Add(door);
+            }
+            Fight(LevelScene.TriggerBox("FormsFight", level, FormsFight), formsDoors.ToArray(), bureaucrats.ToArray());
             CS_FormularWorks works = Cutscene<CS_FormularWorks>(level, V(-1, 0), CS.EXTERNALTRIGGER);
             HandleDeadEnemiesCutscene handler = Make("HandleDeadEnemiesCutscene", level).AddComponent<HandleDeadEnemiesCutscene>();
-            handler.enemies = bureaucrats;
+            handler.enemies = bureaucrats.ConvertAll(b => b.GetComponent<DamageHandlerEnemy>());
             handler.cutsceneToTrigger = works;
 
             Cutscene<CS_Stamper>(level, V(8, 1), CS.TRIGGERENTER).Set("enemyImage", Sprite.Create("Thorsten"));
@@ -136,7 +146,7 @@ namespace Host
 
             // the fights the cutscenes start
             CS_ActivatePresentDialogue present = Cutscene<CS_ActivatePresentDialogue>(level, V(8, 5), CS.EXTERNALTRIGGER)
-                .Set("combatTrigger", Fight(level, "GuardFight", Enemy(level, "Guard", V(7, 5), null, 0, true)))
+                .Set("combatTrigger", Fight(Make("GuardFight", level), new Door[0], Enemy(level, Enemies.Grunt, "Guard", "Wache", V(7, 5))))
                 .Set("enemySprite", Sprite.Create("Guard"))
                 .Set("enemyName", "Wache");
             InteractableStartCutscene talk = LevelScene.Entity("GuardPost", Guard, true, level).gameObject.AddComponent<InteractableStartCutscene>();
@@ -144,14 +154,15 @@ namespace Host
             talk.progressAfterInteract = true;
 
             Cutscene<CS_MediaWorm>(level, V(6, 4), CS.TRIGGERENTER)
-                .Set("combatTrigger", Fight(level, "WormFight", Enemy(level, "MediaWorm", Hole, null, 0)))
+                .Set("combatTrigger", Fight(Make("WormFight", level), new Door[0], Enemy(level, Enemies.Crawler, "MediaWorm", "MEDIA WORM", Hole)))
                 .Set("enemySprite", Sprite.Create("MediaWorm"));
             Cutscene<CS_NervigeGedanken>(level, V(4, 4), CS.TRIGGERENTER)
-                .Set("combatTrigger", Fight(level, "ThoughtsFight", Enemy(level, "Thought", V(4, 5), null, 0, true), Enemy(level, "Thought", V(3, 5), null, 0, true)))
+                .Set("combatTrigger", Fight(Make("ThoughtsFight", level), new Door[0],
+                    Enemy(level, Enemies.Crawler, "Thought", "NERVIGE GEDANKEN", V(4, 5)), Enemy(level, Enemies.Crawler, "Thought", "NERVIGE GEDANKEN", V(3, 5))))
                 .Set("enemySprite", Sprite.Create("Thought"))
                 .Set("enemyDescription", "NERVIGE GEDANKEN");
             Cutscene<CS_SenslessForce>(level, V(2, 4), CS.TRIGGERENTER)
-                .Set("combatTrigger", Fight(level, "ForceFight", Enemy(level, "SenslessForce", V(1, 5), null, 0, true)))
+                .Set("combatTrigger", Fight(Make("ForceFight", level), new Door[0], Enemy(level, Enemies.Grunt, "SenslessForce", "SENSLESS FORCE", V(1, 5))))
                 .Set("enemySprite", Sprite.Create("SenslessForce"));
         }
 
@@ -186,42 +197,29 @@ namespace Host
             LevelScene.TriggerBox("StartTimelineTrigger", level, pos).AddComponent<StartTimelineTrigger>().Set("playableDirector", director);
         }
 
-        /// <summary>A plain walker standing on the map (hidden until its fight when it belongs to one). With a name
-        /// it has its settings (health, name, portrait); one that leaves goes at its first step (no lifetime).</summary>
-        static DrivenBehaviour Enemy(Transform level, string name, Vector3Int pos, string aiName, int health, bool leaves = false)
+        /// <summary>An enemy of the kind (Enemies.cs) on the tile, under its story name; its card (a kind's first
+        /// fight introduces it) shows the name given, and a health given replaces the kind's. These are the scene's
+        /// overrides of the prefab's settings, so they are set before the enemy wakes (under an inactive holder).</summary>
+        static DrivenBehaviour Enemy(Transform level, GameObject kind, string name, string cardName, Vector3Int pos, int health = 0)
         {
-            MapEntity entity = LevelScene.Entity(name, pos, true, level);
-            GameObject enemy = entity.gameObject;
-            enemy.tag = "Enemy";
-            GameObject visuals = Make(name + "Visuals", enemy.transform);
-            GameObject bar = Make("HealthBar", enemy.transform);
-            HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar);
-            healthBar.hearts = new SpriteRenderer[0];
-            enemy.AddComponent<DamageHandlerEnemy>().Set("bar", healthBar);
-            if (aiName != null)
-            {
-                AiSettingsContainer settings = enemy.AddComponent<AiSettingsContainer>()
-                    .Set("aiName", aiName)
-                    .Set("uniqueID", aiName)
-                    .Set("initHealth", health)
-                    .Set("vorstellerImage", Sprite.Create(aiName));
-                enemy.AddComponent<DistributeAiSettings>().Set("aiSettingsContainer", settings);
-            }
-            BehaviorTree tree = enemy.AddComponent<BehaviorTree>();
-            tree.StartWhenEnabled = false;
-            return enemy.AddComponent<DrivenBehaviour>()
-                .Set("behaviour", tree)
-                .Set("visableObj", new[] { visuals })
-                .Set("movement", ScriptableObject.CreateInstance<MoveLinear>())
-                .Set("myEntity", entity)
-                .Set("dieAfterTime", leaves);
+            Transform holder = Make("Holder", level).transform;
+            holder.gameObject.SetActive(false);
+            DrivenBehaviour enemy = Object.Instantiate(kind, holder).GetComponent<DrivenBehaviour>();
+            enemy.transform.position = pos;
+            enemy.name = name;
+            AiSettingsContainer settings = enemy.GetComponent<AiSettingsContainer>().Set("aiName", cardName).Set("vorstellerImage", Sprite.Create(name));
+            if (health > 0) settings.Set("initHealth", health);
+            enemy.transform.SetParent(level);
+            Object.Destroy(holder.gameObject);
+            return enemy;
         }
 
-        static CombatTrigger Fight(Transform level, string name, params DrivenBehaviour[] enemies)
+        /// <summary>A fight (its enemies hidden until it starts) on the object given: a cutscene starts it, or the player
+        /// entering its trigger box.</summary>
+        static CombatTrigger Fight(GameObject go, Door[] doors, params DrivenBehaviour[] enemies)
         {
-            GameObject go = Make(name, level);
-            go.AddComponent<SaveableEntity>().Set("uniqueIdentifier", name);
-            return go.AddComponent<CombatTrigger>().Set("pack", new Pack { enemies = enemies, doors = new Door[0] });
+            go.AddComponent<SaveableEntity>().Set("uniqueIdentifier", go.name);
+            return go.AddComponent<CombatTrigger>().Set("pack", new Pack { enemies = enemies, doors = doors });
         }
     }
 }

@@ -149,13 +149,16 @@ namespace Host
         }
 
         /// <summary>A door of one tile, solid and shown while shut, with its dust.</summary>
-        public static Door MakeDoor(string name, Transform parent, Vector3Int pos, DoorTypes type)
+        public static Door MakeDoor(string name, Transform parent, Vector3Int pos, DoorTypes type) => MakeDoor<Door>(name, parent, pos, type);
+
+        /// <summary>A door of that kind (a Door, or a DungeonDoor as dungeon rooms have).</summary>
+        public static T MakeDoor<T>(string name, Transform parent, Vector3Int pos, DoorTypes type) where T : Door
         {
             MapEntity entity = LevelScene.Entity(name, pos, true, parent);
             GameObject go = entity.gameObject;
             SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
             sprite.sprite = Sprite.Create(name);
-            Door door = go.AddComponent<Door>()
+            T door = go.AddComponent<T>()
                 .Set("doorEntities", new[] { entity })
                 .Set("visObjects", new[] { sprite })
                 .Set("doorDust", Make(name + "Dust", go.transform).AddComponent<ParticleSystem>())

@@ -85,7 +85,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => State == GameStates.Gameplay, 300));
             Assert.False(HallDoor.IsOpen);
             Assert.True(Solid(Barracks.HallDoor));
-            Assert.Contains("sprite HallDoorShut: Door at (3, 1, 2)", Look());
+            Assert.Contains("sprite HallDoor: HallDoor at (3, 1, 2)", Look());
             Assert.Equal(1, combatStarts);
 
             // the save at the fight's start holds the enemies as they appeared

@@ -109,9 +109,8 @@ namespace Tests
             Engine.RunSeconds(2);
             Assert.DoesNotContain("VorstellerLabel", Look());
 
-            // the world held during the scene goes on after it: the guard leaves at its first step
-            Type("left");
-            Assert.True(guard.isDead);
+            // the world held during the scene goes on after it: the guard takes its first step of the fight
+            Assert.Matches(@"entity Guard at \(7, 1, 4\) health 3 [^\n]* shows Chase", Type("left"));   // it closes in
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -120,6 +119,10 @@ namespace Tests
         {
             Load("StoryWalk");
             DamageHandlerEnemy[] bureaucrats = Object.FindObjectOfType<HandleDeadEnemiesCutscene>().enemies.ToArray();
+            BeamTo(StoryWalk.Bureaucrats[0]);
+            Type("up");                              // the tile between them starts their fight
+            Assert.True(Engine.RunUntil(() => State == GameStates.Gameplay, 600));
+            Assert.False(GameObject.Find("FormsDoor").GetComponent<Door>().IsOpen);
 
             bureaucrats[0].RemoveCompleteHealth(1);   // as a drink's hurt effect does
             Type("down");
