@@ -168,6 +168,24 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void AFightACutsceneStartsLeavesTheCutsceneHoldingTheGameUntilItEnds()
+        {
+            Engine.LoadSceneNow("StoryWalk");
+            Engine.Frames(3);
+            Input.Press("s");                                   // skips the level's first cutscene
+            Engine.RunSeconds(0.1f);
+            Player.GetComponent<PlayerMovementTileBased>().BeamTo(V(7, 4));
+            Controls.Apply("left", "");                         // the media worm's cutscene starts its fight
+            Assert.True(Engine.RunUntil(() => Find<DrivenBehaviour>("MediaWorm").isVisible, 200));
+            Engine.RunSeconds(3);                               // the fight's intro is over, the cutscene's text is not
+            Assert.Equal(GameStates.Cutscene, State);
+            Controls.Apply("left", "");
+            Engine.RunSeconds(0.6f);
+            Assert.Equal(V(6, 4), MapManager.instance.GetCurrentPlayerPos());
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // ---- job 3: backup troops ----
 
         [Fact]

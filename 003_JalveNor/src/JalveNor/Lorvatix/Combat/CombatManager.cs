@@ -32,8 +32,9 @@ namespace JalveNor.Lorvatix.Combat
             fightGoingOn = true;
 
             // The game stays frozen through the whole staggered intro and returns to running only
-            // after the doors have closed.
-            StateManager.instance.ChangeState(GameStates.Freeze);
+            // after the doors have closed. A cutscene that starts the fight holds the game itself.
+            bool holdsGame = StateManager.instance.CurrentState == GameStates.Gameplay;
+            if (holdsGame) StateManager.instance.ChangeState(GameStates.Freeze);
 
             foreach (DrivenBehaviour enemy in pack.Enemies)
             {
@@ -93,7 +94,7 @@ namespace JalveNor.Lorvatix.Combat
             // activePack is set only now, so a death during the intro calls PackMemberDied before
             // the pack is assigned.
             activePack = pack;
-            StateManager.instance.ChangeState(GameStates.Gameplay);
+            if (holdsGame) StateManager.instance.ChangeState(GameStates.Gameplay);
             GameEventManager.instance.CombatStart();
             // Saves at the start of the fight so enemiesDiscovered is stored.
             TempSaveManager.instance.SaveAllTemp();
