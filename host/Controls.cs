@@ -22,12 +22,30 @@ namespace Host
             { "up", Key.UpArrow }, { "down", Key.DownArrow }, { "left", Key.LeftArrow }, { "right", Key.RightArrow },
         };
 
+        static Vector2 Dir(string way) => way == "up" ? Vector2.up : way == "down" ? Vector2.down : way == "left" ? Vector2.left : Vector2.right;
+
         /// <summary>How long an aim holds its arrow: the aim cursor moves four tiles a second, so this is one tile.</summary>
         const int AimFrames = 13;
 
         public static bool Apply(string verb, string arg)
         {
             if (verb == "mouse") return Mouse(arg);
+            // the show-stats input stays held from one "stats" to the next
+            if (verb == "stats")
+            {
+                InputAction show = InputSystem.actions.FindAction("ShowEnemyStats");
+                if (show.IsPressed()) show.Release();
+                else show.SetValue(Vector2.right, true);
+                return true;
+            }
+            // the aim stick pushed that way for a frame reveals the enemies in its cone; without a way, the cancel button
+            if (verb == "reveal")
+            {
+                if (arrows.ContainsKey(arg)) InputSystem.actions.FindAction("Aim").SetValue(Dir(arg));
+                else if (arg.Length == 0) InputSystem.actions.FindAction("CancelAim").Press();
+                else return false;
+                return true;
+            }
             // the arrows are the keyboard's aim: the first one starts aiming the selected drink
             if (verb == "aim" && arrows.TryGetValue(arg, out Key arrow))
             {

@@ -21,15 +21,15 @@ namespace Host
         static BombBase bomb;
 
         /// <summary>A melee walker: chases the player, marks the tiles its pattern covers, then strikes them.</summary>
-        public static GameObject Grunt => grunt ? grunt : grunt = BuildGrunt();
+        public static GameObject Grunt => grunt ? grunt : grunt = EnemyInfo.AddTo(BuildGrunt());
         /// <summary>A hopping shooter: keeps its distance; on its countdown it aims (foreshadow, aimer) and then
         /// shoots, throws a boulder or lays a bomb, one after the other.</summary>
-        public static GameObject Shooter => shooter ? shooter : shooter = BuildShooter();
+        public static GameObject Shooter => shooter ? shooter : shooter = EnemyInfo.AddTo(BuildShooter());
         /// <summary>A nest that stays put: a thorn circles it; on its countdown it spawns crawlers from its pool,
         /// erupts the ground around the player, fires a laser or breaks a hole; a crawler hatches when it dies.</summary>
-        public static GameObject Nest => nest ? nest : nest = BuildNest();
+        public static GameObject Nest => nest ? nest : nest = EnemyInfo.AddTo(BuildNest());
         /// <summary>The nest's minion: wanders, closes in, spits now and then and bursts next to the player.</summary>
-        public static GameObject Crawler => crawler ? crawler : crawler = BuildCrawler();
+        public static GameObject Crawler => crawler ? crawler : crawler = EnemyInfo.AddTo(BuildCrawler());
 
         static readonly Vector3Int Away = new Vector3Int(-100, 1, -100);
         static readonly Vector3Int[] Cross = { Vector3Int.left, Vector3Int.right, Vector3Int.forward, Vector3Int.back };

@@ -47,6 +47,8 @@ namespace Host
             { Barracks.Scene, Barracks.Build },
             { Vault.Scene, Vault.Build },
             { Traps.Scene, Traps.Build },
+            { Dungeon.Scene, Dungeon.Build },
+            { Dungeon.Crypt, Dungeon.BuildCrypt },
         };
 
         public static void Build(string sceneName)
@@ -112,6 +114,7 @@ namespace Host
                 .Set("titleImage", MakeUi("Title", hud.transform).AddComponent<Image>());
             StoryHud.Build(hud.transform);
             CombatHud.Build(hud.transform, combatManager, troops, fx);
+            EnemyInfo.BuildHud(hud.transform);
 
             Canvas pauseCanvas = MakeCanvas("PauseMenu");
             pauseCanvas.enabled = false;
@@ -416,6 +419,7 @@ namespace Host
                 .Set("toolUser", toolUser)
                 .Set("storage", drinks);
             MousePlay.AddToPlayer(player);
+            EnemyInfo.AddToPlayer(player, ui.transform);
             return player;
         }
     }

@@ -23,8 +23,10 @@ namespace Host
             foreach (TMP_Text text in Object.FindObjectsOfType<TMP_Text>())
                 if (Shown(text) && text.text.Length > 0) yield return "text " + text.name + ": " + text.text.Replace("\n", " / ");
             foreach (Image image in Object.FindObjectsOfType<Image>())
-                if (Shown(image) && image.sprite) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "")
+                if (Shown(image) && image.sprite && !IsGridCell(image)) yield return "image " + image.name + ": " + image.sprite.name + (image.color.a < 1f ? " (faded)" : "")
                     + (image.color.Equals(Color.grey) ? " (grey)" : "");
+            foreach (RectTransform grid in Object.FindObjectsOfType<RectTransform>())
+                if (IsGrid(grid) && Shown(grid.Cast<Transform>().First().GetComponent<Image>())) yield return "grid " + grid.name + ": " + Rows(grid);
             foreach (Toggle toggle in Object.FindObjectsOfType<Toggle>())
                 if (toggle.targetGraphic && Shown(toggle.targetGraphic)) yield return "toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off");
             foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
@@ -81,6 +83,16 @@ namespace Host
             if (!entity.GetComponent<DrivenBehaviour>().GetIsActive()) shown += " inactive";
             return shown;
         }
+
+        /// <summary>A grid of images (nine or more cells, each an image): printed as one line, row by row.</summary>
+        static bool IsGrid(Transform t) => t.Cast<Transform>().Count() >= 9 && t.Cast<Transform>().All(cell => cell.GetComponent<Image>());
+        static bool IsGridCell(Image image) => image.transform.parent && IsGrid(image.transform.parent);
+
+        /// <summary>The cells from the top row down, each the first letter of its sprite's name, rows split by " / ".</summary>
+        static string Rows(Transform grid) => string.Join(" / ", grid.Cast<RectTransform>()
+            .GroupBy(cell => cell.anchoredPosition.y).OrderByDescending(row => row.Key)
+            .Select(row => new string(row.OrderBy(cell => cell.anchoredPosition.x)
+                .Select(cell => cell.GetComponent<Image>().sprite is Sprite s && s.name.Length > 0 ? s.name[0] : ' ').ToArray())));
 
         /// <summary>Shown as the player sees it: enabled, under enabled canvases and visible groups, not see-through.</summary>
         static bool Shown(Graphic graphic) =>

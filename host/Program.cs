@@ -13,7 +13,7 @@ namespace Host
 {
     public static class Program
     {
-        public const string Help = "commands: up|down|left|right (or w|a|s|d), aim up|down|left|right, confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, hover [name], drag <slot> [slot], mouse <x> <z>, mouse click, wait [seconds], look, status, help, quit";
+        public const string Help = "commands: up|down|left|right (or w|a|s|d), aim up|down|left|right, confirm, cancel, slot 1-4, interact, bag, pause, upgrades, skip, key <name>, click <button>, hover [name], drag <slot> [slot], mouse <x> <z>, mouse click, stats, reveal [up|down|left|right], wait [seconds], look, status, help, quit";
 
         public static int Main(string[] args)
         {

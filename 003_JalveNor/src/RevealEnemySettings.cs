@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -85,8 +86,6 @@ public class RevealEnemySettings : MonoBehaviour
         {
             if (this.currentEnemyInfos != null)
             {
-                // currentEnemyInfos is a lazy sequence; iterating it again re-runs the filters
-                // against the current map, so it may not yield the same enemies that were shown.
                 foreach (ShowAllEnemyInfos enemyInfo in this.currentEnemyInfos)
                 {
                     enemyInfo.ShowAll(false);
@@ -98,9 +97,8 @@ public class RevealEnemySettings : MonoBehaviour
                 this.range);
             var tilePositionsInsideFrustum = this.FilterInsideFrustum(tilePositions);
             var entities = MapManager.instance.GetAllEntitiesInArea(tilePositionsInsideFrustum);
-            // Stored unevaluated; the ShowAll loop below is what actually runs the tile and entity
-            // filters.
-            this.currentEnemyInfos = this.FilterEnemyShow(entities);
+            // Kept as a list, so the next aim hides the enemies shown now.
+            this.currentEnemyInfos = this.FilterEnemyShow(entities).ToList();
 
             foreach (ShowAllEnemyInfos enemyInfo in this.currentEnemyInfos)
             {

@@ -61,6 +61,7 @@ public class UIEnemyDescription : MonoBehaviour
         mugShot.sprite = _aiSettingsContainer.VorstellerImage;
 
         string stringInformation = "Damage: " + _aiSettingsContainer.Damage.ToString();
+        stats.text = stringInformation;
     }
     private void Hide()
     {

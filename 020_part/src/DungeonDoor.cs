@@ -32,11 +32,11 @@ public class DungeonDoor : Door
     }
 
     /// <summary>
-    /// The arrival tile is the door position converted by VectorHelper, plus the per-door offset.
+    /// The arrival tile is the door's tile plus the per-door offset.
     /// </summary>
     public Vector3Int GetEnterPoint()
     {
-        return VectorHelper.GetOneDir3(transform.position) + enterPointOffset;
+        return VectorHelper.ToVector3Int(transform.position) + enterPointOffset;
     }
 
     private void OnDrawGizmos()

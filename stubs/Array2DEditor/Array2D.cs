@@ -28,13 +28,13 @@ namespace Array2DEditor
         public T GetCell(int x, int y) => cells[Index(x, y)];
         public void SetCell(int x, int y, T value) => cells[Index(x, y)] = value;
 
-        /// <summary>A copy of the cells indexed [x, y] (GetLength(0) is the width).</summary>
+        /// <summary>A copy of the cells indexed [y, x], row first, as the package gives it (GetLength(0) is the height).</summary>
         public T[,] GetCells()
         {
-            var result = new T[gridSize.x, gridSize.y];
+            var result = new T[gridSize.y, gridSize.x];
             for (int y = 0; y < gridSize.y; y++)
                 for (int x = 0; x < gridSize.x; x++)
-                    result[x, y] = cells[y * gridSize.x + x];
+                    result[y, x] = cells[y * gridSize.x + x];
             return result;
         }
 

@@ -134,6 +134,8 @@ namespace UnityEngine.InputSystem
         public void Press() => frameValue = new Vector2(1, 0);
         /// <summary>The action's value for the coming frame (or until Release when hold is true).</summary>
         public void SetValue(Vector2 v, bool hold = false) { if (hold) heldValue = v; else frameValue = v; }
+        /// <summary>Lets go of a value held with SetValue: the bound controls give the value again.</summary>
+        public void Release() => heldValue = null;
 
         // ---- per frame ----
         bool IsVector => expectedControlType == "Vector2" || (expectedControlType == null && value.y != 0);
