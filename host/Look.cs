@@ -37,6 +37,9 @@ namespace Host
             foreach (LineRenderer line in Object.FindObjectsOfType<LineRenderer>())
                 if (line.enabled && line.positionCount > 1 && line.GetPosition(0) != line.GetPosition(line.positionCount - 1))
                     yield return "line " + line.name + " from " + line.GetPosition(0) + " to " + line.GetPosition(line.positionCount - 1);
+                // a closed outline (back at its start): its corners
+                else if (line.enabled && line.positionCount > 2 && line.GetPosition(1) != line.GetPosition(0))
+                    yield return "line " + line.name + " round " + string.Join(", ", Enumerable.Range(0, line.positionCount - 1).Select(i => line.GetPosition(i)));
             foreach (DrivenBullet bullet in Object.FindObjectsOfType<DrivenBullet>())
                 if (bullet.GetIsActive()) yield return "bullet at " + Vector3Int.RoundToInt(bullet.transform.position);
 

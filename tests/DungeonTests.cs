@@ -131,8 +131,14 @@ namespace Tests
             Load(Dungeon.Scene);
             DungeonDoor door = Rooms.SelectMany(r => r.GetAllDoors()).Single(d => d.GetEnterPoint() == PlayerTile);
             DungeonDoor other = Linked(door);
-            Step(Tile(door) - PlayerTile);
-            Assert.Equal(other.GetEnterPoint(), PlayerTile);
+            Vector3Int dir = Tile(door) - PlayerTile;
+            InputSystem.SetValue("Move", new Vector2(dir.x, dir.z));
+            // the camera cuts to the player in the frame of the beam, the room it left far off the screen
+            Assert.True(Engine.RunUntil(() => PlayerTile == other.GetEnterPoint(), 300));
+            Vector3 seen = Camera.main.WorldToScreenPoint(MapManager.instance.GetPlayer().transform.position);
+            Assert.InRange(seen.x, 0, Screen.width);
+            Assert.InRange(seen.y, 0, Screen.height);
+            Assert.True(Engine.RunUntil(() => worldSteps > 0, 900));
             Assert.Equal((Vector3)other.GetEnterPoint(), MapManager.instance.GetPlayer().transform.position);
             Assert.Same(other.GetComponentInParent<DungeonRoomLayout>(), RoomAt(PlayerTile));
             Assert.Empty(Engine.Exceptions);
@@ -235,7 +241,8 @@ namespace Tests
             Assert.True(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
             // the nest is 8 right and 4 up of the player: inside the cone to the right
             Assert.True(far.transform.Find("AttackInfo").gameObject.activeSelf);
-            Assert.True(Shown("line RevealCone"));
+            // the cone's outline: 45° each side of the aim, ten tiles long
+            Assert.Contains("line RevealCone round (1.00, 1.00, 1.00), (8.07, 1.00, -6.07), (8.07, 1.00, 8.07)", Look.Lines());
             Command("reveal", "down");
             Assert.False(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
             Assert.False(far.transform.Find("AttackInfo").gameObject.activeSelf);

@@ -59,9 +59,6 @@ public class RevealEnemySettings : MonoBehaviour
 
     private void Aiming(InputAction.CallbackContext context)
     {
-        // Drawn before the dead-zone check, so the outline uses the previous aim direction on this
-        // callback.
-        DrawFrustum();
         // Stick magnitude under 0.2 counts as released; this only clears currentEnemyRevealed, not
         // the enemies shown in currentEnemyInfos.
         if (context.ReadValue<Vector2>().magnitude < 0.2f && this.currentEnemyRevealed != null)
@@ -79,6 +76,7 @@ public class RevealEnemySettings : MonoBehaviour
         // Snapping to a cardinal direction keeps the cone on one of four axes, so small stick
         // wobble does not rebuild the reveal set.
         aimDir = (Vector3)VectorHelper.GetCardinalDirection(aimDir);
+        DrawFrustum();
 
         // Work is skipped while the snapped direction is unchanged, so repeated performed events
         // cost nothing.
