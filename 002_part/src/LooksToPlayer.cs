@@ -27,9 +27,14 @@ public class LooksToPlayer : Action
             for (int j = 1; j < checkDistance; j++)
             {
                 Vector3Int checkPos = pos + lookDir[i].Value * j;
+                MapEntity[] entities = MapManager.instance.GetEntities(checkPos);
+                // Off the map (a null query) the direction ends, as at a solid tile.
+                if (entities == null)
+                {
+                    break;
+                }
 
-
-                if (ContainsPlayer(MapManager.instance.GetEntities(checkPos)))
+                if (ContainsPlayer(entities))
                 {
                     foundEntity = true;
                     // When several directions see the player, the last one in the array wins.
