@@ -222,7 +222,7 @@ namespace Tests
             Play("left");
             Assert.Equal(1, combatEnds);
             Assert.True(HallDoor.IsOpen);
-            Assert.Empty(Engine.Exceptions);
+            Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
         }
 
         // ---- job 4: damage ----
