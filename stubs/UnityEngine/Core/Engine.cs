@@ -124,7 +124,7 @@ namespace UnityEngine
             return condition();
         }
 
-        /// <summary>Unloads everything (DontDestroyOnLoad too) and restarts the clock: a fresh player.</summary>
+        /// <summary>Unloads everything (DontDestroyOnLoad too), restarts the clock and reseeds Random: a fresh player.</summary>
         public static void Reset()
         {
             foreach (GameObject go in gameObjects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
@@ -132,6 +132,7 @@ namespace UnityEngine
             enabledNotified.Clear(); pendingSync.Clear(); pendingOps.Clear(); Exceptions.Clear();
             deferDepth = 0; pendingScene = null; prefabRoot = null; QuitRequested = false; ActiveScene = "";
             Time.ResetClock();
+            Random.InitState(Random.DefaultSeed);
             Resetting?.Invoke();
         }
 
