@@ -1,5 +1,5 @@
-// Host: the Barracks level's content (LevelScene.Content["Barracks"]), the combat rooms: an antechamber with a Zap
-// and a Shove (its aim outlines the enemy it picks, HighLight), a training dummy (DamageHandlerGeneral), a crate that breaks and a sign whose card warns of the crawlers
+// Host: the Barracks level's content (LevelScene.Content["Barracks"]), the combat rooms: an antechamber with a Zap,
+// a Shove (its aim outlines the enemy it picks, HighLight) and a Refill, a training dummy (DamageHandlerGeneral), a crate that breaks and a sign whose card warns of the crawlers
 // (TriggerVorsteller); the hall door that opens as the player comes near (a TriggerAction pressing its DoorWall);
 // the hall, whose fight (CombatTrigger: a grunt and a shooter) starts on its first tile and locks the hall door;
 // a gate (BlockGroup) that opens once every enemy that has appeared is dead
@@ -17,7 +17,7 @@ namespace Host
         /// <summary>The enemy pack of the level (EnemyDataBase index), in LevelData.json and its level infos.</summary>
         public const int EnemyPack = 1;
 
-        public static readonly Vector3Int Zap = V(2, 1), Shove = V(1, 2), Sign = V(1, 0), Dummy = V(2, 4), Crate = V(0, 1);
+        public static readonly Vector3Int Zap = V(2, 1), Shove = V(1, 2), Refill = V(0, 2), Sign = V(1, 0), Dummy = V(2, 4), Crate = V(0, 1);
         public static readonly Vector3Int HallDoor = V(3, 2), HallTrigger = V(4, 2), GruntAt = V(6, 1), ShooterAt = V(7, 4);
         public static readonly Vector3Int Gate = V(8, 2), EastTrigger = V(9, 2), Exit = V(10, 2);
 
@@ -35,6 +35,7 @@ namespace Host
             // the antechamber
             Drinks.Pickup(level, Drinks.Zap, Zap);
             Drinks.Pickup(level, Drinks.Shove, Shove);
+            Drinks.Pickup(level, Drinks.Refill, Refill);
             LevelScene.Entity("Dummy", Dummy, true, level).gameObject.AddComponent<DamageHandlerGeneral>();
             LevelScene.Entity("Crate", Crate, true, level).gameObject.AddComponent<DrivenCrate>();
             LevelScene.TriggerBox("Sign", level, Sign).AddComponent<TriggerVorsteller>()
