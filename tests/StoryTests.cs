@@ -52,7 +52,7 @@ namespace Tests
         public void TheLevelLoadCutsceneShowsItsTextAndSkipEndsIt()
         {
             Engine.LoadSceneNow("StoryWalk");
-            Engine.Frame();
+            Engine.Frames(3);                 // past the level start's own state change
             Assert.Equal(GameStates.Cutscene, State);
             Assert.Contains("text CutsceneLabel: Drücke W A S D um dich zu bewegen", Look());
 

@@ -261,12 +261,13 @@ public class GameManager : MonoBehaviour
         // Waits one frame before the upgrade check and the first state change.
         yield return null;
 
-        // Pending upgrades send the game to the Upgradestore state instead of Gameplay.
+        // Pending upgrades send the game to the Upgradestore state instead of Gameplay. A cutscene
+        // that started with the level keeps its state; its end returns to Gameplay.
         if (player[0].GetComponent<UpgradeStorage>().AvailableUpgrades.Count > 0)
         {
             StateManager.instance.ChangeState(GameStates.Upgradestore);
         }
-        else
+        else if (StateManager.instance.CurrentState != GameStates.Cutscene)
         {
             StateManager.instance.ChangeState(GameStates.Gameplay);
         }
