@@ -44,16 +44,7 @@ namespace Host
         {
             Transform level = Make("Level").transform;
             LevelScene.Floor(level, 0, toX, 0, toZ, gaps);
-            for (int x = -1; x <= toX + 1; x++)
-            {
-                LevelScene.Entity("Wall", V(x, 1, -1), true, level);
-                LevelScene.Entity("Wall", V(x, 1, toZ + 1), true, level);
-            }
-            for (int z = 0; z <= toZ; z++)
-            {
-                LevelScene.Entity("Wall", V(-1, 1, z), true, level);
-                LevelScene.Entity("Wall", V(toX + 1, 1, z), true, level);
-            }
+            LevelScene.Walls(level, 0, toX, 0, toZ);
             Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = Start;
             return level;
         }

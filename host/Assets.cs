@@ -11,7 +11,7 @@ namespace Host
         public const string Intro = "Intro";
         public const string LevelSelect = "LevelSelect";
         public const string FinishScreen = "FinishScreen";
-        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, Barracks.Scene, MousePlay.Outpost, "StoryWalk", "DrinkLab", Market.Name, AudioCamArea.Cave, Vault.Scene, Traps.Scene, Dungeon.Scene, Dungeon.Crypt };
+        public static readonly string[] Levels = { "Level1", "Level2", Arena.Scene, Barracks.Scene, MousePlay.Outpost, StoryWalk.Scene, DrinkLab.Scene, Market.Scene, AudioCamArea.Cave, Vault.Scene, Traps.Scene, Dungeon.Scene, Dungeon.Crypt };
 
         static GameVersionConfig config;
         static readonly Dictionary<string, LevelInfos> infos = new Dictionary<string, LevelInfos>();

@@ -11,6 +11,7 @@ namespace Host
 {
     public static class DrinkLab
     {
+        public const string Scene = "DrinkLab";
         public static readonly Vector3Int PlayerStart = new Vector3Int(5, 1, 2);
         public static readonly Vector3Int Crate = new Vector3Int(6, 1, 2);
         public static readonly Vector3Int Switch = new Vector3Int(3, 1, 2);
@@ -40,16 +41,7 @@ namespace Host
         {
             Transform lab = Make("DrinkLab").transform;
             LevelScene.Floor(lab, 0, 10, 0, 5, Bridge + Vector3Int.up);
-            for (int x = -1; x <= 11; x++)
-            {
-                LevelScene.Entity("Wall", new Vector3Int(x, 1, -1), true, lab);
-                LevelScene.Entity("Wall", new Vector3Int(x, 1, 6), true, lab);
-            }
-            for (int z = 0; z <= 5; z++)
-            {
-                LevelScene.Entity("Wall", new Vector3Int(-1, 1, z), true, lab);
-                LevelScene.Entity("Wall", new Vector3Int(11, 1, z), true, lab);
-            }
+            LevelScene.Walls(lab, 0, 10, 0, 5);
             Make("PlayerStartPos", lab).AddComponent<PlayerStartPos>().transform.position = PlayerStart;
             LevelScene.MakeExit(lab, Exit);
 

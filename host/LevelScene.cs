@@ -39,10 +39,10 @@ namespace Host
             { "Level1", BuildGeometry },
             { "Level2", BuildGeometry },
             { MousePlay.Outpost, MousePlay.BuildOutpost },
-            { "StoryWalk", StoryWalk.Build },
-            { "DrinkLab", DrinkLab.Build },
-            { "Arena", Arena.Build },
-            { Market.Name, Market.Build },
+            { StoryWalk.Scene, StoryWalk.Build },
+            { DrinkLab.Scene, DrinkLab.Build },
+            { Arena.Scene, Arena.Build },
+            { Market.Scene, Market.Build },
             { AudioCamArea.Cave, AudioCamArea.Build },
             { Barracks.Scene, Barracks.Build },
             { Vault.Scene, Vault.Build },
@@ -233,6 +233,21 @@ namespace Host
             for (int x = fromX; x <= toX; x++)
                 for (int z = fromZ; z <= toZ; z++)
                     if (Array.IndexOf(gaps, V(x, 1, z)) < 0) Entity("Floor", V(x, 0, z), true, parent);
+        }
+
+        /// <summary>Walls at y=1 all round the tiles from x, z to x, z.</summary>
+        public static void Walls(Transform parent, int fromX, int toX, int fromZ, int toZ)
+        {
+            for (int x = fromX - 1; x <= toX + 1; x++)
+            {
+                Entity("Wall", V(x, 1, fromZ - 1), true, parent);
+                Entity("Wall", V(x, 1, toZ + 1), true, parent);
+            }
+            for (int z = fromZ; z <= toZ; z++)
+            {
+                Entity("Wall", V(fromX - 1, 1, z), true, parent);
+                Entity("Wall", V(toX + 1, 1, z), true, parent);
+            }
         }
 
         /// <summary>A trigger box of one tile at pos, the size the game's triggers use.</summary>

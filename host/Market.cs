@@ -10,7 +10,7 @@ namespace Host
 {
     public static class Market
     {
-        public const string Name = "Market";
+        public const string Scene = "Market";
         public static readonly Vector3Int PlayerStart = new Vector3Int(0, 1, 1);
         public static readonly Vector3Int BagStand = new Vector3Int(8, 1, 2);
         public static readonly Vector3Int Trader = new Vector3Int(6, 1, 2);
@@ -25,18 +25,9 @@ namespace Host
 
         public static void Build()
         {
-            Transform market = Make(Name).transform;
+            Transform market = Make(Scene).transform;
             LevelScene.Floor(market, 0, 10, 0, 3);
-            for (int x = -1; x <= 11; x++)
-            {
-                LevelScene.Entity("Wall", new Vector3Int(x, 1, -1), true, market);
-                LevelScene.Entity("Wall", new Vector3Int(x, 1, 4), true, market);
-            }
-            for (int z = 0; z <= 3; z++)
-            {
-                LevelScene.Entity("Wall", new Vector3Int(-1, 1, z), true, market);
-                LevelScene.Entity("Wall", new Vector3Int(11, 1, z), true, market);
-            }
+            LevelScene.Walls(market, 0, 10, 0, 3);
             Make("PlayerStartPos", market).AddComponent<PlayerStartPos>().transform.position = PlayerStart;
             LevelScene.MakeExit(market, Exit);
 

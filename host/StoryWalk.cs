@@ -20,6 +20,7 @@ namespace Host
 {
     public static class StoryWalk
     {
+        public const string Scene = "StoryWalk";
         static Vector3Int V(int x, int z) => new Vector3Int(x, 1, z);
 
         public static readonly Vector3Int Start = V(1, 1), Exit = V(0, 4), Hole = V(6, 5);
@@ -49,17 +50,8 @@ namespace Host
 
             // floor x 0..10, z 0..5 with the hole; walls around it and between the corridors (open at x=10)
             LevelScene.Floor(level, 0, 10, 0, 5, Hole);
-            for (int x = -1; x <= 11; x++)
-            {
-                LevelScene.Entity("Wall", V(x, -1), true, level);
-                LevelScene.Entity("Wall", V(x, 6), true, level);
-                if (x >= 0 && x <= 9) LevelScene.Entity("Wall", V(x, 3), true, level);
-            }
-            for (int z = 0; z <= 5; z++)
-            {
-                LevelScene.Entity("Wall", V(-1, z), true, level);
-                LevelScene.Entity("Wall", V(11, z), true, level);
-            }
+            LevelScene.Walls(level, 0, 10, 0, 5);
+            for (int x = 0; x <= 9; x++) LevelScene.Entity("Wall", V(x, 3), true, level);
             Make("PlayerStartPos", level).AddComponent<PlayerStartPos>().transform.position = Start;
             LevelScene.MakeExit(level, Exit);
 

@@ -26,18 +26,10 @@ namespace Host
 
             // the corridor (row 0, alcoves in row 1) with its two gaps, the closed room (x 7..10, z 3..5) and the hall (x 0..5, z 2..5)
             LevelScene.Floor(level, 0, 10, 0, 5, Bridge, StepsGap);
-            for (int x = -1; x <= 11; x++)
-            {
-                LevelScene.Entity("Wall", V(x, -1), true, level);
-                LevelScene.Entity("Wall", V(x, 6), true, level);
-                if (x >= 0 && x <= 10 && x != Crusher.x && x != Guard.x && x != SentryAt.x) LevelScene.Entity("Wall", V(x, 1), true, level);
-            }
-            for (int z = 0; z <= 5; z++)
-            {
-                LevelScene.Entity("Wall", V(-1, z), true, level);
-                LevelScene.Entity("Wall", V(11, z), true, level);
-                if (z >= 2) LevelScene.Entity("Wall", V(6, z), true, level);
-            }
+            LevelScene.Walls(level, 0, 10, 0, 5);
+            for (int x = 0; x <= 10; x++)
+                if (x != Crusher.x && x != Guard.x && x != SentryAt.x) LevelScene.Entity("Wall", V(x, 1), true, level);
+            for (int z = 2; z <= 5; z++) LevelScene.Entity("Wall", V(6, z), true, level);
             for (int x = 7; x <= 10; x++) LevelScene.Entity("Wall", V(x, 2), true, level);
             LevelScene.Entity("Wall", V(1, 4), true, level);
             LevelScene.Entity("Wall", V(1, 5), true, level);

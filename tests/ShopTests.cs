@@ -13,7 +13,7 @@ namespace Tests
     [Collection("Engine")]
     public class ShopTests : EngineTest
     {
-        static void Start() => Program.Run(new StringReader(""), new StringWriter(), Market.Name);
+        static void Start() => Program.Run(new StringReader(""), new StringWriter(), Market.Scene);
 
         /// <summary>Host commands on the running game; returns what they printed.</summary>
         static string Do(params string[] commands)
