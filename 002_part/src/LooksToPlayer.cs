@@ -56,11 +56,6 @@ public class LooksToPlayer : Action
 
     private bool ContainsPlayer(MapEntity[] entites)
     {
-        // Off the map there is nothing to see.
-        if (entites == null)
-        {
-            return false;
-        }
         foreach (MapEntity e in entites)
         {
             if (e.GetComponent<PlayerStats>())
