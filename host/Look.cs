@@ -52,7 +52,7 @@ namespace Host
                     if (entity.GetComponents<Component>().Length <= 2) { blocks++; continue; }
                     DrivenBehaviour driven = entity.GetComponent<DrivenBehaviour>();
                     if (driven && !driven.isVisible) continue; // a hidden (pooled) enemy
-                    yield return "entity " + entity.name + " at " + entity.GetTilePos() + Health(entity) + Enemy(entity);
+                    yield return "entity " + entity.name + " at " + entity.GetTilePos() + Health(entity) + (driven ? Enemy(entity, driven) : "");
                 }
             if (blocks > 0) yield return "map blocks: " + blocks;
 
@@ -75,15 +75,14 @@ namespace Host
         }
 
         /// <summary>An enemy's facing, the intent its foreshadow shows, its countdown where the bar is shown, and whether it is inactive.</summary>
-        static string Enemy(MapEntity entity)
+        static string Enemy(MapEntity entity, DrivenBehaviour driven)
         {
-            if (!entity.GetComponent<DrivenBehaviour>()) return "";
             string shown = " facing " + VectorHelper.GetOneDir3(entity.transform.forward);
             EnemyForeShadow foreshadow = entity.GetComponent<EnemyForeShadow>();
             if (foreshadow && foreshadow.foreShadowSprite.sprite) shown += " shows " + foreshadow.foreShadowSprite.sprite.name;
             CooldownTimer timer = entity.GetComponent<CooldownTimer>();
             if (timer && entity.GetComponentInChildren<CountdownBar>()) shown += " countdown " + timer.Round;
-            if (!entity.GetComponent<DrivenBehaviour>().GetIsActive()) shown += " inactive";
+            if (!driven.GetIsActive()) shown += " inactive";
             return shown;
         }
 
