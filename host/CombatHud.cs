@@ -1,7 +1,7 @@
 // Host: the fight and damage parts of every level, standing in for their place in the scene files: the combat
 // observer beside the combat manager, the player's damage numbers (EffectsObserver), the reinforcement text, the
 // backup-troop timer label on the HUD; on the player prefab its hearts and labels (PlayerUi) and its hurt flash; on
-// each enemy kind its hit flash, damage numbers, death particles, target outline and stats view.
+// each enemy kind its hit flash, damage numbers, death particles and target outline.
 using JalveNor.Lorvatix.Combat;
 using UnityEngine;
 using UnityEngine.UI;
@@ -68,7 +68,6 @@ namespace Host
             enemy.AddComponent<DamageDiedPlayParticles>().Set("damageHandlerEnemy", damage)
                 .Set("dieParticle", Make("DieFX", enemy.transform).AddComponent<ParticleSystem>());
             enemy.AddComponent<HighLight>().Set("spriteR", body);
-            enemy.AddComponent<EnemyStatsView>().Set("damageHandlerEnemy", damage);
         }
 
         static Image Image(Transform parent, string name, string sprite)

@@ -68,7 +68,6 @@ namespace Host
 
             GameObject combat = LevelScene.TriggerBox("CombatRoom", room, Centre);
             combat.GetComponent<BoxCollider>().size = new Vector3(2 * Half + 1, 0.5f, 2 * Half + 1);
-            combat.layer = 2; // Ignore Raycast: the room's volume takes neither the pointer nor sight lines
             CombatTriggerRandom trigger = combat.AddComponent<CombatTriggerRandom>();
             trigger.enemiePositionsOffset = new[] { new Vector3(-2, 0, 2), new Vector3(2, 0, 2) };
 

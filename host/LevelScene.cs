@@ -250,10 +250,12 @@ namespace Host
             }
         }
 
-        /// <summary>A trigger box of one tile at pos, the size the game's triggers use.</summary>
+        /// <summary>A trigger box of one tile at pos, the size the game's triggers use, on the Ignore Raycast layer: it
+        /// takes neither the pointer nor sight lines.</summary>
         public static GameObject TriggerBox(string name, Transform parent, Vector3Int pos)
         {
             GameObject go = Make(name, parent);
+            go.layer = 2;
             go.transform.position = pos;
             BoxCollider collider = go.AddComponent<BoxCollider>();
             collider.isTrigger = true;

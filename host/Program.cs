@@ -72,6 +72,8 @@ namespace Host
                     return true;
                 case "key":
                     Input.Press(arg);
+                    // on the keyboard stand-in too, where the game's input actions read it ("key pagedown")
+                    if (!int.TryParse(arg, out _) && Enum.TryParse(arg.Replace(" ", ""), true, out UnityEngine.InputSystem.Key key)) UnityEngine.InputSystem.Keyboard.current.Press(key);
                     Settle();
                     return true;
                 case "click":
@@ -109,15 +111,15 @@ namespace Host
         /// <summary>A shown UI object of that name that takes the pointer (a drink slot), or null.</summary>
         static GameObject Pointed<T>(string name) where T : class =>
             UnityEngine.Object.FindObjectsOfType<RectTransform>()
-                .Where(t => string.Equals(t.name, name, StringComparison.OrdinalIgnoreCase) && t.GetComponent<T>() != null)
+                .Where(t => string.Equals(t.name, name, StringComparison.OrdinalIgnoreCase) && t.GetComponent<T>() != null && Visible(t))
                 .Select(t => t.gameObject).FirstOrDefault();
 
-        /// <summary>A button or toggle can be clicked only where it is shown: no disabled canvas or hidden group above it.</summary>
-        static bool Visible(Selectable button) =>
+        /// <summary>A UI object takes the pointer only where it is shown: no disabled canvas or hidden group above it.</summary>
+        static bool Visible(Component button) =>
             button.GetComponentsInParent<Canvas>(true).All(c => c.enabled)
             && button.GetComponentsInParent<CanvasGroup>(true).All(g => g.alpha > 0 && g.interactable);
 
-        static bool subscribed, playerWaiting;
+        static bool subscribed, playerWaiting, turnTaken;
 
         /// <summary>The game holds play (a fall or death sequence, a cutscene) until it returns to a state that takes input.</summary>
         static bool Holding() => StateManager.instance && (StateManager.instance.CurrentState == GameStates.Freeze || StateManager.instance.CurrentState == GameStates.Cutscene);
@@ -127,8 +129,8 @@ namespace Host
             || StateManager.instance.CurrentState == GameStates.Inventory || StateManager.instance.CurrentState == GameStates.Upgradestore);
 
         /// <summary>Runs the frame that reads the input, then lets the game settle: until the world waits for the
-        /// player's next move again, a menu takes the input or play goes on after one, or five seconds at the most
-        /// (a command that starts no turn).</summary>
+        /// player's next move again, a menu takes the input or play goes on after one, play goes on with no turn taken
+        /// (a refused step, an interaction that ends no turn), or five seconds at the most.</summary>
         static void Settle()
         {
             if (!subscribed)
@@ -136,11 +138,20 @@ namespace Host
                 DriverLinearv02.OnWaitingForPlayer += player => playerWaiting = true;
                 subscribed = true;
             }
-            playerWaiting = false;
+            playerWaiting = turnTaken = false;
+            // a step, a drink's effect or an interaction that ends the turn: the world steps until the player's next move
+            GameEventManager events = GameEventManager.instance;
+            ToolUserPlayer user = UnityEngine.Object.FindObjectOfType<ToolUserPlayer>();
+            Action taken = () => turnTaken = true;
+            Action<ToolBase> used = tool => turnTaken = true;
+            if (events) { events.OnWalkAnticipate += taken; events.OnPlayerMadeStep += taken; }
+            if (user) user.OnDoingEffect += used;
             bool fromMenu = InMenu();
             Engine.RunSeconds(0.5f);
             Engine.RunUntil(() => playerWaiting && !Holding() || InMenu() || fromMenu && StateManager.instance.CurrentState == GameStates.Gameplay
-                || Engine.QuitRequested, 250);
+                || !turnTaken && StateManager.instance && StateManager.instance.CurrentState == GameStates.Gameplay || Engine.QuitRequested, 250);
+            if (events) { events.OnWalkAnticipate -= taken; events.OnPlayerMadeStep -= taken; }
+            if (user) user.OnDoingEffect -= used;
         }
 
         public static string Status() => "[" + Controls.Status() + "]";

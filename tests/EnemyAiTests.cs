@@ -18,14 +18,16 @@ namespace Tests
         static Vector3Int V(int x, int z) => new Vector3Int(x, 1, z);
         int worldSteps;
         DrivenBehaviour[] enemies;
+        Vector3Int? plate;
 
-        /// <summary>The room (x 0..6, z 0..2) with the kinds placed on their tiles.</summary>
+        /// <summary>The room (x 0..6, z 0..2) with the kinds placed on their tiles (and a walk-on trigger's box on the plate).</summary>
         void Load(params (GameObject kind, Vector3Int tile)[] placed)
         {
             LevelScene.Content[Room] = () =>
             {
                 Transform room = Arena.Room(6, 2);
                 enemies = placed.Select(p => Enemies.Place(p.kind, p.tile, room)).ToArray();
+                if (plate is Vector3Int tile) LevelScene.TriggerBox("Plate", room, tile);
             };
             Engine.RegisterScene(Room, () => LevelScene.Build(Room));
             Engine.LoadSceneNow(Room);
@@ -93,6 +95,7 @@ namespace Tests
         [Fact]
         public void AMeleeEnemyMarksThePlayersTileThenStrikesWhatItsPatternCovers()
         {
+            plate = V(2, 1);                                      // the trigger's box there does not hide the player
             Load((Enemies.Grunt, V(3, 1)));
             Step(1, 0);                                           // player to (2,1,1), inside the grunt's ring
             Assert.Equal(4, PlayerHealth);

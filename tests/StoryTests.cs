@@ -110,7 +110,7 @@ namespace Tests
             Assert.DoesNotContain("VorstellerLabel", Look());
 
             // the world held during the scene goes on after it: the guard takes its first step of the fight
-            Assert.Matches(@"entity Guard at \(7, 1, 4\) health 3 [^\n]* shows Chase", Type("left"));   // it closes in
+            Assert.Matches(@"entity Guard at \(7, 1, 5\) health 3 [^\n]* shows Attack", Type("left"));   // it marks the player's tile
             Assert.Empty(Engine.Exceptions);
         }
 
