@@ -74,9 +74,11 @@ namespace Tests
             int cells = Player.GetComponent<UpgradeStorage>().SpaceAvailable;
             Play("right");
             Assert.Equal(3, Stats.GetHealth());                 // the spikes hurt
-            Play("right", "right");
+            Play("right");
             Assert.Equal(1, Stats.GetCurrentHealthLP());        // the heart piece
-            Assert.Equal(4, Stats.GetHealth());                 // the heart
+            Loot.Get(Loot.Heart).CollectStrategy.Set("healthToAdd", 2);
+            Play("right");
+            Assert.Equal(4, Stats.GetHealth());                 // a heart of more than is missing heals to full, and is taken
             Play("right", "right", "right", "right", "right");
             Assert.False(Taken("SpareHeart"));                  // full health: it stays
             Assert.Equal(5, Stats.GetMoney());

@@ -85,12 +85,12 @@ public class PlayerStats : MonoBehaviour, ICharacterStats, ISave, ITempSaveable
 
 
     /// <summary>
-    /// False when it caps at max and reports failure.
+    /// False when health was already full.
     /// </summary>
     public bool AddHealth(int _ammount)
     {
+        bool added = currentStats.Health < currentStats.MaxHealth;
         currentStats.Health += _ammount;
-        bool added = currentStats.Health <= currentStats.MaxHealth;
         if (currentStats.Health > currentStats.MaxHealth)
         {
             currentStats.Health = currentStats.MaxHealth;
