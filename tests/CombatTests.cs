@@ -123,10 +123,13 @@ namespace Tests
             Load();
             StartTheHallFight();
             BlockGroup gate = Find<BlockGroup>("Gate");
-            Hurt(Grunt, 3);
+            Hurt(Shooter, 2);
+            Player.GetComponent<PlayerStats>().RemoveHealth(4);     // a death rewinds to the fight's start: the shooter is back
+            Engine.RunSeconds(3.5f);
+            Hurt(Shooter, 2);
             Assert.Equal(0, combatEnds);
             Assert.True(gate.visObject.activeSelf);
-            Hurt(Shooter, 2);
+            Hurt(Grunt, 3);
             Assert.Equal(1, combatEnds);
             Assert.True(HallDoor.IsOpen);
             Assert.False(gate.visObject.activeSelf);       // every enemy that appeared is dead

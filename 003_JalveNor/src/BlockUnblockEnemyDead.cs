@@ -1,14 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
 using JalveNor.Lorvatix.Combat;
 using UnityEngine;
 
 /// <summary>
-/// Opens every block group once the count of registered enemies drops back to zero.
+/// Opens every block group once every registered enemy is dead.
 /// </summary>
 public class BlockUnblockEnemyDead : MonoBehaviour
 {
     public BlockGroup[] blockToUnblock;
 
-    int enemiesAlive = 0;
+    HashSet<DrivenBehaviour> enemies = new HashSet<DrivenBehaviour>();
 
     /// <summary>
     /// Every enemy a fight brings in counts until it dies.
@@ -25,17 +27,12 @@ public class BlockUnblockEnemyDead : MonoBehaviour
 
     public void Register(DrivenBehaviour _drivenBehaviour)
     {
-        enemiesAlive++;
-        _drivenBehaviour.OnDied += () => OneGotKilled(_drivenBehaviour);
+        if (enemies.Add(_drivenBehaviour)) _drivenBehaviour.OnDied += () => OneGotKilled(_drivenBehaviour);
     }
 
     public void OneGotKilled(DrivenBehaviour drivenBehaviour)
     {
-        enemiesAlive --;
-
-        // Only the exact transition to zero unblocks; a kill without a matching Register takes the
-        // count below zero, and it never opens.
-        if (enemiesAlive == 0)
+        if (enemies.All(e => e.isDead))
         {
             for (int i = 0; i < blockToUnblock.Length; i++)
             {
