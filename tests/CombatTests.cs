@@ -210,12 +210,13 @@ namespace Tests
             }
             int before = Look().Count(l => l.StartsWith("entity"));
 
+            Random.InitState(34);       // its first draw picked the tile above the player, which carries no one
             Play("right");
             List<string> shown = Look();
             Assert.Equal(before + 1, shown.Count(l => l.StartsWith("entity")));
             DrivenBehaviour troop = Object.FindObjectsOfType<DrivenBehaviour>().Single(d => d.isVisible && d != Grunt && d != Shooter);
             Vector3Int at = troop.GetComponent<MapEntity>().GetTilePos();
-            Assert.True(Mathf.Abs(at.x - 5) <= 5 && Mathf.Abs(at.z - 2) <= 5 && at != V(5, 2));
+            Assert.True(Mathf.Abs(at.x - 5) <= 5 && Mathf.Abs(at.z - 2) <= 5 && at != V(5, 2) && at != V(5, 2) + Vector3Int.up, at.ToString());
             Assert.Contains("text PopUpLabel: SupportArrived", shown);
             Assert.Contains("text FlyingText(Clone): Verstärkung ist eingetroffen", shown);
             Assert.False(timer.enabled);
@@ -223,6 +224,7 @@ namespace Tests
             // the observer ends a fight that has run a hundred steps
             Find<CombatObserver>("CombatManager").Set("fightDuration", 100);
             Play("left");
+            Assert.True(troop.isVisible);                           // it stands, and does not fall
             Assert.Equal(1, combatEnds);
             Assert.True(HallDoor.IsOpen);
             Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Puts an object on the tile map. MapManager registers it on its tile (InitMap, AddEntityToMap,
-/// MoveEntity); a solid entity blocks its tile and carries the tile above it as ground.
+/// MoveEntity); a solid entity blocks its tile, and unless it moves itself (the player, an enemy)
+/// carries the tile above it as ground.
 /// Floor blocks, walls, crates, doors, enemies and the player are all MapEntities.
 /// </summary>
 public class MapEntity : MonoBehaviour

@@ -203,8 +203,9 @@ public class MapManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Something carries an entity standing on this tile: a solid entity on the tile below, or
-    /// stairs on the tile itself. A hole in the tile or in the one below takes the ground away.
+    /// Something carries an entity standing on this tile: a solid entity on the tile below that
+    /// does not move itself (not the player, not an enemy), or stairs on the tile itself. A hole in
+    /// the tile or in the one below takes the ground away.
     /// </summary>
     public bool IsGrounded(Vector3Int tilePos)
     {
@@ -218,7 +219,7 @@ public class MapManager : MonoBehaviour
         {
             return false;
         }
-        return IsSolid(tilePos + Vector3Int.down) || HasStairs(tile);
+        return (below != null && below.GetEntities().Any(e => e.IsSolid && e.entityType != MapEntity.EntityTypes.Player && !e.GetComponent<DrivenBehaviour>())) || HasStairs(tile);
     }
 
     /// <summary>
