@@ -434,15 +434,10 @@ Debug.Log("PLAYER TRigGER");
 
     public void PlaySound(string _soundID)
     {
-        AudioController.Play(_soundID);
     }
 
     public void SetPlayerLookDir(Vector3 _lookDir)
     {
-        if (playerTrigged)
-        {
-            playerTrigged.LookTo(_lookDir.ToVector3Int());
-        }
     }
 
     public void SetAllowedPlayerrMoveDir(bool _horizMovmen, bool _verticalMovem)
