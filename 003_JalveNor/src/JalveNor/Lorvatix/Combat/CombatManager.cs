@@ -31,7 +31,7 @@ namespace JalveNor.Lorvatix.Combat
 
             fightGoingOn = true;
 
-            // The game stays frozen through the whole staggered intro and returns to running only
+            // The game stays frozen through the whole staggered intro and returns to Gameplay only
             // after the doors have closed. A cutscene that starts the fight holds the game itself.
             bool holdsGame = StateManager.instance.CurrentState == GameStates.Gameplay;
             if (holdsGame) StateManager.instance.ChangeState(GameStates.Freeze);
