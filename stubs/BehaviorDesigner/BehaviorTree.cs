@@ -181,7 +181,6 @@ namespace BehaviorDesigner.Runtime
                 {
                     fresh.runningChild = null;
                     fresh.lastChildStatus = TaskStatus.Inactive;
-                    fresh.parallelStatus = null;
                 }
                 t.lastTick = rt.tick;
                 t.OnStart();
@@ -199,7 +198,6 @@ namespace BehaviorDesigner.Runtime
 
         TaskStatus RunParent(ParentTask p)
         {
-            if (p.CanRunParallelChildren()) return RunParallel(p);
             TaskStatus s = p.lastChildStatus;
             if (p.runningChild != null)
             {
@@ -225,33 +223,6 @@ namespace BehaviorDesigner.Runtime
             return s == TaskStatus.Inactive ? TaskStatus.Success : s;
         }
 
-        TaskStatus RunParallel(ParentTask p)
-        {
-            int n = p.Children.Count;
-            if (p.parallelStatus == null || p.parallelStatus.Length != n) p.parallelStatus = new TaskStatus[n];
-            bool running = false, failed = false;
-            for (int i = 0; i < n && !failed; i++)
-            {
-                Task child = p.Children[i];
-                TaskStatus st = p.parallelStatus[i];
-                if (child != null && (st == TaskStatus.Inactive || st == TaskStatus.Running))
-                {
-                    if (!child.isRunning && child.lastTick == rt.tick) { running = true; continue; }
-                    st = Run(child);
-                    p.parallelStatus[i] = st;
-                    p.OnChildExecuted(st);
-                }
-                if (st == TaskStatus.Running) running = true;
-                if (st == TaskStatus.Failure) failed = true;
-            }
-            if (failed)
-            {
-                foreach (Task child in p.Children) if (child != null) Abort(child);
-                return p.OverrideStatus(TaskStatus.Failure);
-            }
-            return running ? TaskStatus.Running : p.OverrideStatus(TaskStatus.Success);
-        }
-
         static void Abort(Task t)
         {
             if (t == null || !t.isRunning) return;
@@ -259,7 +230,6 @@ namespace BehaviorDesigner.Runtime
             {
                 if (p.runningChild != null) Abort(p.runningChild);
                 p.runningChild = null;
-                if (p.parallelStatus != null) foreach (Task child in p.Children) Abort(child);
             }
             t.isRunning = false;
             Safe(t.OnEnd);

@@ -65,11 +65,9 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         [NonSerialized] internal Task runningChild;
         [NonSerialized] internal TaskStatus lastChildStatus = TaskStatus.Inactive;
-        [NonSerialized] internal TaskStatus[] parallelStatus;
 
         public List<Task> Children { get => children; set => children = value ?? new List<Task>(); }
 
-        public virtual bool CanRunParallelChildren() => false;
         public virtual int CurrentChildIndex() => 0;
         public virtual bool CanExecute() => true;
         public virtual void OnChildStarted() { }

@@ -163,8 +163,5 @@ namespace Unity.Cinemachine
     }
 
     [Serializable]
-    public struct CinemachineBlendDefinition
-    {
-        public enum Styles { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear }
-    }
+    public struct CinemachineBlendDefinition { }
 }

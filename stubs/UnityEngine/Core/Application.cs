@@ -5,15 +5,10 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { LinuxPlayer = 13, WindowsPlayer = 2, OSXPlayer = 1 }
-    public enum SystemLanguage { English = 10, German = 15 }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
-        public static event Action quitting;
 
         public static string persistentDataPath
         {
@@ -32,14 +27,12 @@ namespace UnityEngine
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
         {
-            quitting?.Invoke();
             Engine.QuitRequested = true;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
             logMessageReceived?.Invoke(condition, stackTrace, type);
-            logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
         }
     }
 }

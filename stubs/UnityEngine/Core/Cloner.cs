@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             if (f.IsInitOnly || f.IsNotSerialized || f.IsLiteral) return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.IsDefined(typeof(SerializeReference), true);
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
         internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)

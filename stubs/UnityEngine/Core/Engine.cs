@@ -33,7 +33,6 @@ namespace UnityEngine
         internal static event Action FrameEnded;
         internal static event Action Resetting;
         public static string ActiveScene { get; internal set; } = "";
-        public static IEnumerable<string> SceneNames => sceneBuilders.Keys;
 
         // ---- host API ----
         public static void RegisterScene(string name, Action builder) => sceneBuilders[name] = builder;

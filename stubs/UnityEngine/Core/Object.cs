@@ -7,8 +7,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum FindObjectsSortMode { None, InstanceID }
-    public enum FindObjectsInactive { Exclude, Include }
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
 
     public class Object
     {

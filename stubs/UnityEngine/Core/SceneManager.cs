@@ -10,16 +10,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = IndexOf(Engine.ActiveScene) };
-        static int IndexOf(string name) { int i = 0; foreach (string n in Engine.SceneNames) { if (n == name) return i; i++; } return -1; }
-        static string NameOf(int index) { int i = 0; foreach (string n in Engine.SceneNames) { if (i++ == index) return n; } return "#" + index; }
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
 
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);

@@ -22,35 +22,11 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        float? until;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                until ??= Time.unscaledTime + waitTime;
-                if (Time.unscaledTime < until.Value - 1e-5f) return true;
-                until = null;
-                return false;
-            }
-        }
-    }
-
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     public class AsyncOperation : YieldInstruction

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color and UnityEngine.Color32 (Unity engine), written for this project: plain math, no engine.
+// Stand-in for UnityEngine.Color (Unity engine), written for this project: plain math, no engine.
 using System;
 using System.Globalization;
 
@@ -39,28 +39,6 @@ namespace UnityEngine
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F3";
-            if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            return "RGBA(" + r.ToString(format, formatProvider) + ", " + g.ToString(format, formatProvider) + ", " + b.ToString(format, formatProvider) + ", " + a.ToString(format, formatProvider) + ")";
-        }
-    }
-
-    [Serializable]
-    public struct Color32 : IEquatable<Color32>, IFormattable
-    {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
-
-        private static byte ToByte(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
-
-        public override bool Equals(object other) { return other is Color32 c && Equals(c); }
-        public bool Equals(Color32 other) { return r == other.r && g == other.g && b == other.b && a == other.a; }
-        public override int GetHashCode() { return (r << 24) | (g << 16) | (b << 8) | a; }
-
-        public override string ToString() { return ToString(null, null); }
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
             if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
             return "RGBA(" + r.ToString(format, formatProvider) + ", " + g.ToString(format, formatProvider) + ", " + b.ToString(format, formatProvider) + ", " + a.ToString(format, formatProvider) + ")";
         }

@@ -2,13 +2,7 @@
 // their settings; nothing is drawn.
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public class Canvas : Behaviour
-    {
-        [SerializeField] RenderMode m_RenderMode;
-        [SerializeField] int m_SortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {

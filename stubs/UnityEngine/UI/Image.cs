@@ -3,8 +3,6 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get; set; } = 1f;
