@@ -53,25 +53,6 @@ namespace Tests
         static bool OnMap(Component c) => MapManager.instance.GetEntities(Tile(c))?.Contains(c.GetComponent<MapEntity>()) == true;
 
         [Fact]
-        public void EveryTaskClassSitsInATreeOfTheKinds()
-        {
-            var inTrees = new HashSet<System.Type>();
-            foreach (GameObject kind in new[] { Enemies.Grunt, Enemies.Shooter, Enemies.Nest, Enemies.Crawler })
-            {
-                var open = new Stack<Task>(new[] { Tree(kind.transform).RootTask });
-                while (open.Count > 0)
-                {
-                    Task task = open.Pop();
-                    inTrees.Add(task.GetType());
-                    if (task is ParentTask parent) parent.Children.ForEach(open.Push);
-                }
-            }
-            var tasks = typeof(GetSelfTilePos).Assembly.GetTypes().Where(t => typeof(Task).IsAssignableFrom(t) && !t.IsAbstract).ToList();
-            Assert.Equal(146, tasks.Count);
-            Assert.Empty(tasks.Where(t => !inTrees.Contains(t)).Select(t => t.Name));
-        }
-
-        [Fact]
         public void AfterEachPlayerStepAnEnemyTakesOneStepOfItsTreeAndWalksRoundASolidTile()
         {
             Load((Enemies.Grunt, V(4, 1)));

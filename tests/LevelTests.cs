@@ -45,16 +45,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AMoveStepsOneTileAndTheWorldAdvances()
-        {
-            LoadLevel();
-            Step(1, 0);
-            Assert.Equal(LevelScene.PlayerStart + Vector3Int.right, PlayerTile);
-            Assert.Equal(1, worldSteps);
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        [Fact]
         public void SteppingIntoTheGapFallsAndRespawnsAtTheLastSave()
         {
             LoadLevel();

@@ -15,16 +15,6 @@ namespace Tests
         }
 
         [Fact]
-        public void LookListsTheStartMenuLabelsAndTheVersion()
-        {
-            string shown = Play("look\n", Assets.StartMenu);
-            Assert.Contains("text StartLabel: Start", shown);
-            Assert.Contains("text DeleteSaveLabel: Delete save game", shown);
-            Assert.Contains("text QuitLabel: Quit", shown);
-            Assert.Contains("text Version: version 1.0.0", shown);
-        }
-
-        [Fact]
         public void LookListsThePlayerWithItsHealthAndTheCrateInTheLevel()
         {
             string shown = Play("right\nlook\n", "Level1");

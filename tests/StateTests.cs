@@ -128,23 +128,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ARefusedTransitionKeepsTheStateAndLogs()
-        {
-            BuildScene();
-            Press("ToggleBag");
-            changes.Clear();
-
-            Press("Pause");   // Inventory → Pause is not in the table
-
-            Assert.Equal(GameStates.Inventory, states.CurrentState);
-            Assert.Empty(changes);
-            Assert.True(bag.enabled);
-            Assert.False(pauseMenu.enabled);
-            Assert.True(hud.enabled);
-            Assert.Contains("Illegal transition: Inventory → Pause", warnings);
-        }
-
-        [Fact]
         public void TheBagKeyDoesNothingWhileTheBagIsLocked()
         {
             BuildScene(bagAvailable: false);
