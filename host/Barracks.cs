@@ -2,8 +2,8 @@
 // a Shove (its aim outlines the enemy it picks, HighLight) and a Refill, a training dummy (DamageHandlerGeneral), a crate that breaks and a sign whose card warns of the crawlers
 // (TriggerVorsteller); the hall door that opens as the player comes near (a TriggerAction pressing its DoorWall);
 // the hall, whose fight (CombatTrigger: a grunt and a shooter) starts on its first tile and locks the hall door;
-// a gate (BlockGroup) that opens once every enemy that has appeared is dead
-// (BlockUnblockEnemyDead); and the east room, whose fight is drawn from the level's enemy pack
+// a gate (BlockGroup) that the hall's enemies shut as they step (their OnStepFinished) and that opens once every
+// enemy that has appeared is dead (BlockUnblockEnemyDead); and the east room, whose fight is drawn from the level's enemy pack
 // (CombatTriggerRandom) and locks the exit's dungeon door until it is won.
 using JalveNor.Lorvatix.Combat;
 using UnityEngine;
@@ -50,11 +50,8 @@ namespace Host
             near.triggered.AddListener(doorWall.SetOpen);
             GameObject fight = LevelScene.TriggerBox("HallFight", level, HallTrigger);
             fight.AddComponent<SaveableEntity>().Set("uniqueIdentifier", "HallFight");
-            fight.AddComponent<CombatTrigger>().Set("pack", new Pack
-            {
-                enemies = new[] { Enemies.Place(Enemies.Grunt, GruntAt, level), Enemies.Place(Enemies.Shooter, ShooterAt, level) },
-                doors = new Door[] { hallDoor },
-            });
+            DrivenBehaviour[] hall = { Enemies.Place(Enemies.Grunt, GruntAt, level), Enemies.Place(Enemies.Shooter, ShooterAt, level) };
+            fight.AddComponent<CombatTrigger>().Set("pack", new Pack { enemies = hall, doors = new Door[] { hallDoor } });
 
             // the gate to the east room
             MapEntity gateBlock = LevelScene.Entity("GateBlock", Gate, false, level);
@@ -63,8 +60,13 @@ namespace Host
             BlockGroup gate = Make("Gate", level).AddComponent<BlockGroup>();
             gate.entities = new[] { gateBlock };
             gate.visObject = bars;
-            gate.show = true;
             Make("GateKeeper", level).AddComponent<BlockUnblockEnemyDead>().blockToUnblock = new[] { gate };
+            // the hall's enemies shut it as they step, so a replay, whose saved fight brings none, finds it open
+            foreach (DrivenBehaviour enemy in hall)
+            {
+                enemy.OnStepFinished = new UnityEngine.Events.UnityEvent();
+                enemy.OnStepFinished.AddPersistentListener(gate, nameof(BlockGroup.Show), true);
+            }
 
             // the east room: its fight drawn from the level's pack, its door the exit's
             DungeonDoor exitDoor = Vault.MakeDoor<DungeonDoor>("ExitDoor", level, Exit, DoorTypes.STONE);

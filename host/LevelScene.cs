@@ -280,9 +280,14 @@ namespace Host
             return pickup;
         }
 
-        /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger); Next goes to the next stage of the list.</summary>
-        public static DrivenEndTrigger MakeExit(Transform parent, Vector3Int pos) =>
-            TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.NextStage(Engine.ActiveScene));
+        /// <summary>The level exit: stepping on it ends the level (DrivenEndTrigger), again after the end screen's shop;
+        /// Next goes to the next stage of the list.</summary>
+        public static DrivenEndTrigger MakeExit(Transform parent, Vector3Int pos)
+        {
+            DrivenEndTrigger exit = TriggerBox("Exit", parent, pos).AddComponent<DrivenEndTrigger>().Set("nextLevel", Assets.NextStage(Engine.ActiveScene));
+            exit.onlyOnce = false;
+            return exit;
+        }
 
         static FxManager MakeFxManager()
         {

@@ -136,9 +136,12 @@ namespace Host
             castleCam.gameObject.AddComponent<DisableCamOnStart>();
             Cutscene<CS_EnterCastle>(level, V(8, 4), CS.TRIGGERENTER).Set("cutscenCam", castleCam);
 
-            // the fights the cutscenes start
+            // the fights the cutscenes start. A fight shuts the tiles that start the fights it could run into (a door
+            // on each), so each of them can start after it: the guard's talk is taken from anywhere, and the senseless
+            // force's area lies next to the thoughts'
+            Door formsTile = Shut(level, FormsFight), worm = Shut(level, V(6, 4)), thoughts = Shut(level, V(4, 4)), force = Shut(level, V(2, 4));
             CS_ActivatePresentDialogue present = Cutscene<CS_ActivatePresentDialogue>(level, V(8, 5), CS.EXTERNALTRIGGER)
-                .Set("combatTrigger", Fight(Make("GuardFight", level), new Door[0], Enemy(level, Enemies.Grunt, "Guard", "Wache", V(7, 5))))
+                .Set("combatTrigger", Fight(Make("GuardFight", level), new[] { formsTile, worm, thoughts, force }, Enemy(level, Enemies.Grunt, "Guard", "Wache", V(7, 5))))
                 .Set("enemySprite", Sprite.Create("Guard"))
                 .Set("enemyName", "Wache");
             InteractableStartCutscene talk = LevelScene.Entity("GuardPost", Guard, true, level).gameObject.AddComponent<InteractableStartCutscene>();
@@ -149,13 +152,21 @@ namespace Host
                 .Set("combatTrigger", Fight(Make("WormFight", level), new Door[0], Enemy(level, Enemies.Crawler, "MediaWorm", "MEDIA WORM", Hole)))
                 .Set("enemySprite", Sprite.Create("MediaWorm"));
             Cutscene<CS_NervigeGedanken>(level, V(4, 4), CS.TRIGGERENTER)
-                .Set("combatTrigger", Fight(Make("ThoughtsFight", level), new Door[0],
+                .Set("combatTrigger", Fight(Make("ThoughtsFight", level), new[] { force },
                     Enemy(level, Enemies.Crawler, "Thought", "NERVIGE GEDANKEN", V(4, 5)), Enemy(level, Enemies.Crawler, "Thought", "NERVIGE GEDANKEN", V(3, 5))))
                 .Set("enemySprite", Sprite.Create("Thought"))
                 .Set("enemyDescription", "NERVIGE GEDANKEN");
             Cutscene<CS_SenslessForce>(level, V(2, 4), CS.TRIGGERENTER)
                 .Set("combatTrigger", Fight(Make("ForceFight", level), new Door[0], Enemy(level, Enemies.Grunt, "SenslessForce", "SENSLESS FORCE", V(1, 5))))
                 .Set("enemySprite", Sprite.Create("SenslessForce"));
+        }
+
+        /// <summary>An open door on a fight's start tile, for the fights that shut it while they run.</summary>
+        static Door Shut(Transform level, Vector3Int tile)
+        {
+            Door door = Vault.MakeDoor("FightTileDoor", level, tile, DoorTypes.STONE);
+            door.IsOpen = true;
+            return door;
         }
 
         static T Cutscene<T>(Transform level, Vector3Int pos, CS condition) where T : CutsceneBase

@@ -123,6 +123,7 @@ namespace Tests
             Load();
             StartTheHallFight();
             BlockGroup gate = Find<BlockGroup>("Gate");
+            Play("right");                                    // the enemies step: they shut the gate
             Hurt(Shooter, 2);
             Player.GetComponent<PlayerStats>().RemoveHealth(4);     // a death rewinds to the fight's start: the shooter is back
             Engine.RunSeconds(3.5f);
@@ -144,6 +145,8 @@ namespace Tests
             Assert.Equal(0, combatStarts);
             Assert.False(Grunt.isVisible);
             Assert.DoesNotContain(Look(), l => l.StartsWith("entity Grunt"));
+            Play("right", "right", "right", "right");          // through the open gate into the east room
+            Assert.Equal(Barracks.Gate, MapManager.instance.GetCurrentPlayerPos());
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -96,6 +96,8 @@ namespace Tests
             Assert.Equal(5, Upgrades.SpaceAvailable);
             Do("click ExitShop");
             Assert.Equal(GameStates.Gameplay, StateManager.instance.CurrentState);
+            Do("left", "right");                                  // back onto the exit: the level ends again
+            Assert.Equal(GameStates.GameOverScreen, StateManager.instance.CurrentState);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -97,7 +97,7 @@ namespace Tests
         public void InteractingWithTheGuardRunsItsCutsceneWithThePortraitAndStartsTheFight()
         {
             Load("StoryWalk");
-            BeamTo(V(7, 4));
+            BeamTo(V(9, 5));
             DrivenBehaviour guard = GameObject.Find("Guard").GetComponent<DrivenBehaviour>();
             Assert.False(guard.isVisible);
 
@@ -110,7 +110,12 @@ namespace Tests
             Assert.DoesNotContain("VorstellerLabel", Look());
 
             // the world held during the scene goes on after it: the guard takes its first step of the fight
-            Assert.Matches(@"entity Guard at \(7, 1, 5\) health 3 [^\n]* shows Attack", Type("left"));   // it marks the player's tile
+            Assert.Matches(@"entity Guard at \(7, 1, 4\) health 3 [^\n]* shows Chase", Type("right"));   // it closes in
+            // the way to the media worm's area is shut until the guard is dead, so the worm's fight can start after it
+            Assert.True(MapManager.instance.IsSolid(V(6, 4)));
+            guard.GetComponent<DamageHandlerEnemy>().RemoveCompleteHealth(3);
+            Engine.RunSeconds(1);
+            Assert.False(MapManager.instance.IsSolid(V(6, 4)));
             Assert.Empty(Engine.Exceptions);
         }
 
