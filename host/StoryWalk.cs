@@ -81,12 +81,7 @@ namespace Host
             var bureaucrats = new List<DrivenBehaviour>();
             foreach (Vector3Int pos in Bureaucrats) bureaucrats.Add(Enemy(level, Enemies.Shooter, "Bureaucrat", "Felix", pos, 1));
             var formsDoors = new List<Door>();
-            for (int z = 0; z <= 2; z++)
-            {
-                Door door = Vault.MakeDoor("FormsDoor", level, V(8, z), DoorTypes.STONE);
-                door.IsOpen = true;
-                formsDoors.Add(door);
-            }
+            for (int z = 0; z <= 2; z++) formsDoors.Add(OpenDoor(level, "FormsDoor", V(8, z)));
             Fight(LevelScene.TriggerBox("FormsFight", level, FormsFight), formsDoors.ToArray(), bureaucrats.ToArray());
             CS_FormularWorks works = Cutscene<CS_FormularWorks>(level, V(-1, 0), CS.EXTERNALTRIGGER);
             HandleDeadEnemiesCutscene handler = Make("HandleDeadEnemiesCutscene", level).AddComponent<HandleDeadEnemiesCutscene>();
@@ -139,7 +134,8 @@ namespace Host
             // the fights the cutscenes start. A fight shuts the tiles that start the fights it could run into (a door
             // on each), so each of them can start after it: the guard's talk is taken from anywhere, and the senseless
             // force's area lies next to the thoughts'
-            Door formsTile = Shut(level, FormsFight), worm = Shut(level, V(6, 4)), thoughts = Shut(level, V(4, 4)), force = Shut(level, V(2, 4));
+            Door formsTile = OpenDoor(level, "FightTileDoor", FormsFight), worm = OpenDoor(level, "FightTileDoor", V(6, 4)),
+                thoughts = OpenDoor(level, "FightTileDoor", V(4, 4)), force = OpenDoor(level, "FightTileDoor", V(2, 4));
             CS_ActivatePresentDialogue present = Cutscene<CS_ActivatePresentDialogue>(level, V(8, 5), CS.EXTERNALTRIGGER)
                 .Set("combatTrigger", Fight(Make("GuardFight", level), new[] { formsTile, worm, thoughts, force }, Enemy(level, Enemies.Grunt, "Guard", "Wache", V(7, 5))))
                 .Set("enemySprite", Sprite.Create("Guard"))
@@ -161,10 +157,10 @@ namespace Host
                 .Set("enemySprite", Sprite.Create("SenslessForce"));
         }
 
-        /// <summary>An open door on a fight's start tile, for the fights that shut it while they run.</summary>
-        static Door Shut(Transform level, Vector3Int tile)
+        /// <summary>A door that stands open until a fight shuts it while it runs.</summary>
+        static Door OpenDoor(Transform level, string name, Vector3Int tile)
         {
-            Door door = Vault.MakeDoor("FightTileDoor", level, tile, DoorTypes.STONE);
+            Door door = Vault.MakeDoor(name, level, tile, DoorTypes.STONE);
             door.IsOpen = true;
             return door;
         }
