@@ -180,10 +180,13 @@ namespace Host
             AudioCamParts.ButtonSounds();
         }
 
+        /// <summary>A map entity at pos, a block when solid. Enemies stand on the floor: the top of a block standing on it
+        /// (a wall, a door, a crate) is closed to them (an EnemyBlocker), so no troop is sent where it can't come down.</summary>
         public static MapEntity Entity(string name, Vector3Int pos, bool solid = true, Transform parent = null)
         {
             GameObject go = Make(name, parent);
             go.transform.position = pos;
+            if (solid && pos.y >= 1) Entity("BlockTop", pos + Vector3Int.up, false, parent).entityType = MapEntity.EntityTypes.EnemyBlocker;
             return go.AddComponent<MapEntity>().Set("isSolid", solid);
         }
 

@@ -213,13 +213,14 @@ namespace Tests
             }
             int before = Look().Count(l => l.StartsWith("entity"));
 
-            Random.InitState(34);       // its first draw picked the tile above the player, which carries no one
+            Random.InitState(53);       // its first draw picked a wall's top, from where no troop comes down, and before that
+                                        // the tile above the shooter, which carries no one
             Play("right");
             List<string> shown = Look();
             Assert.Equal(before + 1, shown.Count(l => l.StartsWith("entity")));
             DrivenBehaviour troop = Object.FindObjectsOfType<DrivenBehaviour>().Single(d => d.isVisible && d != Grunt && d != Shooter);
             Vector3Int at = troop.GetComponent<MapEntity>().GetTilePos();
-            Assert.True(Mathf.Abs(at.x - 5) <= 5 && Mathf.Abs(at.z - 2) <= 5 && at != V(5, 2) && at != V(5, 2) + Vector3Int.up, at.ToString());
+            Assert.True(Mathf.Abs(at.x - 5) <= 5 && Mathf.Abs(at.z - 2) <= 5 && at != V(5, 2) && at.y == 1, at.ToString());
             Assert.Contains("text PopUpLabel: SupportArrived", shown);
             Assert.Contains("text FlyingText(Clone): Verstärkung ist eingetroffen", shown);
             Assert.False(timer.enabled);
