@@ -72,8 +72,8 @@ namespace Host
         }
 
         /// <summary>
-        /// An enemy as LevelScene's Grunt is made, placed on the tile, with its health from its AI settings, an
-        /// effect store for temporary effects, and a box for the range and sight queries. Its tree is the root given
+        /// An enemy as LevelScene's Grunt is made, placed on the tile, with its health from its AI settings, a push,
+        /// an effect store for temporary effects, and a box for the range and sight queries. Its tree is the root given
         /// (none: it stands and waits).
         /// </summary>
         public static GameObject Enemy(string name, Vector3Int pos, Transform parent, BehaviorDesigner.Runtime.Tasks.Task root, int health = WalkerHealth)
@@ -84,6 +84,7 @@ namespace Host
             MapEntity entity = enemy.AddComponent<MapEntity>();
             enemy.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
             enemy.AddComponent<EntityID>();
+            enemy.AddComponent<Pushable>().Set("myEntity", entity);
             GameObject visuals = Make(name + "Visuals", enemy.transform);
             GameObject bar = Make("HealthBar", enemy.transform);
             HealthBar healthBar = bar.AddComponent<HealthBar>().Set("visGRP", bar);

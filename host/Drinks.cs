@@ -74,10 +74,11 @@ namespace Host
             Add(Swap, InRange(range, false, ("mustBeInLineOfSight", true), ("layerMask", bricks)), 1, 1, false,
                 Effect<EffectSwitchHealth>(), Effect<EffectSwitchPositions>());
             Add(Shove, InRange(plus, true), 1, 1, false, Effect<EffectPushAwayFromTargetPoint>(("pushLength", 1)));
+            // the weakness is given before the push moves the hit enemy off the aimed tile
             Add(Ring, Target<TargetPattern>(("boolPattern", ring)), 1, 1, false,
                 Effect<EffectPatternDamage>(("patterns", new[] { centre }), ("damage", 1)),
-                Effect<EffectAwayFromTarget>(("pushLength", 1), ("area", centre), ("fx", Particle("PushWave"))),
-                TempEffect(Temp<TempEffectDamageModifier>("Weak", 2, ("damageModifier", 2))), sparkle);
+                TempEffect(Temp<TempEffectDamageModifier>("Weak", 2, ("damageModifier", 2))),
+                Effect<EffectAwayFromTarget>(("pushLength", 1), ("area", centre), ("fx", Particle("PushWave"))), sparkle);
             Add(Scatter, Target<TargetJumpingAim>(("aimAmmount", 2), ("aimPattern", range), ("aimMarkPrefab", Sprite("JumpMark"))), 1, 1, false,
                 Effect<EffectThrow>(("bombVisuals", Sprite("ThrownBottle")), ("maxBounces", 2), ("patterns", new[] { plus })),
                 Effect<EffectRndHurt>(("minEffect", 1), ("maxEffect", 3)));

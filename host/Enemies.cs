@@ -340,7 +340,7 @@ namespace Host
         /// <summary>
         /// The parts every kind has: map entity and collider, a sprite child (with animator and the foreshadow), a
         /// health bar, AI settings, damage handler, the driven behaviour with its movement, and its tree, which the
-        /// driven behaviour starts each step.
+        /// driven behaviour starts each step; a push and an effect store with its icon.
         /// </summary>
         static GameObject Body(string name, MovementBase movement, bool canFall, int health, out BehaviorTree tree)
         {
@@ -384,6 +384,12 @@ namespace Host
             go.AddComponent<CustomEntitySounds>();
             visuals.AddComponent<SortSpriteDynamic>().spriteR = body;
             go.AddComponent<OnDiedDissappear>().Set("characterSprite", body).Set("damageHandlerEnemy", damage);
+            // the drinks' pushes and temporary effects reach it, as they reach DrinkLab's walkers; the effect's icon
+            // hides with its sprite
+            go.AddComponent<Pushable>().Set("myEntity", entity);
+            SpriteRenderer icon = Make("EffectIcon", visuals.transform).AddComponent<SpriteRenderer>();
+            icon.enabled = false;
+            go.AddComponent<EffectStore>().Set("effectIcon", icon);
             CombatHud.EnemyParts(go, body, damage);
             return go;
         }

@@ -257,6 +257,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ARingWeakensTheGruntItHitsShowingItsIconSoTheNextZapHitsDouble()
+        {
+            Load();
+            StartTheHallFight();
+            Shooter.Freeze(true);
+            Player.GetComponent<ToolUserPlayer>().CollectItem(Drinks.Get(Drinks.Ring));   // as a pickup does
+            Play("right", "slot 2", "aim up", "confirm");   // the grunt beside the player: hit, weakened and pushed
+            Assert.Contains($"sprite EffectIcon: WeakIcon at {Grunt.GetComponent<MapEntity>().GetTilePos()}", Look());
+            ZapTheGrunt();
+            Assert.Equal(0, Grunt.GetComponent<DamageHandlerEnemy>().GetHealth());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void ADrinkBreaksTheCrateAndTheDummyTakesTheHit()
         {
             Load();

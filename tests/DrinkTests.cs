@@ -121,12 +121,15 @@ namespace Tests
         }
 
         [Fact]
-        public void PushesMoveTheCrateAwayFromThePlayerAndTheRecoilPushesThePlayerBack()
+        public void PushesMoveTheCrateAndAnEnemyAwayFromThePlayerAndTheRecoilPushesThePlayerBack()
         {
             Load();
             Give(Drinks.Shove);
             Play("aim right", "confirm");
             Assert.Equal(V(7, 1, 2), Tile("PushCrate"));
+            Give(Drinks.Shove);
+            Play("aim up", "confirm");
+            Assert.Equal(V(5, 1, 4), Tile("Walker1"));
             Give(Drinks.Bomb);
             Play("aim right", "aim right", "confirm");     // the blast's tiles are pushed away from the player
             Assert.Equal(V(8, 1, 2), Tile("PushCrate"));
@@ -139,6 +142,21 @@ namespace Tests
             Give(Drinks.Ring);
             Play("aim up", "confirm");                     // beside the switch now: its hit takes the bridge away
             Assert.False(Find("Bridge").GetComponent<MapEntity>().IsSolid);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AnEnemyPushedOverAHoleFallsAtItsNextStep()
+        {
+            Load();
+            Give(Drinks.Dig);
+            Play("left", "up", "up", "aim right", "confirm");   // a hole above the walker beside the start
+            Play("down", "down", "right");
+            Give(Drinks.Shove);
+            Play("aim up", "confirm");
+            List<string> shown = Look();
+            Assert.DoesNotContain(shown, l => l.StartsWith("entity Walker1"));
+            Assert.Contains("sound Fall", shown);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -202,16 +220,16 @@ namespace Tests
             Give(Drinks.Zap);
             Give(Drinks.Refill);
             Give(Drinks.Frost);
-            Play("aim up", "confirm");                      // Ring: 1 damage, and the walker takes double for 2 steps
-            Assert.Contains("sprite EffectIcon: WeakIcon at (5, 1, 3)", Look());
-            Play("slot 2", "aim up", "confirm");
+            Play("aim up", "confirm");                      // Ring: 1 damage, the walker takes double for 2 steps and is pushed
+            Assert.Contains("sprite EffectIcon: WeakIcon at (5, 1, 4)", Look());
+            Play("slot 2", "aim up", "aim up", "confirm");
             Assert.Equal(DrinkLab.WalkerHealth - 3, Health("Walker1"));
-            Assert.DoesNotContain("sprite EffectIcon: WeakIcon at (5, 1, 3)", Look());
+            Assert.DoesNotContain("sprite EffectIcon: WeakIcon at (5, 1, 4)", Look());
 
             Play("slot 3", "aim up", "confirm");            // Refill: the player hits double for 2 steps
-            Play("slot 2", "aim up", "confirm");
+            Play("slot 2", "aim up", "aim up", "confirm");
             Assert.Equal(DrinkLab.WalkerHealth - 5, Health("Walker1"));
-            Play("aim up", "confirm");
+            Play("aim up", "aim up", "confirm");
             Assert.Equal(DrinkLab.WalkerHealth - 6, Health("Walker1"));
 
             Play("slot 4", "aim up", "confirm");            // Frost: the walkers in sight freeze for 2 steps
@@ -275,7 +293,7 @@ namespace Tests
         public void AnEffectAddedAgainStartsItsDurationAnewInsteadOfStacking()
         {
             Load();
-            TempEffectBase weak = ((EffectAddTempEffect)Drinks.Get(Drinks.Ring).effectStrategies[2]).Get("applyTempEffect") as TempEffectBase;
+            TempEffectBase weak = ((EffectAddTempEffect)Drinks.Get(Drinks.Ring).effectStrategies[1]).Get("applyTempEffect") as TempEffectBase;
             IEffectStore store = Find("Walker1").GetComponent<IEffectStore>();
             store.AddEffect(weak);
             GameEventManager.instance.WorldFinished();
