@@ -12,6 +12,6 @@ public class EnemyLib : ScriptableObject
 [System.Serializable]
 public struct EnemieWithPos
 {
-    GameObject enemy;
-    int possibility;
+    [SerializeField] GameObject enemy;
+    [SerializeField] int possibility;
 }
