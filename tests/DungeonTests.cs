@@ -107,6 +107,27 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void AMarkerThatNoLayoutFitsStaysEmptyAndTheOtherRoomsAreStillLinked()
+        {
+            System.Action crypt = LevelScene.Content[Dungeon.Crypt];
+            LevelScene.Content[Dungeon.Crypt] = () =>
+            {
+                crypt();
+                // two doors on one side: no layout of the library has that
+                GameObject odd = new GameObject("OddMarker");
+                odd.transform.position = new Vector3Int(10, 1, 20);
+                odd.AddComponent<RoomLayoutDummy>().Set("northDoorDumies", new[] { odd.AddComponent<DoorDummy>(), odd.AddComponent<DoorDummy>() })
+                    .Set("southhDoorDumies", new DoorDummy[0]).Set("westDoorDumies", new DoorDummy[0]).Set("eastDoorDumies", new DoorDummy[0]);
+            };
+            try { Load(Dungeon.Crypt); }
+            finally { LevelScene.Content[Dungeon.Crypt] = crypt; }
+            Assert.Equal(3, Rooms.Length);
+            DungeonRoomLayout[] rooms = Dungeon.CryptRooms.Select(RoomAt).ToArray();
+            Assert.Same(rooms[1].WesthDungeonDoors[0], Linked(rooms[0].EastDungeonDoors[0]));
+            Assert.Same(rooms[2].SouthDungeonDoors[0], Linked(rooms[1].NorthDungeonDoors[0]));
+        }
+
         static (int, int, int, int) Doors(DungeonRoomLayout room) =>
             (room.NorthDungeonDoors.Length, room.SouthDungeonDoors.Length, room.WesthDungeonDoors.Length, room.EastDungeonDoors.Length);
 

@@ -95,9 +95,8 @@ public class DungeonCreator : MonoBehaviour
             else
             {
                 Debug.LogWarning("No fitting laylout found!");
-                // This return leaves the whole method, so the links and the RandomOnOff pass are
-                // skipped for every room.
-                return;
+                // This marker stays empty, like one outside the map; the other rooms are still linked.
+                continue;
             }
         }
         // Runs only after all rooms exist, because a dummy link reads the DungeonDoor of another

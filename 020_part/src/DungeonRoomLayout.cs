@@ -32,11 +32,11 @@ public class DungeonRoomLayout : MonoBehaviour
 
     [SerializeField] DungeonSkinnedElement[] skinnedElements;
     /// <summary>
-    /// Refills the skin list from the children when it is unset or holds missing entries.
+    /// Refills the skin list from the children when it is unset (null or empty) or holds missing entries.
     /// </summary>
     private void OnValidate()
     {
-        if (skinnedElements == null || skinnedElements.Any(element => element == null))
+        if (skinnedElements == null || skinnedElements.Length == 0 || skinnedElements.Any(element => element == null))
         {
             skinnedElements = GetComponentsInChildren<DungeonSkinnedElement>();
         }
