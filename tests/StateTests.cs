@@ -189,6 +189,12 @@ namespace Tests
             states.ChangeState(GameStates.Pause);
 
             Assert.Equal(new[] { "toPause", "Pause", "SettingsSubMenu", "toPause", "Pause", "pauseToGameplay", "Gameplay" }, order);
+
+            // the pause menu's settings left straight for play unpause too; settings opened from play do not
+            order.Clear();
+            foreach (GameStates state in new[] { GameStates.Pause, GameStates.SettingsSubMenu, GameStates.Gameplay, GameStates.SettingsSubMenu, GameStates.Gameplay })
+                states.ChangeState(state);
+            Assert.Equal(new[] { "toPause", "Pause", "SettingsSubMenu", "pauseToGameplay", "Gameplay", "SettingsSubMenu", "Gameplay" }, order);
         }
     }
 }

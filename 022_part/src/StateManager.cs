@@ -85,14 +85,26 @@ public class StateManager : MonoBehaviour
         return allowedTransitions.TryGetValue(from, out var set) && set.Contains(to);
     }
 
+    /// <summary>
+    /// Set while the pause menu is open, its settings sub menu included, so leaving either for
+    /// Gameplay raises the matching unpause event.
+    /// </summary>
+    private bool paused;
+
     private void FireTransitionEvents(GameStates from, GameStates to)
     {
        // This fires on every entry to Pause, from Gameplay or from SettingsSubMenu.
        if (to == GameStates.Pause)
+       {
+            paused = true;
             GameEventManager.instance.SwitchedFromSomeWhereToPause();
+       }
 
-        if (from == GameStates.Pause && to == GameStates.Gameplay)
+        if (paused && to == GameStates.Gameplay)
+        {
+            paused = false;
             GameEventManager.instance.SwitchedFromPauseToGameplay();
+        }
     }
     
     
