@@ -130,6 +130,9 @@ public class CameraController : MonoBehaviour {
 
     public void ExitArea(CamTrigger camTrigger)
     {
+        // Leaving a zone that another one entered since has replaced changes nothing.
+        if (camTrigger != activeCamArea)
+            return;
         activeCamArea = null;
         SetMode(CameraModes.GAMEMODE);
         ResetCamValues();

@@ -2,7 +2,7 @@ using Unity.Cinemachine;
 using UnityEngine;
 
 /// <summary>
-/// Adds its Cinemachine camera to the static switch list while it exists.
+/// Adds its Cinemachine camera to the static switch list while it is enabled.
 /// </summary>
 public class CameraRegister : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class CameraRegister : MonoBehaviour
         }
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         CameraSwitcher.UnRegisterCam(cam);
     }
