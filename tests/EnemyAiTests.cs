@@ -231,6 +231,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ANestsLaserStopsAtCoverAndEndsWhereItsRowLeavesTheMap()
+        {
+            Load((Enemies.Nest, V(5, 1)));
+            DrivenBehaviour nest = enemies[0];
+            MapEntity cover = LevelScene.Entity("Cover", V(4, 1));
+            MapManager.instance.AddEntityToMap(cover, V(4, 1));
+            Set(nest, "countdown", 0);                            // its next step fires the laser to the left
+            Set(nest, "round", 2);
+            Step(1, 0);                                           // player to (2,1,1), in the row behind the cover
+            Assert.Equal(4, PlayerHealth);
+
+            Object.Destroy(cover.gameObject);                     // no cover, and a gap in the wall at the row's end
+            Object.Destroy(MapManager.instance.GetEntities(V(-1, 1)).Single().gameObject);
+            Set(nest, "countdown", 0);
+            Set(nest, "round", 2);
+            Step(-1, 0);
+            Assert.Equal(3, PlayerHealth);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AnEnemyOverAHoleFallsAndDiesByItsDrivenBehaviourOrByItsTree()
         {
             Load((Enemies.Grunt, V(5, 2)), (Enemies.Shooter, V(5, 0)));

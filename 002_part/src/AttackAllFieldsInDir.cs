@@ -3,8 +3,8 @@ using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
 
 /// <summary>
-/// Damages every entity along each attack direction up to nine tiles out, all in OnStart, so
-/// OnUpdate only reports success.
+/// Damages every entity along each attack direction up to nine tiles out, or to the first tile
+/// that blocks it, all in OnStart, so OnUpdate only reports success.
 /// </summary>
 public class AttackAllFieldsInDir : Action
 {
@@ -30,18 +30,20 @@ public class AttackAllFieldsInDir : Action
 
     private void DoDamageInDirection(int maxDistance, Vector3Int d)
     {
-        // The ray continues past solid entities, because the break in DamageEntitiesOrBreak only
-        // leaves that tile's loop.
+        // The ray ends at a tile with a solid entity that takes no damage, and where it leaves the
+        // map.
         for (int i = 1; i < maxDistance; i++)
         {
             Vector3Int pos = myEntity.GetTilePos() + i * d;
             MapEntity[] entities = MapManager.instance.GetEntities(pos);
-            DamageEntitiesOrBreak(entities);
+            if (entities == null || DamageEntitiesOrBreak(entities))
+                break;
         }
     }
 
-    private void DamageEntitiesOrBreak(MapEntity[] entities)
+    private bool DamageEntitiesOrBreak(MapEntity[] entities)
     {
+        bool blocked = false;
         foreach (MapEntity e in entities)
         {
             if (e != null)
@@ -54,12 +56,12 @@ public class AttackAllFieldsInDir : Action
                 }
                 else if (e.IsSolid)
                 {
-                    // This stops checking the rest of this tile only, not the rest of the
-                    // direction.
-                    break;
+                    // The rest of this tile is still hit; the direction ends after it.
+                    blocked = true;
                 }
             }
         }
+        return blocked;
     }
 
     public override TaskStatus OnUpdate()
