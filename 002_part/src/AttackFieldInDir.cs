@@ -33,7 +33,10 @@ public class AttackFieldInDir : Action
 
         MapEntity[] entities = MapManager.instance.GetEntities(targetField);
 
-        // Entities must not be null here, unlike in the pattern tasks, which check for it.
+        // Off the map (a null query) there is nothing to hit.
+        if (entities == null)
+            return TaskStatus.Failure;
+
         for (int i = 0; i < entities.Length; i++)
         {
             if(entities[i] != null)
