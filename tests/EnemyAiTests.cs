@@ -252,6 +252,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCrawlersSearchLooksPastThePlayersReplyAndStepsToTheTilesFarthestFromIt()
+        {
+            Load();
+            var search = new MinMaxAi().Set("searchDepth", 2).Set("myAttackPattern", new[] { Vector3Int.left, Vector3Int.right, Vector3Int.forward, Vector3Int.back });
+            for (int i = 0; i < 20; i++)                          // ties are broken at random
+                Assert.Equal(5, search.GetBestMove(V(4, 1), V(1, 1)).x);
+        }
+
+        [Fact]
         public void AnEnemyOverAHoleFallsAndDiesByItsDrivenBehaviourOrByItsTree()
         {
             Load((Enemies.Grunt, V(5, 2)), (Enemies.Shooter, V(5, 0)));

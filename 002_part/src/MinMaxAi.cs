@@ -96,8 +96,8 @@ public class MinMaxAi : Action
 
     private int Minimax(Vector3Int aiPosition, Vector3Int victimPosition, int depth, bool isMaximizingAi, int alpha, int beta, int turnCounter)
     {
-        // Positions on the current search path are on visitedPositions and score -200, which
-        // discourages loops.
+        // Tiles the AI moved from on the current search path are on visitedPositions, and moving
+        // back to one scores -200, which discourages loops.
         if (visitedPositions.Contains(aiPosition))
         {
             return -200; // Penalize revisiting positions
@@ -108,9 +108,9 @@ public class MinMaxAi : Action
             return EvaluateBoard(aiPosition, victimPosition);
         }
 
-        // Added before recursing and removed on every return path, so the set only holds the
-        // active path.
-        visitedPositions.Add(aiPosition);
+        // Added before the AI's moves and removed on every return path, so the set only holds the
+        // active path. The player's replies leave the AI on its tile, so they add nothing.
+        if (isMaximizingAi) visitedPositions.Add(aiPosition);
 
         if (isMaximizingAi)
         {
