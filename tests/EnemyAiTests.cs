@@ -261,6 +261,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ACrawlerSteersTheWayBestAlignedWithThePlayerItSees()
+        {
+            Load((Enemies.Crawler, V(4, 0)));
+            DrivenBehaviour crawler = enemies[0];
+            crawler.Appear();
+            Step(0, 1);                                           // player to (1,1,2): three tiles left and two up
+            Assert.Equal(new Vector3Int(-1, 0, 1), ((SharedVector3Int)Tree(crawler).GetVariable("steerDir")).Value);
+            Assert.Equal(V(3, 1), Tile(crawler));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AnEnemyOverAHoleFallsAndDiesByItsDrivenBehaviourOrByItsTree()
         {
             Load((Enemies.Grunt, V(5, 2)), (Enemies.Shooter, V(5, 0)));

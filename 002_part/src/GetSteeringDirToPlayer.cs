@@ -36,9 +36,9 @@ public class GetSteeringDirToPlayer : Action {
 
         // goodness
         for (int i = 0; i < directions.Length; i++) {
-            // The raw world offset is not normalised, so any direction with a dot product of one
-            // or more saturates at 1 after clamping.
-            float goodness = Vector3.Dot(direction, (Vector3)directions[i]);
+            // Both are normalised, so goodness is the cosine of the angle and the direction best
+            // aligned with the player scores highest.
+            float goodness = Vector3.Dot(direction.normalized, ((Vector3)directions[i]).normalized);
             goodness = Mathf.Clamp(goodness, 0.0f, 1.0f);
             good[i] = goodness;
         }
