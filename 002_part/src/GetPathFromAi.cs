@@ -21,10 +21,9 @@ public class GetPathFromAi : Action
         if (aiSettingsContainer == null) aiSettingsContainer = GetComponent<AiSettingsContainer>();
 
         if (aiSettingsContainer == null) Debug.LogError("You have to attach a settingscontainer to " + transform.name);
-        // An empty path only logs here and does not return. The index below still runs.
         if (aiSettingsContainer.WalkPath == null || aiSettingsContainer.WalkPath.Length == 0) Debug.LogError("You have to setup a walkpath in the settingscontainer on " + transform.name);
 
-        if (aiSettingsContainer.WalkPath == null)
+        if (aiSettingsContainer.WalkPath == null || aiSettingsContainer.WalkPath.Length == 0)
         {
             Debug.LogError("YOU HAVE TO DEFINE A PATH ON THE AI COMPONENT ON: " + transform.name);
             return TaskStatus.Failure;
