@@ -140,6 +140,29 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void DroppingTheSelectedDrinkClearsTheSelectionAndItsSlot()
+        {
+            Start();
+            Do(Times(5, "right"));
+            DrinkStorage drinks = Player.GetComponent<DrinkStorage>();
+            Assert.Same(Slot("DrinkSlot1"), drinks.GetSelectedDrink());
+            Do("bag", "drag DrinkSlot1", "bag");
+            Assert.Null(drinks.GetSelectedDrink());
+            Assert.DoesNotContain(Slot("DrinkSlot1"), drinks.OwnedDrinks);
+            Assert.DoesNotContain("image DrinkSlot1Lit: SlotHighlight", Look());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ADrinkDraggedIntoAnEmptyBagSlotIsStillOwned()
+        {
+            Start();
+            Do(Times(5, "right").Concat(new[] { "bag", "drag DrinkSlot1 BagSlot2" }).ToArray());
+            Assert.Equal(Drinks.Zap, Slot("BagSlot2").Tool.UniqueID);
+            Assert.False(Drinks.Get(Drinks.Zap).CanCollect(Player.GetComponent<IToolUser>()));
+        }
+
         // ---- job 3: equipping upgrades ----
 
         [Fact]

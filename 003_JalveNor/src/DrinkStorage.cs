@@ -126,11 +126,16 @@ public class DrinkStorage : MonoBehaviour, ISave
    }
 
    /// <summary>
-   /// After a drag, if the selected slot was left empty, selection is cleared and listeners get
+   /// After a drag, a drink moved into an empty slot takes that slot into filledSlots in place of
+   /// the emptied one; if the selected slot was left empty, selection is cleared and listeners get
    /// null.
    /// </summary>
    private void ItemDraggerManager_OnDrinkChangedSlot(DrinkSetupUi targetSlot, DrinkSetupUi startSlot)
    {
+      int moved = filledSlots.IndexOf(startSlot);
+      if (moved >= 0 && startSlot.IsEmpty())
+         filledSlots[moved] = targetSlot;
+
       if (selectedSlot == null)
          return;
 
@@ -301,6 +306,10 @@ public class DrinkStorage : MonoBehaviour, ISave
 
       });
       drinkSetupUI.Empty();
+      filledSlots.Remove(drinkSetupUI);
+      UpdateSelectableSlots();
+      // A dropped selected drink clears the selection, as a drag that empties it does.
+      ItemDraggerManager_OnDrinkChangedSlot(null, drinkSetupUI);
    }
 
    /// <summary>
@@ -474,7 +483,7 @@ public class DrinkStorage : MonoBehaviour, ISave
    /// <summary>
    /// Takes one step from the selected slot. Assumes a selection exists. A non-reloadable tool that
    /// reaches 0 or less is cleared and selection falls back to the first remaining filled slot, or
-   /// null is sent.
+   /// null is sent when that slot cannot be selected or none is left.
    /// </summary>
    public void RemoveStepFromSelected()
    {
@@ -491,7 +500,7 @@ public class DrinkStorage : MonoBehaviour, ISave
          {
             SelectDrink(filledSlots[0]);
          }
-         else
+         if (selectedSlot == null)
             OnDrinkLoadChanged?.Invoke(null);
       }
       else
