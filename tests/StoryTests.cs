@@ -164,6 +164,21 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void TheCutsceneCameraMoveZoomsFromTheShownSizeToTheGameplaySize()
+        {
+            Load("StoryWalk");
+            CutsceneBase cutscene = Object.FindObjectOfType<CS_EnterCastle>();
+            Camera cam = Camera.main;
+            float gameplaySize = cam.orthographicSize;
+            cam.orthographicSize = 8f;
+            cutscene.StartCoroutine(cutscene.MoveCamera(GameObject.Find("CastleCam").transform, Player.transform, 1));
+            Engine.Frame();
+            Assert.InRange(cam.orthographicSize, gameplaySize, 8f);
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(gameplaySize, cam.orthographicSize);
+        }
+
         // ---- job 2: dialogue ----
 
         [Fact]

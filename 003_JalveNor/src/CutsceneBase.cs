@@ -36,7 +36,7 @@ public abstract class CutsceneBase : MonoBehaviour
 
 
     //Events
-    public static TriggerAppear OnAppearTriggered;
+    public static TriggerdAppear OnAppearTriggered;
     public static CutsceneStarted OnCutsceneStart;
     public static CutsceneEnd OnCutsceneEnd;
     public PlayerMovementTileBased playerTrigged;
@@ -256,8 +256,7 @@ Debug.Log("PLAYER TRigGER");
         CameraController.instance.SetMode(CameraController.CameraModes.CUTSCENEMODE);
         Camera.main.transform.position = _start.position;
         Camera.main.transform.rotation = _start.rotation;
-        // The name says field of view, but the value is only used as the start orthographic size.
-        float currFieldFOV = Camera.main.fieldOfView;
+        float currOrtho = Camera.main.orthographicSize;
         float aimOrthoSize = CameraController.instance.GetInitOrthoSize();
 
         float progress = 0;
@@ -271,13 +270,14 @@ Debug.Log("PLAYER TRigGER");
             Camera.main.transform.rotation = Quaternion.Lerp(_start.rotation, _end.rotation, progressLerp);
             // Ortho size follows linear progress while position and rotation follow the eased
             // value.
-            Camera.main.orthographicSize = Mathf.Lerp(currFieldFOV, aimOrthoSize, progress);
+            Camera.main.orthographicSize = Mathf.Lerp(currOrtho, aimOrthoSize, progress);
             progress += Time.deltaTime * _speed;
             yield return null;
         }
         // Snapping to the end values makes a skip or the last partial step land exactly on _end.
         Camera.main.transform.position = _end.position;
         Camera.main.transform.rotation = _end.rotation;
+        Camera.main.orthographicSize = aimOrthoSize;
         yield return null;
     }
 
