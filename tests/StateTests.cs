@@ -136,6 +136,17 @@ namespace Tests
             Assert.Empty(changes);
         }
 
+        [Fact]
+        public void AfterItsObjectIsSwitchedOffAndOnAgainThePauseKeyTogglesOnce()
+        {
+            BuildScene();
+            GameObject stateInput = GameObject.Find("StateInput");
+            stateInput.SetActive(false);
+            stateInput.SetActive(true);
+            Press("Pause");
+            Assert.Equal(new[] { GameStates.Pause }, changes);
+        }
+
         // ---- the transition table: every flow a caller requests is accepted and returns to Gameplay ----
 
         [Theory]

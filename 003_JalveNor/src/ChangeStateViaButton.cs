@@ -43,10 +43,9 @@ public class ChangeStateViaButton : MonoBehaviour
     }
     
     /// <summary>
-    /// Unsubscribes in OnDestroy, not OnDisable, so disabling and re-enabling subscribes the
-    /// handlers again and they fire more than once.
+    /// Unsubscribes what OnEnable subscribed, so re-enabling does not subscribe the handlers twice.
     /// </summary>
-    void OnDestroy()
+    void OnDisable()
     {
         toggleBagAction.performed -= OnToggleBag;
         toggleUpgradesAction.performed -= OnToggleUpgrades;
