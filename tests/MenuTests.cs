@@ -166,6 +166,23 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void TheInputIconsFollowTheSchemeAfterTheyAreSwitchedOffAndOnAgain()
+        {
+            Engine.LoadSceneNow("Level1");
+            Engine.Frames(3);
+            InputIcon inputIcon = Object.FindObjectOfType<InputIcon>();
+            inputIcon.enabled = false;
+            inputIcon.enabled = true;
+            TMPro.TMP_Text icons = GameObject.Find("IconHints").GetComponent<TMPro.TMP_Text>();
+            Keyboard.current.Press(Key.Digit1);
+            Engine.Frames(2);
+            Assert.StartsWith("<sprite=\"Keyboard\"", icons.text);
+            Gamepad.current.PressButton(GamepadButton.North);
+            Engine.Frames(2);
+            Assert.StartsWith("<sprite=\"Xbox\"", icons.text);
+        }
+
         // ---- job 4: the menu state UI ----
 
         [Fact]
@@ -283,6 +300,18 @@ namespace Tests
             Engine.RunSeconds(3);
             Assert.Equal(1, worldSteps);
             Assert.Equal(new Vector3Int(1, 1, 2), MapManager.instance.GetCurrentPlayerPos());
+        }
+
+        [Fact]
+        public void TheKeyboardPointerFollowsTheCursorAfterItIsSwitchedOffAndOnAgain()
+        {
+            LoadOutpost();
+            GameObject pointer = GameObject.Find("KeyboardPointer");
+            pointer.SetActive(false);
+            pointer.SetActive(true);
+            MapManager.instance.GetPlayer().GetComponent<InputUpdate>().OnKeyboardCoursorPositionChanged?.Invoke(new Vector3(3, 1, 1));
+            Assert.Equal(new Vector3(3, 1, 1), pointer.transform.position);
+            Assert.True(pointer.GetComponent<SpriteRenderer>().enabled);
         }
 
         // ---- job 6: the crash log ----

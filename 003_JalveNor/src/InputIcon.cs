@@ -20,7 +20,7 @@ public partial class InputIcon : MonoBehaviour
         inputUpdate.OnInputSchemeChanged -= UpdateGlobalVars;
     }
 
-    private void Awake()
+    private void OnEnable()
     {
         inputUpdate.OnInputSchemeChanged += UpdateGlobalVars;
     }

@@ -8,10 +8,8 @@ public class PlayerInputKeyboardCpointer : MonoBehaviour
     public InputUpdate playerInput;
 
     [SerializeField] private SpriteRenderer sprite;
-    private void Awake()
+    private void OnEnable()
     {
-        // These subscriptions are made in Awake but removed in OnDisable, so re-enabling the
-        // object does not subscribe again.
         playerInput.OnKeyboardCoursorPositionChanged += UpdatePosition;
         playerInput.OnNoKeyboardCoursorInput += NoInput;
     }
