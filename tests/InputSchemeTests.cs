@@ -70,6 +70,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AKeyPressedWhileTheMouseIsInUseKeepsTheMouseScheme()
+        {
+            BuildScene(InputScheme.MouseAndKeyboard);
+            changes.Clear();
+
+            for (int i = 0; i < 2; i++)
+            {
+                Mouse.current.SetDelta(new Vector2(4, 0));
+                Keyboard.current.Press(Key.Digit1);
+                Engine.Frame();
+            }
+            Assert.Empty(changes);
+            Assert.Equal(InputScheme.MouseAndKeyboard, input.currentScheme);
+        }
+
+        [Fact]
         public void TargetingNeedsTheTargetButtonWithTheMouseAndTheAimAxisOtherwise()
         {
             BuildScene(InputScheme.KeyboardOnly);

@@ -198,11 +198,11 @@ public class InputUpdate : MonoBehaviour
         InputScheme oldScheme = currentScheme;
 
         // PRIORITY-ORDER START (the order of conditionals matter)
-        if (currentScheme != InputScheme.Gamepad && GamepadWasUsed())
+        if (GamepadWasUsed())
         {
             currentScheme = InputScheme.Gamepad;
         }
-        else if (currentScheme != InputScheme.MouseAndKeyboard && MouseWasUsed())
+        else if (MouseWasUsed())
         {
             currentScheme = InputScheme.MouseAndKeyboard;
         }
