@@ -44,7 +44,10 @@ public class EffectsObserver : MonoBehaviour
             a.gameObject.SetActive(false);
             collectFeedbackP.Add(a);
         }
+    }
 
+    private void OnEnable()
+    {
         DamageHandler.OnGotHurt += GotHurtText;
     }
 

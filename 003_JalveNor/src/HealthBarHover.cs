@@ -11,8 +11,8 @@ public class HealthBarHover : MonoBehaviour
     void Start()
     {
         healthBar.Hide();
-        // The countdown bar may be unassigned, hence the null-conditional calls.
-        countdownBar?.Hide();
+        // The countdown bar may be unassigned, hence the checks.
+        if (countdownBar) countdownBar.Hide();
     }
 
     public void Show(bool input)
@@ -20,13 +20,13 @@ public class HealthBarHover : MonoBehaviour
         if(input)
         {
             healthBar.Show();
-            countdownBar?.Show();
+            if (countdownBar) countdownBar.Show();
         }
 
         else
         {
             healthBar.Hide();
-            countdownBar?.Hide();
+            if (countdownBar) countdownBar.Hide();
         }
     }
 }
