@@ -28,11 +28,12 @@ public class InteractableSetActiveSwitch : MonoBehaviour, IInteractor
         {
             foreach (GameObject go in elementsToActivate)
             {
-                go.SetActive(isOn);
                 if (go == null)
                 {
                     Debug.LogError("WARNING NO DOOR ATTACHED TO " + transform.position.ToString());
+                    continue;
                 }
+                go.SetActive(isOn);
             }
             // Runs only when the array exists; with a null array the sprite keeps whatever the
             // prefab had.
@@ -70,7 +71,8 @@ public class InteractableSetActiveSwitch : MonoBehaviour, IInteractor
         UpdateVisuals(isOn);
         foreach (GameObject go in elementsToActivate)
         {
-            go.SetActive(isOn);
+            if (go != null)
+                go.SetActive(isOn);
         }
     }
 
@@ -92,9 +94,10 @@ public class InteractableSetActiveSwitch : MonoBehaviour, IInteractor
     /// </summary>
     private void OnDrawGizmos()
     {
-        foreach (GameObject go in elementsToActivate)
+        foreach (GameObject go in elementsToActivate ?? Array.Empty<GameObject>())
         {
-            Gizmos.DrawLine(transform.position, go.transform.position);
+            if (go != null)
+                Gizmos.DrawLine(transform.position, go.transform.position);
         }
         // switch is green if on, and red if off
         if (!isOn)
@@ -105,9 +108,10 @@ public class InteractableSetActiveSwitch : MonoBehaviour, IInteractor
         {
             Gizmos.color = Color.green;
         }
-        foreach (GameObject go in elementsToActivate)
+        foreach (GameObject go in elementsToActivate ?? Array.Empty<GameObject>())
         {
-            Gizmos.DrawSphere(go.transform.position, 0.5f);
+            if (go != null)
+                Gizmos.DrawSphere(go.transform.position, 0.5f);
         }
         Gizmos.DrawSphere(transform.position, 0.5f);
     }
