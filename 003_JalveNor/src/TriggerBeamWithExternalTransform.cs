@@ -44,7 +44,7 @@ public class TriggerBeamWithExternalTransform : TriggerBase
     {
         if (!isActive)
         {
-            yield return null;
+            yield break;
         }
 
         // Inactive during the beam coroutine, active again once it ends.
