@@ -32,6 +32,12 @@ public class UpgradeObserver : MonoBehaviour
         upgradeStorage.OnUpgradeDisabled += RemoveUpgrade;
     }
 
+    void OnDisable()
+    {
+        upgradeStorage.OnUpgradeDisabled -= RemoveUpgrade;
+        upgradeStorage.OnUpgradeActivated -= AddActiveUpgrade;
+    }
+
     private void Start()
     {
         GameEventManager.instance.OnEnemyFalls += EnemyKilled;
@@ -42,9 +48,6 @@ public class UpgradeObserver : MonoBehaviour
     {
         GameEventManager.instance.OnEnemyFalls -= EnemyKilled;
         GameEventManager.instance.OnEnemyKilled -= EnemyKilled;
-
-        upgradeStorage.OnUpgradeDisabled -= RemoveUpgrade;
-        upgradeStorage.OnUpgradeActivated -= AddActiveUpgrade;
     }
 
     public int GetLastRewardedKill(UpgradeData condition)
@@ -68,9 +71,9 @@ public class UpgradeObserver : MonoBehaviour
     /// </summary>
     public IEnumerator HandleUpgrades()
     {
-        foreach (var upgrade in activeUpgrades)
+        foreach (var upgrade in activeUpgrades.ToArray())
         {
-            if (upgrade.UpgradeCondition != null && upgrade.GetToolEffektModifier().upgradeType == UpgradeType.UpgradeTimer)
+            if (activeUpgrades.Contains(upgrade) && upgrade.UpgradeCondition != null && upgrade.GetToolEffektModifier().upgradeType == UpgradeType.UpgradeTimer)
             {
                 int howOftenWillUpgradeBeAplied = upgrade.UpgradeCondition.CanBeUsedSeveralTimes(this, upgrade);
 
