@@ -16,7 +16,7 @@ public class UpgradeHudDisplay : MonoBehaviour
 		observer.OnUpgradeLoadChanged += OnRefreshLoad;
 	}
 
-	private void OnDestroy()
+	private void OnDisable()
 	{
 		observer.OnUpgradesUpdated -= RefreshHud;
 		observer.OnUpgradeLoadChanged -= OnRefreshLoad;
