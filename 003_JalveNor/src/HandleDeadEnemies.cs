@@ -22,6 +22,14 @@ public abstract class HandleDeadEnemies : MonoBehaviour
         enemyCount = enemies.Count;
     }
 
+    private void OnDestroy()
+    {
+        foreach (var item in enemies)
+        {
+            item.OnNoMoreHealth -= SomeoneDied;
+        }
+    }
+
     private void SomeoneDied()
     {
         enemyCount -= 1;
