@@ -56,9 +56,10 @@ public class MarkFields : MonoBehaviour
         if (show && bullet.GetIsActive())
         {
             int i = 0;
-            // More than marks.Count danger positions would index past the list.
+            // Positions past the markers made so far are not shown.
             foreach (var position in bullet.GetDangerPositions())
             {
+                if (i >= marks.Count) break;
                 marks[i].SetActive(true);
                 marks[i].transform.position = position;
                 i++;
