@@ -109,7 +109,7 @@ public class WalkAreaDynamic : MonoBehaviour
 
     IEnumerable<Vector3Int> GetWalkablePos(Vector3Int basePos, Vector3Int direction, int distance)
     {
-        // Blocked tiles are skipped, not stopping the line, so marks can appear past an obstacle.
+        // The first blocked tile ends the line, so no marks appear past an obstacle.
         for (int i = 0; i <= distance; i++)
         {
             var pos = basePos + direction * i;
@@ -117,6 +117,10 @@ public class WalkAreaDynamic : MonoBehaviour
                 pos == myEntity.GetTilePos())
             {
                 yield return pos;
+            }
+            else
+            {
+                yield break;
             }
         }
     }
