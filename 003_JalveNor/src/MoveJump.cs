@@ -11,9 +11,8 @@ public class MoveJump : MovementBase
         Quaternion endLookDir, float progress)
     {
         float height = (Mathf.Sin(progress * Mathf.PI)) * 0.5f;
-        // This lerps from the current position rather than startPos, so the approach eases in and
-        // reaches endPos only when progress is 1.
-        entity.position = Vector3.Lerp(entity.transform.position, endPos, progress);
+        // Lerps from startPos, so the position follows progress evenly, halfway at the top of the hop.
+        entity.position = Vector3.Lerp(startPos, endPos, progress);
         // At progress 0 and 1 the height is 0, so the scale returns to one at both ends.
         entity.transform.localScale = Vector3.one + Vector3.one * height;
 
