@@ -25,10 +25,9 @@ public class TriggerBeam : TriggerBase
 
     protected override IEnumerator ExecuteTigger()
     {
-        // Waits only one frame, so it still beams when inactive.
         if (!isActive)
         {
-            yield return null;
+            yield break;
         }
 
         if (!cameraFade)
