@@ -96,6 +96,35 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void AHallFightSetInactiveStartsNoFight()
+        {
+            Load();
+            Find<CombatTrigger>("HallFight").SetActive(false);
+            EnterTheHall();
+            Assert.Equal(0, combatStarts);
+            Assert.False(Grunt.isVisible);
+            Assert.True(HallDoor.IsOpen);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void APackWithEmptySlotsStartsItsFightAndEndsItWhenItsEnemiesAreDead()
+        {
+            Load();
+            DrivenBehaviour grunt = Grunt, shooter = Shooter;
+            CombatTrigger fight = Find<CombatTrigger>("HallFight");
+            fight.Set("pack", new Pack { enemies = new[] { grunt, null, shooter }, doors = new[] { null, HallDoor } });
+            fight.Init();                                       // as the level's start does
+            StartTheHallFight();
+            Assert.True(shooter.isVisible);
+            Hurt(grunt, 3);
+            Hurt(shooter, 2);
+            Assert.Equal(1, combatEnds);
+            Assert.True(HallDoor.IsOpen);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         /// <summary>Enters the hall and waits out its intro: the fight runs.</summary>
         void StartTheHallFight()
         {

@@ -46,8 +46,8 @@ public class CombatTrigger : TriggerBase, ISave
             if (enemie == null)
             {
                 Debug.LogError(transform.name + "enemy is null");
+                continue;
             }
-            // Runs even after the null log above, so a null enemy throws here.
             enemie.SetIsActive(false);
             enemie.SetVisible(false);
             initPositions.Add(enemie.GetComponent<MapEntity>().GetTilePos());
@@ -75,13 +75,13 @@ public class CombatTrigger : TriggerBase, ISave
     }
 
     /// <summary>
-    /// yield return null only waits one frame, so an inactive trigger still starts combat.
+    /// An inactive trigger starts no combat.
     /// </summary>
     protected override IEnumerator ExecuteTigger()
     {
         if (!isActive)
         {
-            yield return null;
+            yield break;
         }
         // Enemies start the fight on a random permutation of their initial tiles.
         ShufflePAckPositions();
@@ -89,15 +89,17 @@ public class CombatTrigger : TriggerBase, ISave
     }
 
     /// <summary>
-    /// Needs initPositions at least as long as pack.Enemies, which Init ensures only if enemies
-    /// were not added afterwards.
+    /// Needs a recorded position for every enemy of pack.Enemies, which Init ensures only if enemies
+    /// were not added afterwards; empty slots are skipped, as Init skips them.
     /// </summary>
     private void ShufflePAckPositions()
     {
         Helper.Shuffle(initPositions);
+        int p = 0;
         for (int i = 0; i < pack.Enemies.Length; i++)
         {
-            pack.Enemies[i].BeamTo(initPositions[i]);
+            if (pack.Enemies[i] == null) continue;
+            pack.Enemies[i].BeamTo(initPositions[p++]);
         }
     }
 

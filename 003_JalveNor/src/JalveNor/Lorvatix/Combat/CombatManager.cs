@@ -56,9 +56,9 @@ namespace JalveNor.Lorvatix.Combat
 
             // find all unvisited enemies to Vorstell them
             List<AiSettingsContainer> enemiesThatNeedVorstellung = new List<AiSettingsContainer>();
-            // Unlike the loop above, this reads the enemies array without a null check.
             foreach (DrivenBehaviour enemy in pack.enemies)
             {
+                if (enemy == null) continue;
                 AiSettingsContainer container = enemy.GetComponent<AiSettingsContainer>();
 
                 // UniqueID marks an enemy type as introduced, so each type is introduced only once
@@ -122,11 +122,13 @@ namespace JalveNor.Lorvatix.Combat
         {
             foreach (var door in activePack.doors)
             {
+                if (door == null) continue;
                 door.OpenDoor();
             }
 
             foreach (var enemy in activePack.enemies)
             {
+                if (enemy == null) continue;
                 enemy.OnDied -= PackMemberDied;
             }
 
@@ -139,7 +141,7 @@ namespace JalveNor.Lorvatix.Combat
         {
             foreach (var enemy in activePack.enemies)
             {
-                if (!enemy.isDead)
+                if (enemy != null && !enemy.isDead)
                     return false;
             }
 
