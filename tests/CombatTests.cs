@@ -125,6 +125,18 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        [Fact]
+        public void ADeadPooledEnemyHiddenAgainByASaveGoesBackToItsPoolOnce()
+        {
+            Load();
+            var pool = new UnityEngine.Pool.ObjectPool<GameObject>(() => null);
+            Grunt.InitPoolable(pool);
+            Grunt.Appear();
+            Grunt.SetDead();
+            Grunt.ApplySave(Grunt.GetSaveInfos());
+            Assert.Equal(1, pool.CountInactive);
+        }
+
         /// <summary>Enters the hall and waits out its intro: the fight runs.</summary>
         void StartTheHallFight()
         {

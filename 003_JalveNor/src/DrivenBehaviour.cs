@@ -317,6 +317,7 @@ public class DrivenBehaviour : Driven, IFreezeable, ITempSaveable, IPoolable
 
     public override void SetVisible(bool _vis)
     {
+        bool wasVisible = isVisible;
         foreach(var obj in visableObj)
         {
             if(obj == null)
@@ -343,9 +344,9 @@ public class DrivenBehaviour : Driven, IFreezeable, ITempSaveable, IPoolable
             col.enabled = _vis;
         }
         OnSetVisible?.Invoke(_vis);
-        // Hiding an enemy that belongs to a pool also returns it to the pool, so SetDead and
-        // ApplySave with an invisible state both release it.
-        if(pool!=null && !_vis)
+        // Hiding a shown enemy that belongs to a pool also returns it to the pool; one already
+        // hidden, e.g. dead when a save with an invisible state is applied, is not released again.
+        if(pool!=null && !_vis && wasVisible)
             pool.Release(this.gameObject);
 
 
