@@ -205,6 +205,7 @@ namespace Tests
             Assert.All(drawn, e => Assert.Contains(pack.enemies, d => e.name == d.enemy.name + "(Clone)"));
             Assert.Equal(new[] { V(10, 0), V(10, 4) }, drawn.Select(e => e.GetComponent<MapEntity>().GetTilePos()));
             Assert.All(drawn, e => Assert.True(e.isVisible && e.GetIsActive()));
+            Assert.All(drawn, e => Assert.Contains(e, Object.FindObjectOfType<DriverLinearv02>().EnemieList));
             Assert.False(Find<Door>("ExitDoor").IsOpen);
 
             foreach (DrivenBehaviour enemy in drawn) Hurt(enemy, 5);

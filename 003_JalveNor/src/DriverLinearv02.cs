@@ -322,8 +322,7 @@ public class DriverLinearv02 : MonoBehaviour, IWorldDriver
 
         Driven[] newDrivens = new Driven[drivens.Length + 1];
 
-        // Only the old entries are added to the enemy list here; the new driven is picked up by
-        // the next AddDriven call.
+        // The old entries enter the enemy list in this loop and the new driven after it, each once.
         for (int i = 0; i < drivens.Length; i++)
         {
             newDrivens[i] = drivens[i];
@@ -336,6 +335,9 @@ public class DriverLinearv02 : MonoBehaviour, IWorldDriver
         }
 
         newDrivens[newDrivens.Length - 1] = drivenToAdd;
+        DrivenBehaviour added = drivenToAdd.GetComponent<DrivenBehaviour>();
+        if (added && !enemieList.Contains(added))
+            enemieList.Add(added);
         drivens = newDrivens;
         // Init runs after the driven is in the array.
         drivenToAdd.Init();
