@@ -98,6 +98,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ALeverRestoredOpenOpensItsDoorAndALeverWithAnEmptySlotStillMovesItsDoor()
+        {
+            Load(Vault.Scene);
+            var lever = Find("DoorLever").GetComponent<JalveNor.Interactables.InteractableDoorTrigger>();
+            lever.RestorePersistentState(false);                // a save of the lever pulled open
+            Assert.False(MapManager.instance.IsSolid(Vault.LeverDoor));
+            Assert.Contains("sprite DoorLever: LeverOn at (6, 1, 5)", Look());
+
+            lever.Set("doorElements", new[] { null, ((Door[])lever.Get("doorElements"))[0] });
+            Play(Times(5, "right"));
+            Play("up", "interact", "up", "up", "right", "interact");
+            Assert.True(MapManager.instance.IsSolid(Vault.LeverDoor));
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void TheKeyDoorOpensWithItsKeyWhichItUsesUpAndTheLeverOpensAndClosesItsDoor()
         {
             Load(Vault.Scene);

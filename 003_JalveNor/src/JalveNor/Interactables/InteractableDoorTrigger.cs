@@ -21,8 +21,8 @@ namespace JalveNor.Interactables
         [SerializeField] KeyEnums keyNeeded;
 
         /// <summary>
-        /// Pushes the serialized closed flag to every door so scene state and sprite match at load;
-        /// null slots are logged and skipped.
+        /// Pushes the closed flag to every door so scene state and sprite match it, at load and when
+        /// a save is restored; null slots are logged and skipped.
         /// </summary>
         private void Awake()
         {
@@ -109,6 +109,7 @@ namespace JalveNor.Interactables
 
             foreach (var item in doorElements)
             {
+                if (item == null) continue;
                 if (!closed)
                 {
                     item.OpenDoor();
@@ -166,6 +167,7 @@ namespace JalveNor.Interactables
         public void RestorePersistentState(object state)
         {
             this.closed = (bool)state;
+            Awake();
         }
 
         public object CapturePersistantState()
