@@ -252,7 +252,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheAimStickRevealsTheEnemiesInItsConeAndTurningItHidesThemAgain()
+        public void TheAimStickRevealsTheEnemiesInItsConeAndTurningItCancellingOrLettingGoHidesThemAgain()
         {
             Load(Arena.Scene);
             DrivenBehaviour[] enemies = Object.FindObjectsOfType<DrivenBehaviour>();
@@ -267,8 +267,15 @@ namespace Tests
             Command("reveal", "down");
             Assert.False(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
             Assert.False(far.transform.Find("AttackInfo").gameObject.activeSelf);
+            Command("reveal", "right");
             Command("reveal");
             Assert.False(Shown("line RevealCone"));
+            Assert.False(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
+            Command("reveal", "right");
+            Assert.True(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
+            InputSystem.actions.FindAction("Aim").SetValue(new Vector2(0.1f, 0));   // the stick let go, short of its rest
+            Engine.Frames(3);
+            Assert.False(grunt.transform.Find("AttackInfo").gameObject.activeSelf);
             Assert.Empty(Engine.Exceptions);
         }
     }

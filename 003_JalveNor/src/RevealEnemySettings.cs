@@ -12,7 +12,6 @@ public class RevealEnemySettings : MonoBehaviour
     [SerializeField] private InputActionReference aimAction; 
     [SerializeField] private InputActionReference cancelAimAction; 
     [SerializeField] LineRenderer line;
-    private ShowAllEnemyInfos currentEnemyRevealed;
     private Vector3 aimDir;
     private Vector3 lastAimDir;
     private IEnumerable<ShowAllEnemyInfos> currentEnemyInfos;
@@ -59,12 +58,10 @@ public class RevealEnemySettings : MonoBehaviour
 
     private void Aiming(InputAction.CallbackContext context)
     {
-        // Stick magnitude under 0.2 counts as released; this only clears currentEnemyRevealed, not
-        // the enemies shown in currentEnemyInfos.
-        if (context.ReadValue<Vector2>().magnitude < 0.2f && this.currentEnemyRevealed != null)
+        // Stick magnitude under 0.2 counts as released and hides the enemies shown.
+        if (context.ReadValue<Vector2>().magnitude < 0.2f && this.currentEnemyInfos != null)
         {
-            this.currentEnemyRevealed.ShowAll(false);
-            currentEnemyRevealed = null;
+            HideRevealed();
 
             return;
         }
@@ -103,16 +100,28 @@ public class RevealEnemySettings : MonoBehaviour
                 enemyInfo.ShowAll(true);
             }
 
-            // Updated only after revealing, so a released stick followed by the same direction
-            // will not reveal again until the direction changes.
+            // Updated only after revealing; hiding clears it, so the same direction reveals again.
             this.lastAimDir = this.aimDir;
         }
     }
 
     private void CancelShow(InputAction.CallbackContext context)
     {
-        currentEnemyRevealed?.ShowAll(false);
+        HideRevealed();
         this.line.enabled = false;
+    }
+
+    private void HideRevealed()
+    {
+        if (this.currentEnemyInfos != null)
+        {
+            foreach (ShowAllEnemyInfos enemyInfo in this.currentEnemyInfos)
+            {
+                enemyInfo.ShowAll(false);
+            }
+        }
+        this.currentEnemyInfos = null;
+        this.lastAimDir = Vector3.zero;
     }
 
     /// <summary>
