@@ -151,8 +151,8 @@ public class ShopManager : MonoBehaviour
         this.itemNameLoc.GetComponent<TMPro.TextMeshProUGUI>().text = "";
     }
     /// <summary>
-    /// Hovering also sets selectedItem, and Buy prices and collects from that slot. A purchase
-    /// therefore relies on a hover having happened first.
+    /// Hovering also sets selectedItem, as a click does, and Buy prices and collects from that
+    /// slot.
     /// </summary>
     private void ShopItemHover(ShopItem shopItem)
     {
@@ -209,6 +209,7 @@ public class ShopManager : MonoBehaviour
     {
         if (_shopItem.Item != null)
         {
+            selectedItem = _shopItem;
             Buy(_shopItem.Item);
         }
     }
