@@ -163,6 +163,19 @@ namespace Tests
             Assert.False(Drinks.Get(Drinks.Zap).CanCollect(Player.GetComponent<IToolUser>()));
         }
 
+        [Fact]
+        public void ABagSlotsPartlyUsedDrinkKeepsItsAmountOverARestart()
+        {
+            Start();
+            Do(Times(5, "right").Concat(new[] { "slot 1", "aim up", "confirm", "bag", "drag BagSlot1 DrinkSlot1", "bag" }).ToArray());
+            int left = Slot("BagSlot1").CurrAmmount;
+            Assert.True(left < Slot("BagSlot1").Tool.MaxAmmount);
+            Object.FindObjectOfType<SavingSystem>().Save();     // as the level end does
+            Start();
+            Assert.Equal(left, Slot("BagSlot1").CurrAmmount);
+            Assert.Empty(Engine.Exceptions);
+        }
+
         // ---- job 3: equipping upgrades ----
 
         [Fact]

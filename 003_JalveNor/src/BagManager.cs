@@ -72,20 +72,21 @@ public class BagManager : MonoBehaviour, ISave
         for (int i = 0; i < bagSlots.Length; i++)
         {
 
-            // Slots beyond the saved list keep their contents.
+            // Slots beyond the saved list are emptied.
             if (i >= stateDict.saveAbleDrinks.Length)
             {
-                return;
+                bagSlots[i].Empty();
+                continue;
             }
 
             // Saved entries are packed without gaps, so saved entry i goes to slot i even when it
             // was saved from a later slot.
             string uniqueID = stateDict.saveAbleDrinks[i].toolID;
-            // Only the tool id is used on restore; the saved amount is not passed on here.
             ToolBase toolData = convertHelper.ConvertSaveAble(uniqueID, toolDataBase, spriteDataBase);
 
             // Zuweisung der Daten
             bagSlots[i].SetupSlotContent(toolData, false, true);
+            bagSlots[i].SetAmmount(stateDict.saveAbleDrinks[i].ammount);
         }
     }
 
