@@ -304,5 +304,16 @@ namespace Tests
             Assert.Equal(new Vector3Int(9, 9, 9), ((SharedVector3Int)Tree(grunt).GetVariable("myPos")).Value);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void AFlyingTextReusedWhileItFadesShowsItsNewTextAtFullAlpha()
+        {
+            Load();
+            FxManager.instance.PlayerIngameText(V(2, 1), "!");
+            Engine.RunSeconds(1);                                 // the first label has begun to fade
+            for (int i = 0; i < 5; i++) FxManager.instance.PlayerIngameText(V(2, 1), "?");   // the fifth reuses it
+            Engine.RunSeconds(0.5f);                              // still rising: nothing fades yet
+            Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, Object.FindObjectsOfType<TMPro.TextMeshPro>().Where(t => t.text == "?").Select(t => t.alpha));
+        }
     }
 }

@@ -24,7 +24,7 @@ public class FlyingTextLocalized : MonoBehaviour
         // previous tween lets a reused label restart cleanly.
         currentTween = transform.DOMoveZ(_pos.z + Random.Range(1.5f, 3f), 0.8f).OnComplete(() =>
         {
-            label.DOFade(0f, 2.5f);
+            currentTween = label.DOFade(0f, 2.5f);
         });
     }
 }

@@ -25,7 +25,7 @@ public class IngameFlyingText : MonoBehaviour
         // s fade.
         currentTween = transform.DOMoveZ(_pos.z + UnityEngine.Random.Range(1.5f, 3f), 0.8f).OnComplete(() =>
         {
-            label.DOFade(0f, 2.5f);
+            currentTween = label.DOFade(0f, 2.5f);
         });
     }
     public void Init(Vector3 _pos, string _text)
