@@ -305,5 +305,16 @@ namespace Tests
             Find("Walker1").GetComponent<IToolDamage>().RemoveCompleteHealth(1, null);
             Assert.Equal(DrinkLab.WalkerHealth - 3, Health("Walker1"));
         }
+
+        [Fact]
+        public void MarkingFewerFieldsThanThePoolHoldsHidesTheOtherMarkers()
+        {
+            Load();
+            ToolFeedback feedback = Player.GetComponent<ToolFeedback>();
+            feedback.MarkFields(new List<Vector3Int> { V(5, 1, 3), V(6, 1, 2) }, MarkStates.INRANGE);
+            feedback.MarkFields(new List<Vector3Int> { V(4, 1, 2) }, MarkStates.DANGER);
+            Engine.Frames(3);
+            Assert.Equal(new[] { "sprite Mark(Clone): Danger at (4, 1, 2)" }, Look().Where(l => l.StartsWith("sprite Mark(Clone)")));
+        }
     }
 }

@@ -24,8 +24,7 @@ public class ToolFeedback : MonoBehaviour
     }
 
     /// <summary>
-    /// Every pooled marker gets the same state; markers past the list's end stay where they were,
-    /// so with a visible state they show at stale positions.
+    /// Every listed position gets the same state; markers past the list's end are hidden.
     /// </summary>
     public void MarkFields(List<Vector3Int> posToBeAffected, MarkStates markState)
     {
@@ -38,7 +37,7 @@ public class ToolFeedback : MonoBehaviour
             }
             else
             {
-                markPool[i].Show(markState);
+                markPool[i].Show(MarkStates.OFF);
             }
         }
     }
