@@ -307,5 +307,19 @@ namespace Tests
             Assert.InRange(drops, 60, 100);
             Assert.Empty(Engine.Exceptions);
         }
+
+        [Fact]
+        public void APopupThatWaitsForAClickOutlastsThePressThatOpenedIt()
+        {
+            Load("Vault");
+            System.Collections.IEnumerator OpenOnThePressesFrame() { yield return null; PopUpText.instance.ShowPopup("Read me", 2, null, true); }
+            PopUpText.instance.StartCoroutine(OpenOnThePressesFrame());
+            Input.Press("return");
+            Engine.Frames(3);
+            Assert.Contains("text PopUpLabel: Read me", Look());
+            Input.Press("return");
+            Engine.Frames(2);
+            Assert.DoesNotContain("text PopUpLabel: Read me", Look());
+        }
     }
 }

@@ -18,11 +18,12 @@ public class PopUpText : MonoBehaviour
     }
 
     /// <summary>
-    /// A new popup cancels the running one; its text is simply overwritten, but a hint image it
-    /// enabled stays visible unless the new popup disables it.
+    /// A new popup cancels the running one; its text is simply overwritten, and a hint image it
+    /// enabled is hidden until the new popup shows its own.
     /// </summary>
     public void ShowPopup(string _text, float duration = 2, Sprite _hintSprite = null, bool waitForClick = false)
     {
+        hintImage.enabled = false;
         if (currentCoroutine != null)
             StopCoroutine(currentCoroutine);
 
@@ -48,10 +49,11 @@ public class PopUpText : MonoBehaviour
         }
 
         bool clicked = false;
+        // The key or click that opened the popup does not dismiss it: the check starts next frame.
+        yield return null;
         while (!clicked)
         {
-            // Any key or the Fire1 button dismisses the popup; a click on the same frame the popup
-            // opened is caught on the following frame.
+            // Any key or the Fire1 button dismisses the popup.
             if (Input.anyKeyDown || Input.GetButtonDown("Fire1"))
                 clicked = true;
             yield return null;
