@@ -315,5 +315,19 @@ namespace Tests
             Engine.RunSeconds(0.5f);                              // still rising: nothing fades yet
             Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, Object.FindObjectsOfType<TMPro.TextMeshPro>().Where(t => t.text == "?").Select(t => t.alpha));
         }
+
+        [Fact]
+        public void ForeshadowMarksShownBeforeThePoolGrowsAreStillHiddenByHide()
+        {
+            Load((Enemies.Shooter, V(6, 1)));
+            var marks = enemies[0].GetComponent<BulletForeshadowContainer>();
+            marks.Show(true, V(6, 1), Vector3Int.left, 1);
+            marks.Show(true, V(6, 1), new[] { V(5, 1), V(4, 1) });                                    // each Show needs more marks
+            marks.Show(true, V(6, 1), new[] { Vector3Int.left, Vector3Int.forward, Vector3Int.back }, 1);
+            marks.Show(true, V(6, 1), Vector3Int.left, 4);
+            Engine.RunSeconds(1);
+            marks.Hide();
+            Assert.False(ShownSprite("Foreshadow"));
+        }
     }
 }

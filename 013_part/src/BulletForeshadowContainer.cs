@@ -32,12 +32,10 @@ public class BulletForeshadowContainer : MonoBehaviour
 
     public void Show(bool show, Vector3Int startPos, Vector3Int direction, int length)
     {
-        // When the pool is too small it is replaced wholesale; marks created earlier are not
-        // destroyed and stay in the scene.
+        // When the pool is too small it grows; the marks created earlier stay in it.
         if (markPool.Count < length)
         {
-            markPool = new List<GameObject>();
-            for (int i = 0; i < length; i += 1)
+            for (int i = markPool.Count; i < length; i += 1)
             {
                 markPool.Add(Instantiate(markPrefab));
             }
@@ -76,8 +74,7 @@ public class BulletForeshadowContainer : MonoBehaviour
     {
         if (markPool.Count < length * directions.Length)
         {
-            markPool = new List<GameObject>();
-            for (int i = 0; i < length * directions.Length; i += 1)
+            for (int i = markPool.Count; i < length * directions.Length; i += 1)
             {
                 markPool.Add(Instantiate(markPrefab));
             }
@@ -130,8 +127,7 @@ public class BulletForeshadowContainer : MonoBehaviour
     {
         if (markPool.Count < positions.Length)
         {
-            markPool = new List<GameObject>();
-            for (int i = 0; i < positions.Length; i += 1)
+            for (int i = markPool.Count; i < positions.Length; i += 1)
             {
                 markPool.Add(Instantiate(markPrefab));
             }
