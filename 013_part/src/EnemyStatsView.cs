@@ -21,8 +21,7 @@ public class EnemyStatsView : MonoBehaviour
     [SerializeField] private DamageHandlerEnemy damageHandlerEnemy;
 
     /// <summary>
-    /// This subscribes in Awake but unsubscribes in OnDisable, so re-enabling does not subscribe
-    /// again.
+    /// This subscribes in Awake and unsubscribes in OnDestroy, so a disabled view stays subscribed.
     /// </summary>
     private void Awake()
     {
@@ -30,7 +29,7 @@ public class EnemyStatsView : MonoBehaviour
         damageHandlerEnemy.OnGotHit += UpdateHealth;
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         damageHandlerEnemy.OnGotHit -= UpdateHealth;
     }
