@@ -316,5 +316,20 @@ namespace Tests
             Engine.Frames(3);
             Assert.Equal(new[] { "sprite Mark(Clone): Danger at (4, 1, 2)" }, Look().Where(l => l.StartsWith("sprite Mark(Clone)")));
         }
+
+        [Theory]
+        [InlineData(Drinks.Shove)]
+        [InlineData(Drinks.Bomb)]
+        public void APushOnSeveralTilesPushesEachEntityOnThemOnce(string pushOf)
+        {
+            Load();
+            Drinks.Get(Drinks.Shove).effectStrategies = new[] { Drinks.Get(pushOf).effectStrategies.Last() };   // the drink's push
+            Drinks.Get(Drinks.Shove).targetStrategy = ScriptableObject.CreateInstance<TargetPattern>()   // every tile up to two away
+                .Set("boolPattern", Array2DEditor.Array2DBool.FromRows("xxxxx", "xxxxx", "xx.xx", "xxxxx", "xxxxx"));
+            Give(Drinks.Shove);
+            Play("aim up", "confirm");
+            Assert.Equal(V(5, 1, 4), Tile("Walker1"));
+            Assert.Equal(V(7, 1, 2), Tile("PushCrate"));
+        }
     }
 }

@@ -13,7 +13,9 @@ public class EffectPushAway : EffecStrategy
 
     public override IEnumerator DoingEffectViaUser(ToolData data)
     {
-        // No null check on the affected tiles, so null tiles throw in GetPushables.
+        if (data.GetAffectedTiles() == null)
+            yield break;
+
         IEnumerable<ToolUpgrade> upgrades = data.GetUpgrades();
         int upgradePushAmmount = 0;
         if (upgrades != null) 
@@ -22,7 +24,9 @@ public class EffectPushAway : EffecStrategy
             upgradePushAmmount += item.pushIncrease;
         }
         
-        IEnumerable<IToolPush> affectables = GetPushables(data.GetAffectedTiles());
+        // Taken before any push moves them, so an entity pushed onto another affected tile is not
+        // pushed again.
+        IEnumerable<IToolPush> affectables = new List<IToolPush>(GetPushables(data.GetAffectedTiles()));
 
         List<Coroutine> runningPushes = new List<Coroutine>();
         MonoBehaviour runner = data.GetUser().GetUserGameObject().GetComponent<MonoBehaviour>();

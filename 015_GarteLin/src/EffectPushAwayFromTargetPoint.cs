@@ -13,22 +13,19 @@ public class EffectPushAwayFromTargetPoint : EffecStrategy
 
     public override IEnumerator DoingEffectViaUser(ToolData data)
     {
-        IEnumerable<IToolPush> affectables = GetPushables(data.GetAffectedTiles());
+        // Taken before any push moves them, so an entity pushed onto another affected tile is not
+        // pushed again.
+        IEnumerable<IToolPush> affectables = new List<IToolPush>(GetPushables(data.GetAffectedTiles()));
         Debug.Log("TRY TO PUSH");
         List<Coroutine> runningPushes = new List<Coroutine>();
         MonoBehaviour runner = data.GetUser().GetUserGameObject().GetComponent<MonoBehaviour>();
-        // The full pushable list is pushed once per affected tile, so with two tiles every entity
-        // gets two push coroutines.
-        foreach (MapTile tile in data.GetAffectedTiles())
+        foreach (IToolPush pushable in affectables)
         {
-            foreach (IToolPush pushable in affectables)
-            {
-                // Direction is from the effect start position, not from the target tile.
-                Vector3Int pushDir = VectorHelper.GetCardinalDirection((pushable.CurrentTilePos() - data.GetPosAtEffectStart()));
-                Debug.Log(pushDir);
-                Coroutine c = runner.StartCoroutine(pushable.PushMe(pushDir * pushLength));
-                runningPushes.Add(c);
-            }
+            // Direction is from the effect start position, not from the target tile.
+            Vector3Int pushDir = VectorHelper.GetCardinalDirection((pushable.CurrentTilePos() - data.GetPosAtEffectStart()));
+            Debug.Log(pushDir);
+            Coroutine c = runner.StartCoroutine(pushable.PushMe(pushDir * pushLength));
+            runningPushes.Add(c);
         }
 
         foreach (Coroutine c in runningPushes)
