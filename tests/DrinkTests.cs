@@ -331,5 +331,22 @@ namespace Tests
             Assert.Equal(V(5, 1, 4), Tile("Walker1"));
             Assert.Equal(V(7, 1, 2), Tile("PushCrate"));
         }
+
+        [Fact]
+        public void TheLoadingBubblePlaysIdleAfterLoadingAndAHideEndsAPendingAppear()
+        {
+            Load();
+            LoadingBubbleManager bubble = Find("LoadingBubble").GetComponent<LoadingBubbleManager>();
+            bool Plays(string clip) => bubble.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + clip);
+            bubble.TriggerState(BubbleState.Loading, 0);
+            bubble.TriggerState(BubbleState.Idle, 0);
+            Assert.True(Plays("BubbleIdle"));
+            bubble.TriggerState(BubbleState.Hide, 0);
+            bubble.TriggerState(BubbleState.Appear, 0);
+            bubble.TriggerState(BubbleState.Hide, 0);                // before the appear clip's second is over
+            Engine.RunSeconds(1.5f);
+            Assert.True(Plays("BubbleHide"));
+            Assert.Equal(BubbleState.Hide, bubble.CurrentState);
+        }
     }
 }

@@ -29,13 +29,15 @@ public class LoadingBubbleManager : MonoBehaviour
 
         BubbleData newBubbleData = bubbleSkins[newBubbleSkinID];
         BubbleData currentBubbleData = bubbleSkins[skinID];
+        // Any other state ends a running Appear, so its pending idle must not play over it.
+        if (newState != BubbleState.Appear) CancelInvoke(nameof(PlayIdleAfterAppear));
         // A skin change replays the new skin's clip even if the state is unchanged. With the same
         // skin, Appear is skipped while already appearing or idle.
         if (newState == BubbleState.Loading && newBubbleSkinID != skinID)
         {
             PlayAnimation(newBubbleData.loadingAnimationClip);
         }
-        else if (newState == BubbleState.Idle && currentState != BubbleState.Idle && skinID != newBubbleSkinID)
+        else if (newState == BubbleState.Idle && (currentState != BubbleState.Idle || skinID != newBubbleSkinID))
         {
             PlayAnimation(newBubbleData.idleAnimationClip);
         }

@@ -64,5 +64,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
+        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
     }
 }
