@@ -348,5 +348,15 @@ namespace Tests
             Assert.True(Plays("BubbleHide"));
             Assert.Equal(BubbleState.Hide, bubble.CurrentState);
         }
+
+        [Fact]
+        public void AMarkAskedOfTheMarkPoolBeforeItsStartIsNull()
+        {
+            Load();
+            ToolMarkPool pool = new GameObject("LatePool").AddComponent<ToolMarkPool>().Set("patternMark", Drinks.PatternMark);
+            Assert.Null(pool.GetMark());
+            Engine.Frames(1);
+            Assert.NotNull(pool.GetMark());
+        }
     }
 }

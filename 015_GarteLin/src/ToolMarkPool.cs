@@ -5,7 +5,7 @@ public class ToolMarkPool : MonoBehaviour
 {
     [SerializeField] TargetMark patternMark;
 
-    List<TargetMark> markPool;
+    List<TargetMark> markPool = new List<TargetMark>();
 
     public static ToolMarkPool instance;
 
