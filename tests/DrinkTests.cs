@@ -358,5 +358,20 @@ namespace Tests
             Engine.Frames(1);
             Assert.NotNull(pool.GetMark());
         }
+
+        [Fact]
+        public void TheToolInfoPopupShowsTheDescriptionAndOutlastsThePressThatOpenedIt()
+        {
+            Load();
+            ToolShowInfoPopup info = Find("ToolInfo").GetComponent<ToolShowInfoPopup>();
+            System.Collections.IEnumerator OpenOnThePressesFrame() { yield return null; info.ShowPopup(Drinks.Get(Drinks.Zap)); }
+            Storage.StartCoroutine(OpenOnThePressesFrame());
+            Input.Press("return");
+            Engine.RunSeconds(1.5f);
+            Assert.Contains("text ToolInfoDescription: SHOP DESCRIPTION", Look());
+            Input.Press("return");                                  // the next press closes it
+            Engine.RunSeconds(1);
+            Assert.DoesNotContain(Look(), l => l.StartsWith("text ToolInfo"));
+        }
     }
 }

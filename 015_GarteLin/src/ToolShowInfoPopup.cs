@@ -31,11 +31,12 @@ public class ToolShowInfoPopup : MonoBehaviour
         tweenTransform.anchoredPosition = Vector2.zero;
         tweenTransform.DOScale(Vector3.one, 1f).SetEase(Ease.OutBounce);
         labelToolName.text = tool.ItemName;
-        labelToolDescription.text = tool.ItemName;
+        labelToolDescription.text = tool.GetShopDescription();
         bool clicked = false;
 
 
         // Waits at least one frame, then closes on the first key or Fire1 press.
+        yield return null;
         while (!clicked)
         {
             if (Input.GetButtonDown("Fire1") || Input.anyKeyDown)
