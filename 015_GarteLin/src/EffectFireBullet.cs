@@ -17,9 +17,7 @@ public class EffectFireBullet: EffecStrategy{
             Debug.Log(data.GetAffectedTiles());
             foreach (MapTile target in data.GetAffectedTiles())
             {
-                // This reads TilePos before the null check below, so a null tile throws here
-                // before that check is reached.
-                Debug.Log(target.TilePos);
+                Debug.Log(target?.TilePos);
                 if (target != null)
                 {
 
