@@ -127,11 +127,11 @@ public class TargetSingleInRange : TargetBase
         if (mustBeInLineOfSight) availableTiles = FilterLineOfSight(availableTiles, data.playerPosAtEffectStart, layerMask, true);
 
         // The missed tiles are the union of tiles failing ground, free or sight, taken whatever
-        // the must flags say. The sight check runs on the already filtered available tiles.
+        // the must flags say.
         var unavailableTiles = GetTilesArround(data.playerPosAtEffectStart, directions);
         var notAvailableByFloor = FilterGrounded(unavailableTiles, false);
         var notAvailableByFree = FilterWalkable(unavailableTiles, false);
-        var notAvailableByView = FilterLineOfSight(availableTiles, data.playerPosAtEffectStart, layerMask, false);
+        var notAvailableByView = FilterLineOfSight(unavailableTiles, data.playerPosAtEffectStart, layerMask, false);
 
         // Union removes duplicates, so a tile failing several checks is marked only once.
         unavailableTiles = notAvailableByFloor.Union(notAvailableByFree).Union(notAvailableByView);
