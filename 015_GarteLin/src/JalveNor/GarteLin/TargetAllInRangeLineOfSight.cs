@@ -28,8 +28,10 @@ namespace JalveNor.GarteLin
 
         private IEnumerable<MapTile> GetDamagableInRange(Vector3 point)
         {
-            // Half extents of searchRadius make the box cover 2 times searchRadius per side.
-            var hits = Physics.BoxCastAll(point, new Vector3(searchRadius, 1, searchRadius), Vector3.up);
+            // Half extents of searchRadius make the box cover 2 times searchRadius per side; it is not
+            // swept, so only what the box overlaps counts.
+            var hits = Physics.BoxCastAll(point, new Vector3(searchRadius, 1, searchRadius), Vector3.up, Quaternion.identity, 0,
+                Physics.DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
             foreach (var hit in hits)
             {
                 var isMapEntity = hit.transform.GetComponent<MapEntity>();
