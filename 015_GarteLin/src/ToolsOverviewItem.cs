@@ -38,7 +38,7 @@ public class ToolsOverviewItem : MonoBehaviour
             }
         }
 
-        if (loadModifier != 0 || damageModifier != 0)
+        if (loadModifier != 0 || damageModifier != 0 || areaModifier != 0)
         {   
             description += "\n"+" AKTIVE UPGRADES:";
 
