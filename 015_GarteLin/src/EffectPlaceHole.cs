@@ -6,10 +6,13 @@ using UnityEngine;
 public class EffectPlaceHole : EffecStrategy
     {
     /// <summary>
-    /// Unlike most effects there is no null check, so null affected tiles throw here.
+    /// Does nothing without affected tiles, as most effects.
     /// </summary>
     public override IEnumerator DoingEffectViaUser(ToolData data)
     {
+        if (data.GetAffectedTiles() == null)
+            yield break;
+
         foreach(var item in data.GetAffectedTiles()) {
 
             // The hole goes in the tile below the target, and only if that tile is solid.
