@@ -36,7 +36,9 @@ public class EffectAwayFromTarget : EffecStrategy
         fxInstance.transform.position = data.GetUser().GetPosition();
         fxInstance.Play();
 
-        IEnumerable<IToolPush> affectables = GetPushables(data.GetAffectedTiles());
+        // Taken before any push moves them, so an entity pushed onto another affected tile is not
+        // pushed again.
+        IEnumerable<IToolPush> affectables = new List<IToolPush>(GetPushables(data.GetAffectedTiles()));
 
         List<Coroutine> runningPushes = new List<Coroutine>();
         // Pushes run as coroutines on the user's object, since this asset cannot start coroutines
