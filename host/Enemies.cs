@@ -1,8 +1,8 @@
 // Host: the enemy kinds, standing in for their prefab files. Each kind is one GameObject with its map entity,
 // AI settings (patterns, walk path, wait time, bullet, damage, health), health bar and damage handler, driven
-// behaviour with its movement asset, and a behaviour tree built here from the game's own tasks (002_part), as
+// behaviour with its movement asset, and a behaviour tree built here from the game's own AI tasks, as
 // the tree asset would hold it, with the parts its tasks talk to (marks, foreshadows, cooldown bar, spawners).
-// Every task class of 002_part sits in one of the four trees. Areas place the kinds with Place; the level's
+// Every AI task class sits in one of the four trees. Areas place the kinds with Place; the level's
 // enemy packs (Packs) name them too. The prefabs are built once and kept under Engine.PrefabRoot until the engine
 // is reset.
 using System.Linq;

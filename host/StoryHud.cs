@@ -1,7 +1,7 @@
 // Host: the story parts of every level's HUD and of the player prefab, standing in for their place in the scene
 // files: the cutscene text box, the Vorsteller card, the hint windows with their observer and close queue, the
 // narration presenters and the reactive narrator; on the player the control hint and the new-item popup.
-// Their texts come from the string tables Tutorial (003_JalveNor/Localization) and Narration (010_part/Localization).
+// Their texts come from the string tables Tutorial and Narration (Assets/Localization).
 using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
