@@ -111,10 +111,10 @@ public class AiSettingsContainer : MonoBehaviour {
     // walkPath
     if (walkPath != null) {
       Vector3 lastPoint = transform.position;
-      foreach (Vector3 i in walkPath) {
+      foreach (Vector3 offset in walkPath) {
         // Each walkPath entry is an offset from the previous point, so the path is drawn as a
         // chain starting at the enemy.
-        Vector3 newPoint = lastPoint + i;
+        Vector3 newPoint = lastPoint + offset;
         Gizmos.DrawLine(lastPoint, newPoint);
         lastPoint = newPoint;
       }
@@ -126,48 +126,49 @@ public class AiSettingsContainer : MonoBehaviour {
   /// bullet, Steer with 1 step, four move cells and modifier 0 give 6 + 1 + 8 + 8 + 12 + 4 = 39.
   /// </summary>
   public float Level() {
-    float baseValue = 2f;
+    float healthWeight = 2f;
 
-    float fourth = 6f;
-    float fifth = 1f;
-    float sixth = 1f;
-    float seventh = 1f;
-    float eigth = 2f;
-    float nineth = 1f;
+    float bulletWeight = 6f;
+    float bulletDamageShare = 1f;
+    float moveDirectionWeight = 1f;
+    float waitTimeWeight = 1f;
+    float attackCellWeight = 2f;
+    float damageWeight = 1f;
 
-    float leve = initHealth * baseValue;
+    float level = initHealth * healthWeight;
 
-    leve += damage * nineth; // damage of attack extra
+    level += damage * damageWeight; // damage of attack extra
 
     // patternAttack specific
-    if (patternAttack) leve += FieldAmmount(attackPattern) * eigth;
+    if (patternAttack) level += FieldAmmount(attackPattern) * attackCellWeight;
 
     // A wait time above 10 lowers the level.
-    leve += (10 - maxWaitTime) * seventh;
+    level += (10 - maxWaitTime) * waitTimeWeight;
 
     // if there is a bullet
     if (bullet) {
-      float bulletdamageGrouth = bullet.damage * bulletAmmount * fifth;
-      // fifth splits weight between bullet damage and speed; at 1 the speed term is zero.
-      float spawnrateGrouth = bullet.speed * bulletAmmount * (1f - fifth);
+      float bulletdamageGrouth = bullet.damage * bulletAmmount * bulletDamageShare;
+      // bulletDamageShare splits weight between bullet damage and speed; at 1 the speed term is
+      // zero.
+      float spawnrateGrouth = bullet.speed * bulletAmmount * (1f - bulletDamageShare);
 
       // For example, bullet damage 2 with 3 bullets adds 6 * 6 = 36.
-      leve += (bulletdamageGrouth + spawnrateGrouth) * fourth;
+      level += (bulletdamageGrouth + spawnrateGrouth) * bulletWeight;
     }
 
     // steps
     if (movement == Movement.Steer) {
       // Static movement adds nothing.
-      leve += 12 * walkSteps;
+      level += 12 * walkSteps;
     } else  if (movement == Movement.Random) {
-      leve += 10 * walkSteps;
+      level += 10 * walkSteps;
     }
 
-    leve += FieldAmmount(moveDirections) * sixth; // move directions
+    level += FieldAmmount(moveDirections) * moveDirectionWeight; // move directions
 
-    leve += levelModifier;
+    level += levelModifier;
 
-    return leve;
+    return level;
   }
 
   /// <summary>
@@ -184,14 +185,14 @@ public class AiSettingsContainer : MonoBehaviour {
   }
 
   int FieldAmmount(Array2DBool pattern) {
-    int v = 0;
+    int count = 0;
     foreach (var item in pattern) {
       if (item) {
-        v++;
+        count++;
       }
     }
 
-    return v;
+    return count;
   }
 
   /// <summary>
