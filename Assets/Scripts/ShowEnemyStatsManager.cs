@@ -108,9 +108,9 @@ public class ShowEnemyStatsManager : MonoBehaviour
 
         // Any upward scroll moves the selection by exactly one step per frame, whatever the scroll
         // amount.
-        float wheelBool = scrollInput.action.ReadValue<Vector2>().y;
+        float scrollY = scrollInput.action.ReadValue<Vector2>().y;
 
-        if (wheelBool > 0 || scrollUpButton.action.WasPerformedThisFrame())
+        if (scrollY > 0 || scrollUpButton.action.WasPerformedThisFrame())
         {
 
             selectionID++;
@@ -122,7 +122,7 @@ public class ShowEnemyStatsManager : MonoBehaviour
             Select(selectionID);
             showEnemyStatsVisualManager.UpdateActiveEnemies(currentEnemies, selectionID);
         }
-        else if (wheelBool < 0 || scrollDownButton.action.WasPerformedThisFrame())
+        else if (scrollY < 0 || scrollDownButton.action.WasPerformedThisFrame())
         {
             selectionID--;
             if (selectionID < 0)
@@ -182,12 +182,12 @@ public class ShowEnemyStatsManager : MonoBehaviour
         for (int i = drivenBehaviours.Count - 1; i >= 0; i--) // Go backwards to safely remove items
         {
             bool isInactive = !drivenBehaviours[i].GetIsActive();
-            bool x = Mathf.Abs(drivenBehaviours[i].transform.position.x - pos.x) < maxDistanceX;
-            bool z = Mathf.Abs(drivenBehaviours[i].transform.position.z - pos.z) < maxDistanceZ;
+            bool withinX = Mathf.Abs(drivenBehaviours[i].transform.position.x - pos.x) < maxDistanceX;
+            bool withinZ = Mathf.Abs(drivenBehaviours[i].transform.position.z - pos.z) < maxDistanceZ;
 
             // Drops enemies that are out of range on either axis or inactive, hiding their details
             // first so nothing stays shown.
-            if ((!x || !z) || isInactive)
+            if ((!withinX || !withinZ) || isInactive)
             {
                 drivenBehaviours[i].GetComponent<ShowAllEnemyInfos>()?.ShowAll(false);
 
