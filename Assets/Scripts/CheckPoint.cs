@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty marker component; nothing in the shown code reads it.
+/// Empty marker component; no script reads it.
 /// </summary>
 public class CheckPoint : MonoBehaviour
 {
