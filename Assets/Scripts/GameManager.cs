@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
         int enemyPackID = 0;
 
         Scene scene = SceneManager.GetActiveScene();
-        string name = scene.name;
+        string sceneName = scene.name;
         {
             // No break, so when a name occurs twice the last matching entry wins; with no match
             // both pack IDs stay 0.
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour
                     Debug.LogError("LEVEL NOT AVAILABLE OR MISSING");
                     continue;
                 }
-                if (level.LevelName() == name)
+                if (level.LevelName() == sceneName)
                 {
                     lootPackID = level.LootBagID;
                     enemyPackID = level.EnemyPackID;
@@ -229,8 +229,8 @@ public class GameManager : MonoBehaviour
             t.Init(lootLibrary.GetLootBagItems(lootPackID));
         }
 
-        JalveNor.Interactables.InteractableLootBox[] box = FindObjectsOfType<JalveNor.Interactables.InteractableLootBox>();
-        foreach (var t in box)
+        JalveNor.Interactables.InteractableLootBox[] lootBoxes = FindObjectsOfType<JalveNor.Interactables.InteractableLootBox>();
+        foreach (var t in lootBoxes)
         {
             t.Init(lootLibrary.GetLootBagItems(lootPackID));
         }
@@ -241,9 +241,9 @@ public class GameManager : MonoBehaviour
         // Birdbrain Start
         {
             List<PlayerManager> playerManagers = new List<PlayerManager>();
-            foreach (var player in player)
+            foreach (var playerObject in player)
             {
-                playerManagers.Add(player.GetComponent<PlayerManager>());
+                playerManagers.Add(playerObject.GetComponent<PlayerManager>());
             }
 
             driver.Init(playerManagers);
@@ -318,9 +318,9 @@ public class GameManager : MonoBehaviour
         StateManager.instance.ChangeState(GameStates.Gameplay);
     }
 
-    private void TriggerDeath(GameObject _playerStats, GameObject hurter)
+    private void TriggerDeath(GameObject deadPlayer, GameObject hurter)
     {
-        StartCoroutine(DeathSequence(_playerStats, hurter));
+        StartCoroutine(DeathSequence(deadPlayer, hurter));
     }
 
     /// <summary>
@@ -387,23 +387,23 @@ public class GameManager : MonoBehaviour
         LoadingManager.instance.LoadScene(sceneToLoad);
     }
 
-    IEnumerator DeathSequence(GameObject _playerStats, GameObject hurter)
+    IEnumerator DeathSequence(GameObject deadPlayer, GameObject hurter)
     {
         StateManager.instance.ChangeState(GameStates.Freeze);
 
         if (hurter != null)
         {
-            var ca = hurter.GetComponent<CombatArea>();
-            if (ca)
+            var combatArea = hurter.GetComponent<CombatArea>();
+            if (combatArea)
             {
-                ca.TriggerBlink();
+                combatArea.TriggerBlink();
             }
         }
 
         // Timeline: 1.5 s, death FX, 1.5 s, OnDeathStarted, 0.2 s, reset, 0.2 s, rewind; about 3.4
         // s before Gameplay resumes.
         yield return new WaitForSeconds(1.5f);
-        FxManager.instance.PlaySpriteFX(_playerStats.transform.position, SpriteFXTriggers.DEATH);
+        FxManager.instance.PlaySpriteFX(deadPlayer.transform.position, SpriteFXTriggers.DEATH);
         if (hurter)
         {
             FxManager.instance.PlaySpriteFX(hurter.transform.position, SpriteFXTriggers.DEATH);
@@ -418,8 +418,8 @@ public class GameManager : MonoBehaviour
         // Rewind comes after ResetAll, and drinks and health are refilled only after the rewind.
         GameEventManager.instance.Rewind();
         CameraFlash.instance.DoFlash();
-        _playerStats.GetComponent<DrinkStorage>().LoadAllDrinkstoTheMax();
-        _playerStats.GetComponent<PlayerStats>().SetStartHealthAfterDeath();
+        deadPlayer.GetComponent<DrinkStorage>().LoadAllDrinkstoTheMax();
+        deadPlayer.GetComponent<PlayerStats>().SetStartHealthAfterDeath();
         StateManager.instance.ChangeState(GameStates.Gameplay);
 
         OnDeathFinished?.Invoke();
