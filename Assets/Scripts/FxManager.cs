@@ -63,17 +63,17 @@ public class FxManager : MonoBehaviour
 
         for (int i = 0; i < poolSize; i++)
         {
-            var newGO = Instantiate(appearFX);
-            newGO.transform.SetParent(fxHolder.transform);
-            appearPool.Add(newGO);
+            var newAppear = Instantiate(appearFX);
+            newAppear.transform.SetParent(fxHolder.transform);
+            appearPool.Add(newAppear);
 
-            var newGO2 = Instantiate(explodeFX);
-            newGO2.transform.SetParent(fxHolder.transform);
-            explodePool.Add(newGO2);
+            var newExplode = Instantiate(explodeFX);
+            newExplode.transform.SetParent(fxHolder.transform);
+            explodePool.Add(newExplode);
 
-            var newGO3 = Instantiate(puffFX);
-            newGO3.transform.SetParent(fxHolder.transform);
-            puffPool.Add(newGO3);
+            var newPuff = Instantiate(puffFX);
+            newPuff.transform.SetParent(fxHolder.transform);
+            puffPool.Add(newPuff);
         }
 
         for (int i = 0; i < spriteFXPoolSize; i++)
