@@ -13,12 +13,12 @@ public class IngameFlyingText : MonoBehaviour
     /// Resets alpha, text and colour each time because pooled labels keep the faded state of their
     /// previous use.
     /// </summary>
-    public void Init(Vector3 _pos, string _text, Color _colorColor)
+    public void Init(Vector3 _pos, string _text, Color _color)
     {
         label.alpha = 1f;
         label.text = _text;
         transform.position = _pos;
-        label.color = _colorColor;
+        label.color = _color;
         currentTween?.Kill();
 
         // Same motion as the localized version: a random 1.5 to 3 unit rise over 0.8 s, then a 2.5
