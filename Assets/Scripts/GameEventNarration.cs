@@ -30,10 +30,10 @@ public class GameEventNarration : MonoBehaviour
         DrinkStorage.OnItemAdded -= ItemAdded;
     }
 
-    public void TriggerNarration( string s, string audioID, Action FinishedCallBack = null )
+    public void TriggerNarration( string text, string audioID, Action FinishedCallBack = null )
     {
-        CutsceneText.instance.SetText( s );
-        Debug.Log( "Set text " + s );
+        CutsceneText.instance.SetText( text );
+        Debug.Log( "Set text " + text );
 
         AudioController.Play( audioID );
 
