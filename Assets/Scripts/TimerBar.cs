@@ -7,7 +7,7 @@ public class TimerBar : MonoBehaviour
     public void UpdateBar(float _curValue,float _maxValue)
     {
         // A _maxValue of zero gives infinity or NaN.
-        float fillAmount = (float)_curValue / (float)_maxValue;
+        float fillAmount = _curValue / _maxValue;
         // Converts the fraction to degrees, so 0.5 clips at 180.
         spriteR.material.SetFloat("_RadialClip", fillAmount * 360f);
     }
