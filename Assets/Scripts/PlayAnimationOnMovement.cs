@@ -47,8 +47,8 @@ public class PlayAnimationOnMovement : MonoBehaviour
         // Animator runs only within stopDelay (0.5s) of the last step; otherwise speed is 0,
         // freezing the pose rather than resetting it. Before any step, lastStepTime is 0, so it
         // plays only for the first 0.5s of game time.
-        var isPlayerMoveDone = (Time.time - lastStepTime) < stopDelay;
+        var steppedRecently = (Time.time - lastStepTime) < stopDelay;
 
-        animator.speed = isPlayerMoveDone ? animationSpeed :  0;
+        animator.speed = steppedRecently ? animationSpeed :  0;
     }
 }
