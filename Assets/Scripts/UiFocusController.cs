@@ -36,12 +36,12 @@ public class UiFocusController : MonoBehaviour
     {
         // If several entries match the same state, the last matching entry wins. States with no
         // entry leave selection and navigation as they were.
-        foreach (var focusObject in focusTwins)
+        foreach (var twin in focusTwins)
         {
-            if (focusObject.gameState == gameState)
+            if (twin.gameState == gameState)
             {
-                eventSystem.SetSelectedGameObject(focusObject.focusObject);
-                eventSystem.sendNavigationEvents = focusObject.getInputEvents;
+                eventSystem.SetSelectedGameObject(twin.focusObject);
+                eventSystem.sendNavigationEvents = twin.getInputEvents;
             }
         }
     }
