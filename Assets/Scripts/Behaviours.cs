@@ -393,19 +393,19 @@ public class FilterLineOfSight : Action
             if (positionsToFilter.Value == null || positionsToFilter.Value.Length == 0)
                 return TaskStatus.Failure;
             
-            List<Vector3Int> video = new List<Vector3Int>();
+            List<Vector3Int> visiblePositions = new List<Vector3Int>();
             foreach (var targetPos in positionsToFilter.Value)
             {
                 if (FreeSightTo(myEntity.GetTilePos(), targetPos, layerMask))
                 {
-                        video.Add(targetPos);
+                        visiblePositions.Add(targetPos);
                 }
             }
 
             // Overwrites the shared array with only the tiles that can be seen. Success requires
             // at least one.
-            positionsToFilter.Value = video.ToArray();
-            if(video.Count > 0)
+            positionsToFilter.Value = visiblePositions.ToArray();
+            if(visiblePositions.Count > 0)
                 return TaskStatus.Success;
             return TaskStatus.Failure;
         }

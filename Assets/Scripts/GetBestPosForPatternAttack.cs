@@ -83,19 +83,19 @@ public class GetBestPosForPatternAttack : Action
     {
 
         // A set startPos replaces the entity's own tile as the origin for every evaluation below.
-        Vector3Int bugPos = myEntity.GetTilePos();
+        Vector3Int originPos = myEntity.GetTilePos();
         if (!startPos.IsNone)
         {
-            bugPos = startPos.Value;
+            originPos = startPos.Value;
         }
 
-        float distanceToTarget = EvaluateAttackPos(bugPos, aiSettingsContainer.AttackPattern);
-        bool alreadyCanAttack = CanAttackOnPos(bugPos);
-        float alreadyDistanceToTarget = Vector3.Distance(bugPos, MapManager.instance.GetPlayer().GetTilePos());
+        float distanceToTarget = EvaluateAttackPos(originPos, aiSettingsContainer.AttackPattern);
+        bool alreadyCanAttack = CanAttackOnPos(originPos);
+        float alreadyDistanceToTarget = Vector3.Distance(originPos, MapManager.instance.GetPlayer().GetTilePos());
 
         // The outputs default to "stay"; every return path below leaves them holding a valid
         // value.
-        movePos.Value = bugPos;
+        movePos.Value = originPos;
         moveDir.Value = Vector3Int.zero;
 
 
@@ -111,7 +111,7 @@ public class GetBestPosForPatternAttack : Action
         int index = 0;
         for (int i = 0; i < aiSettingsContainer.MoveDirections.Count; i++)
         {
-            Vector3Int aim = bugPos + aiSettingsContainer.MoveDirections[i];
+            Vector3Int aim = originPos + aiSettingsContainer.MoveDirections[i];
             if (MapManager.instance.IsWalkableForWalkingEnemy(aim))
             {
                 possiblePositions[index] = aim;
@@ -157,7 +157,7 @@ public class GetBestPosForPatternAttack : Action
             // alternative.
             if (alreadyCanAttack && alreadyDistanceToTarget >= bestDist)
             {
-                movePos.Value = bugPos;
+                movePos.Value = originPos;
                 moveDir.Value = Vector3Int.zero;
             }
             else
@@ -169,7 +169,7 @@ public class GetBestPosForPatternAttack : Action
             return TaskStatus.Success;
         }
 
-        Vector3Int bestMovePos = bugPos;
+        Vector3Int bestMovePos = originPos;
         Vector3Int bestDir = Vector3Int.zero;
         float bestDistanceToTargetWalkableDir = float.MaxValue;
         float bestDistanceToOwnTarget = float.MinValue;
@@ -190,7 +190,7 @@ public class GetBestPosForPatternAttack : Action
                 {
                     foundAttackPos = true;
                     bestMovePos = pos;
-                    bestDir = pos - bugPos;
+                    bestDir = pos - originPos;
                     bestDistanceToOwnTarget = distToOwnTarget;
                 }
             }
@@ -203,7 +203,7 @@ public class GetBestPosForPatternAttack : Action
                         bestDistanceToTargetWalkableDir = distToAttackTarget;
                         bestDistanceToOwnTarget = distToOwnTarget;
                         bestMovePos = pos;
-                        bestDir = pos - bugPos;
+                        bestDir = pos - originPos;
                     }
                 }
             }
