@@ -13,11 +13,11 @@ public class CanSeePlayerRaycast : Conditional
     public override TaskStatus OnUpdate()
     {
         // The ray direction comes from the player's tile position, not the player transform.
-        Vector3 distance = (Vector3)MapManager.instance.GetCurrentPlayerPos() - transform.position;
+        Vector3 toPlayer = (Vector3)MapManager.instance.GetCurrentPlayerPos() - transform.position;
 
         RaycastHit hit;
 
-        if (Physics.Raycast(transform.position, distance, out hit, 100f, layerMask))
+        if (Physics.Raycast(transform.position, toPlayer, out hit, 100f, layerMask))
         {
             MapEntity me = hit.transform.GetComponent<MapEntity>();
 

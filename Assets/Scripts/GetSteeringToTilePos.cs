@@ -67,10 +67,10 @@ public class GetSteeringToTilePos : Action {
                 // The ray length is the tile distance to the target, so walls beyond the target
                 // are ignored.
                 if (Physics.Raycast(transform.position, (Vector3)settingsContainer.MoveDirections[i], out RaycastHit hit, maxRayDistance, obstacleMask)) {
-                    Vector3 test = hit.point - transform.position;
+                    Vector3 toHit = hit.point - transform.position;
                     // Because the hit vector is normalised, any hit in front of the entity yields
                     // badness 1 regardless of how far away it is.
-                    float badness = Vector3.Dot(test.normalized, (Vector3)settingsContainer.MoveDirections[i]);
+                    float badness = Vector3.Dot(toHit.normalized, (Vector3)settingsContainer.MoveDirections[i]);
                     badness = Mathf.Clamp(badness, 0.0f, 1.0f);
                     bad[i] = badness;
                 }
@@ -101,12 +101,12 @@ public class GetSteeringToTilePos : Action {
 
 
     /* Mixes the Array randomly */
-    private void Shuffle(ref Vector3Int[] texts) {
-        for (var i = 0; i < texts.Length; i++) {
-            Vector3Int temp = texts[i];
-            int randomIndex = UnityEngine.Random.Range(i, texts.Length);
-            texts[i] = texts[randomIndex];
-            texts[randomIndex] = temp;
+    private void Shuffle(ref Vector3Int[] values) {
+        for (var i = 0; i < values.Length; i++) {
+            Vector3Int temp = values[i];
+            int randomIndex = UnityEngine.Random.Range(i, values.Length);
+            values[i] = values[randomIndex];
+            values[randomIndex] = temp;
         }
     }
 }
