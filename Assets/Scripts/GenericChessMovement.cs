@@ -121,9 +121,9 @@ public class GenericChessMovement : Action
     /// </summary>
     bool CanAttackNeighbour(Vector3Int basePos, Vector3Int victimPos)
     {
-        Vector3Int[] tilePos = MapManager.instance.GetArea(victimPos, Vector3Int.one).ToArray();
+        Vector3Int[] victimArea = MapManager.instance.GetArea(victimPos, Vector3Int.one).ToArray();
 
-        foreach (Vector3Int pos in tilePos)
+        foreach (Vector3Int pos in victimArea)
         {
             if (CanAttackField(basePos, pos))
                 return true;

@@ -24,7 +24,7 @@ public class GetGoodShootPos : Action
 
     public override TaskStatus OnUpdate()
     {
-        float oldValue = EvaluatePos(myEntity.GetTilePos());
+        float bestValue = EvaluatePos(myEntity.GetTilePos());
         Vector3Int bestAim = myEntity.GetTilePos();
         Vector3Int currPos = myEntity.GetTilePos();
 
@@ -38,9 +38,9 @@ public class GetGoodShootPos : Action
                 {
                     MapManager.instance.MoveEntity(myEntity, aim);
                     float newValue = EvaluatePos(aim);
-                    if (newValue > oldValue)
+                    if (newValue > bestValue)
                     {
-                        oldValue = newValue;
+                        bestValue = newValue;
                         bestAim = aim;
                     }
                     // The entity returns to its tile after every trial, so each evaluation starts
@@ -71,8 +71,8 @@ public class GetGoodShootPos : Action
                 value += 100;
             }
         }
-        float mod = Mathf.Abs(MapManager.instance.DistanceToPlayer(tilePos) - distToKeep);
-        value -= mod * 5;
+        float distFromKept = Mathf.Abs(MapManager.instance.DistanceToPlayer(tilePos) - distToKeep);
+        value -= distFromKept * 5;
 
         return value;
 
