@@ -21,11 +21,11 @@ public class ThrowBoulder : Action {
     }
 
     public override TaskStatus OnUpdate() {
-        Boulder b = Pool.instance.GetBoulder();
+        Boulder boulder = Pool.instance.GetBoulder();
         Vector3Int startPos = myEntity.GetTilePos();
         Vector3Int endPos = targetPos.Value;
 
-        b.Init(startPos, endPos);
+        boulder.Init(startPos, endPos);
 
         return TaskStatus.Success;
     }

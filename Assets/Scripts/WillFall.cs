@@ -16,8 +16,8 @@ public class WillFall :Conditional
     {
         // Succeeds when the tile under the entity is not grounded, so a following branch can run
         // the fall.
-        Vector3Int lookAtDirInt = myEntity.GetTilePos();
-        if (!MapManager.instance.IsGrounded(lookAtDirInt))
+        Vector3Int myTilePos = myEntity.GetTilePos();
+        if (!MapManager.instance.IsGrounded(myTilePos))
         {
             return TaskStatus.Success;
         }
