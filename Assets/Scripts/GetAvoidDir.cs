@@ -80,7 +80,7 @@ public class GetAvoidDir : Action
         {
 
             DrivenBullet bullet = col.GetComponent<DrivenBullet>();
-            if ((bool)bullet && !bullet.GetIsEnemyBullet())
+            if (bullet && !bullet.GetIsEnemyBullet())
             {
 
                 playerBullet.Add(bullet);

@@ -13,7 +13,7 @@ public class SetDead : Action {
         if (drivenBehaviour == null) {
             drivenBehaviour = GetComponent<DrivenBehaviour>();
         }
-        ((Driven)drivenBehaviour).SetDead();
+        drivenBehaviour.SetDead();
     }
 
     public override TaskStatus OnUpdate() {
