@@ -13,7 +13,7 @@ public abstract class Driven : MonoBehaviour
     public System.Action<float> OnSProgressing;
     public System.Action<bool> OnSetActive;
 
-    protected ObjectPool<GameObject> ed;
+    protected ObjectPool<GameObject> parentPool;
 
     protected bool isReleased = false;
     
@@ -68,7 +68,7 @@ public abstract class Driven : MonoBehaviour
     /// </summary>
     public virtual void SetDead()
     {
-        if (ed != null) ed.Release(gameObject);
+        if (parentPool != null) parentPool.Release(gameObject);
     }
 
     public virtual void SetVisible(bool _vis)
@@ -87,7 +87,6 @@ public abstract class Driven : MonoBehaviour
     public bool ShowTweening(Vector3 referencePoint)
     {
         float distance = Vector3.Distance(transform.position, referencePoint);
-        var show = distance < maxDistanceForVisualTweening;
-        return show;
+        return distance < maxDistanceForVisualTweening;
     }
 }
