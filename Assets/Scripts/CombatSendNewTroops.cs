@@ -152,7 +152,7 @@ public class CombatSendNewTroops : Driven
             MapManager.instance.MoveEntity(backupTroop.GetComponent<MapEntity>(), freePos);
             // MoveEntity updates the map; the transform is set as well so the troop appears at
             // that tile.
-            backupTroop.transform.position = (Vector3)freePos;
+            backupTroop.transform.position = freePos;
             backupTroop.SetVisible(true);
             backupTroop.SetIsActive(true);
             // Pooled troops are reused, so their dead flag and health must be reset before they
