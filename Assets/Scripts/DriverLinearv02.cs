@@ -52,11 +52,11 @@ public class DriverLinearv02 : MonoBehaviour, IWorldDriver
     }
 
     //Wird gecallt, wenn die Player in die Scene gespawnt wurden
-    public void Init(List<PlayerManager> _progressController)
+    public void Init(List<PlayerManager> _playerManager)
     {
         // Must hold at least one player; index 0 is used for the upgrade observer, skip input and
         // visibility checks.
-        playerManager = _progressController;
+        playerManager = _playerManager;
         player0UpgradeObserver = playerManager[0].GetComponent<UpgradeObserver>();
 
         //Player werden initalisiert, danach wird InputUpdate vom PlayerObjekt geholt und der Liste hinzugefügt
@@ -243,8 +243,8 @@ public class DriverLinearv02 : MonoBehaviour, IWorldDriver
                         }
                     }
                 }
-                foreach (Coroutine value in coroutines)
-                    yield return value;
+                foreach (Coroutine coroutine in coroutines)
+                    yield return coroutine;
 
                 // OnStepEnd is called on every enemy bullet, active or not.
                 foreach (DrivenBullet d in enemyBullets)
