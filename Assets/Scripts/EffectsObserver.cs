@@ -28,8 +28,8 @@ public class EffectsObserver : MonoBehaviour
         // oldest one.
         for (int i = 0; i < 10; i++)
         {
-            IngameFlyingText a = Instantiate(flyingTextPrefab);
-            flyingTextPool.Add(a);
+            IngameFlyingText flyingText = Instantiate(flyingTextPrefab);
+            flyingTextPool.Add(flyingText);
         }
 
         // Collection check is off; default capacity 10, at most 20 kept; extra puffs beyond that
@@ -40,9 +40,9 @@ public class EffectsObserver : MonoBehaviour
         // null.
         for (int i = 0; i < 10; i++)
         {
-            SpriteRenderer a = Instantiate(collectFeedbackPrefab);
-            a.gameObject.SetActive(false);
-            collectFeedbackP.Add(a);
+            SpriteRenderer feedback = Instantiate(collectFeedbackPrefab);
+            feedback.gameObject.SetActive(false);
+            collectFeedbackP.Add(feedback);
         }
     }
 
