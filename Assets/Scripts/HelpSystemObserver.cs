@@ -199,10 +199,10 @@ public class HelpSystemObserver : MonoBehaviour, ISave
    /// <summary>
    /// Shows the window after a two-second wait when run as a coroutine.
    /// </summary>
-   IEnumerator ShowDelayed(HintWindow go)
+   IEnumerator ShowDelayed(HintWindow window)
    {
       yield return new WaitForSeconds(2);
-      go.SetVisible(true);
+      window.SetVisible(true);
    }
 
    /// <summary>

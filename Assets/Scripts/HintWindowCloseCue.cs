@@ -31,7 +31,7 @@ public class HintWindowCloseCue : MonoBehaviour
       if (activeWindows.Count == 0)
          return;
       var prioHintIndex = activeWindows.Count - 1;
-      var ugradeList = activeWindows[prioHintIndex];
-      ugradeList.SetVisible(false);
+      var latestWindow = activeWindows[prioHintIndex];
+      latestWindow.SetVisible(false);
    }
 }
