@@ -16,7 +16,7 @@ public class HitFX_AreaExplode : HitEffect
         foreach(MapEntity entity in GetEntitiesArround(victim.GetTilePos()))
         {
             DamageHandler damageHandler = entity.GetComponent<DamageHandler>();
-            DamageHandlerEnemy damageHandler2 = entity.GetComponent<DamageHandlerEnemy>();
+            DamageHandlerEnemy enemyDamageHandler = entity.GetComponent<DamageHandlerEnemy>();
             Debug.Log("Area Explode" + entity.transform.name);
             // Enemy bullets hurt only DamageHandler owners, and player bullets hurt only
             // DamageHandlerEnemy owners.
@@ -27,9 +27,9 @@ public class HitFX_AreaExplode : HitEffect
             }
 
 
-            if (!drivenBullet.GetIsEnemyBullet() && damageHandler2)
+            if (!drivenBullet.GetIsEnemyBullet() && enemyDamageHandler)
             {
-                damageHandler2.RemoveCompleteHealth(damage, null);
+                enemyDamageHandler.RemoveCompleteHealth(damage, null);
             }
         }
     }
