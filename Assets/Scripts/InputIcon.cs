@@ -35,7 +35,7 @@ public partial class InputIcon : MonoBehaviour
     /// </summary>
     private string GetSpriteFontTag(string currentScheme, SupportedDevices currentDevice, string spAsset, InputActionReference actionRef)
     {
-        string val = "";
+        string spriteTags = "";
 
         foreach (var binding in GetPathsOfAction(currentScheme, actionRef))
         {
@@ -43,15 +43,15 @@ public partial class InputIcon : MonoBehaviour
 
             if (inputLib.ContainsSpriteCharacterName(currentDevice, spriteName))
             {
-                val += "<sprite=\"" + spAsset + "\" name=\"" + spriteName + "\">";
+                spriteTags += "<sprite=\"" + spAsset + "\" name=\"" + spriteName + "\">";
             }
             else
             {
-                val += " <color=red> " + spriteName + " </color> ";
+                spriteTags += " <color=red> " + spriteName + " </color> ";
             }
         }
 
-        return val;
+        return spriteTags;
     }
 
     /// <summary>
