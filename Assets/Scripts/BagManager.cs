@@ -65,7 +65,7 @@ public class BagManager : MonoBehaviour, ISave
         // Without saved data the slots keep their current contents.
         if (state == null) return;
 
-        StorageSaveData stateDict = (StorageSaveData)state;
+        StorageSaveData saveData = (StorageSaveData)state;
 
         ToolConvertHelper convertHelper = new ToolConvertHelper();
 
@@ -73,7 +73,7 @@ public class BagManager : MonoBehaviour, ISave
         {
 
             // Slots beyond the saved list are emptied.
-            if (i >= stateDict.saveAbleDrinks.Length)
+            if (i >= saveData.saveAbleDrinks.Length)
             {
                 bagSlots[i].Empty();
                 continue;
@@ -81,12 +81,12 @@ public class BagManager : MonoBehaviour, ISave
 
             // Saved entries are packed without gaps, so saved entry i goes to slot i even when it
             // was saved from a later slot.
-            string uniqueID = stateDict.saveAbleDrinks[i].toolID;
+            string uniqueID = saveData.saveAbleDrinks[i].toolID;
             ToolBase toolData = convertHelper.ConvertSaveAble(uniqueID, toolDataBase, spriteDataBase);
 
             // Zuweisung der Daten
             bagSlots[i].SetupSlotContent(toolData, false, true);
-            bagSlots[i].SetAmmount(stateDict.saveAbleDrinks[i].ammount);
+            bagSlots[i].SetAmmount(saveData.saveAbleDrinks[i].ammount);
         }
     }
 
