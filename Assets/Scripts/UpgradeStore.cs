@@ -218,8 +218,8 @@ public class UpgradeStore : MonoBehaviour, ISave
         {
             return;
         }
-        var storedSceneNames = (string[])state;
+        var boughtIDs = (string[])state;
         // Only the list is replaced; item states change on the next refresh, not here.
-        itemsBought = new List<string>(storedSceneNames);
+        itemsBought = new List<string>(boughtIDs);
     }
 }
