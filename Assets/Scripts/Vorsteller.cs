@@ -40,7 +40,7 @@ public class Vorsteller : MonoBehaviour
     {
         InitVorsteller(image, descriotion);
         // Waits 0.2 s, the same as fadeDuration, so the fade-in can finish first.
-        yield return new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(fadeDuration);
 
         float waitTimePresent = 2;
         // Shows the card for about 2 seconds; a key press subtracts 10, which ends the wait on the
@@ -59,7 +59,7 @@ public class Vorsteller : MonoBehaviour
         DisableVorsteller();
 
        // Waits for the 0.2 s fade-out before the next card can start.
-       yield return new WaitForSeconds(0.2f);
+       yield return new WaitForSeconds(fadeDuration);
     }
 
     public void InitVorsteller(Sprite sprite, string description)
