@@ -75,24 +75,20 @@ public class ShopKeyboardNavigation : MonoBehaviour
 
     private int LeftIndex(int myIndex)
     {
-        int leftIndex = myIndex - 1;
-        return leftIndex;
+        return myIndex - 1;
     }
     private int RightIndex(int myIndex)
     {
-        int rightIndex = myIndex + 1;
-        return rightIndex;
+        return myIndex + 1;
     }
 
     private int DownIndex(int myIndex, int rowLength)
     {
-        int downIndex = myIndex + rowLength;
-        return downIndex;
+        return myIndex + rowLength;
     }
     private int UpIndex(int myIndex, int rowLength)
     {
-        int upIndex = myIndex - rowLength;
-        return upIndex;
+        return myIndex - rowLength;
     }
 
     private bool IsInTopRow(int index, int rowLength)
