@@ -60,8 +60,7 @@ public class UIEnemyDescription : MonoBehaviour
         nameLabel.text = _aiSettingsContainer.AiName;
         mugShot.sprite = _aiSettingsContainer.VorstellerImage;
 
-        string stringInformation = "Damage: " + _aiSettingsContainer.Damage.ToString();
-        stats.text = stringInformation;
+        stats.text = "Damage: " + _aiSettingsContainer.Damage.ToString();
     }
     private void Hide()
     {
