@@ -72,7 +72,7 @@ public class RevealEnemySettings : MonoBehaviour
 
         // Snapping to a cardinal direction keeps the cone on one of four axes, so small stick
         // wobble does not rebuild the reveal set.
-        aimDir = (Vector3)VectorHelper.GetCardinalDirection(aimDir);
+        aimDir = VectorHelper.GetCardinalDirection(aimDir);
         DrawFrustum();
 
         // Work is skipped while the snapped direction is unchanged, so repeated performed events
@@ -223,7 +223,7 @@ public class RevealEnemySettings : MonoBehaviour
         var tilePositions = MapManager.instance.GetTilePositionsInRange(MapManager.instance.GetCurrentPlayerPos(), 3);
         foreach (Vector3Int cell in FilterInsideFrustum(tilePositions))
         {
-            Gizmos.DrawWireSphere((Vector3)cell, 1.0f);
+            Gizmos.DrawWireSphere(cell, 1.0f);
         }
     }
 }

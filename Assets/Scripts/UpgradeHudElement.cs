@@ -30,7 +30,7 @@ public class UpgradeHudElement : MonoBehaviour
     public void SetLoading(int loading, int initActionAmmount)
     {
         textMeshProUGUI.text = loading.ToString();
-        float ratio = (float)(initActionAmmount - loading) / (float)initActionAmmount;
+        float ratio = (float)(initActionAmmount - loading) / initActionAmmount;
         timerBar.fillAmount = ratio;
     }
 
