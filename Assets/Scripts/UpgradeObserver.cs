@@ -50,18 +50,18 @@ public class UpgradeObserver : MonoBehaviour
         GameEventManager.instance.OnEnemyKilled -= EnemyKilled;
     }
 
-    public int GetLastRewardedKill(UpgradeData condition)
+    public int GetLastRewardedKill(UpgradeData upgrade)
     {
-        if (conditionProgress.TryGetValue(condition, out int lastKill))
+        if (conditionProgress.TryGetValue(upgrade, out int lastKill))
         {
             return lastKill;
         }
         return 0;
     }
 
-    public void SetLastRewardedKill(UpgradeData condition, int value)
+    public void SetLastRewardedKill(UpgradeData upgrade, int value)
     {
-        conditionProgress[condition] = value;
+        conditionProgress[upgrade] = value;
     }
 
     /// <summary>
