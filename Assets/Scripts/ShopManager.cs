@@ -255,9 +255,9 @@ public class ShopManager : MonoBehaviour
     /// Alpha alone would leave hidden buttons clickable, so interactable and blocksRaycasts follow
     /// the flag too.
     /// </summary>
-    private void EnableShop(bool _input)
+    private void EnableShop(bool show)
     {
-        if (_input)
+        if (show)
         {
             shopCanvas.alpha = 1;
             // Opening clears the selection and the text, so a stale hover cannot be bought right
@@ -270,8 +270,8 @@ public class ShopManager : MonoBehaviour
             shopCanvas.alpha = 0;
         }
 
-        shopCanvas.interactable = _input;
-        shopCanvas.blocksRaycasts = _input;
+        shopCanvas.interactable = show;
+        shopCanvas.blocksRaycasts = show;
     }
 
     private void BackToGame()

@@ -86,9 +86,9 @@ public class UpgradeUiToggle : MonoBehaviour, IPointerEnterHandler, IPointerDown
         image.enabled = false;
     }
 
-    public void HoverVisuals(bool input)
+    public void HoverVisuals(bool show)
     {
-        hoverImage.enabled = input;
+        hoverImage.enabled = show;
     }
 
     public void OnPointerExit(PointerEventData eventData)

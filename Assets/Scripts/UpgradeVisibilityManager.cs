@@ -33,9 +33,9 @@ public class UpgradeVisibilityManager : MonoBehaviour
             EnableUpgradeCanvas(false);
     }
 
-    void EnableUpgradeCanvas(bool _input)
+    void EnableUpgradeCanvas(bool show)
     {
-        if (_input)
+        if (show)
         {
             upgradeCanvas.enabled = true;
         }
