@@ -128,15 +128,15 @@ public class LootBag : MonoBehaviour
 
     private void SetReadyForCollect(GameObject objectToSort)
     {
-        SortingGroupSort ssort = objectToSort.GetComponent<SortingGroupSort>();
-        Collider sphere = objectToSort.GetComponent<Collider>();
-        if (ssort != null)
+        SortingGroupSort sorter = objectToSort.GetComponent<SortingGroupSort>();
+        Collider coll = objectToSort.GetComponent<Collider>();
+        if (sorter != null)
         {
-            ssort.Sort();
+            sorter.Sort();
         }
-        if (sphere)
+        if (coll)
         {
-            sphere.enabled = true;
+            coll.enabled = true;
         }
     }
 
