@@ -183,8 +183,8 @@ public class PlayerAnimation : MonoBehaviour, AnimContext
     {
         // The move vector is reduced to a single axis first, so FaceDir only ever holds one of the
         // discrete direction values.
-        int anim = VectorHelper.VectorToDir(VectorHelper.GetOneDir3(moveDirection));
-        animator.SetFloat("FaceDir", anim);
+        int faceDir = VectorHelper.VectorToDir(VectorHelper.GetOneDir3(moveDirection));
+        animator.SetFloat("FaceDir", faceDir);
     }
 
     public void PlayAnimation(string animationName)
