@@ -162,24 +162,24 @@ public class SoundObserver : MonoBehaviour
         // Passing the transform plays the sound attached to the switch object.
         AudioController.Play("Switch", switchObj.transform);
     }
-    private void PlayPlatformMoveSound(GameObject plf) {
-        AudioController.Play("MovePlatform", plf.transform);
+    private void PlayPlatformMoveSound(GameObject platform) {
+        AudioController.Play("MovePlatform", platform.transform);
     }
 
     /// <summary>
     /// With no transform the sound plays unpositioned; otherwise it is attached to that transform.
     /// </summary>
-    private void PlayAudioEnum(AudioEnums audioEnum, Transform obj = null) {
-        if (obj == null) {
+    private void PlayAudioEnum(AudioEnums audioEnum, Transform source = null) {
+        if (source == null) {
             AudioController.Play(audioEnum.ToString());
         }
         else {
-            AudioController.Play(audioEnum.ToString(), obj.transform);
+            AudioController.Play(audioEnum.ToString(), source.transform);
         }
     }    
     
-    private void Play3dSound(string audioID, Transform obj) {
-        AudioController.Play(audioID, obj);
+    private void Play3dSound(string audioID, Transform source) {
+        AudioController.Play(audioID, source);
     }
 
     private void PlayAudioEnum2D(AudioEnums audioEnum)
@@ -195,7 +195,7 @@ public class SoundObserver : MonoBehaviour
         AudioController.Play("Heartbeat");
     }
 
-    private void PlayCrateExplode(GameObject obj) {
+    private void PlayCrateExplode(GameObject crate) {
         AudioController.Play("CrateExplode");
     }
 
