@@ -38,9 +38,9 @@ public class StartMenuNavigationFocus : MonoBehaviour
     {
         eventSystem.SetSelectedGameObject(defaultFocus.gameObject);
 
-        foreach (var o in ChangeToSettings)
+        foreach (var button in ChangeToSettings)
         {
-            o.onClick.AddListener(() => { eventSystem.SetSelectedGameObject(settingsFocus); });
+            button.onClick.AddListener(() => { eventSystem.SetSelectedGameObject(settingsFocus); });
         }
 
         ChangeToControlls.onClick.AddListener(() => { eventSystem.SetSelectedGameObject(controllsFocus); });
@@ -53,9 +53,9 @@ public class StartMenuNavigationFocus : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        foreach (var o in ChangeToSettings)
+        foreach (var button in ChangeToSettings)
         {
-            o.onClick.RemoveAllListeners();
+            button.onClick.RemoveAllListeners();
         }
 
         ChangeToControlls.onClick.RemoveAllListeners();

@@ -19,20 +19,20 @@ public class UiTweener : MonoBehaviour
         // Ignores calls while a pop-up is still scaling in, so the bounce is not restarted midway.
         if (isAppearing) { return; }
         isAppearing = true;
-        foreach (var o in popupObjects)
+        foreach (var popup in popupObjects)
         {
-            o.gameObject.SetActive(true);
+            popup.gameObject.SetActive(true);
             // Each popup's completion clears the flag, so the first popup to finish allows Appear
             // again; with no popups the flag stays set for good.
-            o.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce).OnComplete(() =>
+            popup.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce).OnComplete(() =>
             {
                 isAppearing = false;
             });
 
         }
-        foreach (var o in appearObjects)
+        foreach (var appearObject in appearObjects)
         {
-            o.SetActive(true);
+            appearObject.SetActive(true);
         }
     }
 
@@ -41,14 +41,14 @@ public class UiTweener : MonoBehaviour
     /// </summary>
     public void Dissapear()
     {
-        foreach (var o in popupObjects)
+        foreach (var popup in popupObjects)
         {
-            o.gameObject.SetActive(false);
+            popup.gameObject.SetActive(false);
         }
 
-        foreach (var o in appearObjects)
+        foreach (var appearObject in appearObjects)
         {
-            o.SetActive(false);
+            appearObject.SetActive(false);
         }
     }
 
@@ -59,18 +59,18 @@ public class UiTweener : MonoBehaviour
     {
         if (show)
         {
-            foreach (var o in popupObjects)
+            foreach (var popup in popupObjects)
             {
-                o.transform.localScale = Vector3.one;
-                o.gameObject.SetActive(true);
+                popup.transform.localScale = Vector3.one;
+                popup.gameObject.SetActive(true);
             }
         }
         else
         {
-            foreach (var o in popupObjects)
+            foreach (var popup in popupObjects)
             {
-                o.transform.localScale = Vector3.zero;
-                o.gameObject.SetActive(false);
+                popup.transform.localScale = Vector3.zero;
+                popup.gameObject.SetActive(false);
             }
         }
     }
