@@ -80,7 +80,7 @@ public class BulletForeshadowContainer : MonoBehaviour
             }
         }
 
-        int c = 0;
+        int markIndex = 0;
         for (int dirIndex = 0; dirIndex < directions.Length; dirIndex += 1)
         {
             var direction = directions[dirIndex];
@@ -88,14 +88,14 @@ public class BulletForeshadowContainer : MonoBehaviour
             for (int i = 0; i < length; i += 1)
             {
                 // This guard never trips after the resize above; it only keeps the shared counter
-                // c inside the pool.
-                if (c < markPool.Count)
+                // markIndex inside the pool.
+                if (markIndex < markPool.Count)
                 {
-                    markPool[c].SetActive(show);
+                    markPool[markIndex].SetActive(show);
                     var aimPos = startPos + direction * (i + 1);
-                    markPool[c].transform.position = startPos;
-                    StartCoroutine(MoveTo(markPool[c].transform, aimPos));
-                    c += 1;
+                    markPool[markIndex].transform.position = startPos;
+                    StartCoroutine(MoveTo(markPool[markIndex].transform, aimPos));
+                    markIndex += 1;
                 }
             }
         }
@@ -146,7 +146,7 @@ public class BulletForeshadowContainer : MonoBehaviour
     /// <summary>
     /// The defaults match the player-died event's two-object signature; both arguments are ignored.
     /// </summary>
-    private void GotDieEvent(GameObject obj = null, GameObject obj2 = null)
+    private void GotDieEvent(GameObject player = null, GameObject killer = null)
     {
         Hide();
     }
