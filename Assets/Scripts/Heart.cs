@@ -12,7 +12,7 @@ public class Heart : MonoBehaviour
         bgImage.enabled = true;
         fullImage.enabled = false;
         // A maxLoading of 0 gives an infinite or NaN fill; the Image clamps it.
-        float percentage = (float)loading / (float)maxLoading;
+        float percentage = (float)loading / maxLoading;
         loadingImage.fillAmount = percentage;
 
     }
