@@ -117,9 +117,9 @@ public class PlayerStats : MonoBehaviour, ICharacterStats, ISave, ITempSaveable
         {
             // Whole hearts earned: with 4 needed and 9 points, 2 hearts are added and 1 point
             // remains.
-            var pointsInPercentToAdd = currentStats.HealthLoadingPoints / currentStats.PointsNeededForLoading;
-            currentStats.Health += pointsInPercentToAdd;
-            currentStats.HealthLoadingPoints -= pointsInPercentToAdd * currentStats.PointsNeededForLoading;
+            var heartsToAdd = currentStats.HealthLoadingPoints / currentStats.PointsNeededForLoading;
+            currentStats.Health += heartsToAdd;
+            currentStats.HealthLoadingPoints -= heartsToAdd * currentStats.PointsNeededForLoading;
         }
         // Overflow past max clamps health and drops the leftover points.
         if (currentStats.Health > currentStats.MaxHealth)
