@@ -16,20 +16,20 @@ public class BillboardOneAxis : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Needs a camera tagged MainCamera. Otherwise Camera.main is null and this throws.
-        Vector3 temp = Camera.main.transform.eulerAngles;
-        temp.x = 0;
-        temp.z = 0;
+        Vector3 angles = Camera.main.transform.eulerAngles;
+        angles.x = 0;
+        angles.z = 0;
 
-        transform.eulerAngles = temp;
+        transform.eulerAngles = angles;
     }
     /// <summary>
     /// Applies the same rotation in the editor, so the scene view matches play.
     /// </summary>
     void OnDrawGizmos() {
-        Vector3 temp = Camera.main.transform.eulerAngles;
-        temp.x = 0;
-        temp.z = 0;
+        Vector3 angles = Camera.main.transform.eulerAngles;
+        angles.x = 0;
+        angles.z = 0;
 
-        transform.eulerAngles = temp;
+        transform.eulerAngles = angles;
     }
 }

@@ -25,8 +25,8 @@ public class CamShake : MonoBehaviour {
         PersistantGameSettings.instance.OnCamShakeChanged -= SetActive;
     }
 
-    void SetActive(bool input) {
-        isActive = input;
+    void SetActive(bool active) {
+        isActive = active;
     }
 
     public void Shake(float _duration = 0.3f, float _strength = .3f) {

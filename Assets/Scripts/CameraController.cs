@@ -122,9 +122,9 @@ public class CameraController : MonoBehaviour {
     public void SetAtiveArea(CamTrigger camTrigger)
     {
         SetMode(CameraModes.FIXEDMODE);
-        Vector3 bCamPos;
-        bCamPos = new Vector3(camTrigger.transform.position.x, 5f, camTrigger.transform.position.z);
-        SetFixedPos(bCamPos);
+        Vector3 camPos;
+        camPos = new Vector3(camTrigger.transform.position.x, 5f, camTrigger.transform.position.z);
+        SetFixedPos(camPos);
         activeCamArea = camTrigger;
     }
 

@@ -13,14 +13,14 @@ public class Dialogues : MonoBehaviour
     /// </summary>
     public static void InitAllDialogues()
     {
-        var temp = CSVReader.Read("GameSheets/Dialogues");
+        var rows = CSVReader.Read("GameSheets/Dialogues");
         allDialogues = new Dictionary<string, LocaText>();
 
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            string id = (string)temp[i]["ID"];
-            string eng = (string)temp[i]["ENGLISH"];
-            string ger = (string)temp[i]["GERMAN"];
+            string id = (string)rows[i]["ID"];
+            string eng = (string)rows[i]["ENGLISH"];
+            string ger = (string)rows[i]["GERMAN"];
             LocaText newText = new LocaText();
             newText.english = eng;
             newText.german = ger;

@@ -20,17 +20,17 @@ public class EnemyForeShadow : ForeshadowBase
     /// <summary>
     /// Any other type leaves the current sprite unchanged.
     /// </summary>
-    public override void SetForeShadow(ForeShadowTypes _fT)
+    public override void SetForeShadow(ForeShadowTypes foreShadow)
     {
-        if(_fT == ForeShadowTypes.IDLE)
+        if(foreShadow == ForeShadowTypes.IDLE)
         {
             foreShadowSprite.sprite = idle;
         }
-        else if (_fT == ForeShadowTypes.CHASE)
+        else if (foreShadow == ForeShadowTypes.CHASE)
         {
             foreShadowSprite.sprite = chase;
         }
-        else if (_fT == ForeShadowTypes.ATTACK)
+        else if (foreShadow == ForeShadowTypes.ATTACK)
         {
             foreShadowSprite.sprite = attack;
         }

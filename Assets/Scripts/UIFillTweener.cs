@@ -28,7 +28,7 @@ public class UIFillTweener : MonoBehaviour
         label.text = fill + " / " + maxFill;
     }
 
-    private IEnumerator TweenBar(float _newWidth)
+    private IEnumerator TweenBar(float targetFill)
     {
         var progress = 0f;
 
@@ -36,7 +36,7 @@ public class UIFillTweener : MonoBehaviour
         {
             // Lerps from the current fill with a rising factor, so the bar eases out and lands on
             // the target after about one second.
-            bar.fillAmount = Mathf.Lerp(bar.fillAmount, _newWidth, progress);
+            bar.fillAmount = Mathf.Lerp(bar.fillAmount, targetFill, progress);
             progress += Time.deltaTime;
             yield return null;
         }
