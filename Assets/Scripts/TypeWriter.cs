@@ -30,12 +30,11 @@ public class TypeWriter : MonoBehaviour
         // changes.
         yield return null;
         textMesh.text = "";
-        var speed = typingSpeed;
 
         for(var i = 0; i < fullText.Length; i++)
         {
             textMesh.text += fullText[i];
-            yield return new WaitForSeconds(speed);
+            yield return new WaitForSeconds(typingSpeed);
         }
     }
 }
