@@ -14,7 +14,7 @@ namespace JalveNor.GarteLin
         /// </summary>
         public override IEnumerator DoingEffectViaUser(ToolData data)
         {
-            IToolPush isPlayerPushable = data.GetUser().GetUserGameObject().GetComponent<IToolPush>();
+            IToolPush userPushable = data.GetUser().GetUserGameObject().GetComponent<IToolPush>();
             
             // Each upgrade's pushIncrease adds to the base power, so power 1 with two upgrades of
             // 1 pushes 3 tiles.
@@ -29,15 +29,15 @@ namespace JalveNor.GarteLin
                 yield break;
             if (data.GetAffectedTiles() != null)
             {
-                foreach (MapTile pushableObject in data.GetAffectedTiles())
+                foreach (MapTile targetTile in data.GetAffectedTiles())
                 {
-                    if (pushableObject != null)
+                    if (targetTile != null)
                     {
                         // Negated so the push points from the tile toward the user, snapped to one
                         // cardinal axis.
-                        Vector3Int pushDir = VectorHelper.GetCardinalDirection(-((Vector3)pushableObject.TilePos - data.GetUser().GetPosition()));
+                        Vector3Int pushDir = VectorHelper.GetCardinalDirection(-((Vector3)targetTile.TilePos - data.GetUser().GetPosition()));
                         yield return data.GetUser().GetUserGameObject().GetComponent<MonoBehaviour>()
-                            .StartCoroutine(isPlayerPushable.PushMe(pushDir * pushPower));
+                            .StartCoroutine(userPushable.PushMe(pushDir * pushPower));
                     }
                     else
                         Debug.Log("DATA TARGET IS NULL");
@@ -52,14 +52,14 @@ namespace JalveNor.GarteLin
                     {
                         Vector3Int newDir = VectorHelper.GetCardinalDirection(-aimdir);
                         yield return data.GetUser().GetUserGameObject().GetComponent<MonoBehaviour>()
-                            .StartCoroutine(isPlayerPushable.PushMe(newDir * pushPower));
+                            .StartCoroutine(userPushable.PushMe(newDir * pushPower));
                     }
                 }
                 else
                 {
                     Vector3Int newDir = VectorHelper.GetCardinalDirection(-data.singleAimDir);
                     yield return data.GetUser().GetUserGameObject().GetComponent<MonoBehaviour>()
-                        .StartCoroutine(isPlayerPushable.PushMe(newDir * pushPower));
+                        .StartCoroutine(userPushable.PushMe(newDir * pushPower));
                 }
             }
             else

@@ -21,12 +21,12 @@ namespace JalveNor.GarteLin
 
                 foreach (var hit in colliders)
                 {
-                    IToolInteractable isInteractable = hit.GetComponent<IToolInteractable>();
-                    if (isInteractable != null)
+                    IToolInteractable interactable = hit.GetComponent<IToolInteractable>();
+                    if (interactable != null)
                     {
-                        if (isInteractable.GetTag() == IToolInteractable.Tags.BULLET)
+                        if (interactable.GetTag() == IToolInteractable.Tags.BULLET)
                         {
-                            isInteractable.SetIsActive(false);
+                            interactable.SetIsActive(false);
                             FxManager.instance.PlayPuff(hit.transform.position);
                         }
                     }

@@ -36,9 +36,9 @@ namespace JalveNor.GarteLin
         /// </summary>
         private  IEnumerable<IToolDamage> GetDamagable(IEnumerable<MapTile> mapTiles)
         {
-            foreach (MapTile midPoint in mapTiles)
+            foreach (MapTile mapTile in mapTiles)
             {
-                foreach (MapEntity mapEntity in midPoint.GetEntities())
+                foreach (MapEntity mapEntity in mapTile.GetEntities())
                 {
                     if (mapEntity != null)
                     {

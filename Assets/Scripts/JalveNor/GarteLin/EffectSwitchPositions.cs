@@ -17,7 +17,7 @@ namespace JalveNor.GarteLin
                 yield break;
             // Only the first tile counts; an empty list makes First throw.
             MapTile firstTile = data.GetAffectedTiles().First();
-            bool hurtPlayer = false;
+            bool swapped = false;
             foreach (MapEntity mapEntity in firstTile.GetEntities())
             {
                 if (mapEntity != null)
@@ -30,7 +30,7 @@ namespace JalveNor.GarteLin
                     if (targetDamagable == null || targetEntity == null)
                         yield break;
                     
-                    hurtPlayer = true;
+                    swapped = true;
                     
                     Vector3Int playerPos = data.GetUser().GetTilePosition();
                     Vector3Int enemyPos = targetEntity.GetTilePos();
@@ -66,7 +66,7 @@ namespace JalveNor.GarteLin
             }
 
             // Reached only when the tile has no entities, so the puff marks a miss.
-            if (!hurtPlayer)
+            if (!swapped)
                 FxManager.instance.PlayPuff(firstTile.TilePos);
         }
 
