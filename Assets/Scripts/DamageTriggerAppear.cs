@@ -38,15 +38,15 @@ public class DamageTriggerAppear : MonoBehaviour, IToolDamage, ITempSaveable
     /// </summary>
     void UpdatePlatforms()
     {
-        foreach (EntityToggleVisibility move in drivenAppears)
+        foreach (EntityToggleVisibility drivenAppear in drivenAppears)
         {
             if (visible == true)
             {
-                move.SetVisible();
+                drivenAppear.SetVisible();
             }
             else
             {
-                move.Hide();
+                drivenAppear.Hide();
             }
         }
         foreach (GameObject obj in onOBJ)
@@ -90,9 +90,9 @@ public class DamageTriggerAppear : MonoBehaviour, IToolDamage, ITempSaveable
 
     private void OnDrawGizmosSelected()
     {
-        foreach (EntityToggleVisibility move in drivenAppears)
+        foreach (EntityToggleVisibility drivenAppear in drivenAppears)
         {
-            Gizmos.DrawSphere(move.transform.position, 0.5f);
+            Gizmos.DrawSphere(drivenAppear.transform.position, 0.5f);
         }
     }
 }

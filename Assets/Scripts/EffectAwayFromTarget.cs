@@ -68,14 +68,14 @@ public class EffectAwayFromTarget : EffecStrategy
         // twice when patterns overlap.
         List<Vector3Int> dirs = area.BoolArrayToVector3IntDir();
 
-        foreach(MapTile t in targetTiles)
+        foreach(MapTile targetTile in targetTiles)
         {
             foreach(Vector3Int relativePosition in dirs)
             {
-                Vector3Int targetPosition = t.TilePos + relativePosition;
-                MapEntity[] tile = MapManager.instance.GetEntities(targetPosition);
+                Vector3Int targetPosition = targetTile.TilePos + relativePosition;
+                MapEntity[] entities = MapManager.instance.GetEntities(targetPosition);
 
-                foreach(var target in tile)
+                foreach(var target in entities)
                 {
                     if (target != null)
                     {

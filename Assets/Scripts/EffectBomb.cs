@@ -107,10 +107,10 @@ public class EffectBomb : EffecStrategy
                 Vector3Int[] dirs = new Vector3Int[] { Vector3Int.left, Vector3Int.right, Vector3Int.back, Vector3Int.forward };
                 for (int i = 0; i < aimPositions.Count ; i++)
                 {
-                    int r = UnityEngine.Random.Range(0, dirs.Length);
+                    int randomIndex = UnityEngine.Random.Range(0, dirs.Length);
                     // Each bomb drifts one random cardinal tile per bounce, so fewer bounces land
                     // closer to the target.
-                    aimPositions[i] += dirs[r];
+                    aimPositions[i] += dirs[randomIndex];
                 }
             }
             OnEffectStep?.Invoke(AudioEnums.ToolBombStepBounce, data.GetUser().GetUserGameObject().transform); //sound step on bounces
