@@ -99,10 +99,10 @@ public class TargetLineOfSight : TargetBase
             // clear line.
             if (lineOfSightBlocked)
             {
-                MapEntity map = hit.transform.GetComponent<MapEntity>();
-                if (map)
+                MapEntity hitEntity = hit.transform.GetComponent<MapEntity>();
+                if (hitEntity)
                 {
-                    if (map.GetTilePos() == mouseOverTile.TilePos)
+                    if (hitEntity.GetTilePos() == mouseOverTile.TilePos)
                     {
                         hitTargetTile = true;
                     }

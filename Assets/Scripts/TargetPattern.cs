@@ -78,9 +78,9 @@ public class TargetPattern : TargetBase
     {
         int trueVals = 0;
 
-        foreach (bool val in boolPattern)
+        foreach (bool cell in boolPattern)
         {
-            if (val)
+            if (cell)
             {
                 trueVals += 1;
             }

@@ -212,8 +212,8 @@ public class TargetSingleInRange : TargetBase
     {
         // The axis is snapped to one cardinal direction before use.
         var targetDir = (Vector3)VectorHelper.GetCardinalDirection(input.KeyboardAimAxis);
-        MapTile player = MapManager.instance.GetTile(data.GetUser().GetTilePosition());
-        Vector3Int pos = player.TilePos;
+        MapTile playerTile = MapManager.instance.GetTile(data.GetUser().GetTilePosition());
+        Vector3Int pos = playerTile.TilePos;
         // When relative, each step moves on from the current selection instead of from the player.
         if (data.selectedTile != null && relativeToLastSelected)
         {
@@ -225,7 +225,7 @@ public class TargetSingleInRange : TargetBase
             waitingForTargetSwitch = 0;
         }
 
-        var tiles = FilterAllTilesInDir(player.TilePos, targetDir, data.GetPossibleTiles());
+        var tiles = FilterAllTilesInDir(playerTile.TilePos, targetDir, data.GetPossibleTiles());
 
         if (relativeToLastSelected)
         {
@@ -399,11 +399,11 @@ public class TargetSingleInRange : TargetBase
     {
         foreach (var dir in directions)
         {
-            Vector3Int tile = point + dir;
+            Vector3Int tilePos = point + dir;
             // The player's own tile, a zero offset, is never offered.
-            if (tile != point && MapManager.instance.GetTile(tile) != null)
+            if (tilePos != point && MapManager.instance.GetTile(tilePos) != null)
             {
-                yield return MapManager.instance.GetTile(tile);
+                yield return MapManager.instance.GetTile(tilePos);
             }
         }
     }

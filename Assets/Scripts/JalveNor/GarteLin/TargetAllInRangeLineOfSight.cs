@@ -34,13 +34,13 @@ namespace JalveNor.GarteLin
                 Physics.DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
             foreach (var hit in hits)
             {
-                var isMapEntity = hit.transform.GetComponent<MapEntity>();
-                if (isMapEntity != null)
+                var mapEntity = hit.transform.GetComponent<MapEntity>();
+                if (mapEntity != null)
                 {
-                    var isDamagable = isMapEntity.GetComponent<IToolDamage>();
+                    var damagable = mapEntity.GetComponent<IToolDamage>();
                     // The player is excluded so the tool never targets its user.
-                    if (isDamagable != null && !isDamagable.IsPlayer())
-                        yield return MapManager.instance.GetTile(isMapEntity.GetTilePos());
+                    if (damagable != null && !damagable.IsPlayer())
+                        yield return MapManager.instance.GetTile(mapEntity.GetTilePos());
                 }
             }
         }
