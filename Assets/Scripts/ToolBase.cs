@@ -50,9 +50,9 @@ public class ToolBase : ItemsBase
     /// <summary>
     /// Strategies get the user's GameObject and look up their components there.
     /// </summary>
-    public override bool Collect(IToolUser _stats)
+    public override bool Collect(IToolUser toolUser)
     {
-        return collectStrategy.Collect(this, _stats.GetUserGameObject());
+        return collectStrategy.Collect(this, toolUser.GetUserGameObject());
     }
 
     /// <summary>
