@@ -14,8 +14,7 @@ public class EffectPlaceTimedBomb : EffecStrategy
             // Bombs are spawned only on non-solid target tiles.
             if (!MapManager.instance.IsSolid(item.TilePos))
             {
-                Vector3Int position = item.TilePos;
-                data.GetUser().SpawnTimedBomb(position, bombBase);
+                data.GetUser().SpawnTimedBomb(item.TilePos, bombBase);
             }
         
         }

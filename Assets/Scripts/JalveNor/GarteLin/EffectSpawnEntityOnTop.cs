@@ -22,8 +22,7 @@ namespace JalveNor.GarteLin
                 // Solid tiles are skipped so nothing is placed inside walls.
                 if (!MapManager.instance.IsSolid(mapTile.TilePos))
                 {
-                    Vector3Int pos = mapTile.TilePos ;
-                    data.GetUser().AddObjectToScene(objectToSpawn, pos);
+                    data.GetUser().AddObjectToScene(objectToSpawn, mapTile.TilePos);
                 }
             }
 
