@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Global like its subclasses in src/, ToolBase and SoundObserver, which use it without a using.
+// Global like most of its subclasses, ToolBase and SoundObserver, which use it without a using.
     public abstract class TargetBase : ScriptableObject
     {
         public Sprite targetIcon;
