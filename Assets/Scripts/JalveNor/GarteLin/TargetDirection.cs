@@ -105,8 +105,8 @@ namespace JalveNor.GarteLin
         private void UpdatePushMark(ToolData data)
         {
             // The mark sits on the opposite side of the aim, where the push ends.
-            Vector3Int directionToSwitch = data.playerPosAtEffectStart - data.singleAimDir;
-            directionMarkInstance.transform.position = directionToSwitch;
+            Vector3Int pushEndPos = data.playerPosAtEffectStart - data.singleAimDir;
+            directionMarkInstance.transform.position = pushEndPos;
             directionMarkInstance.SetSprite(-data.singleAimDir);
         }
 
