@@ -3,7 +3,7 @@ using JalveNor.Sprites;
 
 /// <summary>
 /// From walking, both idle and world tweening go to idle; a game state change goes to cutscene, or
-/// to idle unless Running.
+/// to idle unless Gameplay.
 /// </summary>
 public class WalkState : AnimationState
 {
