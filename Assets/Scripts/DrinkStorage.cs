@@ -233,7 +233,7 @@ public class DrinkStorage : MonoBehaviour, ISave
          return false;
       }
 
-      if (slot != null && slot != null)
+      if (slot != null)
       {
          if (slot.Tool == null)
          {
