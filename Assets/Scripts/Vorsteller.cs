@@ -39,7 +39,7 @@ public class Vorsteller : MonoBehaviour
     public IEnumerator Present(string descriotion, Sprite image)
     {
         InitVorsteller(image, descriotion);
-        // Waits 0.2 s, the same as fadeDuration, so the fade-in can finish first.
+        // Waits fadeDuration, so the fade-in can finish first.
         yield return new WaitForSeconds(fadeDuration);
 
         float waitTimePresent = 2;
