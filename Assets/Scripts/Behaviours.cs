@@ -111,7 +111,6 @@ public class DrivenFlyinDir : Action
                 progress += Time.deltaTime;
                 if (progress >= 1)
                 {
-                        MapEntity myEntity = GetComponent<MapEntity>();
                         // Snaps to the map's world position for the tile, which may differ from
                         // the raw integer coordinates used while lerping.
                         transform.position = MapManager.instance.TileToWorldPos(aimPos);

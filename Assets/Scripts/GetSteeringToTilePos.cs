@@ -43,8 +43,6 @@ public class GetSteeringToTilePos : Action {
             // Both are normalised here, so goodness is the cosine of the angle, e.g.
             // target straight ahead gives 1 and diagonal directions score about 0.71 once clamped.
             float goodness = Vector3.Dot(direction.normalized, ((Vector3)settingsContainer.MoveDirections[i]).normalized);
-            Vector3Int aimPos = mapEntity.GetTilePos() + settingsContainer.MoveDirections[i];
-            float distance = Vector3.Distance(targetTile.Value, aimPos);
             goodness = Mathf.Clamp(goodness, 0.0f, 1.0f);
             good[i] = goodness;
         }
