@@ -9,7 +9,7 @@ public class LookAtPlayer : Action
 {
     public override void OnStart()
     {
-        base.transform.LookAt(MapManager.instance.GetCurrentPlayerPos());
+        transform.LookAt(MapManager.instance.GetCurrentPlayerPos());
     }
 
     public override TaskStatus OnUpdate()

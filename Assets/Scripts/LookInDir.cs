@@ -18,7 +18,7 @@ public class LookInDir : Action
             return TaskStatus.Success;
 
 
-        base.transform.LookAt(base.transform.position + dir.Value);
+        transform.LookAt(transform.position + dir.Value);
         return TaskStatus.Success;
     }
 }
