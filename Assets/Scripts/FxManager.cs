@@ -126,8 +126,7 @@ public class FxManager : MonoBehaviour
 
     IEnumerator ReturnAfterLifetime(ParticleSystem prefab, ParticleSystem ps)
     {
-        float wait = 2;
-        yield return new WaitForSeconds(wait);
+        yield return new WaitForSeconds(2);
 
         ps.Stop();
         ps.gameObject.SetActive(false);
