@@ -279,8 +279,6 @@ public class GameManager : MonoBehaviour
 
     private void PlacePlayer(GameObject player)
     {
-        PlayerStartPos[] startPlayers = FindObjectsOfType<PlayerStartPos>();
-
         // Always uses the first PlayerStartPos found; with none, only an error is logged and the
         // next line throws.
         var start = FindObjectOfType<PlayerStartPos>();
