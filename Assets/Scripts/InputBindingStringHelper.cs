@@ -9,7 +9,7 @@ public class InputBindingStringHelper : MonoBehaviour
     {
         // Only bracketed word characters match, so "[Up]" matches but "[Move Up]" is left as
         // typed.
-        string outputString = Regex.Replace(inputString, @"\[(\w+)\]", match =>
+        return Regex.Replace(inputString, @"\[(\w+)\]", match =>
         {
             string key = match.Groups[1].Value;
 
@@ -23,7 +23,5 @@ public class InputBindingStringHelper : MonoBehaviour
             // If the key doesn't exist, return the original match
             return match.Value;
         });
-
-        return outputString;
     }
 }
