@@ -217,7 +217,7 @@ public class ProcDungeon : MonoBehaviour
         // The player starts at the first door of the first room. Combat is disabled in both the
         // start room and the exit room.
         var enterPoint = roomDatas[0].myRoom.GetAllDoors()[0].GetEnterPoint();
-        var playerStartA = Instantiate(playerStart, enterPoint, Quaternion.identity);
+        Instantiate(playerStart, enterPoint, Quaternion.identity);
         roomDatas[0].myRoom.Trigger.gameObject.SetActive(false);
         roomDatas[roomDatas.Count - 1].myRoom.Trigger.gameObject.SetActive(false);
     }
