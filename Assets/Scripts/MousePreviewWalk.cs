@@ -97,7 +97,6 @@ public class MousePreviewWalk : MonoBehaviour
         {
             SpriteRenderer sprite = markPool[curIndex];
             sprite.enabled = true;
-            var dir = VectorHelper.GetCardinalDirection(playerInput.GetInput().MouseAimDirection);
 
             sprite.transform.position = walkPos;
 

@@ -26,7 +26,7 @@ public class ShopSetup : ScriptableObject
     {
         if(ls == null)
         {
-            Debug.LogError("need a locastring for " + base.name);
+            Debug.LogError("need a locastring for " + name);
         }
     }
 

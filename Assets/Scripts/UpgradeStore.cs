@@ -161,11 +161,6 @@ public class UpgradeStore : MonoBehaviour, ISave
 
             RereshItemStates();
         }
-        else
-        {
-            var playerXP = buyer.GetXP();
-            var upgradePrice = upgradeItem.upgradeData.price;
-        }
     }
 
     private void RereshItemStates()
