@@ -1,4 +1,4 @@
-// Tests of issue 15: music, sounds, the camera and the visual helpers, through the host's scenes (mostly the Cave
+// Tests of music, sounds, the camera and the visual helpers, through the host's scenes (mostly the Cave
 // level, whose spots lie along the hall to the right of the start) and its typed commands.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Tests of the fights, damage and death (issue 12) in the Barracks level the host builds: the player walks in with
+// Tests of the fights, damage and death in the Barracks level the host builds: the player walks in with
 // the host's commands, the fights start and end as the game runs them, and the test reads the game's state and `look`.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Tests of the drinks (issue 10) in the DrinkLab level the host builds: a drink is taken from its pickup on the
+// Tests of the drinks in the DrinkLab level the host builds: a drink is taken from its pickup on the
 // shelf, selected, aimed with the arrow keys and confirmed or cancelled through the host's commands, and the test
 // looks at what its targeting marked (through `look`) and what its effects did to the room.
 using System.Collections.Generic;

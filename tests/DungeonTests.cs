@@ -1,4 +1,4 @@
-// Tests of the dungeon levels and the enemy info (issue 17): the Dungeon (ProcDungeon's rooms from the layouts of
+// Tests of the dungeon levels and the enemy info: the Dungeon (ProcDungeon's rooms from the layouts of
 // host/DungeonRooms.cs) and the Crypt (DungeonCreator's rooms on hand-placed markers), their door teleports and
 // skins; the enemy stats labels on the show-stats input, the description on hover and the reveal cone, in the Arena.
 using System.Linq;

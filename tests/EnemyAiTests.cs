@@ -1,4 +1,4 @@
-// Tests of the enemies (issue 9): the kinds of host/Enemies.cs, with trees built from the game's AI tasks, in a
+// Tests of the enemies: the kinds of host/Enemies.cs, with trees built from the game's AI tasks, in a
 // small walled room (the Arena's Room) with the player at (1,1,1); each player step steps them once.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Tests of the input scheme (issue 5, job 6): InputUpdate follows the device used last and raises
+// Tests of the input scheme: InputUpdate follows the device used last and raises
 // OnInputSchemeChanged, and GameSettings keeps the scheme for the next scene.
 using System.Collections.Generic;
 using Host;

@@ -1,4 +1,4 @@
-// Tests of the host's level scene (issue 5, jobs 9-11): GameManager sets the level up from the scene the host
+// Tests of the host's level scene: GameManager sets the level up from the scene the host
 // builds, the player's turn steps the world, a fall rewinds to the last save, and the exit leads through the
 // level end screen to level select with the stage saved as cleared.
 using System.IO;

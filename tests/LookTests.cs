@@ -1,4 +1,4 @@
-// Tests of the host's `look` command (issue 8): it prints what the screen shows, read from the game's components.
+// Tests of the host's `look` command: it prints what the screen shows, read from the game's components.
 using System.IO;
 using Host;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of the tile map (issue 4): MapManager, MapEntity, MapTile, Hole, AStarPathfinding and the
+// Tests of the tile map: MapManager, MapEntity, MapTile, Hole, AStarPathfinding and the
 // grid helpers, each on a small level scene built in code the way the host's scene builders do.
 using System.Collections.Generic;
 using System.Linq;

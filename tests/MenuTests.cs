@@ -1,4 +1,4 @@
-// Tests of issue 16: level select, the level end with its stats, settings and key bindings, the menu state UI,
+// Tests of level select, the level end with its stats, settings and key bindings, the menu state UI,
 // mouse play and the crash log, each through the host's scenes and input.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Tests of the shop, the bag and the upgrades (issue 13) in the Market level the host builds: the player walks the
+// Tests of the shop, the bag and the upgrades in the Market level the host builds: the player walks the
 // middle row for its drinks, coins and gem, and the tests type the host's commands (interact, bag, upgrades, click,
 // hover, drag) and look at the screen and the game's state.
 using System.Collections.Generic;

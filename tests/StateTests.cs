@@ -1,4 +1,4 @@
-// Tests of the game states (issue 5, job 5): StateManager's transition table, the one-key toggles that
+// Tests of the game states: StateManager's transition table, the one-key toggles that
 // ChangeStateViaButton maps from the Pause and ToggleBag actions, and the UI that follows each accepted
 // change (HideDuringState, ToggleCanvasOnStateChange, UiFocusController).
 using System;

@@ -1,4 +1,4 @@
-// Tests of the story parts (issue 14) through the host: the StoryWalk level's cutscenes, dialogue, narration, hints
+// Tests of the story parts through the host: the StoryWalk level's cutscenes, dialogue, narration, hints
 // and timeline, and the hint windows every level's HUD holds, read back with `look` and from the game's state.
 using System.Collections.Generic;
 using System.Linq;

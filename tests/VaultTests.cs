@@ -1,4 +1,4 @@
-// Tests of pickups, doors, switches, loot and the level triggers (issue 11) in the Vault and Traps levels the host
+// Tests of pickups, doors, switches, loot and the level triggers in the Vault and Traps levels the host
 // builds: the player walks, interacts and looks through the host's commands, and the tests check what the game's
 // own components hold afterwards.
 using System.Collections.Generic;

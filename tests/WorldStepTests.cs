@@ -1,4 +1,4 @@
-// Tests of the player's turn and the world step (issue 5, part B): PlayerManager, PlayerMovementTileBased,
+// Tests of the player's turn and the world step: PlayerManager, PlayerMovementTileBased,
 // DriverLinearv02, DrivenBullet with BulletHitBehaviour/HitEffects, MovingPLF/DrivenMovingGrp and the player's
 // fall, each on a small level built in code the way the host's level builder does.
 using System;
