@@ -63,7 +63,7 @@ namespace Tests
             return seen;
         }
 
-        // ---- job 1: music ----
+        // ---- music ----
 
         [Fact]
         public void TheLevelMusicPlaysOnLoadTurnsToCombatMusicInAFightAndIsHalvedWhilePaused()
@@ -121,7 +121,7 @@ namespace Tests
             Assert.True(Playing(Scenes.FinishMusic));
         }
 
-        // ---- job 2: sounds ----
+        // ---- sounds ----
 
         [Fact]
         public void AMenuButtonSoundsOnHoverAndClickAndADisabledOneOnlyOnClick()
@@ -198,7 +198,7 @@ namespace Tests
             Assert.All(AudioController.Played.Where(a => a.AudioID.StartsWith("Enemy")), a => Assert.Null(a.Position));    // heard in 2D
         }
 
-        // ---- job 3: camera ----
+        // ---- camera ----
 
         [Fact]
         public void TheCameraStaysWhileThePlayerIsInTheMiddleOfTheScreenAndFollowsItBeyond()
@@ -278,7 +278,7 @@ namespace Tests
             Assert.Equal(0f, flash.color.a);
         }
 
-        // ---- job 4: visuals ----
+        // ---- visuals ----
 
         [Fact]
         public void SpritesSortByWhereTheyStandAndMovingOnesResort()

@@ -61,7 +61,7 @@ namespace Tests
         static Door HallDoor => Find<Door>("HallDoor");
         static bool Solid(Vector3Int tile) => MapManager.instance.IsSolid(tile);
 
-        // ---- job 1: the fight starts ----
+        // ---- the fight starts ----
 
         [Fact]
         public void EnteringTheHallShowsItsEnemiesOneByOneIntroducesEachKindOnceLocksTheDoorAndSaves()
@@ -156,7 +156,7 @@ namespace Tests
         /// <summary>Hurts the enemy as a drink's hurt effect does.</summary>
         static void Hurt(Component enemy, int damage) => enemy.GetComponent<DamageHandlerEnemy>().RemoveCompleteHealth(damage);
 
-        // ---- job 2: the fight ends ----
+        // ---- the fight ends ----
 
         [Fact]
         public void WhenEveryEnemyOfThePackHasDiedTheDoorOpensTheGateOpensAndTheRoomStaysClearedAfterASaveAndARestart()
@@ -234,7 +234,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 3: backup troops ----
+        // ---- backup troops ----
 
         [Fact]
         public void EveryThirtyOneStepsATroopAppearsNearThePlayerTheTimerShowsTheLastNineStepsAndAfterAHundredTheFightEnds()
@@ -276,7 +276,7 @@ namespace Tests
             Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
         }
 
-        // ---- job 4: damage ----
+        // ---- damage ----
 
         [Fact]
         public void ADrinksHitLowersAnEnemysHealthBarAndAnEnemysHitLowersThePlayersHeartsWithAFloatingNumber()
@@ -324,7 +324,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 5: death and rewind ----
+        // ---- death and rewind ----
 
         [Fact]
         public void AtZeroHealthTheDeathSequenceRunsAndTheGameRewindsToTheFightsStartWithHealthAndDrinksRefilled()

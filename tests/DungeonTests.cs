@@ -51,7 +51,7 @@ namespace Tests
         static string[] Grounds => Look.Lines().Where(l => l.StartsWith("sprite Ground: ")).ToArray();
         static bool Shown(string start) => Look.Lines().Any(l => l.StartsWith(start));
 
-        // ---- job 1: the levels are built from their room layouts ----
+        // ---- the levels are built from their room layouts ----
 
         [Fact]
         public void TheDungeonsRoomsAreLinkedByDoorsAlongTheWalkAndThePlayerStartsInTheFirst()
@@ -144,7 +144,7 @@ namespace Tests
             }
         }
 
-        // ---- job 2: a door moves the player into the linked room ----
+        // ---- a door moves the player into the linked room ----
 
         [Fact]
         public void SteppingOntoADoorBeamsThePlayerIntoTheLinkedRoom()
@@ -184,7 +184,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 3: the enemy info ----
+        // ---- the enemy info ----
 
         [Fact]
         public void TheShowStatsInputShowsALabelForEachEnemyNearbyWhileItIsHeld()

@@ -58,7 +58,7 @@ namespace Tests
 
         static Vector3Int V(int x, int y, int z) => new Vector3Int(x, y, z);
 
-        // ---- job 1: solid, grounded, walkable, outside ----
+        // ---- solid, grounded, walkable, outside ----
 
         [Fact]
         public void BlocksStairsAndAGapGiveSolidGroundedAndWalkable()
@@ -136,7 +136,7 @@ namespace Tests
             Assert.True(map.IsSolid(V(2, 1, 0)));
         }
 
-        // ---- job 2: registering, moving, finding and removing entities ----
+        // ---- registering, moving, finding and removing entities ----
 
         [Fact]
         public void EntitiesAreRegisteredMovedFoundAndRemoved()
@@ -196,7 +196,7 @@ namespace Tests
             Assert.All(map.GetTilePositionsInRange(V(0, 0, 0), 5), p => Assert.False(map.IsOutside(p)));
         }
 
-        // ---- job 3: the player ----
+        // ---- the player ----
 
         [Fact]
         public void PlayerTileDistanceDirectionAndSight()
@@ -250,7 +250,7 @@ namespace Tests
             Assert.False(map.CanSeePlayerInDirection(V(5, 1, 0), Vector3Int.left, 10));
         }
 
-        // ---- job 4: random free positions ----
+        // ---- random free positions ----
 
         [Fact]
         public void RandomFreePositionsAreNeverSolidNorOffTheMap()
@@ -304,7 +304,7 @@ namespace Tests
             Assert.Equal(Vector3Int.zero, map.GetRandomFreePosAround(V(1, 1, 1), V(2, 1, 2)));
         }
 
-        // ---- job 5: A* ----
+        // ---- A* ----
 
         static readonly List<Vector3Int> FourWays = new List<Vector3Int> { Vector3Int.forward, Vector3Int.right, Vector3Int.back, Vector3Int.left };
 
@@ -379,7 +379,7 @@ namespace Tests
             Assert.Null(AStarPathfinding.FindPath(V(4, 1, 0), V(1, 1, 0), V(10, 2, 10), map, false, FourWays));
         }
 
-        // ---- job 6: holes ----
+        // ---- holes ----
 
         [Fact]
         public void AHoleTakesTheGroundAway()

@@ -116,7 +116,7 @@ namespace Tests
             Assert.Equal(Assets.FinishScreen, Engine.ActiveScene);
         }
 
-        // ---- job 3: settings, key bindings and input glyphs ----
+        // ---- settings, key bindings and input glyphs ----
 
         static Toggle FindToggle(string name) => Object.FindObjectsOfType<Toggle>(true).First(t => t.name == name);
 
@@ -183,7 +183,7 @@ namespace Tests
             Assert.StartsWith("<sprite=\"Xbox\"", icons.text);
         }
 
-        // ---- job 4: the menu state UI ----
+        // ---- the menu state UI ----
 
         [Fact]
         public void PauseAndSettingsMenusShowHideAndTakeFocusPerState()
@@ -238,7 +238,7 @@ namespace Tests
             Assert.Null(Shown("IngameStats"));
         }
 
-        // ---- job 5: mouse play ----
+        // ---- mouse play ----
 
         int worldSteps;
 
@@ -314,7 +314,7 @@ namespace Tests
             Assert.True(pointer.GetComponent<SpriteRenderer>().enabled);
         }
 
-        // ---- job 6: the crash log ----
+        // ---- the crash log ----
 
         [Fact]
         public void AnExceptionInTheGameWritesTheCrashLogWithItsStack()

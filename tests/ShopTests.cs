@@ -37,7 +37,7 @@ namespace Tests
 
         static void Give(string upgrade) => Wares.Upgrade(upgrade).Collect(Player.GetComponent<IToolUser>());
 
-        // ---- job 1: the shop ----
+        // ---- the shop ----
 
         [Fact]
         public void TheTraderSellsItsItemsSortedByTypeForMoneyAndRefusesWithoutEnoughThenExitReturnsToPlay()
@@ -101,7 +101,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 2: the bag ----
+        // ---- the bag ----
 
         [Fact]
         public void TheFifthDrinkUnlocksTheBagWhoseDrinksMoveByDragOrDropOntoTheMapAndTheSlotsSurviveARestart()
@@ -176,7 +176,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 3: equipping upgrades ----
+        // ---- equipping upgrades ----
 
         [Fact]
         public void EquippedUpgradesTakeSpaceApplyTheirEffectsShowOnTheHudAndABrainCellAddsSpace()
@@ -237,7 +237,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 4: the upgrade store ----
+        // ---- the upgrade store ----
 
         [Fact]
         public void TheStoreSellsForXPOnTheSecondClickUnlocksNeighboursRefundsOnResetAndKeepsWhatWasBought()
@@ -276,7 +276,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 5: the upgrade button and key, the pause buttons ----
+        // ---- the upgrade button and key, the pause buttons ----
 
         [Fact]
         public void TheUpgradeButtonShowsOnceAnUpgradeIsAvailableAndItAndTheKeyToggleTheUpgradeScreenAndThePauseButtonsThePause()

@@ -46,7 +46,7 @@ namespace Tests
         static void BeamTo(Vector3Int tile) => Player.GetComponent<PlayerMovementTileBased>().BeamTo(tile);
         static bool Ran<T>() where T : CutsceneBase => (bool)Object.FindObjectOfType<T>().Get("hasBeenExecuted");
 
-        // ---- job 1: cutscenes ----
+        // ---- cutscenes ----
 
         [Fact]
         public void TheLevelLoadCutsceneShowsItsTextAndSkipEndsIt()
@@ -179,7 +179,7 @@ namespace Tests
             Assert.Equal(gameplaySize, cam.orthographicSize);
         }
 
-        // ---- job 2: dialogue ----
+        // ---- dialogue ----
 
         [Fact]
         public void TheDialogueTriggerShowsItsSheetLineAndAnUnknownIdShowsTheIdWithAWarning()
@@ -199,7 +199,7 @@ namespace Tests
             finally { Application.logMessageReceived -= log; }
         }
 
-        // ---- job 3: narration ----
+        // ---- narration ----
 
         [Fact]
         public void ANarrationSpeaksOnceAndOpensTheNextZoneWhenItIsOver()
@@ -244,7 +244,7 @@ namespace Tests
             Assert.Contains(AudioController.Played, p => p.AudioID == "PlayerGotHurt");
         }
 
-        // ---- job 4: hints ----
+        // ---- hints ----
 
         [Fact]
         public void TheWalkHintShowsAtTheStartTheSlotHintAtTheSecondDrinkAndCancelClosesTheNewestFirst()
@@ -314,7 +314,7 @@ namespace Tests
             GameSettings.inputScheme = scheme;
         }
 
-        // ---- job 5: timeline ----
+        // ---- timeline ----
 
         [Fact]
         public void TheTimelineHoldsPlayWhileItRunsAndPlayResumesAtItsEnd()

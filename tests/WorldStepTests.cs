@@ -151,7 +151,7 @@ namespace Tests
 
         static GameObject Visuals(DrivenBullet bullet) => (GameObject)bullet.Get("visuals");
 
-        // ---- job 1: one tile per move, blocked by solid tiles, one world step per finished step ----
+        // ---- one tile per move, blocked by solid tiles, one world step per finished step ----
 
         [Fact]
         public void EachStepMovesOneTileAndAdvancesTheWorldOnce()
@@ -205,7 +205,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 2: bullets fly one tile per world step and are removed when they hit ----
+        // ---- bullets fly one tile per world step and are removed when they hit ----
 
         [Fact]
         public void AnEnemyBulletFliesOneTilePerWorldStepAndIsRemovedAtTheWall()
@@ -340,7 +340,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 3: a moving platform moves once per world step ----
+        // ---- a moving platform moves once per world step ----
 
         [Fact]
         public void AMovingPlatformMovesOneTilePerWorldStepWithWhatStandsOnIt()
@@ -453,7 +453,7 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // ---- job 4: stepping off the ground makes the player fall ----
+        // ---- stepping off the ground makes the player fall ----
 
         [Fact]
         public void SteppingOffTheGroundMakesThePlayerFall()
