@@ -90,7 +90,7 @@ namespace Tests
             Engine.Frame();
         }
 
-        // ---- job 5 ----
+        // ---- the one-key toggles ----
 
         [Fact]
         public void PauseAndInventoryOpenAndCloseWithOneKeyEach()
