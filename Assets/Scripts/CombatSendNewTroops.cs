@@ -35,7 +35,7 @@ public class CombatSendNewTroops : Driven
         {
             int random = Random.Range(0, backupTroops.GetEnemies(enemyPAckID).enemies.Length);
 
-            DrivenBehaviour clone = Instantiate(backupTroops.GetEnemies(enemyPAckID).enemies[random].enemy) as DrivenBehaviour;
+            DrivenBehaviour clone = Instantiate(backupTroops.GetEnemies(enemyPAckID).enemies[random].enemy);
             clone.SetIsActive(false);
             clone.SetVisible(false); 
 
