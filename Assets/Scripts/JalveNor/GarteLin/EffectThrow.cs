@@ -63,7 +63,7 @@ namespace JalveNor.GarteLin
                 {
                     // Sine of progress times pi makes a 0 to 1 to 0 pulse that drives the hop
                     // scale.
-                    float heightOffset = MathF.Sin(progress * Mathf.PI);
+                    float hopPulse = MathF.Sin(progress * Mathf.PI);
                     for (int i = 0; i < aimPositions.Count; i++)
                     {
                         // bombs position
@@ -71,7 +71,7 @@ namespace JalveNor.GarteLin
                             aimPositions[i] , SmoothProgress(progress));
                         
                         // bombs animation
-                        bombs[i].transform.localScale = Vector3.one + Vector3.one * heightOffset /(bounces + 1);
+                        bombs[i].transform.localScale = Vector3.one + Vector3.one * hopPulse /(bounces + 1);
                         bombs[i].transform.Rotate(0,progress * 10,0,Space.Self);
                     }
                     // Every bounce adds 0.2 to the speed, so later hops are shorter in time.
